@@ -1,0 +1,28 @@
+using System;
+
+using AlreRo.Application.Actions;
+using AlreRo.Application.Properties;
+using AlreRo.Common.Fundamental.Actions;
+using AlreRo.Common.Interactive.Actions;
+using AlreRo.Common.Interactive.Managers;
+using AlreRo.Common.Interactive.Objects;
+using AlreRo.Common.Modeling.Mapping.View;
+using AlreRo.Common.Modeling.ProtoType.Singleton;
+using AlreRo.Common.Modeling.Settings;
+using AlreRo.Widgets.Dialogs;
+
+namespace AlreRo.Application.Actions
+{
+    /// <summary>
+    /// Binds "Action.CorridorCreate" to the CorridorManager component. The class name says Left,
+    /// but the binding itself is not tied to a side.
+    /// </summary>
+    [AlreRo.Common.Fundamental.Binders.ActionBinderAttribute( "Action.CorridorCreate" )]
+    public class CorridorLeftCreate : ManagerAction
+    {
+        public CorridorLeftCreate() :
+            base( "Action.CorridorCreate", System.ComponentToolbox.GetComponent( "CorridorManager" ) as CorridorManager )
+        {
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+using AlreRo.Common.Fundamental.Actions;
+using AlreRo.Common.Fundamental.Binders;
+using AlreRo.Common.Fundamental.Foundation;
+using AlreRo.Common.Interactive.Importer;
+using AlreRo.Common.Interactive.Layouts;
+using AlreRo.AlreRoWpfControls.WPFControls.QuickStart;
+using AlreRo.ChartUpdaterLibrary.Controls;
+
+namespace AlreRo.Application.Actions
+{
+	[ActionBinder("Action.ImportCharts")]
+	public class ImportCharts : Action
+	{
+		/// <summary>
+		/// Initializes a new instance of the <see cref="ImportCharts"/> class.
+		/// </summary>
+		public ImportCharts()
+			: base("Action.ImportCharts")
+		{
+		}
+
+		public override bool Execute(object sender, ActionEventArgs e)
+		{
+			ChartImportWizard imp = new ChartImportWizard(new FileImporter(Application.Layouts.LayoutManager.ActiveLayoutManager));
+			imp.ShowDialog();
+
+			if (ProductInfo.ChartUpdaterModuleAssociated)
+			{
+				var chartUpdater = (ChartUpdaterMainControl)ComponentToolbox.GetComponent("ChartUpdaterManager");
+				chartUpdater.UpdateChartList();
+			}
+
+			return true;
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using System;
+
+using AlreRo.Common.Fundamental.Actions;
+using AlreRo.Common.Interactive.Actions;
+using AlreRo.Common.Interactive.Managers;
+using AlreRo.Common.Interactive.Mapping.Distance;
+using AlreRo.Common.Interactive.Objects;
+
+namespace AlreRo.Application.Actions
+{
+    /// <summary>
+    /// Starts indexing line drawing through the IndexingLineManager singleton.
+    /// </summary>
+    [AlreRo.Common.Fundamental.Binders.ActionBinderAttribute( "Action.IndexingLine.Create" )]
+    public class IndexingLineCreate : ManagerAction
+    {
+        public IndexingLineCreate() 
+            : base( "Action.IndexingLine.Create", IndexingLineManager.Instance )
+        {
+
+        }
+    }
+}

@@ -1,0 +1,45 @@
+namespace AlreRo.Application.Actions
+{
+	using System;
+
+	using Xenocode.Client.Attributes.AssemblyLevel;
+
+	using AlreRo.Common.Fundamental.Actions;
+	using AlreRo.Common.Fundamental.Binders;
+	
+	using AlreRo.Common.Fundamental.Foundation;
+	using AlreRo.Common.Fundamental.Resources;
+
+    using AlreRo.Application.Profiles;
+
+	/// <summary>
+	/// Invokes the Dash
+	/// </summary>
+	[UsesType(typeof(ActionBinderAttribute))]
+	[UsesType(typeof(ProfileAndLayoutLauncher))]
+	
+	[ActionBinder("Action.ShowOptions.DeadReckoning")]
+	public class ShowDeadReckoningOptions  : AlreRo.Common.Fundamental.Actions.Action
+	{
+		/// <summary>
+		/// Initializes a new instance of this control
+		/// </summary>
+		public ShowDeadReckoningOptions()
+			: base("Action.ShowOptions.DeadReckoning")
+		{
+        }
+
+        /// <summary>
+        /// Executes this action
+        /// </summary>
+        /// <param name="sender">Sender of the action</param>
+        /// <param name="e">Action event arguments</param>
+        /// <returns>True if successful, false otherwise</returns>
+        public override bool Execute(object sender, ActionEventArgs e)
+		{
+			// Opens the profile manager on the page titled "Dead Reckoning Options" and returns
+			// the launcher's result.
+			return ProfileAndLayoutLauncher.LaunchProfileManager ("Dead Reckoning Options");
+		}
+	}
+}

@@ -1,0 +1,86 @@
+using System;
+using System.Windows.Forms;
+using AlreRo.Common.Fundamental.Actions;
+using AlreRo.Common.Fundamental.Binders;
+using AlreRo.Common.Fundamental.Foundation;
+using AlreRo.Common.Interactive.Mapping.View;
+using AlreRo.Common.Modeling.Charts;
+using AlreRo.Common.Modeling.Mapping;
+using AlreRo.Common.Modeling.Orienteering;
+using AlreRo.Common.Modeling.Tracks;
+using AlreRo.Common.Fundamental.Utility.Units;
+
+namespace AlreRo.Application.Actions
+{
+	[ActionBinder("Action.TiltDown")]
+	public class TiltDown : Action
+	{
+		/// <summary>
+		/// Initializes a new instance of the <see cref="TiltDown"/> class.
+		/// </summary>
+		public TiltDown() : base("Action.TiltDown")
+		{
+			ZenriTixViewState.PerspectiveAngleChanged += new EventHandler(zenritix_PerspectiveAngleChanged);
+			ApplicationManager.PrimaryDataSourceChanged += new ApplicationManager.DataSourceHandler(ApplicationManager_DataSourceChanged);
+			ApplicationManager.SecondaryDataSourceChanged += new ApplicationManager.DataSourceHandler(ApplicationManager_DataSourceChanged);
+			base.OnPropertyChanged();
+		}
+
+		/// <summary>
+		/// Finalizes an instance of the <see cref="TiltDown"/> class. 
+		/// </summary>
+		~TiltDown()
+		{
+			ZenriTixViewState.PerspectiveAngleChanged -= new EventHandler(zenritix_PerspectiveAngleChanged);
+			ApplicationManager.PrimaryDataSourceChanged -= new ApplicationManager.DataSourceHandler(ApplicationManager_DataSourceChanged);
+			ApplicationManager.SecondaryDataSourceChanged -= new ApplicationManager.DataSourceHandler(ApplicationManager_DataSourceChanged);
+		}
+
+		/// <summary>
+		/// Execute the Action.
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		/// <returns></returns>
+		public override bool Execute(object sender, ActionEventArgs e)
+		{
+            ZenriTixViewState c = ActionHelpers.FocusedView.ViewState as ZenriTixViewState;
+
+            if (c != null)
+            {
+                c.PerspectiveAngle += new Angle.Degree(5.0f);
+            }
+			return true;
+		}
+
+		public override bool Enabled
+		{
+			get
+			{
+				if (!ActionHelpers.FocusedView.InZenriTixDataSource)
+				{
+					return false;
+				}
+
+				ZenriTixViewState zenritix = ActionHelpers.FocusedView.ViewState as ZenriTixViewState;
+
+				if (zenritix != null)
+				{
+					return (zenritix.PerspectiveAngle != AngleMeasure.PIOverTwo * 8/9);
+				}
+
+				return base.Enabled;
+			}
+		}
+
+		private void zenritix_PerspectiveAngleChanged(object sender, EventArgs e)
+		{
+			base.OnPropertyChanged();
+		}
+
+		private void ApplicationManager_DataSourceChanged(string source)
+		{
+			base.OnPropertyChanged();
+		}
+	}
+}

@@ -1,0 +1,77 @@
+using System.IO;
+using AlreRo.Common.Fundamental.Actions;
+using AlreRo.Common.Fundamental.Binders;
+using AlreRo.Common.Fundamental.Foundation;
+using AlreRo.ICSharpCode.SharpZipLib.Zip;
+
+namespace AlreRo.Application.Actions
+{
+	[ActionBinder("Action.UnZipToTempFolder")]
+	public class UnZipToTempFolder : Action
+	{
+		public UnZipToTempFolder()
+		{}
+		public override bool Execute(object sender, ActionEventArgs e)
+		{
+            try
+		    {
+		        string _zip = sender as string;
+
+                if (!Directory.Exists(ProductInfo.DataPath + "\\TempZip\\"))
+                {
+                    DirectoryInfo _newDirectory = Directory.CreateDirectory(ProductInfo.DataPath + "\\TempZip\\");
+                }
+
+                ZipInputStream _zipInput = new ZipInputStream(File.OpenRead(_zip));
+                ZipEntry _zipEntry;
+
+
+                while ((_zipEntry = _zipInput.GetNextEntry()) != null)
+                {
+                    if (_zipEntry.IsDirectory)
+                    {
+                        if (!Directory.Exists(ProductInfo.DataPath + "\\TempZip\\" + _zipEntry.Name))
+                        {
+                            DirectoryInfo _newDirectory = Directory.CreateDirectory(ProductInfo.DataPath + "\\TempZip\\" + _zipEntry.Name);
+                        }
+                        continue;
+                    }
+
+                    if (!Directory.Exists(ProductInfo.DataPath + "\\TempZip\\" + Path.GetDirectoryName(_zipEntry.Name)))
+                    {
+                        DirectoryInfo _newDirectory = Directory.CreateDirectory(ProductInfo.DataPath + "\\TempZip\\" + Path.GetDirectoryName(_zipEntry.Name));
+                    }
+
+                    FileStream _fileStream = File.Create(ProductInfo.DataPath + "\\TempZip\\" + _zipEntry.Name);
+                    long _size = _zipEntry.Size;
+
+                    if (_size > 0)
+                    {
+                        byte[] _buffer = new byte[_size];
+                        while (true)
+                        {
+                            _size = _zipInput.Read(_buffer, 0, _buffer.Length);
+                            if (_size > 0)
+                            {
+                                _fileStream.Write(_buffer, 0, (int)_size);
+                            }
+                            else
+                            {
+                                break;
+                            }
+                        }
+                    }
+                    _fileStream.Close();
+                }
+		    }
+		    catch (System.Exception ex)
+		    {
+                ErrorLog.Add(ex, "Error Unzipping File");
+		        return false;
+		    }
+
+		    return true;
+
+		}
+	}
+}
