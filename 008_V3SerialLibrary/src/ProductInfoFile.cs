@@ -288,7 +288,7 @@ namespace V3SerialLibrary
 						mRegistered = (bool)desiredRow[REGISTERED_KEY];
 					}
 
-					if (desiredRow[LAST_UPDATE_KEY] != null)
+					if (desiredRow[REMINDER_DATE_KEY] != null)
 					{
 						mReminderDate = Conversions.StringToDate(desiredRow[REMINDER_DATE_KEY] as string);
 					}
@@ -633,10 +633,11 @@ namespace V3SerialLibrary
 			}
 
 			// A row is always added here, with no check for an existing row of the same name;
-			// SaveInfoFile only calls this when none was found.
+			// SaveInfoFile only calls this when none was found. The maintenance value is stored
+			// encrypted, as SaveInfoFile stores it and ReadInfoFile reads it.
 			this.ProductDataSet.Products.AddProductsRow(productName, version, serial, activation,
 				installDirectory, firstRun, registered, Conversions.DateToString(reminderDate), doNotRegister,
-				registrationCode, Conversions.DateToString(lastUpdate), databaseDirectory, validMaintenence,
+				registrationCode, Conversions.DateToString(lastUpdate), databaseDirectory, Encryption.Encrypt(validMaintenence),
 				chartsImported, chartsInstalled, chartDirectory, helpVersion, s63id, s63PermitFile, s63ProductFile);
 
 			// Fields are only mirrored when the row is for this instance's product, which lets
@@ -806,7 +807,7 @@ namespace V3SerialLibrary
 		{
 			get
 			{
-				if (this.Type == Conversions.GetProductTypeChar(ProductType.TRIAL))
+				if (this.Type == Conversions.GetProductTypeChar(ProductType.Trial))
 				{
 					return true;
 				}
@@ -1628,8 +1629,9 @@ namespace V3SerialLibrary
 				string drive = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
 				// Substring(0, 3) keeps only the drive root of Program Files, for example "C:\",
 				// which gives "C:\AlreRo\Products\<name>". It relies on ProductName, so it is
-				// only valid after mProductName is set.
-				return drive.Substring(0, 3) + @"AlreRo\Products\" + ProductName;
+				// only valid after mProductName is set. Mono on Linux has no Program Files folder,
+				// so the root "\" is used there.
+				return (drive.Length >= 3 ? drive.Substring(0, 3) : @"\") + @"AlreRo\Products\" + ProductName;
 			}
 		}
 

@@ -268,6 +268,12 @@ namespace V3SerialLibrary
         [RenameSymbol(false)]
         public static void SetWritePermissionForAll(string filename)
         {
+            // Mono on Linux has no access control lists: the file keeps its Unix permissions.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                return;
+            }
+
             // Get the Security Identifier for the Everyone group and then get the actual account.
             SecurityIdentifier sid_everyone = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
             NTAccount acc_everyone = (NTAccount)sid_everyone.Translate(typeof(NTAccount));

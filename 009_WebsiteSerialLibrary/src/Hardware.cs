@@ -28,6 +28,15 @@ namespace WebsiteSerialLibrary
                 ref UInt32 uintFileSystemFlags,
                 StringBuilder strFileSystemNameBuffer,
                 UInt32 uintFileSystemNameSize);
+
+            /// <summary>
+            /// Stands in for GetVolumeInformation where kernel32 isn't there (Mono on Linux):
+            /// the volume serial number is taken from this machine's ID in /etc/machine-id.
+            /// </summary>
+            public static UInt32 GetMachineSerialNumber()
+            {
+                return Convert.ToUInt32(File.ReadAllText("/etc/machine-id").Substring(0, 8), 16);
+            }
         }
 
         [RenameSymbol(false)]
@@ -37,8 +46,16 @@ namespace WebsiteSerialLibrary
             UInt32 VolumeSerialNumber = 0, VolumeMaxComponentLength = 0, VolumeFileSystemFlags = 0;
             StringBuilder VolumeFileSystemNameBuffer = new StringBuilder(256);
 
-            NativeMethods.GetVolumeInformation(drive, VolumeNameBuffer, 256, ref VolumeSerialNumber,
-                    ref VolumeMaxComponentLength, ref VolumeFileSystemFlags, VolumeFileSystemNameBuffer, 256);
+            try
+            {
+                NativeMethods.GetVolumeInformation(drive, VolumeNameBuffer, 256, ref VolumeSerialNumber,
+                        ref VolumeMaxComponentLength, ref VolumeFileSystemFlags, VolumeFileSystemNameBuffer, 256);
+            }
+            catch (TypeLoadException)
+            {
+                // No kernel32 (DllNotFoundException) or no such entry in it (EntryPointNotFoundException).
+                VolumeSerialNumber = NativeMethods.GetMachineSerialNumber();
+            }
 
             return VolumeSerialNumber;
         }
@@ -46,7 +63,8 @@ namespace WebsiteSerialLibrary
         [RenameSymbol(false)]
         public static string GetComputerID()
         {
-            char drive = Environment.SystemDirectory[0];
+            // Mono on Linux has no system directory, so no drive letter: C stands in.
+            char drive = (Environment.SystemDirectory + "C")[0];
             uint vsn = GetVolumeSN(drive.ToString() + ":\\");
             Byte[] vsnBytes = BitConverter.GetBytes(vsn);
 

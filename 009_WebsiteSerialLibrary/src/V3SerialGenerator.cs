@@ -453,7 +453,7 @@ namespace WebsiteSerialLibrary
             if (generatedExceptionOnFunctionCall)
             {
                 string str = Conversions.GetProductNameFromCodeString(productCode);
-                if (productCode != null)
+                if (str != null)
                 {
                     productName = str;
                     return generatedExceptionOnFunctionCall;

@@ -176,7 +176,7 @@ namespace WebsiteSerialLibrary
                 }
                 if(productCode != null && serial != null && !serial.Equals(System.String.Empty))
                 {
-                    isValid = SerialValid(serial, productCode, modules, version);
+                    isValid = SerialValid(serial, product, modules, version);
                 }
                 return isValid;
             }
@@ -438,7 +438,8 @@ namespace WebsiteSerialLibrary
             {
                 try
                 {
-                    int length = ExtractTrialPeriodLength(serial);
+                    // Trial serials carry "T<n>" as custom data, n being the TrialLength.
+                    int length = System.Convert.ToInt32(c.Substring(1));
                     return length;
                 }
                 catch

@@ -678,7 +678,7 @@ namespace LorveDex
         
         /// <summary>
         /// Copies a native data_t into this instance four bytes at a time. The loop runs while n
-        /// &lt; Marshal.SizeOf(data_t), which is 40 here, so 10 ints are copied. The pointers
+        /// &lt; Marshal.SizeOf(data_t), 40 in a 32-bit process (10 ints) and 52 in a 64-bit one. The pointers
         /// inside the payload are copied as they stand, so the copy refers to the same native
         /// buffers as the source.
         /// </summary>
@@ -957,7 +957,7 @@ namespace LorveDex
         }
         
         /// <summary>
-        /// Fixed 40-byte layout shared with the native engine: a type tag at offset 0, a count at
+        /// 40-byte layout (52 with 64-bit pointers) shared with the native engine: a tag at 0, a count at
         /// offset 4, and one of three payloads overlaid at offset 8. The union is read according to
         /// egt, so only the member matching egt holds meaningful data.
         /// </summary>

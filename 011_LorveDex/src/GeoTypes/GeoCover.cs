@@ -384,9 +384,8 @@ namespace LorveDex.GeoTypes
         public override int GetHashCode()
         {
             // The hash comes from the pointer, so two covers that compare equal through native
-            // code can have different hash codes; on a 64-bit process ToInt32 throws if the
-            // pointer does not fit in 32 bits.
-            return pFrst.ToInt32();
+            // code can have different hash codes.
+            return pFrst.GetHashCode();
         }
         #endregion //equality
 
@@ -656,9 +655,9 @@ namespace LorveDex.GeoTypes
         public static GeoCover Sub(GeoCover This, ref GeoRect That)
         {
             IntPtr pFrst = IntPtr.Zero;
-            // Here the rectangle is passed first although the cover is the left operand, the same
-            // call as the rectangle-minus-cover overload.
-            sub__GeoRect_GeoCover(ref That, ref This.pFrst, ref pFrst);
+            // The cover is copied and the rectangle cut out of the copy.
+            GeoCover__copy(ref pFrst, ref This.pFrst);
+            GeoCover__sub_GeoRect(ref pFrst, ref That);
             return new GeoCover(pFrst);
         }
         /// <summary>
@@ -756,8 +755,8 @@ namespace LorveDex.GeoTypes
         public static GeoCover Xor(GeoCover This, ref GeoRect That)
         {
             IntPtr pFrst = IntPtr.Zero;
-            // Like subtraction, both operand orders reach the same native call with the rectangle
-            // first.
+            // Xor does not depend on order, so both operand orders reach the same native call
+            // with the rectangle first.
             xor__GeoRect_GeoCover(ref That, ref This.pFrst, ref pFrst);
             return new GeoCover(pFrst);
         }
