@@ -47,7 +47,7 @@ namespace LorveDex.GeoPres
 
     [ComVisible(false)]
     [TypeLibType(TypeLibTypeFlags.FHidden)]
-    [ComEventInterface(typeof(_IGeoDrawEvents), typeof(__IGeoDatabaseEvents.EventProvider))]
+    [ComEventInterface(typeof(_IGeoDrawEvents), typeof(__IGeoDrawEvents.EventProvider))]
     public interface IGeoDrawEvents
     {
         /// <summary>

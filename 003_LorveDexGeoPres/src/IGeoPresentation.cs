@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
+using System.Runtime.InteropServices.ComTypes;
 using LorveDex.ComTypes;
 using LorveDex.GeoDatabase;
 

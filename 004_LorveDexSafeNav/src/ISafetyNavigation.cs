@@ -108,7 +108,7 @@ namespace LorveDex.SafeNav
         [MethodImpl(MethodImplOptions.PreserveSig)]
         int EnumDangerObjects
         (
-          [MarshalAs(UnmanagedType.Interface)] out IEnumDangerObjects ppIEnumDangerObjects
+          [MarshalAs(UnmanagedType.Interface)] out Strict.IEnumDangerObjects ppIEnumDangerObjects
         );
 
         void Flush();

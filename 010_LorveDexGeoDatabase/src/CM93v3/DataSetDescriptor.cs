@@ -66,10 +66,10 @@ namespace LorveDex.GeoDatabase.CM93v3
 			m_ulSourceProducingAgency = (uint)Marshal.ReadInt32(pData, 52);
 			m_ulProductSpecification = (uint)Marshal.ReadInt32(pData, 56);
 			// Reads up to the first zero byte; the field spans offsets 60 to 311.
-			m_sSourceIdentificationCode = Marshal.PtrToStringAnsi(new IntPtr(pData.ToInt32() + 60));
+			m_sSourceIdentificationCode = Marshal.PtrToStringAnsi(new IntPtr(pData.ToInt64() + 60));
 			m_ulFlags = (uint)Marshal.ReadInt32(pData, 312);
 			// Reads up to the first zero byte; the field spans offsets 316 to 571.
-			m_sFileName = Marshal.PtrToStringAnsi(new IntPtr(pData.ToInt32() + 316));
+			m_sFileName = Marshal.PtrToStringAnsi(new IntPtr(pData.ToInt64() + 316));
 			m_bIntendedUsage = (byte)Marshal.ReadInt32(pData, 572);
 			// The Guid is filled as two raw 8-byte halves from offsets 576 and 584, the last bytes
 			// of the fixed header.
@@ -82,7 +82,7 @@ namespace LorveDex.GeoDatabase.CM93v3
 			if(cbLength > MinSize)			// Coverage
 			{
 				m_COV = new GeoMetrics(MapMetricsType.MetricsType_Coverage);
-				IntPtr pCOV = new IntPtr(pData.ToInt32() + MinSize);
+				IntPtr pCOV = new IntPtr(pData.ToInt64() + MinSize);
 				m_COV.load_COV(ref pCOV, 1);
 			}
 		}
