@@ -6,6 +6,7 @@ namespace AlreRo.Application.Actions
 	using AlreRo.Common.Interactive.Mapping;
 	using AlreRo.Common.Interactive.Managers;
 	using AlreRo.Common.Interactive.Options;
+	using AlreRo.Common.Fundamental.Foundation;
 
 	/// <summary>
 	/// Toggles the AIS filter range display. A missing options component shows off and makes

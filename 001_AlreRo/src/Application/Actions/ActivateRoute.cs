@@ -10,6 +10,7 @@ using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Modeling.Orienteering;
 using AlreRo.Common.ViewModels;
 using AlreRo.Common.Fundamental.Localization;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions
 {

@@ -14,6 +14,7 @@ using AlreRo.Application.Layouts;
 using AlreRo.Common.Interactive.Objects;
 using AlreRo.AlreRoWpfControls.WPFControlWrappers;
 using AlreRo.Application.Objects;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions
 {

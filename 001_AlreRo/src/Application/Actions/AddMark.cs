@@ -8,6 +8,7 @@ using AlreRo.Common.Interactive.Forms;
 using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Modeling.Orienteering;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions
 {

@@ -7,6 +7,7 @@ using AlreRo.Common.Interactive.Navigation;
 using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Interactive.Options;
 using AlreRo.Common.Modeling.Orienteering;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application.Actions
 {
@@ -19,7 +20,7 @@ namespace AlreRo.Application.Actions
     {
         public AnchorCreate()
             :
-                base( "Action.Anchor.Create", System.ComponentToolbox.GetComponent( "MarkerManager" ) as MarkerManager )
+                base( "Action.Anchor.Create", ComponentToolbox.GetComponent( "MarkerManager" ) as MarkerManager )
         {
 
         }
@@ -28,7 +29,7 @@ namespace AlreRo.Application.Actions
         /// </summary>
         public override bool Execute( object sender, AlreRo.Common.Fundamental.Actions.ActionEventArgs e )
         {
-            NavigationControllerManager nav = System.ComponentToolbox.GetComponent( "NavigationControllerManager" ) as NavigationControllerManager;
+            NavigationControllerManager nav = ComponentToolbox.GetComponent( "NavigationControllerManager" ) as NavigationControllerManager;
             ICoordinate position = nav.Position;
 
             if ( object.ReferenceEquals( position, null ) )
@@ -36,14 +37,14 @@ namespace AlreRo.Application.Actions
                 return false;
             }
 
-            ICreateableManager createableManager = System.ComponentToolbox.GetComponent( "MarkerManager" ) as ICreateableManager;
+            ICreateableManager createableManager = ComponentToolbox.GetComponent( "MarkerManager" ) as ICreateableManager;
 
             MarkerManager markerManager = ( MarkerManager )createableManager;
             // Create is expected to append the new marker, so it is read back from the last index
             // below.
             markerManager.Create();
 
-            NavigationControllerManager navigationControllerManager = System.ComponentToolbox.GetComponent( "NavigationControllerManager" ) as NavigationControllerManager;
+            NavigationControllerManager navigationControllerManager = ComponentToolbox.GetComponent( "NavigationControllerManager" ) as NavigationControllerManager;
 
             // Copies the bow coordinate so the marker does not share the navigation controller's
             // coordinate object.
@@ -54,7 +55,7 @@ namespace AlreRo.Application.Actions
             marker.Coordinate = coordinate;
             markerManager.SetToAnchor( marker );
 
-            RangeAlarmOptions rao = System.ComponentToolbox.GetComponent( "RangeAlarmOptions" ) as RangeAlarmOptions;
+            RangeAlarmOptions rao = ComponentToolbox.GetComponent( "RangeAlarmOptions" ) as RangeAlarmOptions;
             // The alarm fires when the ship leaves the radius, for example when it drags anchor.
             // The radius comes from the default in RangeAlarmOptions.
             marker.Trigger = AlreRo.Common.Modeling.Orienteering.Alarms.AlarmTrigger.Exit;

@@ -7,6 +7,7 @@ using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Interactive.Importer;
 using AlreRo.Common.Interactive.Mapping;
 using AlreRo.Components.QuickStart.Wizards.ChartImporter;
+using AlreRo.Common.Fundamental.Foundation;
 namespace AlreRo.Application.Actions
 {
 	[ActionBinder("Action.ApplyS57Updates")]

@@ -7,6 +7,7 @@ using AlreRo.Application.ModuleProxies;
 using AlreRo.Application.Launchers;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Application.Layouts;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions
 {

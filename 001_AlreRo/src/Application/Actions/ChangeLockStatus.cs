@@ -5,6 +5,8 @@ using AlreRo.Application.Layouts;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Interactive.Layouts;
+using AlreRo.Common.Fundamental.Foundation;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions
 {

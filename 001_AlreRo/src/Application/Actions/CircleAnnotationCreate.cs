@@ -1,4 +1,5 @@
 using AlreRo.Common.Interactive.Objects;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application.Actions
 {
@@ -9,7 +10,7 @@ namespace AlreRo.Application.Actions
     public class CircleAnnotationCreate : ManagerAction
     {
         public CircleAnnotationCreate()
-            : base( "Action.CircleAnnotation.Create", System.ComponentToolbox.GetComponent( "CircleAnnotationManager" ) as CircleAnnotationManager )
+            : base( "Action.CircleAnnotation.Create", ComponentToolbox.GetComponent( "CircleAnnotationManager" ) as CircleAnnotationManager )
         {
 
         }

@@ -56,8 +56,8 @@ namespace AlreRo.Application.Actions
 			// The view state changes first, then every map view is invalidated and redrawn so the
 			// new extent shows at once.
 			ActionHelpers.FocusedView.ViewState.GoToWorldView();
-            ((ViewManager)MDIForm.ComponentToolbox.GetComponent("ViewManager")).InvalidateMapViews();
-            ((ViewManager)MDIForm.ComponentToolbox.GetComponent("ViewManager")).Redraw(true);
+            ((ViewManager)ComponentToolbox.GetComponent("ViewManager")).InvalidateMapViews();
+            ((ViewManager)ComponentToolbox.GetComponent("ViewManager")).Redraw(true);
 			return true;
 		}
 
@@ -187,7 +187,7 @@ namespace AlreRo.Application.Actions
             int RouChartCount = 0;
             IMapView tmpMap = ViewManager.Instance.FocusedView;
             MapView mv = tmpMap as MapView;
-            RouteManager rm = (RouteManager) MDIForm.ComponentToolbox.GetComponent("RouteManager");
+            RouteManager rm = (RouteManager) ComponentToolbox.GetComponent("RouteManager");
             ISelectable[] sr = rm.SelectedObjectList;
             Route rou = null;
             Coordinate rouCent = null;

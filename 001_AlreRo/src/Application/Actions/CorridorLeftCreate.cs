@@ -10,6 +10,7 @@ using AlreRo.Common.Modeling.Mapping.View;
 using AlreRo.Common.Modeling.ProtoType.Singleton;
 using AlreRo.Common.Modeling.Settings;
 using AlreRo.Widgets.Dialogs;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application.Actions
 {
@@ -21,7 +22,7 @@ namespace AlreRo.Application.Actions
     public class CorridorLeftCreate : ManagerAction
     {
         public CorridorLeftCreate() :
-            base( "Action.CorridorCreate", System.ComponentToolbox.GetComponent( "CorridorManager" ) as CorridorManager )
+            base( "Action.CorridorCreate", ComponentToolbox.GetComponent( "CorridorManager" ) as CorridorManager )
         {
         }
     }

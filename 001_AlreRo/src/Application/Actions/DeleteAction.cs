@@ -7,6 +7,7 @@ namespace AlreRo.Application.Actions
 	using AlreRo.Common.Modeling.Managers;
 	using System.Windows.Forms;
 	using AlreRo.Common;
+	using AlreRo.Common.Fundamental.Foundation;
 
 	/// <summary>
 	/// Delete command. Enabled only while at least one selected object is unlocked.

@@ -6,6 +6,8 @@ using AlreRo.Common.Interactive.Layouts;
 using AlreRo.Application.Layouts;
 using System.Windows.Controls;
 using System.IO;
+using AlreRo.Common.Fundamental.Foundation;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions
 {

@@ -7,6 +7,7 @@ using System.Windows.Media;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.AlreRoWpfControls.WPFControls;
+using AlreRo.Common.Fundamental.Foundation;
 
 
 namespace AlreRo.Application.Actions

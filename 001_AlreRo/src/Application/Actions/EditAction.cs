@@ -13,6 +13,7 @@ using AlreRo.Common.Interactive.Sensors;
 using AlreRo.Common.Interactive.MobileCamera;
 using AlreRo.Common.Interactive.WellDeckXYZView;
 using AlreRo.Common.Interactive.Vslhmi;
+using AlreRo.Common.Fundamental.Foundation;
 namespace AlreRo.Application.Actions
 {
 	/// <summary>Base action that deals with watching for selection changes</summary>

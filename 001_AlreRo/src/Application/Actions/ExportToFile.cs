@@ -10,6 +10,7 @@ namespace AlreRo.Application.Actions
 	using AlreRo.Common.Interactive.Mapping;
 	using AlreRo.Common.Modeling.Mapping.Chart;
 	using AlreRo.Common.Modeling.Managers;
+	using AlreRo.Common.Fundamental.Foundation;
 
 	/// <summary>
 	/// Exports the given objects, or the current selection, to a file through the export bin.

@@ -13,6 +13,7 @@ namespace AlreRo.Application.Actions
 	using AlreRo.Common.Interactive.Mapping;
 	using AlreRo.Common.Modeling.Orienteering;
 	using AlreRo.Common.Modeling.Managers;
+	using AlreRo.Common.Fundamental.Foundation;
 
 	/// <summary>
 	/// Sends objects to the GPS unit. Parameters take priority over the view's current selection.

@@ -5,6 +5,7 @@ using AlreRo.Common.Fundamental.Foundation;
 using System.Windows.Forms;
 using AlreRo.AlreRoWpfControls.DataSets;
 using System.IO;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions
 {

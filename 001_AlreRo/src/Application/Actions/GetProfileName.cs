@@ -3,6 +3,8 @@ using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Application.Profiles;
 using AlreRo.AlreRoWpfControls.WPFControls;
+using AlreRo.Common.Fundamental.Foundation;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions
 {

@@ -3,6 +3,7 @@ using System.Collections;
 using AlreRo.Application.Layouts;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
+using AlreRo.Common.Fundamental.Foundation;
 namespace AlreRo.Application.Actions
 {
 	[ActionBinder("Action.GetVisibleLayouts")]

@@ -8,6 +8,7 @@ namespace AlreRo.Application.Actions
     using AlreRo.Common.Interactive.GPS;
     using AlreRo.Common.Interactive.Navigation;
     using AlreRo.Common.Modeling.Orienteering;
+    using AlreRo.Common.Fundamental.Foundation;
     using Action = AlreRo.Common.Fundamental.Actions.Action;
     using Track = AlreRo.Common.Modeling.Orienteering.Trajectory;
 

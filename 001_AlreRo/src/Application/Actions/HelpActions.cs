@@ -263,10 +263,10 @@ namespace AlreRo.Application.Actions
         public override bool Execute(object sender, ActionEventArgs e)
         {
             AlreRo.Common.Interactive.Managers.RemovableStorage.RemovableStorageManager removableMngr =
-                System.ComponentToolbox.GetComponent("RemovableStorageManager") as
+                ComponentToolbox.GetComponent("RemovableStorageManager") as
                     AlreRo.Common.Interactive.Managers.RemovableStorage.RemovableStorageManager;
 
-            AlreRo.Common.Interactive.Boat.RecordingOptions recOptions = System.ComponentToolbox.GetComponent("BoatRecordingOptions") as AlreRo.Common.Interactive.Boat.RecordingOptions;
+            AlreRo.Common.Interactive.Boat.RecordingOptions recOptions = ComponentToolbox.GetComponent("BoatRecordingOptions") as AlreRo.Common.Interactive.Boat.RecordingOptions;
             if (recOptions != null)
             {
                 if (null != removableMngr && recOptions.RecordOnlyOnRemovable)

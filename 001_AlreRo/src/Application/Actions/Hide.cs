@@ -8,6 +8,7 @@ namespace AlreRo.Application.Actions
 	using AlreRo.Common.Modeling.Managers;
 	using AlreRo.Common.Modeling.Mapping.View;
 	using AlreRo.Common.Fundamental.Utility;
+	using AlreRo.Common.Fundamental.Foundation;
 
 	/// <summary>
 	/// Hide command. Uses the same enable rule as delete: something selected and at least one

@@ -6,6 +6,7 @@ using AlreRo.Common.Interactive.Importer;
 using AlreRo.Common.Interactive.Layouts;
 using AlreRo.AlreRoWpfControls.WPFControls.QuickStart;
 using AlreRo.ChartUpdaterLibrary.Controls;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions
 {

@@ -5,6 +5,8 @@ using AlreRo.Common.Interactive.Importer;
 using AlreRo.Application.Layouts;
 using System.IO;
 using AlreRo.Components.QuickStart.Wizards.ChartImporter;
+using AlreRo.Common.Fundamental.Foundation;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions
 {

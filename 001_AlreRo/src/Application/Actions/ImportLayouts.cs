@@ -6,6 +6,7 @@ using System.Windows.Forms;
 
 using AlreRo.AlreRoWpfControls.WPFControls;
 using System.Windows;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 
 namespace AlreRo.Application.Actions

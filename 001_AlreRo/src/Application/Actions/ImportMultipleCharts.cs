@@ -8,6 +8,7 @@ using System.Collections;
 using AlreRo.Components.QuickStart.Wizards.ChartImporter;
 using AlreRo.ChartUpdaterLibrary.Classes;
 using AlreRo.ChartUpdaterLibrary.Controls;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions
 {

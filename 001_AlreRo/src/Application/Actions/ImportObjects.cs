@@ -8,6 +8,7 @@ using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Interactive.Managers.RemovableStorage;
 using AlreRo.Common.Interactive.Boat;
 using AlreRo.AlreRoWpfControls.WPFControls.QuickStart;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions
 {

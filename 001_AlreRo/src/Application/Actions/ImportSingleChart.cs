@@ -5,6 +5,7 @@ using AlreRo.Common.Interactive.Importer;
 using AlreRo.Application.Layouts;
 using AlreRo.Common.Fundamental.Foundation;
 using System.IO;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions
 {

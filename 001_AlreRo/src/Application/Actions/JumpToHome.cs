@@ -30,7 +30,7 @@ namespace AlreRo.Application.Actions
 	{
 		public JumpToHome() : base("Action.JumpToHome")
 		{
-			((MarkerManager)MDIForm.ComponentToolbox.GetComponent("MarkerManager")).HomeChanged += new EventHandler(Marker_HomeChanged);
+			((MarkerManager)ComponentToolbox.GetComponent("MarkerManager")).HomeChanged += new EventHandler(Marker_HomeChanged);
 		}
 
 		/// <summary>
@@ -38,7 +38,7 @@ namespace AlreRo.Application.Actions
 		/// </summary>
 		~JumpToHome()
 		{
-			((MarkerManager)MDIForm.ComponentToolbox.GetComponent("MarkerManager")).HomeChanged -= new EventHandler(Marker_HomeChanged);
+			((MarkerManager)ComponentToolbox.GetComponent("MarkerManager")).HomeChanged -= new EventHandler(Marker_HomeChanged);
 		}
 
 		void Marker_HomeChanged(object sender, EventArgs e)
@@ -48,7 +48,7 @@ namespace AlreRo.Application.Actions
 
 		public override bool Execute(object sender, ActionEventArgs e)
 		{
-			((ViewManager)MDIForm.ComponentToolbox.GetComponent("ViewManager")).GoToHome(ActionHelpers.FocusedView);
+			((ViewManager)ComponentToolbox.GetComponent("ViewManager")).GoToHome(ActionHelpers.FocusedView);
 			return true;
 		}
 
@@ -67,7 +67,7 @@ namespace AlreRo.Application.Actions
 				// Needs both a georeferenced view and a home marker set; without either there is
 				// no place to jump to.
 				return ActionHelpers.FocusedView.ViewState.IsGeoReferenced &&
-					   ((MarkerManager)MDIForm.ComponentToolbox.GetComponent("MarkerManager")).Home != null;
+					   ((MarkerManager)ComponentToolbox.GetComponent("MarkerManager")).Home != null;
 			}
 		}
 	}

@@ -1,4 +1,5 @@
 using AlreRo.Common.Interactive.Objects;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application.Actions
 {
@@ -9,7 +10,7 @@ namespace AlreRo.Application.Actions
     public class LineAnnotationCreate : ManagerAction
     {
         public LineAnnotationCreate()
-            : base( "Action.LineAnnotation.Create", System.ComponentToolbox.GetComponent( "LineAnnotationManager" ) as LineAnnotationManager )
+            : base( "Action.LineAnnotation.Create", ComponentToolbox.GetComponent( "LineAnnotationManager" ) as LineAnnotationManager )
         {
 
         }

@@ -2,6 +2,8 @@ using System;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Application.Profiles;
+using AlreRo.Common.Fundamental.Foundation;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions
 {

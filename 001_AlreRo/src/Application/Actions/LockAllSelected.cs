@@ -4,6 +4,7 @@ namespace AlreRo.Application.Actions
 	using AlreRo.Common.Fundamental.Binders;
 	using AlreRo.Common.Fundamental.Actions;
 	using AlreRo.Common.Interactive.Mapping;
+	using AlreRo.Common.Fundamental.Foundation;
 
 	/// <summary>
 	/// Locks every selected object. Enabled only while a selected object is still unlocked, so it

@@ -7,6 +7,7 @@ using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Interactive.Navigation;
 using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Modeling.Orienteering;
+using AlreRo.Common.Fundamental.Foundation;
 #endregion
 
 namespace AlreRo.Application.Actions
@@ -20,7 +21,7 @@ namespace AlreRo.Application.Actions
     {
         public MarkerCreate()
             :
-                base( "Action.Marker.Create", System.ComponentToolbox.GetComponent( "MarkerManager" ) as MarkerManager )
+                base( "Action.Marker.Create", ComponentToolbox.GetComponent( "MarkerManager" ) as MarkerManager )
         {
 
         }

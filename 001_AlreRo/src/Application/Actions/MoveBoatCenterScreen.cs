@@ -9,6 +9,7 @@ using AlreRo.Common.Interactive.Navigation;
 using AlreRo.Common.Modeling.Mapping;
 using AlreRo.Common.Modeling.Mapping.View;
 using AlreRo.Common.Modeling.Orienteering;
+using AlreRo.Common.Fundamental.Foundation;
 namespace AlreRo.Application.Actions
 {
 	[ActionBinder("Action.MoveBoatCenterScreen")]

@@ -8,6 +8,7 @@ using AlreRo.Common.Interactive.Mapping.View;
 using AlreRo.Common.Interactive.Navigation;
 using AlreRo.Common.Modeling.Mapping.View;
 using AlreRo.Common.Modeling.Orienteering;
+using AlreRo.Common.Fundamental.Foundation;
 namespace AlreRo.Application.Actions
 {
 	[ActionBinder("Action.MoveBoatToCursor")]

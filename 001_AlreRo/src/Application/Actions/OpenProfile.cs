@@ -5,6 +5,7 @@ using AlreRo.Application.Profiles;
 using AlreRo.AlreRoWpfControls.WPFControls;
 using AlreRo.AlreRoWpfControls.DataSets;
 using AlreRo.Common.Fundamental.Foundation;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 
 namespace AlreRo.Application.Actions

@@ -1,6 +1,7 @@
 using System;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions
 {

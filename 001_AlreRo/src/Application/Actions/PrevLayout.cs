@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using AlreRo.Application.Layouts;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
+using AlreRo.Common.Fundamental.Foundation;
 namespace AlreRo.Application.Actions
 {
 	[ActionBinder("Action.PrevLayout")]

@@ -7,6 +7,7 @@ using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Modeling.Mapping.View;
 using AlreRo.Widgets;
 using AlreRo.WeatherAddOn;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application.Actions
 {
@@ -51,12 +52,12 @@ namespace AlreRo.Application.Actions
             
             (ZoomBoxManager.Instance as AlreRo.Common.Interactive.Managers.ProjectedShapeManager).EndCreate();
 
-            (System.ComponentToolbox.GetComponent( "ZoneManager" ) as AlreRo.Common.Interactive.Managers.ProjectedShapeManager).EndCreate();
-            (System.ComponentToolbox.GetComponent( "MarkerManager" ) as AlreRo.Common.Interactive.Managers.ProjectedShapeManager).EndCreate();
-            (System.ComponentToolbox.GetComponent( "RouteManager" ) as AlreRo.Common.Interactive.Managers.ProjectedShapeManager).EndCreate();
-            (System.ComponentToolbox.GetComponent( "CircleAnnotationManager" ) as AlreRo.Common.Interactive.Managers.ProjectedShapeManager).EndCreate();
-            (System.ComponentToolbox.GetComponent( "TextAnnotationManager" ) as AlreRo.Common.Interactive.Managers.ProjectedShapeManager).EndCreate();
-            (System.ComponentToolbox.GetComponent( "LineAnnotationManager" ) as AlreRo.Common.Interactive.Managers.ProjectedShapeManager).EndCreate();
+            (ComponentToolbox.GetComponent( "ZoneManager" ) as AlreRo.Common.Interactive.Managers.ProjectedShapeManager).EndCreate();
+            (ComponentToolbox.GetComponent( "MarkerManager" ) as AlreRo.Common.Interactive.Managers.ProjectedShapeManager).EndCreate();
+            (ComponentToolbox.GetComponent( "RouteManager" ) as AlreRo.Common.Interactive.Managers.ProjectedShapeManager).EndCreate();
+            (ComponentToolbox.GetComponent( "CircleAnnotationManager" ) as AlreRo.Common.Interactive.Managers.ProjectedShapeManager).EndCreate();
+            (ComponentToolbox.GetComponent( "TextAnnotationManager" ) as AlreRo.Common.Interactive.Managers.ProjectedShapeManager).EndCreate();
+            (ComponentToolbox.GetComponent( "LineAnnotationManager" ) as AlreRo.Common.Interactive.Managers.ProjectedShapeManager).EndCreate();
 
             (WeatherDownloadManager.Instance as AlreRo.Common.Interactive.Managers.ProjectedShapeManager).EndCreate();
 

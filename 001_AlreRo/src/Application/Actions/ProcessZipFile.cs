@@ -3,6 +3,8 @@ using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Interactive.Importer;
 using AlreRo.Application.Layouts;
+using AlreRo.Common.Fundamental.Foundation;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions
 {

@@ -5,6 +5,7 @@ namespace AlreRo.Application.Actions
 	using AlreRo.Common.Fundamental.Binders;
 	using AlreRo.Common.Interactive.GPS;
 	using AlreRo.Common.Modeling.Orienteering;
+	using AlreRo.Common.Fundamental.Foundation;
 
 	/// <summary>
 	/// Requests data from the GPS unit. Parameters, when given, are the types to request.

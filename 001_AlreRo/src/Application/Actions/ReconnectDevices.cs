@@ -10,6 +10,7 @@ using AlreRo.Common.Interactive.CPA.AIS;
 using AlreRo.Common.Interactive.GyroManager;
 using AlreRo.Common.Utility.SerialComm;
 using AlreRo.Application.Layouts;
+using AlreRo.Common.Fundamental.Foundation;
 using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions

@@ -4,6 +4,7 @@ using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Interactive.Actions;
 using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Interactive.Objects;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application.Actions
 {
@@ -14,7 +15,7 @@ namespace AlreRo.Application.Actions
     public class RouteCreate : ManagerAction
     {
         public RouteCreate()
-            : base( "Action.Route.Create", System.ComponentToolbox.GetComponent( "RouteManager" ) as RouteManager )
+            : base( "Action.Route.Create", ComponentToolbox.GetComponent( "RouteManager" ) as RouteManager )
         {
 
         }

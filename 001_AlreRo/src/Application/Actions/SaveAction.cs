@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
+using AlreRo.Common.Fundamental.Foundation;
 namespace AlreRo.Application.Actions
 {
 	[ActionBinder("Action.Keys.Save")]

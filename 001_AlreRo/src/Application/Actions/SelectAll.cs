@@ -8,6 +8,7 @@ namespace AlreRo.Application.Actions
 	using AlreRo.Common.Modeling.Managers;
 	using AlreRo.Common.Modeling.Mapping.View;
 	using System.Windows.Forms;
+	using AlreRo.Common.Fundamental.Foundation;
 
 	/// <summary>
 	/// Select all in the focused view, bound to Ctrl+A.

@@ -5,6 +5,7 @@ namespace AlreRo.Application.Actions
 	using AlreRo.Common.Fundamental.Actions;
 	using AlreRo.Common.Interactive.Mapping;
 	using System.Windows.Forms;
+	using AlreRo.Common.Fundamental.Foundation;
 
 	/// <summary>
 	/// Clears the selection, bound to Escape. Always returns true, whatever DeselectAll reports.

@@ -5,6 +5,8 @@ using AlreRo.AlreRoWpfControls.WPFControls;
 using System.Windows.Forms.Integration;
 using System.Windows.Interop;
 using System.Windows.Forms;
+using AlreRo.Common.Fundamental.Foundation;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions
 {

@@ -12,6 +12,8 @@ using AlreRo.Application.Layouts;
 using AlreRo.AlreRoWpfControls.WPFControlWrappers;
 using AlreRo.AlreRoWpfControls.UtilityClasses;
 using AlreRo.Application.Objects;
+using AlreRo.Common.Fundamental.Foundation;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions
 {

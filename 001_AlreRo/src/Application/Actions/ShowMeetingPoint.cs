@@ -8,6 +8,7 @@ using AlreRo.Common.Modeling.Mapping.View;
 using AlreRo.Common.Interactive.Mapping;
 using AlreRo.Common.Modeling.Orienteering;
 using AlreRo.Common.Modeling.Orienteering.Alarms;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application.Actions
 {

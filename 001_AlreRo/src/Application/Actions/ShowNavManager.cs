@@ -27,8 +27,8 @@ namespace AlreRo.Application.Actions
         /// </summary>
         public override bool Execute(object sender, ActionEventArgs e)
         {
-            RemovableStorageManager removableManager = System.ComponentToolbox.GetComponent("RemovableStorageManager") as RemovableStorageManager;
-            RecordingOptions boatRecordingOptions = System.ComponentToolbox.GetComponent("BoatRecordingOptions") as RecordingOptions;
+            RemovableStorageManager removableManager = ComponentToolbox.GetComponent("RemovableStorageManager") as RemovableStorageManager;
+            RecordingOptions boatRecordingOptions = ComponentToolbox.GetComponent("BoatRecordingOptions") as RecordingOptions;
             // If either component is not registered, the device check is skipped and the manager
             // still opens.
             if (boatRecordingOptions != null && removableManager != null)

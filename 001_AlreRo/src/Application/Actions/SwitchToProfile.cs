@@ -5,6 +5,7 @@ using AlreRo.Application.Profiles;
 using System.IO;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Application.Layouts;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions
 {

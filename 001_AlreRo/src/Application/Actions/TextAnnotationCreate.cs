@@ -1,4 +1,5 @@
 using AlreRo.Common.Interactive.Objects;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application.Actions
 {
@@ -9,7 +10,7 @@ namespace AlreRo.Application.Actions
     public class TextAnnotationCreate : ManagerAction
     {
         public TextAnnotationCreate()
-            : base( "Action.TextAnnotation.Create", System.ComponentToolbox.GetComponent( "TextAnnotationManager" ) as TextAnnotationManager )
+            : base( "Action.TextAnnotation.Create", ComponentToolbox.GetComponent( "TextAnnotationManager" ) as TextAnnotationManager )
         {
 
         }

@@ -9,6 +9,7 @@ using AlreRo.Common.Modeling.Mapping;
 using AlreRo.Common.Modeling.Orienteering;
 using AlreRo.Common.Modeling.Tracks;
 using AlreRo.Common.Fundamental.Utility.Units;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 
 namespace AlreRo.Application.Actions

@@ -11,6 +11,7 @@ using AlreRo.Application.ModuleProxies;
 using AlreRo.Application.Layouts;
 using AlreRo.ChartUpdaterLibrary.Classes;
 using AlreRo.AlreRoWpfControls.WPFControls;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 
 namespace AlreRo.Application.Actions

@@ -7,6 +7,7 @@ namespace AlreRo.Application.Actions
 	using AlreRo.Common.Interactive.Mapping;
 	using AlreRo.Common.Modeling.Orienteering;
 	using AlreRo.Common.Interactive.Managers;
+	using AlreRo.Common.Fundamental.Foundation;
 
 	/// <summary>
 	/// Unlocks the selection. Enabled when at least one selected object is locked, unless every

@@ -4,6 +4,8 @@ using AlreRo.Common.Fundamental.Binders;
 using AlreRo.AlreRoWpfControls.WPFControls;
 using AlreRo.Application.Profiles;
 using AlreRo.AlreRoWpfControls.DataSets;
+using AlreRo.Common.Fundamental.Foundation;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 
 namespace AlreRo.Application.Actions

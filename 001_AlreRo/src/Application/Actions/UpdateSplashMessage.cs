@@ -4,6 +4,8 @@ using System.Windows.Forms;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.AlreRoWpfControls.WPFControls;
+using AlreRo.Common.Fundamental.Foundation;
+using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions
 {

@@ -15,6 +15,7 @@ namespace AlreRo.Application.Actions
 	using AlreRo.Common.Modeling.Mapping.View;
 	using AlreRo.Application.Layouts;
 	using System.Windows.Forms;
+	using AlreRo.Common.Fundamental.Foundation;
 
 	/// <summary>
 	/// ViewAction is an abstract class for viewable managers to inherit from

@@ -12,6 +12,7 @@ using AlreRo.Common.Interactive.CPA.AIS;
 using AlreRo.Common.Interactive.Boat;
 using AlreRo.Common.Fundamental.Components.TabControl;
 using AlreRo.AlreRoWpfControls.UtilityClasses;
+using AlreRo.Common.Fundamental.Foundation;
 using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions

@@ -4,6 +4,7 @@ using GlacialComponents.Controls.GlacialListView;
 using AlreRo.Common.Fundamental.Utility.Units;
 using GlacialComponents.Controls.GLVCommon;
 using System.Collections;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application.Actions
 {
@@ -161,7 +162,7 @@ namespace AlreRo.Application.Actions
             // The chart view is reached through the shared "ViewManager" component, so the jump
             // affects whichever view that component drives.
             AlreRo.Common.Modeling.Orienteering.Coordinate s = new AlreRo.Common.Modeling.Orienteering.Coordinate((Latitude)new Latitude.Degree (d1),  (Longitude)new Longitude.Degree(d2));
-            (System.ComponentToolbox.GetComponent("ViewManager") as AlreRo.Common.Interactive.Mapping.ViewManager).JumpToLocation(s);
+            (ComponentToolbox.GetComponent("ViewManager") as AlreRo.Common.Interactive.Mapping.ViewManager).JumpToLocation(s);
         }
     }
 }

@@ -4,6 +4,7 @@ using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Interactive.Actions;
 using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Interactive.Objects;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application.Actions
 {
@@ -14,7 +15,7 @@ namespace AlreRo.Application.Actions
     public class ZoneCreate : ManagerAction
     {
         public ZoneCreate()
-            : base( "Action.Zone.Create", System.ComponentToolbox.GetComponent( "ZoneManager" ) as ZoneManager )
+            : base( "Action.Zone.Create", ComponentToolbox.GetComponent( "ZoneManager" ) as ZoneManager )
         {
 
         }

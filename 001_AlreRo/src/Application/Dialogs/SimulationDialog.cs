@@ -15,6 +15,7 @@ using AlreRo.Common.Interactive.Mapping.View;
 using AlreRo.Common.Interactive.Navigation;
 using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Interactive.Options;
+using AlreRo.Common.Fundamental.Foundation;
 
 
 namespace AlreRo.Application.Dialogs

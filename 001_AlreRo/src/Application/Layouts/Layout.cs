@@ -17,6 +17,7 @@ using AlreRo.Common.Interactive.EditorService;
 using AlreRo.Common.Interactive.Mapping;
 using Xenocode.Client.Attributes;
 using Xenocode.Client.Attributes.AssemblyControl;
+using AlreRo.Common.Fundamental.Foundation;
 
 using Button = System.Windows.Forms.Button;
 using ListBox = Glacial.Window.Forms.ListView;

@@ -210,7 +210,7 @@ namespace AlreRo.Application.Layouts
             {
                 if (mLayout != null)
                 {
-                    ProfileManager pm = (ProfileManager)(System.ComponentToolbox.GetComponent("ProfileManager") as ProfileManager);
+                    ProfileManager pm = (ProfileManager)(ComponentToolbox.GetComponent("ProfileManager") as ProfileManager);
                     string tmpLayout = Path.GetFileNameWithoutExtension(mLayout.Name);
                     string saveFile = GetSaveFileName(tmpLayout);
                     LayoutParser.Write(saveFile, mLayout);
@@ -237,7 +237,7 @@ namespace AlreRo.Application.Layouts
             // Only the bare name is used, so both a full path and a plain name give the same
             // result. "C:\x\Chart.nsl" and "Chart" both become "Chart.nsl".
             string tmpLayout = Path.GetFileNameWithoutExtension(layoutName);
-            ProfileManager pm = (ProfileManager)(System.ComponentToolbox.GetComponent("ProfileManager") as ProfileManager);
+            ProfileManager pm = (ProfileManager)(ComponentToolbox.GetComponent("ProfileManager") as ProfileManager);
             string saveFile;
             if (pm == null || pm.Name == null || pm.Name.Equals(String.Empty))
             {
@@ -902,7 +902,7 @@ namespace AlreRo.Application.Layouts
             // reports, as an invalid name.
             try
             {
-                pm = (ProfileManager)(System.ComponentToolbox.GetComponent("ProfileManager") as ProfileManager);
+                pm = (ProfileManager)(ComponentToolbox.GetComponent("ProfileManager") as ProfileManager);
                 profilesFolder = ProductInfo.LayoutsPath;
                 if (pm != null)
                 {
@@ -967,7 +967,7 @@ namespace AlreRo.Application.Layouts
         {
             if (mLayout != null)
             {
-                ProfileManager pm = (ProfileManager)(System.ComponentToolbox.GetComponent("ProfileManager") as ProfileManager);
+                ProfileManager pm = (ProfileManager)(ComponentToolbox.GetComponent("ProfileManager") as ProfileManager);
                 string profName = String.Empty;
                 if (pm != null)
                     profName = pm.Name;
@@ -977,7 +977,7 @@ namespace AlreRo.Application.Layouts
                 }
                 ));
 
-                AISManager aisMan = (AISManager)(System.ComponentToolbox.GetComponent("AISManager"));
+                AISManager aisMan = (AISManager)(ComponentToolbox.GetComponent("AISManager"));
                 if (aisMan != null)
                 {
                     if (aisMan.OwnShipInfo.Name != null)
@@ -1108,7 +1108,7 @@ namespace AlreRo.Application.Layouts
             ProgramColors progColors;
             try
             {
-                progColors = (ProgramColors)(System.ComponentToolbox.GetComponent("ProgramColors") as ProgramColors);
+                progColors = (ProgramColors)(ComponentToolbox.GetComponent("ProgramColors") as ProgramColors);
                 // Program colours are optional here. Any failure keeps the form's current back
                 // colour.
                 this.Form.BackColor = progColors.BackColor;
@@ -1186,7 +1186,7 @@ namespace AlreRo.Application.Layouts
                     // the scan stops at the first match. This code never turns it back on.
                     if (x.Contains("item=\"AlarmList\""))
                     {
-                        AlarmManager am = (AlarmManager)(System.ComponentToolbox.GetComponent("AlarmManager"));
+                        AlarmManager am = (AlarmManager)(ComponentToolbox.GetComponent("AlarmManager"));
                         am.AllowAlarmDialogPopUpToggle = false;
                         break;
                     }
@@ -1247,7 +1247,7 @@ namespace AlreRo.Application.Layouts
 
         private void Instance_ColorModeChanged(object sender, EventArgs e)
         {
-            ProgramColors pc = (ProgramColors)(System.ComponentToolbox.GetComponent("ProgramColors") as ProgramColors);
+            ProgramColors pc = (ProgramColors)(ComponentToolbox.GetComponent("ProgramColors") as ProgramColors);
             if (pc != null && mToolbarPanel != null)
             {
                 return;
@@ -1376,7 +1376,7 @@ namespace AlreRo.Application.Layouts
         {
             if (!mIsDirty)
             {
-                ProfileManager pm = (ProfileManager)(System.ComponentToolbox.GetComponent("ProfileManager") as ProfileManager);
+                ProfileManager pm = (ProfileManager)(ComponentToolbox.GetComponent("ProfileManager") as ProfileManager);
                 string profName = String.Empty;
                 if (pm != null)
                     profName = pm.Name;
@@ -1498,7 +1498,7 @@ namespace AlreRo.Application.Layouts
                     // settings review stops the close, so the program is not left in shutdown
                     // mode.
                     ApplicationManager.ShuttingDown = true;
-                    RealTimeInfoManager rtim = (RealTimeInfoManager)System.ComponentToolbox.GetComponent("RealTimeInfoManager");
+                    RealTimeInfoManager rtim = (RealTimeInfoManager)ComponentToolbox.GetComponent("RealTimeInfoManager");
                     if (rtim != null)
                         rtim.CloseAll();
 

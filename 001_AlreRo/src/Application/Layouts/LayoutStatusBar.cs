@@ -20,6 +20,7 @@ using AlreRo.Common.Interactive.Boat;
 using AlreRo.Common.Utility;
 using AlreRo.Common.Interactive;
 using AlreRo.Common.Interactive.NavManager.NavLog;
+using AlreRo.Common.Fundamental.Foundation;
 
 
 namespace AlreRo.Application.Layouts

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using AlreRo.AlreRoWpfControls.WPFControls;
 using AlreRo.Common.Modeling.Graphics;
 using AlreRo.Common.Components.Widgets;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application.Layouts
 {

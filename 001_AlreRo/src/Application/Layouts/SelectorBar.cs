@@ -93,7 +93,7 @@ namespace AlreRo.Application.Layouts
 			}
 			catch( Exception e )
 			{
-				AlreRo.Common.Fundamental.Errors.ErrorLog.Add( e, "Error disposing cell SelectorBar" );
+				AlreRo.Common.Fundamental.Foundation.ErrorLog.Add( e, "Error disposing cell SelectorBar" );
 			}
 			base.Dispose( disposing );
 		}

@@ -6,6 +6,7 @@ using System.Data;
 using System.Linq;
 using AlreRo.AlreRoWpfControls.DataSets;
 using AlreRo.AlreRoWpfControls.WPFControls;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application.Profiles
 {

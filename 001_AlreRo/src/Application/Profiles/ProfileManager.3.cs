@@ -25,6 +25,7 @@ using AlreRo.Common.Interactive.Boat;
 using AlreRo.Common.Interactive.Navigation;
 using AlreRo.Common.Fundamental.Utility.Units.Struct;
 using AlreRo.Common.Modeling.Orienteering;
+using AlreRo.Common.Fundamental.Foundation;
 
 
 namespace AlreRo.Application.Profiles

@@ -1,6 +1,6 @@
 using System;
 using System.Xml.Serialization;
-using ErrorLog = AlreRo.Common.Fundamental.Services.ErrorLog;
+using ErrorLog = AlreRo.Common.Fundamental.Foundation.ErrorLog;
 using System.Data;
 using System.Windows.Forms;
 

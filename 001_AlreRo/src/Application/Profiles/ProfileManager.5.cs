@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 
-using Global = System.ComponentToolbox;
+using Global = ComponentToolbox;
 
 using AlreRo.Common;
 using AlreRo.Common.Utility;

@@ -27,6 +27,7 @@ using AlreRo.AlreRoWpfControls;
 using AlreRo.AlreRoWpfControls.DataSets;
 using AlreRo.AlreRoWpfControls.OptionsPages.NAVTEX;
 using AlreRo.Options.OptionsPages;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application.Profiles
 {

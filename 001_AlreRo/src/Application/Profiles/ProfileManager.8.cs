@@ -20,6 +20,7 @@ using AlreRo.AlreRoWpfControls.WPFControls;
 using AlreRo.AlreRoWpfControls.WPFControls.CellWPFs;
 using SystemTime = AlreRo.Common.SystemTime;
 using AlreRo.Common.Interactive.RPD;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application.Profiles
 {

@@ -6,6 +6,7 @@ using AlreRo.Common.Fundamental;
 using AlreRo.Common.Fundamental.Components;
 using AlreRo.Common.Fundamental.Resources;
 using AlreRo.Common.Fundamental.Utility;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Components.Dialogs
 {

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using AlreRo.Common.Fundamental.Resources;
 using AlreRo.Common.Fundamental.Utility;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Components.QuickStart
 {

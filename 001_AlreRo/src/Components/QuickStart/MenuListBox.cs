@@ -4,6 +4,7 @@ using System.Windows.Forms;
 
 using AlreRo.Common.Fundamental.Utility;
 using AlreRo.Common.Fundamental.Resources;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Components.QuickStart
 {

@@ -8,6 +8,7 @@ using AlreRo.Common.Fundamental.Resources;
 using AlreRo.Common.Components.Widgets;
 using AlreRo.Components.QuickStart.Tutorials;
 using System.Drawing.Drawing2D;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Components.QuickStart
 {

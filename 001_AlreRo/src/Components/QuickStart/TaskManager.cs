@@ -4,6 +4,7 @@ using System.Windows;
 
 using AlreRo.Common.Fundamental.Utility;
 using AlreRo.Components.QuickStart.Tutorials;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Components.QuickStart
 {

@@ -11,6 +11,7 @@ using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Modeling.Mapping;
 using AlreRo.Common.Modeling.Orienteering;
 using AlreRo.Components.Widgets.UpDown;
+using AlreRo.Common.Fundamental.Foundation;
 namespace AlreRo.Application.Dialogs.Inputs
 {
 	public class GotoCoordinate : System.Windows.Forms.Form
@@ -219,10 +220,10 @@ namespace AlreRo.Application.Dialogs.Inputs
 			// The marker is always built, but added only when the box is checked; the view moves
 			// either way.
 			if (mPlaceMarker.Checked == true)
-				((MarkerManager)System.ComponentToolbox.GetComponent("MarkerManager")).Add((object)l);
+				((MarkerManager)ComponentToolbox.GetComponent("MarkerManager")).Add((object)l);
 			Close();
 			MapView mv = (MapView)Binder.ExecuteAction("Action.GetFocusedView");
-			((ViewManager)System.ComponentToolbox.GetComponent("ViewManager")).GoToLocation(mv, (ICoordinate)c);
+			((ViewManager)ComponentToolbox.GetComponent("ViewManager")).GoToLocation(mv, (ICoordinate)c);
 			mv.ViewState.Redraw(true);
 		}
 

@@ -1644,7 +1644,7 @@ namespace AlreRo.Application.Dialogs.NavManager
                             }
                             else
                             {
-                                System.ErrorLog.Add("Nav Manager Could not export - " + corridor.Name);
+                                ErrorLog.Add("Nav Manager Could not export - " + corridor.Name);
                             }
                         }
                     }

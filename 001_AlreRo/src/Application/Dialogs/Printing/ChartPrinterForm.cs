@@ -984,29 +984,29 @@ namespace AlreRo.Application.Dialogs.Printing
 			if(ProductInfo.TidesCurrentModuleAssociated)
 			{
 				if (mPrintTides.Checked)
-					al.Add((TideObjectManager)System.ComponentToolbox.GetComponent("TideObjectManager"));
+					al.Add((TideObjectManager)ComponentToolbox.GetComponent("TideObjectManager"));
 				if (mPrintCurrent.Checked)
-					al.Add((CurrentObjectManager)System.ComponentToolbox.GetComponent("CurrentObjectManager"));
+					al.Add((CurrentObjectManager)ComponentToolbox.GetComponent("CurrentObjectManager"));
 			}
 
 
 			if (mPrintPhoto.Checked)
 			{
-				PhotoLocationManager photoManager = System.ComponentToolbox.GetComponent("PhotoLocationManager") as PhotoLocationManager;
+				PhotoLocationManager photoManager = ComponentToolbox.GetComponent("PhotoLocationManager") as PhotoLocationManager;
 				al.Add(photoManager);
 			}
 
 
 			if (mPrintGeoLoc.Checked)
 			{
-				GeoLocationManager geoLocManager = System.ComponentToolbox.GetComponent("GeoLocationManager") as GeoLocationManager;
+				GeoLocationManager geoLocManager = ComponentToolbox.GetComponent("GeoLocationManager") as GeoLocationManager;
 				al.Add(geoLocManager);
 			}
 
 
 			if (mPrintMarinas.Checked)
 			{
-				MarinaLocationManager marinaLocationManager = System.ComponentToolbox.GetComponent("MarinaLocationManager") as MarinaLocationManager;
+				MarinaLocationManager marinaLocationManager = ComponentToolbox.GetComponent("MarinaLocationManager") as MarinaLocationManager;
 				al.Add(marinaLocationManager);
 			}
 			if (mPrintDistance.Checked)
@@ -1020,33 +1020,33 @@ namespace AlreRo.Application.Dialogs.Printing
 			
 			if(mPrintAnnotations.Checked)
 			{
-				TextAnnotationManager textManager = System.ComponentToolbox.GetComponent("TextAnnotationManager") as TextAnnotationManager;
+				TextAnnotationManager textManager = ComponentToolbox.GetComponent("TextAnnotationManager") as TextAnnotationManager;
 				al.Add(textManager);
 
-				LineAnnotationManager lineManager = System.ComponentToolbox.GetComponent("LineAnnotationManager") as LineAnnotationManager;
+				LineAnnotationManager lineManager = ComponentToolbox.GetComponent("LineAnnotationManager") as LineAnnotationManager;
 				al.Add(lineManager);
-				CircleAnnotationManager cirManager = System.ComponentToolbox.GetComponent("CircleAnnotationManager") as CircleAnnotationManager;
+				CircleAnnotationManager cirManager = ComponentToolbox.GetComponent("CircleAnnotationManager") as CircleAnnotationManager;
 				al.Add(cirManager);
 
 			}
 			if (mPrintTraj.Checked)
-				al.Add((TrackManager)System.ComponentToolbox.GetComponent("TrackManager"));
+				al.Add((TrackManager)ComponentToolbox.GetComponent("TrackManager"));
 
             if (mPrintZone.Checked)
             { 
-                al.Add((ZoneManager)System.ComponentToolbox.GetComponent("ZoneManager"));
+                al.Add((ZoneManager)ComponentToolbox.GetComponent("ZoneManager"));
             }
 			if (mPrintRoute.Checked)
 			{
-				al.Add((RouteManager)System.ComponentToolbox.GetComponent("RouteManager"));
+				al.Add((RouteManager)ComponentToolbox.GetComponent("RouteManager"));
 			}
 			if (mPrintMarker.Checked)
 			{
-				al.Add((MarkerManager)System.ComponentToolbox.GetComponent("MarkerManager"));
+				al.Add((MarkerManager)ComponentToolbox.GetComponent("MarkerManager"));
 			}
 			if (mPrintVessel.Checked)
 			{
-				AlreRo.Common.Interactive.Navigation.NavigationControllerManager navControlMgr = System.ComponentToolbox.GetComponent("NavigationControllerManager") as AlreRo.Common.Interactive.Navigation.NavigationControllerManager;
+				AlreRo.Common.Interactive.Navigation.NavigationControllerManager navControlMgr = ComponentToolbox.GetComponent("NavigationControllerManager") as AlreRo.Common.Interactive.Navigation.NavigationControllerManager;
 				if (navControlMgr != null)
 				{
 					al.Add(navControlMgr);
@@ -1073,7 +1073,7 @@ namespace AlreRo.Application.Dialogs.Printing
 				if(mFirstPage)
 				{                                                   
 					mFirstPage = false;
-					mPrintTime = ((TimeManager) System.ComponentToolbox.GetComponent("TimeManager")).LocalCurrentTime;
+					mPrintTime = ((TimeManager) ComponentToolbox.GetComponent("TimeManager")).LocalCurrentTime;
 
 					Size mapSize = mChartPreviewState.Size;
 					if (mCurrentMap.Checked && mSingleChart != null)
@@ -1212,7 +1212,7 @@ namespace AlreRo.Application.Dialogs.Printing
 					// Only the Y value of this point is used: half of the bottom margin
 					// coordinate.
 					Point bLogoLoc = new Point(e.MarginBounds.Left / 2, e.MarginBounds.Bottom / 2);
-					ResourceManager rm = (ResourceManager) System.ComponentToolbox.GetComponent("ResourceManager");
+					ResourceManager rm = (ResourceManager) ComponentToolbox.GetComponent("ResourceManager");
 					string bLogo = "logos.product_printing_text_blank.jpg";
 					Image beldeViaLogo = rm.LoadBitmap(bLogo);
 					if(beldeViaLogo != null)
@@ -1583,7 +1583,7 @@ namespace AlreRo.Application.Dialogs.Printing
 			}
 			catch(Exception x)
 			{
-				System.ErrorLog.Add(x, "ChartPrinterForm.mPreviewPanel_Paint");
+				ErrorLog.Add(x, "ChartPrinterForm.mPreviewPanel_Paint");
 				MessageBox.Show("Argus experienced an error in drawing to the preview pane. This, however, should not affect Printing or Print Preview", "Error Drawing Preview");
 				mPreviewPanel.Hide();
 			}
@@ -1764,7 +1764,7 @@ namespace AlreRo.Application.Dialogs.Printing
 				if(mFirstPage)
 				{
 					mFirstPage   = false;
-					mPrintTime   = ((TimeManager) System.ComponentToolbox.GetComponent("TimeManager")).LocalCurrentTime;
+					mPrintTime   = ((TimeManager) ComponentToolbox.GetComponent("TimeManager")).LocalCurrentTime;
 					Size mapSize = mChartPreviewState.Size;
 
 					if (mCurrentMap.Checked && mSingleChart != null)

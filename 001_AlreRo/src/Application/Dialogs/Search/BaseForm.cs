@@ -9,6 +9,7 @@ using AlreRo.Common.Modeling.Orienteering;
 using GlacialComponents.Controls.GlacialListView;
 using AlreRo.Common.Interactive.Mapping.ListViewColumn;
 using AlreRo.Application.Actions;
+using AlreRo.Common.Fundamental.Foundation;
 
 
 namespace AlreRo.Application.Dialogs.Search
@@ -31,7 +32,7 @@ namespace AlreRo.Application.Dialogs.Search
         /// </summary>
         private void BaseForm_Closed(object sender, EventArgs e)
         {
-            (System.ComponentToolbox.GetComponent("ViewManager") as ViewManager).
+            (ComponentToolbox.GetComponent("ViewManager") as ViewManager).
                 VectorChartManager.StarLocation = null;
         }
     }

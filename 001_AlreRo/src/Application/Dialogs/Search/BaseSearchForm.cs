@@ -12,6 +12,7 @@ using AlreRo.Application.Dialogs.Search.SearchControls;
 using AlreRo.Common.Modeling.Orienteering;
 using AlreRo.Common.Modeling.Mapping.View;
 using AlreRo.Application.Actions;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application.Dialogs.Search
 {

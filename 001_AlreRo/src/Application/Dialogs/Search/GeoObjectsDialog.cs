@@ -19,6 +19,7 @@ using AlreRo.Common.Modeling.Orienteering;
 using AlreRo.Common.Modeling.Orienteering.Locations;
 using AlreRo.Components.AutoDisplay.Properties;
 using AlreRo.Components.QuickStart;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application.Dialogs.Search
 {

@@ -19,6 +19,7 @@ using AlreRo.Application.Layouts.Controls;
 using AlreRo.Application.Layouts.Events;
 using AlreRo.Application.Layouts.Elements;
 using AlreRo.Application.Layouts.Items;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application.Layouts.Cells {
 	public class Cell : CellBase {

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using AlreRo.Common.Fundamental.Utility;
 using AlreRo.Components.Widgets;
 using AlreRo.Application.Layouts.Panels;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application.Layouts.Cells
 {
@@ -527,7 +528,7 @@ namespace AlreRo.Application.Layouts.Cells
 				// Splitter scale follows screen DPI against 96. For example, 120 DPI gives 1.25,
 				// and tablet mode triples it to 3.75.
 				double scale = (double)this.Controls[0].CreateGraphics().DpiX / 96;
-				Option options = System.ComponentToolbox.GetComponent("GeneralOptions") as Option;
+				Option options = ComponentToolbox.GetComponent("GeneralOptions") as Option;
 				if (options != null)
 				{
 					if (options.TabletMode == true)

@@ -9,6 +9,7 @@ using AlreRo.Common.Fundamental;
 using AlreRo.Common.Fundamental.Drawing;
 using AlreRo.Common.Fundamental.Geometry;
 using AlreRo.Common.Fundamental.Resources;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application.Layouts.Panels
 {

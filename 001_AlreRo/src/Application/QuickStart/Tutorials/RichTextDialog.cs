@@ -9,6 +9,7 @@ using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Resources;
 using AlreRo.Components.AutoDisplay.Properties;
 using AlreRo.Components.QuickStart;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application.QuickStart.Tutorials
 {

@@ -12,6 +12,7 @@ namespace AlreRo.Common.Interactive.Dialogs
 	using AlreRo.Common.Interactive.Mapping.View;
 	using AlreRo.Common.Interactive.Objects;
 	using AlreRo.Common.Modeling.Mapping.View;
+	using AlreRo.Common.Fundamental.Foundation;
 
 
 	/// <summary>

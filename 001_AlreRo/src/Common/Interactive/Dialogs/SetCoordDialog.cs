@@ -10,6 +10,7 @@ namespace AlreRo.Common.Interactive.Dialogs
 	using AlreRo.Common.Interactive.Mapping;
 	using AlreRo.Common.Modeling.Mapping.View;
 	using AlreRo.Common.Interactive.Mapping.View;
+	using AlreRo.Common.Fundamental.Foundation;
 
 	/// <summary>
 	/// Dialog that sets one coordinate of a projected shape.

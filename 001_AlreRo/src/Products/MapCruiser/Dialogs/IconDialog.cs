@@ -12,6 +12,7 @@ using AlreRo.Common.Fundamental.Utility;
 using AlreRo.Products.MapCruiser.Dialogs.Components;
 
 using Xenocode.Client.Attributes;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Products.MapCruiser.Dialogs
 {
@@ -166,7 +167,7 @@ namespace AlreRo.Products.MapCruiser.Dialogs
    catch (System.Exception ex)
    {
     // A failure keeps the boxes already added, and sizing and buttons still follow.
-    System.ErrorLog.Add(ex, "IconDialog.InitializedResources");
+    ErrorLog.Add(ex, "IconDialog.InitializedResources");
    }
 
    this.ResumeLayout();
