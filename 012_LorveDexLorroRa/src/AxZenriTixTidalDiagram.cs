@@ -427,18 +427,6 @@ namespace LorveDex.LorroRa
     }
 
 
-    /// <summary>
-    /// This is the event interface the connection point binds to. Its member must keep this exact
-    /// parameter list.
-    /// </summary>
-    public interface _ICMCLTidalDiagramEvents
-    {
-        [ComVisible(false)]
-        void MouseAction(int Year, int Month, int Day, double Hours,
-            double TideHeight);
-    }
-
-
     #region Event classes
 
     /// <summary>
@@ -453,10 +441,12 @@ namespace LorveDex.LorroRa
             this.Year = Year;
             this.Month = Month;
             this.Day = Day;
-            this.Hours = (int)Hours;
-            // Minutes are truncated and seconds are lost. For example, 14.5125 hours gives Hours
-            // 14 and Minutes 30, since 30.75 becomes 30.
-            this.Minutes = (int)((Hours - this.Hours) * 60);
+            // Hours is taken to the nearest second before the split, so 1:01 (1.01666...) gives
+            // Minutes 1, not 0; seconds are then lost. For example, 14.5125 hours gives Hours 14
+            // and Minutes 30.
+            int nSeconds = (int)Math.Round(Hours * 3600);
+            this.Hours = nSeconds / 3600;
+            this.Minutes = nSeconds / 60 % 60;
             this.TideHeight = TideHeight;
         }
         public int Year;

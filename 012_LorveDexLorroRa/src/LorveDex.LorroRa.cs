@@ -249,13 +249,13 @@ namespace LorveDex.LorroRa
         int Tidal_GetTimesOfHighLow([Out] [MarshalAs(UnmanagedType.LPArray)] WaterLevels[] HLWTimes, out int NoHWTimes, out int NoLWTimes);
 
         /// <summary>
-        /// SizeParamIndex 3 names NumberOfSteps, so the marshaller copies back exactly that many
+        /// SizeParamIndex 2 names NumberOfSteps, so the marshaller copies back exactly that many
         /// entries; the array must hold at least that many.
         /// </summary>
         [DispId(16)]
         [PreserveSig]
         [return: MarshalAs(UnmanagedType.Error)]
-        int Tidal_PredictArray([In] double OffsetInHours, [In] double TimeStepInHours, [In] int NumberOfSteps, [Out] [MarshalAs(UnmanagedType.LPArray, SizeParamIndex=3)] WaterLevels[] HLWTimes);
+        int Tidal_PredictArray([In] double OffsetInHours, [In] double TimeStepInHours, [In] int NumberOfSteps, [Out] [MarshalAs(UnmanagedType.LPArray, SizeParamIndex=2)] WaterLevels[] HLWTimes);
     }
 
     public enum MoonPhase

@@ -274,7 +274,7 @@ namespace LorveDex.LorroRa
 
             [Out, MarshalAs(
                 UnmanagedType.LPArray, 
-                SizeParamIndex = 3)] 
+                SizeParamIndex = 2)] 
             StreamProperties[] StreamPropertiesArray);
     }
     

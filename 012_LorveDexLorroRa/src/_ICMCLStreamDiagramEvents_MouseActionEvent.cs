@@ -18,10 +18,12 @@ namespace LorveDex.LorroRa
 			this.Year = Year;
 			this.Month = Month;
 			this.Day = Day;
-			this.Hours = (int)Hours;
-			// Hours arrives as fractional hours; both casts truncate toward zero. Example: 13.75
-			// gives Hours 13 and Minutes 45, and seconds are dropped.
-			this.Minutes = (int)((Hours - this.Hours)*60);
+			// Hours arrives as fractional hours; it is taken to the nearest second before the
+			// split, so 1:01 (1.01666...) gives Minutes 1, not 0. Example: 13.75 gives Hours 13
+			// and Minutes 45, and seconds are dropped.
+			int nSeconds = (int)Math.Round(Hours*3600);
+			this.Hours = nSeconds/3600;
+			this.Minutes = nSeconds/60%60;
 			this.Speed = Speed;
 			this.Direction = Direction;
 			this.IsFlood = IsFlood;

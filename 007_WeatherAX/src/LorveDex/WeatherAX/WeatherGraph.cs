@@ -252,7 +252,7 @@ namespace LorveDex.WeatherAX
 		[return: MarshalAs(UnmanagedType.Error)]
 		int DrawLegend([In
 			] LorveDex.WeatherGeoDatabase.WeatherClassCodes eClassCode, [In
-			] LorveDex.WeatherGeoDatabase.WeatherAttrClassCodes eAttrClassCode, [In] LorveDex.GeoTypes.RECT rectLegend, [In, ComAliasName("stdole.OLE_HANDLE")] IntPtr hDC);
+			] LorveDex.WeatherGeoDatabase.WeatherAttrClassCodes eAttrClassCode, [In] LorveDex.RECT rectLegend, [In, ComAliasName("stdole.OLE_HANDLE")] IntPtr hDC);
 	};
 
 	//---------------------------------------------------------------------------------------------------

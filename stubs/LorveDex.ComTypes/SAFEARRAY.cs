@@ -1,3 +1,5 @@
+// Stand-in for the chart engine's COM types (LorveDex.ComTypes type library), which no package
+// registry serves: only the types and fields the interop parts use.
 using System;
 using System.Runtime.InteropServices;
 
