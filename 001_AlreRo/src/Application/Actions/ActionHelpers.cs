@@ -1,44 +1,20 @@
 using System;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Modeling.Orienteering;
-using AlreRo.Common.Modeling.Data.Chart;
 using AlreRo.Common.Interactive.Mapping.View;
 
 using AlreRo.Common.Interactive.Mapping;
-using AlreRo.Common.Interactive.Environment;
 using System.Windows.Forms;
 
-using AlreRo.Common.Interactive.Environment.Current;
-using AlreRo.Common.Interactive.Environment.Tide;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Interactive.Mapping.View;
-using AlreRo.Common.Interactive.Boat;
-using AlreRo.Common.Modeling.Positioning;
-using AlreRo.Common.Modeling.Data.Settings;
-using AlreRo.Common.Interactive.Objects;
-using AlreRo.Common.Modeling.Environment.Current;
-using AlreRo.Common.Modeling.Mapping.MaxProT;
-using AlreRo.Common.Modeling.Mapping.ZenriTix;
-using AlreRo.Common.Modeling.Environment.Tide;
 using AlreRo.Common.Fundamental.Foundation;
-using AlreRo.Common.Interactive.GPS;
-using AlreRo.Common.Interactive.CPA.AIS;
-using AlreRo.Common.Modeling.CPA;
 using AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Modeling.Mapping;
 using AlreRo.Common.Interactive.Navigation;
 
-using AlreRo.Common.Interactive.Options;
-using AlreRo.Common.Interactive.CPA.AIS.Options;
-using AlreRo.Common.Interactive.CPA.AIS.Options.AutomaticTargetAcquisition;
-using AlreRo.Common.Interactive.Objects.CPAObjects;
-using AlreRo.Common.Interactive.Fix.Management;
-using AlreRo.Common.Interactive.Fix;
-using AlreRo.Common.Interactive.ColorEditing;
-using AlreRo.Common.Interactive.Tripometer;
 using AlreRo.Common.Modeling.Mapping.View;
-using AlreRo.Common.Modeling.Mapping.BSB;
 
 namespace AlreRo.Application.Actions
 {

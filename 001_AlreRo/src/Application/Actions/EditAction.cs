@@ -1,18 +1,6 @@
 using System;
 using AlreRo.Common.Fundamental.Actions;
-using AlreRo.Common.Fundamental.Commands;
-using AlreRo.Common.Interactive.Dockspring;
-using AlreRo.Common.Interactive.ActiveRadar;
-using AlreRo.Common.Interactive.Brm;
 using AlreRo.Common.Interactive.Mapping;
-using AlreRo.Common.Interactive.CartographicObjectControl;
-using AlreRo.Common.Interactive.GLView;
-using AlreRo.Common.Interactive.ModelManager;
-using AlreRo.Common.Interactive.ModelProcessor;
-using AlreRo.Common.Interactive.Sensors;
-using AlreRo.Common.Interactive.MobileCamera;
-using AlreRo.Common.Interactive.WellDeckXYZView;
-using AlreRo.Common.Interactive.Vslhmi;
 using AlreRo.Common.Fundamental.Foundation;
 namespace AlreRo.Application.Actions
 {

@@ -55,12 +55,14 @@ namespace AlreRo.Application.Layouts
 		{
 			mParent = parent;
 			mName   = name;
-			// The controller is dereferenced here before it is stored, so a null controller throws
-			// in the constructor; the Controller setter is the only path by which it can later
-			// become null.
-			mLocked = controller.Manager.IsLocked(name);
-			// GetLayoutElement must return an element for this name, or this line throws.
-			mShowChartBoundaries = controller.Manager.GetLayoutElement(mName).ShowChartBoundaries;
+			// A layout without a controller (the master LayoutManager.GetItems reads new.xml
+			// into) is unlocked and shows no chart boundaries.
+			if (controller != null)
+			{
+				mLocked = controller.Manager.IsLocked(name);
+				// GetLayoutElement must return an element for this name, or this line throws.
+				mShowChartBoundaries = controller.Manager.GetLayoutElement(mName).ShowChartBoundaries;
+			}
 			mController = controller;
 		}
 

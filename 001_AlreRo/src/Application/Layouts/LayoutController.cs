@@ -803,7 +803,7 @@ namespace AlreRo.Application.Layouts
                 String itemLayoutName = "";
                 try
                 {
-                    if (sp.Children.Count > 2)
+                    if (sp.Children.Count > 3)
                         itemLayoutName = ((System.Windows.Controls.Label)sp.Children[3]).Content.ToString();
                 }
                 catch
@@ -944,9 +944,9 @@ namespace AlreRo.Application.Layouts
                 for (int i = 0; i < all.Length; i++)
                 {
                     LayoutController lc = all[i];
-                    if (String.Compare(lc.mLayout.Name, oldName, true) == 0)
+                    if (String.Compare(lc.mLayout.Name, oldFile, true) == 0)
                     {
-                        lc.mLayout.Name = newName;
+                        lc.mLayout.Name = newFile;
                     }
                     lc.UpdateTabs();
                 }
@@ -1071,6 +1071,8 @@ namespace AlreRo.Application.Layouts
         public bool CloneLayout(string originalLayout)
         {
             FileStream file = mManager.GetNewLayoutFile();
+            if (file == null)
+                return false;
             string name = file.Name;
             file.Close();
 

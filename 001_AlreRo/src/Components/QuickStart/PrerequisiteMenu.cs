@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using AlreRo.Common.Fundamental.Resources;
 using AlreRo.Common.Fundamental.Utility;
-using AlreRo.Common.Fundamental.Utility.Settings;
 
 namespace AlreRo.Components.QuickStart
 {

@@ -1,7 +1,6 @@
 using System.Drawing;
 
 using AlreRo.Common.Fundamental.Binders;
-using AlreRo.Common.Fundamental.Utility.Serialization;
 
 namespace AlreRo.Application.Layouts.Items
 {

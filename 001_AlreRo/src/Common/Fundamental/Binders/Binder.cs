@@ -70,14 +70,30 @@ namespace AlreRo.Common.Fundamental.Binders
 			return mBinders[name] as BinderAttribute;
 		}
 
+		/// <summary>
+		/// The text binder of that name, or null; MissingBinderException when the name binds
+		/// another kind of class.
+		/// </summary>
 		public static TextBinderAttribute GetTextBinder(string name)
 		{
-			return GetBinder(name) as TextBinderAttribute;
+			return (TextBinderAttribute)GetBinder(name, typeof(TextBinderAttribute));
 		}
 
+		/// <summary>
+		/// The custom binder of that name, or null; MissingBinderException when the name binds
+		/// another kind of class.
+		/// </summary>
 		public static CustomBinderAttribute GetCustomBinder(string name)
 		{
-			return GetBinder(name) as CustomBinderAttribute;
+			return (CustomBinderAttribute)GetBinder(name, typeof(CustomBinderAttribute));
+		}
+
+		private static BinderAttribute GetBinder(string name, Type kind)
+		{
+			BinderAttribute binder = GetBinder(name);
+			if (binder != null && !kind.IsInstanceOfType(binder))
+				throw new MissingBinderException(name, kind);
+			return binder;
 		}
 
 		/// <summary>

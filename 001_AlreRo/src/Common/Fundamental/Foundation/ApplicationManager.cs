@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using AlreRo.Common.Fundamental.Binders;
+using AlreRo.Common.Fundamental.Utility;
 using Binder = AlreRo.Common.Fundamental.Binders.Binder;
 
 namespace AlreRo.Common.Fundamental.Foundation
@@ -37,6 +38,7 @@ namespace AlreRo.Common.Fundamental.Foundation
 		private static Form[] mForms = new Form[0];
 		private static Form mActiveForm;
 		private static Form mNavManagerForm;
+		private static ProgramState mProgramState;
 		#endregion
 
 		private ApplicationManager()
@@ -67,6 +69,8 @@ namespace AlreRo.Common.Fundamental.Foundation
 				if (mPrimaryDataSource == value)
 					return;
 				mPrimaryDataSource = value;
+				if (mProgramState != null)
+					mProgramState["PrimaryDataSource"] = value;
 				if (PrimaryDataSourceChanged != null)
 					PrimaryDataSourceChanged(value);
 			}
@@ -83,6 +87,8 @@ namespace AlreRo.Common.Fundamental.Foundation
 				if (mSecondaryDataSource == value)
 					return;
 				mSecondaryDataSource = value;
+				if (mProgramState != null)
+					mProgramState["SecondaryDataSource"] = value;
 				if (SecondaryDataSourceChanged != null)
 					SecondaryDataSourceChanged(value);
 			}
@@ -114,6 +120,19 @@ namespace AlreRo.Common.Fundamental.Foundation
 			set { mActiveForm = value; }
 		}
 		#endregion
+
+		/// <summary>
+		/// Restores the views' data sources saved in the program state; later changes are
+		/// written back to it.
+		/// </summary>
+		public static void OnLoad(ProgramState ps)
+		{
+			if (ps.Contains("PrimaryDataSource"))
+				mPrimaryDataSource = (string)ps["PrimaryDataSource"];
+			if (ps.Contains("SecondaryDataSource"))
+				mSecondaryDataSource = (string)ps["SecondaryDataSource"];
+			mProgramState = ps;
+		}
 
 		#region Dialogs
 		/// <summary>

@@ -8,7 +8,6 @@ using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Fundamental.Resources;
-using AlreRo.Common.Fundamental.Preferences;
 
 namespace AlreRo.Components.QuickStart.Tutorials
 {

@@ -8,9 +8,7 @@ using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Fundamental.Resources;
 using AlreRo.Common.Fundamental.Serialization;
-using AlreRo.Common.Fundamental.Preferences;
 using AlreRo.Application.Layouts;
-using AlreRo.Application.Windows;
 using System.Windows.Forms.Integration;
 
 

@@ -22,7 +22,7 @@ namespace AlreRo.Components.QuickStart.Wizards.ChartImporter
 
 			this.AddPage("ImportObjects", new ImportObjectsPage(this.mImporter));
 
-			FinishedPage finishedPage = new FinishedPage();
+			ObjectImporter.FinishedPage finishedPage = new ObjectImporter.FinishedPage();
 			finishedPage.RemoveImportMore();
 			this.AddPage("FinishedPage",finishedPage);
 

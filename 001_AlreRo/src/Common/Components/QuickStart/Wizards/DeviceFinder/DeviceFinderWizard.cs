@@ -2,11 +2,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using AlreRo.Common.Fundamental.Foundation;
-using AlreRo.ApplicationWS;
-using AlreRo.Components.IO.Devices;
-using AlreRo.Components.IO.Devices.GPS.NMEA;
 using AlreRo.Common.Fundamental;
-using AlreRo.Common.Fundamental.Optimization;
 using AlreRo.Components.QuickStart.Wizards;
 using AlreRo.Components.QuickStart.Wizards.Templates;
 

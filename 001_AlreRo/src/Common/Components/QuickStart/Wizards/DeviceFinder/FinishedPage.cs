@@ -3,11 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using AlreRo.ApplicationWS;
 using AlreRo.Common.Fundamental;
-using AlreRo.Common.Fundamental.Optimization;
-using AlreRo.Components.IO;
-using AlreRo.Components.IO.Devices;
 using AlreRo.Components.QuickStart.Wizards.Templates;
 
 

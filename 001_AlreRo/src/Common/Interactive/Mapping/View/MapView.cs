@@ -1,0 +1,182 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using AlreRo.Common.Fundamental.Foundation;
+using AlreRo.Common.Modeling.Mapping.View;
+using AlreRo.Common.Modeling.Orienteering;
+
+namespace AlreRo.Common.Interactive.Mapping.View
+{
+	/// <summary>
+	/// The primary or secondary chart view. Its data source is the program's primary or secondary
+	/// one: on the ZenriTix sources the chart engine draws it (ZenriTixViewState), on the others
+	/// the program's own view state does; a change of source swaps the state, keeping what the view
+	/// shows.
+	/// </summary>
+	public class MapView : UserControl, IMapView
+	{
+		#region Fields
+		public const string ZenriTixDataSource = "ZenriTixMax";
+		public const string ZenriTixMaxProDataSource = "ZenriTixMaxPro";
+
+		private bool mPrimary;
+		private ViewState mViewState;
+		private Point mCursor;
+		private bool mCursorInView;
+		private bool mInMultipleChartMode;
+		#endregion
+
+		public MapView(bool primary)
+		{
+			mPrimary = primary;
+			SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint, true);
+			if (primary)
+				ApplicationManager.PrimaryDataSourceChanged += DataSourceChanged;
+			else
+				ApplicationManager.SecondaryDataSourceChanged += DataSourceChanged;
+			CreateViewState();
+		}
+
+		#region Properties
+		/// <summary>The name of the view's data source.</summary>
+		public string DataSource
+		{
+			get { return mPrimary ? ApplicationManager.PrimaryDataSource : ApplicationManager.SecondaryDataSource; }
+		}
+
+		public bool InZenriTixDataSource
+		{
+			get { return DataSource == ZenriTixDataSource; }
+		}
+
+		public bool InZenriTixMaxProDataSource
+		{
+			get { return DataSource == ZenriTixMaxProDataSource; }
+		}
+
+		public bool InOtherDataSource
+		{
+			get { return !InZenriTixDataSource && !InZenriTixMaxProDataSource; }
+		}
+
+		public IViewState ViewState
+		{
+			get { return mViewState; }
+		}
+
+		/// <summary>True while the view shows every chart at once rather than one chosen chart.</summary>
+		public bool InMultipleChartMode
+		{
+			get { return mInMultipleChartMode; }
+			set { mInMultipleChartMode = value; }
+		}
+
+		/// <summary>The position under the mouse, or null while the mouse is off the view.</summary>
+		public object CursorPosition
+		{
+			get { return mCursorInView ? new Coordinate(mCursor.X, mCursor.Y, mViewState) : null; }
+		}
+		#endregion
+
+		#region Methods
+		public Control ToControl()
+		{
+			return this;
+		}
+
+		/// <summary>Moves the chart by the pixel offset.</summary>
+		public void Pan(int dx, int dy)
+		{
+			mViewState.Pan(dx, dy);
+		}
+
+		public void Redraw()
+		{
+			mViewState.Redraw(true);
+		}
+
+		private void CreateViewState()
+		{
+			ViewState state = InOtherDataSource ? new ViewState() : new ZenriTixViewState();
+			state.IsPrimary = mPrimary;
+			state.IsSecondary = !mPrimary;
+			if (mViewState != null)
+			{
+				state.Copy(mViewState);
+				mViewState.Modified -= ViewState_Modified;
+				mViewState.RedrawRequested -= ViewState_RedrawRequested;
+				mViewState.Dispose();
+			}
+			else if (ClientSize.Width > 0 && ClientSize.Height > 0)
+				state.Size = ClientSize;
+			mViewState = state;
+			mViewState.Modified += ViewState_Modified;
+			mViewState.RedrawRequested += ViewState_RedrawRequested;
+		}
+
+		private void DataSourceChanged(string source)
+		{
+			if ((mViewState is ZenriTixViewState) == InOtherDataSource)
+				CreateViewState();
+			mViewState.Redraw(true);
+		}
+
+		private void ViewState_Modified(object sender, EventArgs e)
+		{
+			mViewState.Redraw(false);
+		}
+
+		private void ViewState_RedrawRequested(object sender, EventArgs e)
+		{
+			Invalidate();
+		}
+		#endregion
+
+		#region Overrides
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			mViewState.Draw(e.Graphics);
+			base.OnPaint(e);
+		}
+
+		protected override void OnResize(EventArgs e)
+		{
+			base.OnResize(e);
+			if (ClientSize.Width > 0 && ClientSize.Height > 0)
+				mViewState.Size = ClientSize;
+		}
+
+		protected override void OnMouseMove(MouseEventArgs e)
+		{
+			mCursor = e.Location;
+			mCursorInView = true;
+			base.OnMouseMove(e);
+		}
+
+		protected override void OnMouseLeave(EventArgs e)
+		{
+			mCursorInView = false;
+			base.OnMouseLeave(e);
+		}
+
+		protected override void OnEnter(EventArgs e)
+		{
+			ViewManager viewManager = ComponentToolbox.GetComponent("ViewManager") as ViewManager;
+			if (viewManager != null)
+				viewManager.FocusedView = this;
+			base.OnEnter(e);
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				ApplicationManager.PrimaryDataSourceChanged -= DataSourceChanged;
+				ApplicationManager.SecondaryDataSourceChanged -= DataSourceChanged;
+				mViewState.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Windows.Forms;
+
+namespace AlreRo.Common.Modeling.Mapping.View
+{
+	/// <summary>
+	/// A view that shows a chart through its view state.
+	/// </summary>
+	public interface IMapView
+	{
+		IViewState ViewState { get; }
+
+		/// <summary>The position under the mouse (a Coordinate), or null off the chart.</summary>
+		object CursorPosition { get; }
+
+		bool InZenriTixDataSource { get; }
+		bool InZenriTixMaxProDataSource { get; }
+
+		Control ToControl();
+	}
+}

@@ -1,0 +1,52 @@
+using System;
+using System.Drawing;
+using AlreRo.Common.Fundamental.Utility.Units;
+using AlreRo.Common.Modeling.Orienteering;
+using AlreRo.Common.Modeling.Orienteering.MapProjections;
+
+namespace AlreRo.Common.Modeling.Mapping.View
+{
+	/// <summary>
+	/// What a map view shows: the centre, the scale (Mercator metres per pixel), the rotation and
+	/// the size in pixels, with the projection between pixels and positions.
+	/// </summary>
+	public interface IViewState : IMapProjection, IDisposable
+	{
+		Coordinate CenterCoordinate { get; set; }
+		double MetersPerPixel { get; set; }
+		Angle RotationAngle { get; set; }
+		Size Size { get; set; }
+		int Width { get; }
+		int Height { get; }
+
+		/// <summary>True for the state of the program's primary view.</summary>
+		bool IsPrimary { get; }
+
+		/// <summary>True for the state of the program's secondary view.</summary>
+		bool IsSecondary { get; }
+
+		/// <summary>Raised after the centre, scale, rotation or size changed.</summary>
+		event EventHandler Modified;
+
+		/// <summary>Zooms by steps: positive in, negative out.</summary>
+		void ZoomByFactor(double factor);
+
+		/// <summary>Centres on the position and zooms in one step.</summary>
+		void Zoom(Coordinate coordinate);
+
+		/// <summary>Moves the centre by the pixel offset.</summary>
+		void Pan(int dx, int dy);
+
+		/// <summary>Redraws the chart; full redraws the whole scene rather than what changed.</summary>
+		void Redraw(bool full);
+
+		/// <summary>Draws the state's chart on the view's surface.</summary>
+		void Draw(Graphics graphics);
+
+		/// <summary>Raises Modified.</summary>
+		void InvokeModified();
+
+		/// <summary>A state of this kind showing the same as the other one.</summary>
+		void Copy(IViewState other);
+	}
+}

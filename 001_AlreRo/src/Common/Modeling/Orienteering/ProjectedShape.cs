@@ -1,0 +1,132 @@
+using System;
+using System.Collections;
+using AlreRo.Common.Modeling.Managers;
+
+namespace AlreRo.Common.Modeling.Orienteering
+{
+	/// <summary>
+	/// A named object drawn on the chart over a list of positions (a mark, a route, a zone), which
+	/// the user selects, hides and locks. A shape published to the cloud by an administrator is
+	/// read-only to users signed in under other cloud credentials.
+	/// </summary>
+	[Serializable]
+	public class ProjectedShape : ISelectable
+	{
+		#region Fields
+		/// <summary>Cloud credentials of the user signed in on this computer.</summary>
+		public static string sUserInfoCloudUsername = "";
+		public static string sUserInfoCloudPassword = "";
+
+		private ArrayList mCoordinates = new ArrayList();
+		private string mName = "";
+		[NonSerialized]
+		private bool mIsSelected;
+		private bool mIsVisible = true;
+		private bool mIsLocked;
+		private bool mIsCloudAdmin;
+		private string mCloudUsername = "";
+		private string mCloudPassword = "";
+		#endregion
+
+		[field: NonSerialized]
+		public event EventHandler ModifiedEvent;
+
+		#region Properties
+		public string Name
+		{
+			get { return mName; }
+			set { mName = value; OnModified(); }
+		}
+
+		public bool IsSelected
+		{
+			get { return mIsSelected; }
+			set { mIsSelected = value; }
+		}
+
+		public bool IsVisible
+		{
+			get { return mIsVisible; }
+			set { mIsVisible = value; OnModified(); }
+		}
+
+		public bool IsLocked
+		{
+			get { return mIsLocked; }
+			set { mIsLocked = value; OnModified(); }
+		}
+
+		/// <summary>True for a shape an administrator published to the cloud.</summary>
+		public bool IsCloudAdmin
+		{
+			get { return mIsCloudAdmin; }
+			set { mIsCloudAdmin = value; }
+		}
+
+		/// <summary>Cloud credentials the shape was published under.</summary>
+		public string CloudUsername
+		{
+			get { return mCloudUsername; }
+			set { mCloudUsername = value; }
+		}
+
+		public string CloudPassword
+		{
+			get { return mCloudPassword; }
+			set { mCloudPassword = value; }
+		}
+
+		public int Count
+		{
+			get { return mCoordinates.Count; }
+		}
+
+		public Coordinate this[int index]
+		{
+			get { return (Coordinate)mCoordinates[index]; }
+			set { mCoordinates[index] = new Coordinate(value); OnModified(); }
+		}
+		#endregion
+
+		#region Methods
+		/// <summary>
+		/// True when the administrator's cloud shape is read-only here: the user is signed in
+		/// under other credentials than it was published with.
+		/// </summary>
+		public static bool CheckForAdminReadOnly(ProjectedShape shape)
+		{
+			return shape.IsCloudAdmin && (shape.CloudUsername != sUserInfoCloudUsername
+				|| shape.CloudPassword != sUserInfoCloudPassword);
+		}
+
+		public void Add(ICoordinate coordinate)
+		{
+			mCoordinates.Add(new Coordinate(coordinate));
+			OnModified();
+		}
+
+		public void Insert(int index, ICoordinate coordinate)
+		{
+			mCoordinates.Insert(index, new Coordinate(coordinate));
+			OnModified();
+		}
+
+		public void RemoveAt(int index)
+		{
+			mCoordinates.RemoveAt(index);
+			OnModified();
+		}
+
+		public int IndexOf(Coordinate coordinate)
+		{
+			return mCoordinates.IndexOf(coordinate);
+		}
+
+		protected void OnModified()
+		{
+			if (ModifiedEvent != null)
+				ModifiedEvent(this, EventArgs.Empty);
+		}
+		#endregion
+	}
+}
