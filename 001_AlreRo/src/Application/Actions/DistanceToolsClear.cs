@@ -3,10 +3,8 @@ using System.Windows.Forms;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Interactive.Mapping.Distance;
-using AlreRo.Common.Modeling.Collections;
 using AlreRo.Common.Modeling.Mapping.View;
 using AlreRo.Common.Modeling.Orienteering;
-using AlreRo.Common.Modeling.ProtoType.Singleton;
 
 namespace AlreRo.Application.Actions
 {

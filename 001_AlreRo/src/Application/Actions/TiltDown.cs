@@ -4,10 +4,8 @@ using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Interactive.Mapping.View;
-using AlreRo.Common.Modeling.Charts;
 using AlreRo.Common.Modeling.Mapping;
 using AlreRo.Common.Modeling.Orienteering;
-using AlreRo.Common.Modeling.Tracks;
 using AlreRo.Common.Fundamental.Utility.Units;
 using Action = AlreRo.Common.Fundamental.Actions.Action;
 

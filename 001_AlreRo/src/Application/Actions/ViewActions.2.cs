@@ -118,7 +118,7 @@ public class ViewEncOnly : Common.Fundamental.Actions.Action
         ApplicationManager.PrimaryDataSourceChanged -= ApplicationManager_DataSourceChanged;
     }
 
-    public override bool On => Common.Interactive.Mapping.View.Repository.VectorVisible;
+    public override bool On => Common.Interactive.Mapping.View.Repository.VectorVisible && !Common.Interactive.Mapping.View.Repository.RasterVisible;
 
     public override bool Enabled
     {
@@ -162,7 +162,7 @@ public class ViewRncOnly : Common.Fundamental.Actions.Action
         ApplicationManager.PrimaryDataSourceChanged -= ApplicationManager_DataSourceChanged;
     }
 
-    public override bool On => Common.Interactive.Mapping.View.Repository.VectorVisible;
+    public override bool On => Common.Interactive.Mapping.View.Repository.RasterVisible && !Common.Interactive.Mapping.View.Repository.VectorVisible;
 
     public override bool Enabled
     {
@@ -205,7 +205,7 @@ public class ViewEncRnc : Common.Fundamental.Actions.Action
         ApplicationManager.PrimaryDataSourceChanged -= ApplicationManager_DataSourceChanged;
     }
 
-    public override bool On => Common.Interactive.Mapping.View.Repository.VectorVisible;
+    public override bool On => Common.Interactive.Mapping.View.Repository.RasterVisible && Common.Interactive.Mapping.View.Repository.VectorVisible;
 
     public override bool Enabled
     {

@@ -882,6 +882,7 @@ namespace AlreRo.Application.Profiles
                 cm.ElevationUnits = (Units.UnitSystem.ElevationUnit)dataRow.ElevationUnitsEnum;
                 cm.FuelRateUnits = (Units.UnitSystem.FuelRateUnit)dataRow.FuelRateUnitsEnum;
                 cm.AngularUnits = (Units.UnitSystem.AngularUnit)dataRow.AngleUnitsEnum;
+                cm.FuelUnits = (Units.UnitSystem.FuelUnit)dataRow.FuelUnitsEnum;
                 cm.DopplerSpeedEnum = dataRow.DopplerSpeedUnits;
 
                 // A fresh UnitSystem is created only to read the list of formats this build

@@ -664,6 +664,7 @@ namespace AlreRo.Application.Profiles
                 options.UseHumanDataDictionary = row.UseHumanDataDictionary;
                 options.VerticalObstructions = row.VerticalObstructions;
                 options.VirtualCartography = row.VirtualCatography;
+                options.VOR = row.VOR;
             }
             catch (Exception e)
             {

@@ -86,6 +86,7 @@ namespace AlreRo.Application.Profiles
         // AlarmTrigger would change the meaning of saved profiles.
         alarm.WaypointAlarmTrigger = (AlarmTrigger)row.WaypointAlarmEnum;
         alarm.WheelOverAlarmTrigger = (AlarmTrigger)row.WheelOverAlarmEnum;
+        alarm.XTEAlarmDistance = Length.CreateDefault(row.XTEAlarmLength);
 
         // A direct cast, so a component of another type throws here. The exception is logged, and
         // every alarm field assigned above keeps its new value.
@@ -190,6 +191,8 @@ namespace AlreRo.Application.Profiles
 
         alarmManager.TimeoutAlarmBehaviour = row.DeviceBehaviour;
         alarmManager.PilAlarmBehaviour = row.PilBehaviour;
+        alarmManager.AnchorAlarmBehaviour = row.AnchorBehaviour;
+        alarmManager.MobAlarmBehaviour = row.MobBehaviour;
 
         alarmManager.ShowReconnectionDetails = row.ShowReconnectionDetails;
         alarmManager.ShowReconnectionFailure = row.ShowReconnectionFailure;

@@ -521,6 +521,7 @@ namespace AlreRo.Application.Profiles
 
             // Remove the rows that have been deleted
             List<string> fldrs = new List<string>(folders);
+            bool removed = false;
             foreach (DataRow row in setToChange.Profiles.Rows)
             {
                 // A profile row whose name has no folder is removed. Each removal reads and writes
@@ -528,7 +529,14 @@ namespace AlreRo.Application.Profiles
                 if (!fldrs.Contains(row["Name"].ToString()))
                 {
                     RemoveProfileFromDataSet(row["Name"].ToString());
+                    removed = true;
                 }
+            }
+            // Read the file again after the removals, so the write below does not put them back.
+            if (removed)
+            {
+                setToChange = new ProfileData();
+                setToChange.ReadXml(path);
             }
 
             foreach (string profile in folders)
@@ -557,8 +565,6 @@ namespace AlreRo.Application.Profiles
             
             try
             {
-                // Writing setToChange can put back rows that RemoveProfileFromDataSet deleted from
-                // the file above, because setToChange was read before those removals.
                 setToChange.WriteXml(path);
             }
             catch (Exception exception2)

@@ -386,6 +386,8 @@ namespace AlreRo.Common.Interactive.Dialogs
 			string Long = this.listView1.SelectedItems[0].SubItems[2].Text;
 			
 			Marker m = new Marker();
+			m.Name = Name;
+			m.Coordinate = new Coordinate(Double.Parse(Lat), Double.Parse(Long));
 			
 			MapManager mgr = AlreRo.Application.Actions.ActionHelpers.MapManager;
 

@@ -5,7 +5,6 @@ namespace AlreRo.Common.Interactive.Dialogs
 	using System.Windows.Forms;
 	using AlreRo.Common.Modeling.Orienteering;
 	using AlreRo.Common.Fundamental.Binders;
-	using AlreRo.Common.Fundamental.Collections;
 	using AlreRo.Common.Fundamental.Resources;
 	using AlreRo.Common.Interactive.Mapping;
 	using AlreRo.Common.Modeling.Mapping.View;

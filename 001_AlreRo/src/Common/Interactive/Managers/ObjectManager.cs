@@ -113,6 +113,20 @@ namespace AlreRo.Common.Interactive.Managers
 			OnSelectionChanged();
 		}
 
+		/// <summary>Selects the visible objects with a position inside the box (view pixels).</summary>
+		public void SelectInRectangle(IViewState viewState, RectangleF box)
+		{
+			foreach (ISelectable s in mObjects)
+			{
+				ProjectedShape shape = s as ProjectedShape;
+				if (!s.IsVisible || shape == null)
+					continue;
+				for (int i = 0; i < shape.Count && !s.IsSelected; i++)
+					s.IsSelected = box.Contains(viewState.ToScreenPoint(shape[i]));
+			}
+			OnSelectionChanged();
+		}
+
 		/// <summary>Deselects every object; true when any was selected.</summary>
 		public bool DeselectAll()
 		{

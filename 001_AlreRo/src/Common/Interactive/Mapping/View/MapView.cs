@@ -2,6 +2,8 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using AlreRo.Common.Fundamental.Foundation;
+using AlreRo.Common.Interactive.Managers;
+using AlreRo.Common.Interactive.Mapping.Distance;
 using AlreRo.Common.Modeling.Mapping.View;
 using AlreRo.Common.Modeling.Orienteering;
 
@@ -34,6 +36,7 @@ namespace AlreRo.Common.Interactive.Mapping.View
 				ApplicationManager.PrimaryDataSourceChanged += DataSourceChanged;
 			else
 				ApplicationManager.SecondaryDataSourceChanged += DataSourceChanged;
+			DistanceManager.CountChanged += ViewState_RedrawRequested;
 			CreateViewState();
 		}
 
@@ -136,6 +139,8 @@ namespace AlreRo.Common.Interactive.Mapping.View
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			mViewState.Draw(e.Graphics);
+			StraightLineDistanceManager.Instance.Draw(e.Graphics, mViewState);
+			RangeCircleManager.Instance.Draw(e.Graphics, mViewState);
 			base.OnPaint(e);
 		}
 
@@ -151,6 +156,21 @@ namespace AlreRo.Common.Interactive.Mapping.View
 			mCursor = e.Location;
 			mCursorInView = true;
 			base.OnMouseMove(e);
+		}
+
+		/// <summary>A drag mode in create mode (zoom box, distance tools …) gets the mouse.</summary>
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			if (MouseDragManager.Active != null && e.Button == MouseButtons.Left)
+				MouseDragManager.Active.MouseDown(this, e.Location);
+			base.OnMouseDown(e);
+		}
+
+		protected override void OnMouseUp(MouseEventArgs e)
+		{
+			if (MouseDragManager.Active != null && e.Button == MouseButtons.Left)
+				MouseDragManager.Active.MouseUp(this, e.Location);
+			base.OnMouseUp(e);
 		}
 
 		protected override void OnMouseLeave(EventArgs e)
@@ -173,6 +193,7 @@ namespace AlreRo.Common.Interactive.Mapping.View
 			{
 				ApplicationManager.PrimaryDataSourceChanged -= DataSourceChanged;
 				ApplicationManager.SecondaryDataSourceChanged -= DataSourceChanged;
+				DistanceManager.CountChanged -= ViewState_RedrawRequested;
 				mViewState.Dispose();
 			}
 			base.Dispose(disposing);

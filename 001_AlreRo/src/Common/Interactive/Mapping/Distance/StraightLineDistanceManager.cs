@@ -1,0 +1,23 @@
+using System;
+using System.Drawing;
+
+namespace AlreRo.Common.Interactive.Mapping.Distance
+{
+	/// <summary>
+	/// The straight-line distance tool: a line from the start of the drag to its end.
+	/// </summary>
+	public class StraightLineDistanceManager : DistanceManager
+	{
+		private static StraightLineDistanceManager mInstance = new StraightLineDistanceManager();
+
+		public static StraightLineDistanceManager Instance
+		{
+			get { return mInstance; }
+		}
+
+		protected override void DrawMeasurement(Graphics graphics, PointF from, PointF to)
+		{
+			graphics.DrawLine(Pens.Black, from, to);
+		}
+	}
+}
