@@ -66,7 +66,7 @@ namespace AlreRo.Application
                 // both properties from the one comparison.
                 mEmptyMenuItems[i] = new IXLATORMenuItem("");
                 // for night mode and dusk mode, we need this junk for the backcolor
-                mEmptyMenuItems[i].OwnerDraw = (mEmptyMenuItems[i].Visible = (generalOpts.ApplicationColorMode != ApplicationColorMode.Day));
+                mEmptyMenuItems[i].OwnerDraw = (mEmptyMenuItems[i].Visible = (generalOpts.ApplicationColorMode != ApplicationColorMode.Normal));
             }
 
             // This is the next unused index into mEmptyMenuItems. Every seq++ consumes a distinct
@@ -718,7 +718,7 @@ namespace AlreRo.Application
             foreach (MenuItem item in mEmptyMenuItems)
             {   
                 // for night mode and dusk mode, we need this junk for the backcolor
-                item.OwnerDraw = (item.Visible = (generalOpts.ApplicationColorMode != ApplicationColorMode.Day));
+                item.OwnerDraw = (item.Visible = (generalOpts.ApplicationColorMode != ApplicationColorMode.Normal));
             }   
         }
 

@@ -495,25 +495,25 @@ namespace AlreRo.AlreRoWpfControls.DataSets
 			}
 
 			public string Profile { get { return Get<string>("Profile"); } set { Set("Profile", value); } }
-			public int AISBehaviour { get { return Get<int>("AISBehaviour"); } set { Set("AISBehaviour", value); } }
+			public string AISBehaviour { get { return Get<string>("AISBehaviour"); } set { Set("AISBehaviour", value); } }
 			public int AISColor { get { return Get<int>("AISColor"); } set { Set("AISColor", value); } }
 			public double AISFilterLength { get { return Get<double>("AISFilterLength"); } set { Set("AISFilterLength", value); } }
 			public bool AISSilent { get { return Get<bool>("AISSilent"); } set { Set("AISSilent", value); } }
 			public string AISSound { get { return Get<string>("AISSound"); } set { Set("AISSound", value); } }
-			public int AnchorBehaviour { get { return Get<int>("AnchorBehaviour"); } set { Set("AnchorBehaviour", value); } }
+			public string AnchorBehaviour { get { return Get<string>("AnchorBehaviour"); } set { Set("AnchorBehaviour", value); } }
 			public int AnchorColor { get { return Get<int>("AnchorColor"); } set { Set("AnchorColor", value); } }
 			public double AnchorLength { get { return Get<double>("AnchorLength"); } set { Set("AnchorLength", value); } }
 			public string AnchorSound { get { return Get<string>("AnchorSound"); } set { Set("AnchorSound", value); } }
 			public double CPAAlarmLength { get { return Get<double>("CPAAlarmLength"); } set { Set("CPAAlarmLength", value); } }
-			public int CorridorBehaviourIn { get { return Get<int>("CorridorBehaviourIn"); } set { Set("CorridorBehaviourIn", value); } }
-			public int CorridorBehaviourOut { get { return Get<int>("CorridorBehaviourOut"); } set { Set("CorridorBehaviourOut", value); } }
+			public string CorridorBehaviourIn { get { return Get<string>("CorridorBehaviourIn"); } set { Set("CorridorBehaviourIn", value); } }
+			public string CorridorBehaviourOut { get { return Get<string>("CorridorBehaviourOut"); } set { Set("CorridorBehaviourOut", value); } }
 			public int CorridorColor { get { return Get<int>("CorridorColor"); } set { Set("CorridorColor", value); } }
 			public bool CorridorSilent { get { return Get<bool>("CorridorSilent"); } set { Set("CorridorSilent", value); } }
 			public string CorridorSoundIn { get { return Get<string>("CorridorSoundIn"); } set { Set("CorridorSoundIn", value); } }
 			public string CorridorSoundOut { get { return Get<string>("CorridorSoundOut"); } set { Set("CorridorSoundOut", value); } }
 			public double DefaultMarkerLength { get { return Get<double>("DefaultMarkerLength"); } set { Set("DefaultMarkerLength", value); } }
 			public double DefaultWaypointLength { get { return Get<double>("DefaultWaypointLength"); } set { Set("DefaultWaypointLength", value); } }
-			public int DeviceBehaviour { get { return Get<int>("DeviceBehaviour"); } set { Set("DeviceBehaviour", value); } }
+			public string DeviceBehaviour { get { return Get<string>("DeviceBehaviour"); } set { Set("DeviceBehaviour", value); } }
 			public int DeviceColor { get { return Get<int>("DeviceColor"); } set { Set("DeviceColor", value); } }
 			public bool DeviceSilent { get { return Get<bool>("DeviceSilent"); } set { Set("DeviceSilent", value); } }
 			public string DeviceSound { get { return Get<string>("DeviceSound"); } set { Set("DeviceSound", value); } }
@@ -530,21 +530,21 @@ namespace AlreRo.AlreRoWpfControls.DataSets
 			public bool EnableWheelOverAlarms { get { return Get<bool>("EnableWheelOverAlarms"); } set { Set("EnableWheelOverAlarms", value); } }
 			public bool EnableXTEAlarms { get { return Get<bool>("EnableXTEAlarms"); } set { Set("EnableXTEAlarms", value); } }
 			public bool EnableZoneAlarms { get { return Get<bool>("EnableZoneAlarms"); } set { Set("EnableZoneAlarms", value); } }
-			public int HDOPBehaviour { get { return Get<int>("HDOPBehaviour"); } set { Set("HDOPBehaviour", value); } }
+			public string HDOPBehaviour { get { return Get<string>("HDOPBehaviour"); } set { Set("HDOPBehaviour", value); } }
 			public int HDOPColor { get { return Get<int>("HDOPColor"); } set { Set("HDOPColor", value); } }
 			public double HDOPRange { get { return Get<double>("HDOPRange"); } set { Set("HDOPRange", value); } }
 			public bool HDOPSilent { get { return Get<bool>("HDOPSilent"); } set { Set("HDOPSilent", value); } }
 			public string HDOPSound { get { return Get<string>("HDOPSound"); } set { Set("HDOPSound", value); } }
-			public int MarkerBehaviourIn { get { return Get<int>("MarkerBehaviourIn"); } set { Set("MarkerBehaviourIn", value); } }
-			public int MarkerBehaviourOut { get { return Get<int>("MarkerBehaviourOut"); } set { Set("MarkerBehaviourOut", value); } }
+			public string MarkerBehaviourIn { get { return Get<string>("MarkerBehaviourIn"); } set { Set("MarkerBehaviourIn", value); } }
+			public string MarkerBehaviourOut { get { return Get<string>("MarkerBehaviourOut"); } set { Set("MarkerBehaviourOut", value); } }
 			public int MarkerColor { get { return Get<int>("MarkerColor"); } set { Set("MarkerColor", value); } }
 			public bool MarkerSilent { get { return Get<bool>("MarkerSilent"); } set { Set("MarkerSilent", value); } }
 			public string MarkerSoundIn { get { return Get<string>("MarkerSoundIn"); } set { Set("MarkerSoundIn", value); } }
 			public string MarkerSoundOut { get { return Get<string>("MarkerSoundOut"); } set { Set("MarkerSoundOut", value); } }
-			public int MobBehaviour { get { return Get<int>("MobBehaviour"); } set { Set("MobBehaviour", value); } }
+			public string MobBehaviour { get { return Get<string>("MobBehaviour"); } set { Set("MobBehaviour", value); } }
 			public int MobColor { get { return Get<int>("MobColor"); } set { Set("MobColor", value); } }
 			public string MobSound { get { return Get<string>("MobSound"); } set { Set("MobSound", value); } }
-			public int PilBehaviour { get { return Get<int>("PilBehaviour"); } set { Set("PilBehaviour", value); } }
+			public string PilBehaviour { get { return Get<string>("PilBehaviour"); } set { Set("PilBehaviour", value); } }
 			public int PilColor { get { return Get<int>("PilColor"); } set { Set("PilColor", value); } }
 			public bool PilSilent { get { return Get<bool>("PilSilent"); } set { Set("PilSilent", value); } }
 			public string PilSound { get { return Get<string>("PilSound"); } set { Set("PilSound", value); } }
@@ -557,34 +557,34 @@ namespace AlreRo.AlreRoWpfControls.DataSets
 			public bool ShowReconnectionSuccessful { get { return Get<bool>("ShowReconnectionSuccessful"); } set { Set("ShowReconnectionSuccessful", value); } }
 			public bool ShowWaypointArrivalRanges { get { return Get<bool>("ShowWaypointArrivalRanges"); } set { Set("ShowWaypointArrivalRanges", value); } }
 			public double SpeedAlarmTime { get { return Get<double>("SpeedAlarmTime"); } set { Set("SpeedAlarmTime", value); } }
-			public int SpeedBehaviour { get { return Get<int>("SpeedBehaviour"); } set { Set("SpeedBehaviour", value); } }
+			public string SpeedBehaviour { get { return Get<string>("SpeedBehaviour"); } set { Set("SpeedBehaviour", value); } }
 			public int SpeedColor { get { return Get<int>("SpeedColor"); } set { Set("SpeedColor", value); } }
 			public double SpeedLimitVelocity { get { return Get<double>("SpeedLimitVelocity"); } set { Set("SpeedLimitVelocity", value); } }
 			public bool SpeedSilent { get { return Get<bool>("SpeedSilent"); } set { Set("SpeedSilent", value); } }
 			public string SpeedSound { get { return Get<string>("SpeedSound"); } set { Set("SpeedSound", value); } }
 			public double TCPAAlarmTime { get { return Get<double>("TCPAAlarmTime"); } set { Set("TCPAAlarmTime", value); } }
 			public int WaypointAlarmEnum { get { return Get<int>("WaypointAlarmEnum"); } set { Set("WaypointAlarmEnum", value); } }
-			public int WheelBehaviourIn { get { return Get<int>("WheelBehaviourIn"); } set { Set("WheelBehaviourIn", value); } }
-			public int WheelBehaviourOut { get { return Get<int>("WheelBehaviourOut"); } set { Set("WheelBehaviourOut", value); } }
+			public string WheelBehaviourIn { get { return Get<string>("WheelBehaviourIn"); } set { Set("WheelBehaviourIn", value); } }
+			public string WheelBehaviourOut { get { return Get<string>("WheelBehaviourOut"); } set { Set("WheelBehaviourOut", value); } }
 			public int WheelColor { get { return Get<int>("WheelColor"); } set { Set("WheelColor", value); } }
 			public int WheelOverAlarmEnum { get { return Get<int>("WheelOverAlarmEnum"); } set { Set("WheelOverAlarmEnum", value); } }
 			public double WheelOverLength { get { return Get<double>("WheelOverLength"); } set { Set("WheelOverLength", value); } }
 			public bool WheelSilent { get { return Get<bool>("WheelSilent"); } set { Set("WheelSilent", value); } }
 			public string WheelSoundIn { get { return Get<string>("WheelSoundIn"); } set { Set("WheelSoundIn", value); } }
 			public string WheelSoundOut { get { return Get<string>("WheelSoundOut"); } set { Set("WheelSoundOut", value); } }
-			public int WpBehaviourIn { get { return Get<int>("WpBehaviourIn"); } set { Set("WpBehaviourIn", value); } }
-			public int WpBehaviourOut { get { return Get<int>("WpBehaviourOut"); } set { Set("WpBehaviourOut", value); } }
+			public string WpBehaviourIn { get { return Get<string>("WpBehaviourIn"); } set { Set("WpBehaviourIn", value); } }
+			public string WpBehaviourOut { get { return Get<string>("WpBehaviourOut"); } set { Set("WpBehaviourOut", value); } }
 			public int WpColor { get { return Get<int>("WpColor"); } set { Set("WpColor", value); } }
 			public bool WpSilent { get { return Get<bool>("WpSilent"); } set { Set("WpSilent", value); } }
 			public string WpSoundIn { get { return Get<string>("WpSoundIn"); } set { Set("WpSoundIn", value); } }
 			public string WpSoundOut { get { return Get<string>("WpSoundOut"); } set { Set("WpSoundOut", value); } }
 			public double XTEAlarmLength { get { return Get<double>("XTEAlarmLength"); } set { Set("XTEAlarmLength", value); } }
-			public int XTEBehaviour { get { return Get<int>("XTEBehaviour"); } set { Set("XTEBehaviour", value); } }
+			public string XTEBehaviour { get { return Get<string>("XTEBehaviour"); } set { Set("XTEBehaviour", value); } }
 			public int XTEColor { get { return Get<int>("XTEColor"); } set { Set("XTEColor", value); } }
 			public bool XTESilent { get { return Get<bool>("XTESilent"); } set { Set("XTESilent", value); } }
 			public string XTESound { get { return Get<string>("XTESound"); } set { Set("XTESound", value); } }
-			public int ZoneBehaviourIn { get { return Get<int>("ZoneBehaviourIn"); } set { Set("ZoneBehaviourIn", value); } }
-			public int ZoneBehaviourOut { get { return Get<int>("ZoneBehaviourOut"); } set { Set("ZoneBehaviourOut", value); } }
+			public string ZoneBehaviourIn { get { return Get<string>("ZoneBehaviourIn"); } set { Set("ZoneBehaviourIn", value); } }
+			public string ZoneBehaviourOut { get { return Get<string>("ZoneBehaviourOut"); } set { Set("ZoneBehaviourOut", value); } }
 			public int ZoneColor { get { return Get<int>("ZoneColor"); } set { Set("ZoneColor", value); } }
 			public bool ZoneSilent { get { return Get<bool>("ZoneSilent"); } set { Set("ZoneSilent", value); } }
 			public string ZoneSoundIn { get { return Get<string>("ZoneSoundIn"); } set { Set("ZoneSoundIn", value); } }
@@ -1603,9 +1603,9 @@ namespace AlreRo.AlreRoWpfControls.DataSets
 			}
 
 			public string Profile { get { return Get<string>("Profile"); } set { Set("Profile", value); } }
-			public bool CloudPassword { get { return Get<bool>("CloudPassword"); } set { Set("CloudPassword", value); } }
-			public bool CloudPath { get { return Get<bool>("CloudPath"); } set { Set("CloudPath", value); } }
-			public bool CloudUsername { get { return Get<bool>("CloudUsername"); } set { Set("CloudUsername", value); } }
+			public string CloudPassword { get { return Get<string>("CloudPassword"); } set { Set("CloudPassword", value); } }
+			public string CloudPath { get { return Get<string>("CloudPath"); } set { Set("CloudPath", value); } }
+			public string CloudUsername { get { return Get<string>("CloudUsername"); } set { Set("CloudUsername", value); } }
 			public string Email { get { return Get<string>("Email"); } set { Set("Email", value); } }
 			public string Name { get { return Get<string>("Name"); } set { Set("Name", value); } }
 			public bool SyncOnStartup { get { return Get<bool>("SyncOnStartup"); } set { Set("SyncOnStartup", value); } }

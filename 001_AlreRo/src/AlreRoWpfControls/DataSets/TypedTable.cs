@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
 
@@ -9,7 +11,7 @@ namespace AlreRo.AlreRoWpfControls.DataSets
 	/// properties the row class declares, in their order and with their types; the key column, when
 	/// given, is the table's primary key, so Find looks a row up by it.
 	/// </summary>
-	public abstract class TypedTable<TRow> : DataTable where TRow : TypedRow
+	public abstract class TypedTable<TRow> : DataTable, IEnumerable<TRow> where TRow : TypedRow
 	{
 		protected TypedTable(string name, string key) : base(name)
 		{
@@ -31,6 +33,20 @@ namespace AlreRo.AlreRoWpfControls.DataSets
 		public TRow this[int index]
 		{
 			get { return (TRow)Rows[index]; }
+		}
+
+		/// <summary>
+		/// The rows, typed, so foreach walks them as TRow.
+		/// </summary>
+		public IEnumerator<TRow> GetEnumerator()
+		{
+			foreach (DataRow row in Rows)
+				yield return (TRow)row;
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return GetEnumerator();
 		}
 
 		/// <summary>

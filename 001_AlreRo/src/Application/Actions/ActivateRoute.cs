@@ -8,8 +8,6 @@ using AlreRo.Common.Interactive.Navigation;
 using AlreRo.Common.Interactive.Mapping.View;
 using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Modeling.Orienteering;
-using AlreRo.Common.ViewModels;
-using AlreRo.Common.Fundamental.Localization;
 using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions

@@ -1,15 +1,10 @@
 using System;
 
 using AlreRo.Application.Actions;
-using AlreRo.Application.Properties;
 using AlreRo.Common.Fundamental.Actions;
-using AlreRo.Common.Interactive.Actions;
 using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Modeling.Mapping.View;
-using AlreRo.Common.Modeling.ProtoType.Singleton;
-using AlreRo.Common.Modeling.Settings;
-using AlreRo.Widgets.Dialogs;
 using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application.Actions

@@ -5,7 +5,6 @@ namespace AlreRo.Application.Actions
     using AlreRo.Common.Fundamental.Actions;
     using AlreRo.Common.Fundamental.Binders;
     using AlreRo.Common.Fundamental.Foundation;
-    using AlreRo.Common.Interactive.GPS;
     using AlreRo.Common.Interactive.Managers;
     using AlreRo.Common.Interactive.Mapping;
     using AlreRo.Common.Interactive.Mapping.View;
@@ -78,10 +77,10 @@ namespace AlreRo.Application.Actions
             // on a width of 600 gives 0.5, so the follow point sits at the middle horizontally.
             if (this.Mode == FollowMode.Point)
             {
-                double lon = navManager.Position.GetX;
-                double lat = navManager.Position.GetY;
-                float x = Numerics.DoubleToFloat(lon / state.Width.Value);
-                float y = Numerics.DoubleToFloat(lat / state.Height.Value);
+                double lon = state.ToScreenPoint(navManager.Position).X;
+                double lat = state.ToScreenPoint(navManager.Position).Y;
+                float x = (float)(lon / state.Width);
+                float y = (float)(lat / state.Height);
                 state.FollowModePointPosition = new System.Drawing.PointF(x, y);
             }
             // Ellipse keeps a clone of the current step, so later changes to the navigation step
@@ -154,7 +153,7 @@ namespace AlreRo.Application.Actions
         {
             // On compares against the focused view, so a mode that is active only in the other
             // view shows as off.
-            get { return ((ViewCanvas)this.State).FollowMode == this.Mode; }
+            get { return this.State.FollowMode == this.Mode; }
         }
 
         /// <summary>
@@ -385,7 +384,7 @@ namespace AlreRo.Application.Actions
         {
             // Mode reports the focused view's current mode; Execute is overridden, so the base
             // Execute never applies it.
-            get { return ((ViewCanvas)this.State).FollowMode; }
+            get { return this.State.FollowMode; }
         }
 
         /// <summary>
@@ -397,7 +396,7 @@ namespace AlreRo.Application.Actions
             // mode maps to itself.
             get
             {
-                switch (((ViewCanvas)this.State).FollowMode)
+                switch (this.State.FollowMode)
                 {
                     case FollowMode.Point:
                         return FollowMode.Center;
@@ -410,7 +409,7 @@ namespace AlreRo.Application.Actions
                     case FollowMode.None:
                         return FollowMode.Point;
                 }
-                return ((ViewCanvas)this.State).FollowMode;
+                return this.State.FollowMode;
             }
         }
 

@@ -1,12 +1,9 @@
 using System;
 using System.Windows.Forms;
-using AlreRo.Common.Components.Import.Formats;
 using AlreRo.Common.Fundamental;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
-using AlreRo.Common.Fundamental.Collections;
 using AlreRo.Common.Fundamental.Foundation;
-using AlreRo.Common.Fundamental.Time;
 using AlreRo.Common.Interactive.Dialogs;
 using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Interactive.Mapping;

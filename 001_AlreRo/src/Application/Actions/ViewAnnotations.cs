@@ -3,11 +3,8 @@ using System;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Foundation;
-using AlreRo.Common.Fundamental.Managers.Debug;
-using AlreRo.Common.Interactive.Management;
 using AlreRo.Common.Interactive.Mapping;
 using AlreRo.Common.Interactive.Objects;
-using AlreRo.Common.Interactive.Foundation;
 using System.Windows.Forms;
 using AlreRo.Common.Interactive.Managers;
 

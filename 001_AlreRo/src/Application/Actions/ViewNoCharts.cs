@@ -3,8 +3,6 @@ using System;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Foundation;
-using AlreRo.Common.Fundamental.Managers.Debug;
-using AlreRo.Common.Interactive.Management;
 using AlreRo.Common.Interactive.Mapping;
 using AlreRo.Common.Interactive.Objects;
 using System.Windows.Forms;
@@ -41,8 +39,8 @@ namespace AlreRo.Application.Actions
     {
       get
       {
-        // On reflects vector chart visibility in the view repository.
-        return ViewRepository.VectorVisible;
+        // On while the view repository shows no charts at all.
+        return !ViewRepository.VectorVisible && !ViewRepository.RasterVisible;
       }
     }
 

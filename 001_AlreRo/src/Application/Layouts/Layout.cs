@@ -6,22 +6,14 @@ using System.ComponentModel.Design;
 using System.IO;
 using System.Resources;
 using System.Windows.Forms;
-using AlreRo.Application.Layouts.Loading;
 using AlreRo.Application.Layouts.Cells;
 using AlreRo.Application.Layouts.Events;
 using AlreRo.Application.Layouts.Panels;
-using AlreRo.Common.Fundamental.Commands;
-using AlreRo.Common.IOSupport;
-using AlreRo.Common.Interactive.Dockspring;
-using AlreRo.Common.Interactive.EditorService;
 using AlreRo.Common.Interactive.Mapping;
 using Xenocode.Client.Attributes;
-using Xenocode.Client.Attributes.AssemblyControl;
 using AlreRo.Common.Fundamental.Foundation;
 
 using Button = System.Windows.Forms.Button;
-using ListBox = Glacial.Window.Forms.ListView;
-using Resources = AlreRo.Application.Commands.Layouts.Resources;
 
 namespace AlreRo.Application.Layouts
 {

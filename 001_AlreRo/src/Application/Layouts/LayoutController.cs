@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Data;
 
-using AlreRo.Application.Layouts.Constants;
 using System.Collections;
 
 using System.Xml;

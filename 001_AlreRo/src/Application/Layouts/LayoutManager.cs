@@ -13,10 +13,8 @@ using AlreRo.Common.Fundamental.Utility.IO;
 using AlreRo.Common.Fundamental.Utility.Modules;
 using AlreRo.Common.Fundamental.Resources;
 using AlreRo.Common.Interactive.CPA.AIS;
-using AlreRo.Common.Interactive.Displays;
 using AlreRo.Common.Interactive.Layouts;
 using AlreRo.Common.Interactive.Managers;
-using AlreRo.Common.Interactive.Views;
 using AlreRo.Common.Modeling;
 using AlreRo.Common.Modeling.Environmental.Currents;
 using AlreRo.Common.Modeling.Environmental.Tidal;
@@ -28,13 +26,9 @@ using AlreRo.Common.Modeling.Orienteering.Hydrographic.GIS;
 using AlreRo.Common.Modeling.Orienteering.Route;
 using AlreRo.Application.Layouts.Items;
 
-using AlreRo.Common.Fundamental.Utility.Updates;
 
-using AlreRo.Common.Interactive.Shapes;
-using AlreRo.Common.Modeling.Orienteering.Shapes;
 using AlreRo.Application.Layouts.Cells;
 using AlreRo.Application.Profiles;
-using AlreRo.Application.SessionManagement;
 using AlreRo.ChartUpdaterLibrary.Controls;
 namespace AlreRo.Application.Layouts
 {

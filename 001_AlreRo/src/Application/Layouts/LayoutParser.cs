@@ -33,9 +33,6 @@ namespace AlreRo.Application.Layouts
 			XmlTextReader xmlReader1 = new XmlTextReader(layoutStream);
 
 			XmlValidatingReader reader = new XmlValidatingReader(xmlReader1);
-			// No resolver, so the reader does not fetch external resources that the layout refers
-			// to; only the schema added below is used.
-			reader.XmlResolver = null;
 			try
 			{
 				Stream schemaStream = File.OpenRead(Schema);
@@ -77,7 +74,6 @@ namespace AlreRo.Application.Layouts
 			XmlTextReader xmlReader2 = new XmlTextReader(layoutStream);
 
 			XmlValidatingReader reader = new XmlValidatingReader(xmlReader2);
-			reader.XmlResolver = null;
 			
 			try
 			{

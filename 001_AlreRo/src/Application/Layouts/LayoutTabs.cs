@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using AlreRo.AlreRoWpfControls.WPFControls;
-using AlreRo.Common.Modeling.Graphics;
 using AlreRo.Common.Components.Widgets;
 using AlreRo.Common.Fundamental.Foundation;
 

@@ -4,12 +4,10 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
-using AlreRo.Common.Components.Layouts.Definition;
 using AlreRo.Application.Layouts.Events;
 using AlreRo.Common.Components.Widgets;
 using AlreRo.Application.Layouts.Panels;
 using AlreRo.Application.Layouts.Items;
-using AlreRo.Common.Components.Mapping;
 using Graphics = System.Drawing.Graphics;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Fundamental.Resources;

@@ -120,9 +120,39 @@ namespace AlreRo.Components.Widgets
 			get { return mProperties; }
 		}
 
-		public void Add(IPropertySpec spec)
+		/// <summary>Adds the property; false when the bag already has one of that name.</summary>
+		public bool Add(IPropertySpec spec)
 		{
+			if (Find(spec.PropertyName) != null)
+				return false;
 			mProperties.Add(spec);
+			return true;
+		}
+
+		/// <summary>Removes the property of that name; false when there is none.</summary>
+		public bool RemoveProperty(string name)
+		{
+			IPropertySpec spec = Find(name);
+			if (spec == null)
+				return false;
+			mProperties.Remove(spec);
+			return true;
+		}
+
+		/// <summary>Removes every property of the category.</summary>
+		public void RemoveCategory(string category)
+		{
+			for (int i = mProperties.Count - 1; i >= 0; i--)
+				if (((IPropertySpec)mProperties[i]).Category == category)
+					mProperties.RemoveAt(i);
+		}
+
+		private IPropertySpec Find(string name)
+		{
+			foreach (IPropertySpec spec in mProperties)
+				if (spec.PropertyName == name)
+					return spec;
+			return null;
 		}
 	}
 }

@@ -11,15 +11,12 @@ using AlreRo.Common.Fundamental.Resources;
 using AlreRo.Common.Modeling.Orienteering.Alarms;
 
 using AlreRo.Components.Widgets;
-using AlreRo.Components.Panels;
-using AlreRo.Components.Renderers;
 
 using AlreRo.Application.Layouts.Panels;
-using AlreRo.Application.Layouts.Controls;
 using AlreRo.Application.Layouts.Events;
-using AlreRo.Application.Layouts.Elements;
 using AlreRo.Application.Layouts.Items;
 using AlreRo.Common.Fundamental.Foundation;
+using PropertyEventArgs = AlreRo.Application.Layouts.Events.PropertyEventArgs;
 
 namespace AlreRo.Application.Layouts.Cells {
 	public class Cell : CellBase {

@@ -9,9 +9,6 @@ using System.ComponentModel;
 using AlreRo.Components.Widgets;
 using AlreRo.Application.Layouts.Panels;
 using AlreRo.Application.Layouts.Items;
-using AlreRo.Components.Items;
-using AlreRo.Components.ExtendedControls;
-using AlreRo.Components.Widgets.Design;
 using AlreRo.Application.Layouts.Events;
 using PropertyEventArgs = AlreRo.Application.Layouts.Events.PropertyEventArgs;
 

@@ -5,7 +5,6 @@ using AlreRo.Components.QuickStart;
 
 using AlreRo.Components.Widgets;
 using AlreRo.Application.Layouts.Items;
-using AlreRo.Application.Layouts.Controls;
 using AlreRo.Application.Layouts.Panels;
 
 namespace AlreRo.Application.Layouts.Cells

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using AlreRo.Common.Components.Layouts.Definition;
 using AlreRo.Application.Layouts.Events;
 using AlreRo.Application.Layouts.Items;
 using AlreRo.Common.Fundamental.Foundation;

@@ -3,11 +3,9 @@ using System.Drawing;
 using System.Drawing.Text;
 using System.Windows.Forms;
 
-using AlreRo.Application.Drawing;
 using AlreRo.Application.Layouts.Cells;
 using AlreRo.Common.Fundamental;
 using AlreRo.Common.Fundamental.Drawing;
-using AlreRo.Common.Fundamental.Geometry;
 using AlreRo.Common.Fundamental.Resources;
 using AlreRo.Common.Fundamental.Foundation;
 

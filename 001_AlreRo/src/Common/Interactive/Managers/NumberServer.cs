@@ -58,6 +58,19 @@ namespace AlreRo.Common.Interactive.Managers
 		}
 
 		/// <summary>
+		/// The next number of the object kind (1 for the first object of a kind).
+		/// </summary>
+		public int GetNextNumber(string kind)
+		{
+			lock (mNumbers)
+			{
+				int number = mNumbers.Contains(kind) ? (int)mNumbers[kind] + 1 : 1;
+				mNumbers[kind] = number;
+				return number;
+			}
+		}
+
+		/// <summary>
 		/// Writes the numbers to the database.
 		/// </summary>
 		public void Save()

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Drawing;
+using AlreRo.Common.Interactive.Mapping;
 using AlreRo.Common.Modeling.Managers;
 using AlreRo.Common.Modeling.Mapping.View;
 using AlreRo.Common.Modeling.Orienteering;
@@ -16,7 +17,16 @@ namespace AlreRo.Common.Interactive.Managers
 	{
 		#region Fields
 		private ArrayList mObjects = new ArrayList();
+		private ViewManager mViewManager;
 		#endregion
+
+		/// <summary>
+		/// The objects of the view manager's views (the primary and the secondary one).
+		/// </summary>
+		public ObjectManager(ViewManager viewManager, IMapView primary, IMapView secondary)
+		{
+			mViewManager = viewManager;
+		}
 
 		/// <summary>Raised after objects were selected or deselected.</summary>
 		public event EventHandler SelectionChanged;
@@ -148,6 +158,7 @@ namespace AlreRo.Common.Interactive.Managers
 				s.IsSelected = false;
 			}
 			OnSelectionChanged();
+			mViewManager.Redraw();
 		}
 
 		/// <summary>Removes the selected objects that are not locked; true when any was removed.</summary>
@@ -163,6 +174,7 @@ namespace AlreRo.Common.Interactive.Managers
 				deleted = true;
 			}
 			OnSelectionChanged();
+			mViewManager.Redraw();
 			return deleted;
 		}
 

@@ -2,6 +2,7 @@ using System;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Interactive.Mapping.View;
+using AlreRo.Common.Interactive.Navigation;
 using AlreRo.Common.Modeling.Mapping.View;
 using AlreRo.Common.Modeling.Orienteering;
 
@@ -18,9 +19,15 @@ namespace AlreRo.Common.Interactive.Mapping
 		private IMapView mPrimaryView;
 		private IMapView mSecondaryView;
 		private IMapView mFocusedView;
-		private ObjectManager mObjectManager = new ObjectManager();
-		private MapManager mMapManager = new MapManager();
+		private ObjectManager mObjectManager;
+		private MapManager mMapManager;
+		private ChartViewOptions mChartViewOptions = new ChartViewOptions();
 		#endregion
+
+		public ViewManager(MapManager mapManager)
+		{
+			mMapManager = mapManager;
+		}
 
 		#region Properties
 		/// <summary>The registered ViewManager.</summary>
@@ -48,6 +55,12 @@ namespace AlreRo.Common.Interactive.Mapping
 		public ObjectManager ObjectManager
 		{
 			get { return mObjectManager; }
+			set { mObjectManager = value; }
+		}
+
+		public ChartViewOptions ChartViewOptions
+		{
+			get { return mChartViewOptions; }
 		}
 
 		public MapManager MapManager
@@ -67,6 +80,31 @@ namespace AlreRo.Common.Interactive.Mapping
 		#endregion
 
 		#region Methods
+		/// <summary>
+		/// Once the managers are up: the views follow the vessel's position as their follow modes
+		/// ask (views following an AIS target are moved by the AIS manager), and the chart engine
+		/// is told where the vessel is.
+		/// </summary>
+		public void Initialize()
+		{
+			NavigationControllerManager navigation = ComponentToolbox.GetComponent("NavigationControllerManager") as NavigationControllerManager;
+			if (navigation != null)
+				navigation.PositionChanged += Navigation_PositionChanged;
+		}
+
+		private void Navigation_PositionChanged(object sender, EventArgs e)
+		{
+			NavigationControllerManager navigation = (NavigationControllerManager)sender;
+			foreach (IMapView view in new IMapView[] { mPrimaryView, mSecondaryView })
+			{
+				ViewState state = view == null ? null : view.ViewState as ViewState;
+				if (state is ZenriTixViewState && navigation.CurrentStep != null)
+					((ZenriTixViewState)state).SetVessel(navigation.CurrentStep);
+				if (state != null && state.FollowType == FollowType.None)
+					state.Follow(navigation.Position);
+			}
+		}
+
 		/// <summary>The layout's chart views; the focus goes back to the primary one.</summary>
 		public void SetMapViews(IMapView primary, IMapView secondary)
 		{
@@ -94,12 +132,32 @@ namespace AlreRo.Common.Interactive.Mapping
 			view.ViewState.CenterCoordinate = location.GetCoordinate();
 		}
 
+		/// <summary>Centres the focused view on the location.</summary>
+		public void JumpToLocation(ICoordinate location)
+		{
+			GoToLocation(FocusedView, location);
+		}
+
 		/// <summary>Redraws every view.</summary>
 		public void Redraw()
 		{
+			Redraw(true);
+		}
+
+		/// <summary>Redraws every view; full redraws the whole scene rather than what changed.</summary>
+		public void Redraw(bool full)
+		{
 			foreach (IMapView view in new IMapView[] { mPrimaryView, mSecondaryView })
 				if (view != null)
-					view.ViewState.Redraw(true);
+					view.ViewState.Redraw(full);
+		}
+
+		/// <summary>Has every view paint itself again.</summary>
+		public void InvalidateMapViews()
+		{
+			foreach (IMapView view in new IMapView[] { mPrimaryView, mSecondaryView })
+				if (view != null)
+					view.ToControl().Invalidate();
 		}
 
 		private static bool InOtherDataSource(IMapView view)

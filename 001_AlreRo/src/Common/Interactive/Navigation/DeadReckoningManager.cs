@@ -4,7 +4,8 @@ using AlreRo.Common.Modeling.Orienteering;
 namespace AlreRo.Common.Interactive.Navigation
 {
 	/// <summary>
-	/// Dead reckoning: while active, the vessel's position is the one the user puts it at
+	/// Dead reckoning: while active, the user puts the vessel where it is; the position goes to the
+	/// controller it works on (the real-time one)
 	/// (registered as "DeadReckoningManager").
 	/// </summary>
 	public class DeadReckoningManager
@@ -17,6 +18,7 @@ namespace AlreRo.Common.Interactive.Navigation
 		public NavigationController NavigationController
 		{
 			get { return mNavigationController; }
+			set { mNavigationController = value; }
 		}
 
 		public bool IsActive

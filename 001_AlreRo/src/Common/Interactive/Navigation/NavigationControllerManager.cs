@@ -6,22 +6,36 @@ namespace AlreRo.Common.Interactive.Navigation
 {
 	/// <summary>
 	/// Chooses where the vessel's position comes from (registered as
-	/// "NavigationControllerManager"): the playback while it runs, dead reckoning while it is on,
-	/// else the real-time devices. It also holds the route being navigated.
+	/// "NavigationControllerManager"): the playback controller while a track is played back, else
+	/// the real-time one (which dead reckoning also moves). It also holds the route being navigated.
 	/// </summary>
 	public class NavigationControllerManager
 	{
 		#region Fields
 		private NavigationController mRealTimeNavigationController = new NavigationController();
+		private NavigationController mPlaybackNavigationController = new NavigationController();
 		private object mActiveRoute;
 		private int mActiveLeg;
+		private string mMessageText = "";
 		#endregion
 
 		/// <summary>Raised after a route was activated or abandoned.</summary>
 		public event EventHandler ActiveRouteChanged;
 
+		/// <summary>Raised after the vessel's position (of the real-time or playback controller) changed.</summary>
+		public event EventHandler PositionChanged;
+
+		/// <summary>Raised with a message the status strip shows for a while.</summary>
+		public event EventHandler DisplayMessageText;
+
+		public NavigationControllerManager()
+		{
+			mRealTimeNavigationController.PositionChanged += Controller_PositionChanged;
+			mPlaybackNavigationController.PositionChanged += Controller_PositionChanged;
+		}
+
 		#region Properties
-		/// <summary>The controller the GPS devices feed.</summary>
+		/// <summary>The controller the GPS devices (and dead reckoning) feed.</summary>
 		public NavigationController RealTimeNavigationController
 		{
 			get { return mRealTimeNavigationController; }
@@ -40,16 +54,7 @@ namespace AlreRo.Common.Interactive.Navigation
 		/// <summary>The controller the vessel's position comes from now.</summary>
 		public NavigationController ActiveNavigationController
 		{
-			get
-			{
-				PlaybackManager playback = ComponentToolbox.GetComponent("PlaybackManager") as PlaybackManager;
-				if (playback != null && playback.IsActive)
-					return playback.NavigationController;
-				DeadReckoningManager deadReckoning = ComponentToolbox.GetComponent("DeadReckoningManager") as DeadReckoningManager;
-				if (deadReckoning != null && deadReckoning.IsActive)
-					return deadReckoning.NavigationController;
-				return mRealTimeNavigationController;
-			}
+			get { return Playback ? mPlaybackNavigationController : mRealTimeNavigationController; }
 		}
 
 		public Coordinate Position
@@ -60,6 +65,17 @@ namespace AlreRo.Common.Interactive.Navigation
 		public bool ValidPosition
 		{
 			get { return ActiveNavigationController.ValidPosition; }
+		}
+
+		public Step CurrentStep
+		{
+			get { return ActiveNavigationController.CurrentStep; }
+		}
+
+		/// <summary>The message last given to StartDisplayMessageText.</summary>
+		public string MessageText
+		{
+			get { return mMessageText; }
 		}
 
 		/// <summary>True while a route is being navigated.</summary>
@@ -81,6 +97,31 @@ namespace AlreRo.Common.Interactive.Navigation
 		#endregion
 
 		#region Methods
+		/// <summary>The real-time and the playback controller, once their devices are attached.</summary>
+		public void Initialize(NavigationController realTime, NavigationController playback)
+		{
+			mRealTimeNavigationController.PositionChanged -= Controller_PositionChanged;
+			mPlaybackNavigationController.PositionChanged -= Controller_PositionChanged;
+			mRealTimeNavigationController = realTime;
+			mPlaybackNavigationController = playback;
+			mRealTimeNavigationController.PositionChanged += Controller_PositionChanged;
+			mPlaybackNavigationController.PositionChanged += Controller_PositionChanged;
+		}
+
+		/// <summary>Shows the message on the status strip.</summary>
+		public void StartDisplayMessageText(string text)
+		{
+			mMessageText = text;
+			if (DisplayMessageText != null)
+				DisplayMessageText(this, EventArgs.Empty);
+		}
+
+		private void Controller_PositionChanged(object sender, EventArgs e)
+		{
+			if (sender == ActiveNavigationController && PositionChanged != null)
+				PositionChanged(this, EventArgs.Empty);
+		}
+
 		/// <summary>Navigates the route from the waypoint of the index.</summary>
 		public void ActivateRoute(object route, int leg)
 		{

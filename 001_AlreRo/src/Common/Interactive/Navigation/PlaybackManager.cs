@@ -17,6 +17,7 @@ namespace AlreRo.Common.Interactive.Navigation
 		public NavigationController NavigationController
 		{
 			get { return mNavigationController; }
+			set { mNavigationController = value; }
 		}
 
 		public bool IsActive

@@ -35,6 +35,11 @@ namespace AlreRo.Common.Modeling.Orienteering
 			mLongitude = longitudeD;
 		}
 
+		public Coordinate(Latitude latitude, Longitude longitude)
+			: this(latitude.ToDegree(), longitude.ToDegree())
+		{
+		}
+
 		public Coordinate(ICoordinate coordinate)
 			: this(coordinate.LatitudeD, coordinate.LongitudeD)
 		{
@@ -67,6 +72,16 @@ namespace AlreRo.Common.Modeling.Orienteering
 		public double LongitudeD
 		{
 			get { return mLongitude; }
+		}
+
+		public Latitude Latitude
+		{
+			get { return new Latitude.Degree(mLatitude); }
+		}
+
+		public Longitude Longitude
+		{
+			get { return new Longitude.Degree(mLongitude); }
 		}
 
 		/// <summary>

@@ -14,6 +14,7 @@ namespace AlreRo.Components.Widgets.UpDown
 		#region Fields
 		private Coordinate mValue = new Coordinate(0.0, 0.0);
 		private bool mShowUpDownButtons = true;
+		private bool mUpdating;
 		#endregion
 
 		public CoordinateUpDown()
@@ -61,13 +62,21 @@ namespace AlreRo.Components.Widgets.UpDown
 			Step(-1);
 		}
 
+		/// <summary>Shows the value; setting the text may ask the box to check it again.</summary>
 		protected override void UpdateEditText()
 		{
+			if (mUpdating)
+				return;
+			mUpdating = true;
 			Text = mValue.ToString();
+			UserEdit = false;
+			mUpdating = false;
 		}
 
 		protected override void ValidateEditText()
 		{
+			if (mUpdating)
+				return;
 			try
 			{
 				mValue = Coordinate.Parse(Text);

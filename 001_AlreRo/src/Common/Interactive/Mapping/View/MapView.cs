@@ -22,15 +22,17 @@ namespace AlreRo.Common.Interactive.Mapping.View
 		public const string ZenriTixMaxProDataSource = "ZenriTixMaxPro";
 
 		private bool mPrimary;
+		private ViewManager mViewManager;
 		private ViewState mViewState;
 		private Point mCursor;
 		private bool mCursorInView;
 		private bool mInMultipleChartMode;
 		#endregion
 
-		public MapView(bool primary)
+		public MapView(bool primary, ViewManager viewManager)
 		{
 			mPrimary = primary;
+			mViewManager = viewManager;
 			SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint, true);
 			if (primary)
 				ApplicationManager.PrimaryDataSourceChanged += DataSourceChanged;
@@ -41,6 +43,11 @@ namespace AlreRo.Common.Interactive.Mapping.View
 		}
 
 		#region Properties
+		public ViewManager ViewManager
+		{
+			get { return mViewManager; }
+		}
+
 		/// <summary>The name of the view's data source.</summary>
 		public string DataSource
 		{
@@ -103,9 +110,10 @@ namespace AlreRo.Common.Interactive.Mapping.View
 			ViewState state = InOtherDataSource ? new ViewState() : new ZenriTixViewState();
 			state.IsPrimary = mPrimary;
 			state.IsSecondary = !mPrimary;
+			state.MapView = this;
 			if (mViewState != null)
 			{
-				state.Copy(mViewState);
+				state.CopyFrom(mViewState);
 				mViewState.Modified -= ViewState_Modified;
 				mViewState.RedrawRequested -= ViewState_RedrawRequested;
 				mViewState.Dispose();
@@ -181,9 +189,7 @@ namespace AlreRo.Common.Interactive.Mapping.View
 
 		protected override void OnEnter(EventArgs e)
 		{
-			ViewManager viewManager = ComponentToolbox.GetComponent("ViewManager") as ViewManager;
-			if (viewManager != null)
-				viewManager.FocusedView = this;
+			mViewManager.FocusedView = this;
 			base.OnEnter(e);
 		}
 

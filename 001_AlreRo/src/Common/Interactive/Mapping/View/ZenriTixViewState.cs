@@ -1,22 +1,20 @@
 using System;
 using AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Modeling.Mapping.View;
+using AlreRo.Common.Modeling.Orienteering;
 using LorveDex.GeoControl;
 
 namespace AlreRo.Common.Interactive.Mapping.View
 {
 	/// <summary>
 	/// The view state of a view on the ZenriTix data sources: the chart engine's control draws the
-	/// vector charts. Each redraw hands the control the view's scale (1:N at the centre),
-	/// centre and rotation, then has it redraw its scene. The perspective (tilt) angle runs from 0
+	/// vector charts. Each redraw hands the control the view's scale (1 : Scale),
+	/// centre and rotation, then has it redraw its scene; the vessel's moves are handed on too. The perspective (tilt) angle runs from 0
 	/// (looking straight down) to 80°.
 	/// </summary>
 	public class ZenriTixViewState : ViewState
 	{
 		#region Fields
-		/// <summary>Screen dots per metre (96 dpi).</summary>
-		public const double DotsPerMeter = 96.0 / 0.0254;
-
 		private ICMapGeoControl mControl;
 		private Angle mPerspectiveAngle = Angle.Default;
 		#endregion
@@ -59,16 +57,23 @@ namespace AlreRo.Common.Interactive.Mapping.View
 			}
 		}
 
-		/// <summary>The scale denominator at the centre for the engine.</summary>
-		public double Scale
-		{
-			get { return MetersPerPixel * Math.Cos(CenterCoordinate.LatitudeD * Math.PI / 180.0) * DotsPerMeter; }
-		}
 		#endregion
+
+		/// <summary>
+		/// Hands the engine the vessel it draws: position, course and speed (knots) over ground,
+		/// the course standing in for the heading and the speed for the speed through water.
+		/// </summary>
+		public void SetVessel(Step step)
+		{
+			double knots = step.Speed.BaseValue / Speed.MPS_PER_KNOT;
+			double course = step.TrueCourse.ToDegree();
+			if (mControl != null)
+				mControl.SetVessel(step.LatitudeD, step.LongitudeD, course, knots, course, knots);
+		}
 
 		public override void Redraw(bool full)
 		{
-			if (mControl != null)
+			if (mControl != null && DrawingOn)
 			{
 				mControl.PutParams(Scale, CenterCoordinate.LongitudeD, CenterCoordinate.LatitudeD, RotationAngle.ToDegree(), null);
 				if (full)

@@ -14,16 +14,37 @@ namespace AlreRo.Common.Modeling.Mapping.View
 	{
 		Coordinate CenterCoordinate { get; set; }
 		double MetersPerPixel { get; set; }
+
+		/// <summary>The chart scale at the centre: 1 : Scale.</summary>
+		double Scale { get; set; }
 		Angle RotationAngle { get; set; }
 		Size Size { get; set; }
 		int Width { get; }
 		int Height { get; }
+
+		/// <summary>While off, redraws do nothing.</summary>
+		bool DrawingOn { get; set; }
+
+		/// <summary>True when the view's pixels map to positions.</summary>
+		bool IsGeoReferenced { get; }
 
 		/// <summary>True for the state of the program's primary view.</summary>
 		bool IsPrimary { get; }
 
 		/// <summary>True for the state of the program's secondary view.</summary>
 		bool IsSecondary { get; }
+
+		/// <summary>How the view follows the vessel.</summary>
+		FollowMode FollowMode { get; set; }
+
+		/// <summary>Where Point mode keeps the vessel, as fractions of the view's width and height.</summary>
+		PointF FollowModePointPosition { get; set; }
+
+		/// <summary>The vessel's step when Ellipse mode was turned on.</summary>
+		Step FollowStep { get; set; }
+
+		/// <summary>Raised after the follow mode changed.</summary>
+		event EventHandler FollowModeChanged;
 
 		/// <summary>Raised after the centre, scale, rotation or size changed.</summary>
 		event EventHandler Modified;
@@ -33,6 +54,9 @@ namespace AlreRo.Common.Modeling.Mapping.View
 
 		/// <summary>Centres on the position and zooms in one step.</summary>
 		void Zoom(Coordinate coordinate);
+
+		/// <summary>Moves the view as its follow mode asks for the followed position.</summary>
+		void Follow(Coordinate position);
 
 		/// <summary>Moves the centre by the pixel offset.</summary>
 		void Pan(int dx, int dy);
@@ -46,7 +70,7 @@ namespace AlreRo.Common.Modeling.Mapping.View
 		/// <summary>Raises Modified.</summary>
 		void InvokeModified();
 
-		/// <summary>A state of this kind showing the same as the other one.</summary>
-		void Copy(IViewState other);
+		/// <summary>A state of this kind showing the same, with no listeners (a print preview's).</summary>
+		IViewState Copy();
 	}
 }

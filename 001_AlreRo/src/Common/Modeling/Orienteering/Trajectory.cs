@@ -1,0 +1,47 @@
+using System;
+using System.Collections;
+
+namespace AlreRo.Common.Modeling.Orienteering
+{
+	/// <summary>
+	/// A track: the vessel's positions as they were recorded, each with its time (UTC).
+	/// </summary>
+	[Serializable]
+	public class Trajectory : ProjectedShape
+	{
+		#region Fields
+		private ArrayList mTimes = new ArrayList();
+		#endregion
+
+		/// <summary>Time of the first recorded position (MinValue for an empty track).</summary>
+		public DateTime StartTime
+		{
+			get { return mTimes.Count > 0 ? (DateTime)mTimes[0] : DateTime.MinValue; }
+		}
+
+		/// <summary>Time of the last recorded position (MinValue for an empty track).</summary>
+		public DateTime EndTime
+		{
+			get { return mTimes.Count > 0 ? (DateTime)mTimes[mTimes.Count - 1] : DateTime.MinValue; }
+		}
+
+		/// <summary>Records the position at the time (times go forward).</summary>
+		public void Add(ICoordinate coordinate, DateTime time)
+		{
+			mTimes.Add(time);
+			Add(coordinate);
+		}
+
+		/// <summary>
+		/// The index of the last position recorded at or before the time; -1 when the time is
+		/// before the track.
+		/// </summary>
+		public int MostRecent(DateTime time)
+		{
+			int index = -1;
+			for (int i = 0; i < mTimes.Count && (DateTime)mTimes[i] <= time; i++)
+				index = i;
+			return index;
+		}
+	}
+}
