@@ -27,7 +27,7 @@ namespace AlreRo.Tests
 	/// </summary>
 	public class ObjectTests
 	{
-		private static readonly string sDir = Path.Combine(Path.GetTempPath(), "ObjectTests-" + Guid.NewGuid());
+		private static readonly string sDir = Path.Combine(Path.GetTempPath(), "AlreRo-ObjectTests");
 		private static readonly ViewManager sViews;
 		private static readonly MapView sPrimary;
 		private static readonly MapManager sMapManager = new MapManager();
@@ -43,10 +43,13 @@ namespace AlreRo.Tests
 
 		static ObjectTests()
 		{
+			if (Directory.Exists(sDir))
+				Directory.Delete(sDir, true);
 			FormatterBinder.Product = "Argus";
 			FormatterBinder.Version = new Version(3, 3, 0, 758);
 			FormatterBinder.AddAssembly(typeof(ProgramState).Assembly);
 			IDatabase db = new Database(Path.Combine(sDir, "Argus.nsd"), Database.SerializationMode.Binary, false);
+			sNavigation.Initialize(sNavigation.RealTimeNavigationController, new NavigationController());
 			sViews = new ViewManager(sMapManager);
 			sPrimary = new MapView(true, sViews) { Size = new Size(400, 300) };
 			sTrash = new TrashBin(sViews);
@@ -118,8 +121,8 @@ namespace AlreRo.Tests
 			int routes = sRoutes.Count;
 			Assert.True(Run("Action.Route.Create"));
 			Assert.True(Binder.GetAction("Action.Route.Create").On);
-			Assert.True(sRoutes.MouseDown(sPrimary, new Point(100, 100)));
-			Assert.True(sRoutes.MouseDown(sPrimary, new Point(200, 150)));
+			Assert.True(ProjectedShapeManager.Active.MouseDown(sPrimary, new Point(100, 100)));
+			Assert.True(ProjectedShapeManager.Active.MouseDown(sPrimary, new Point(200, 150)));
 			Assert.True(Run("Action.Route.Create"));
 			Assert.False(sRoutes.IsCreateMode);
 			Assert.Equal(routes + 1, sRoutes.Count);
@@ -129,19 +132,25 @@ namespace AlreRo.Tests
 			// A zone needs three points; starting a mark ends the zone's creation and drops it.
 			int zones = sZones.Count;
 			Assert.True(Run("Action.Zone.Create"));
-			sZones.MouseDown(sPrimary, new Point(10, 10));
-			sZones.MouseDown(sPrimary, new Point(50, 10));
+			ProjectedShapeManager.Active.MouseDown(sPrimary, new Point(10, 10));
+			ProjectedShapeManager.Active.MouseDown(sPrimary, new Point(50, 10));
 			Assert.True(Run("Action.Marker.Create"));
 			Assert.False(sZones.IsCreateMode);
 			Assert.Equal(zones, sZones.Count);
 
 			// A mark is done after one click; a text takes the text last entered.
-			sMarkers.MouseDown(sPrimary, new Point(20, 30));
+			ProjectedShapeManager.Active.MouseDown(sPrimary, new Point(20, 30));
 			Assert.False(sMarkers.IsCreateMode);
 			Assert.False(sMarkers.MouseDown(sPrimary, new Point(40, 30)));
+			// A circle is done after its centre and a point on its rim.
+			Assert.True(Run("Action.CircleAnnotation.Create"));
+			ProjectedShapeManager.Active.MouseDown(sPrimary, new Point(20, 30));
+			ProjectedShapeManager.Active.MouseDown(sPrimary, new Point(40, 30));
+			Assert.Null(ProjectedShapeManager.Active);
+			Assert.Equal(2, sCircles[sCircles.Count - 1].Count);
 			TextAnnotationManager.LastNameEntered = "Shoal!";
 			Assert.True(Run("Action.TextAnnotation.Create"));
-			sTexts.MouseDown(sPrimary, new Point(20, 30));
+			ProjectedShapeManager.Active.MouseDown(sPrimary, new Point(20, 30));
 			Assert.Equal("Shoal!", sTexts[sTexts.Count - 1].Name);
 			TextAnnotationManager.LastNameEntered = "";
 		}

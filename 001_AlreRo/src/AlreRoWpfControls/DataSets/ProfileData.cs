@@ -1240,7 +1240,7 @@ namespace AlreRo.AlreRoWpfControls.DataSets
 			public string Profile { get { return Get<string>("Profile"); } set { Set("Profile", value); } }
 			public int AISRecordingFilter { get { return Get<int>("AISRecordingFilter"); } set { Set("AISRecordingFilter", value); } }
 			public double Angle { get { return Get<double>("Angle"); } set { Set("Angle", value); } }
-			public bool AutoExportPath { get { return Get<bool>("AutoExportPath"); } set { Set("AutoExportPath", value); } }
+			public string AutoExportPath { get { return Get<string>("AutoExportPath"); } set { Set("AutoExportPath", value); } }
 			public bool AutoExportTracksToHardDrive { get { return Get<bool>("AutoExportTracksToHardDrive"); } set { Set("AutoExportTracksToHardDrive", value); } }
 			public bool ByAngle { get { return Get<bool>("ByAngle"); } set { Set("ByAngle", value); } }
 			public bool ByDistance { get { return Get<bool>("ByDistance"); } set { Set("ByDistance", value); } }

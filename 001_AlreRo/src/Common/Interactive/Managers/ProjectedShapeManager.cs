@@ -43,7 +43,6 @@ namespace AlreRo.Common.Interactive.Managers
 		/// <summary>The manager in create mode, or null.</summary>
 		private static ProjectedShapeManager mActive;
 
-		private IDatabase mDatabase;
 		private NumberServer mNumberServer;
 		private ShapeList mShapes;
 		private ProjectedShape mCreating;
@@ -68,7 +67,6 @@ namespace AlreRo.Common.Interactive.Managers
 		/// </summary>
 		protected ProjectedShapeManager(IDatabase db, NumberServer numberServer)
 		{
-			mDatabase = db;
 			mNumberServer = numberServer;
 			foreach (ShapeList list in db.GetObjects(typeof(ShapeList)))
 				if (list.Kind == GetType().FullName)
@@ -117,6 +115,12 @@ namespace AlreRo.Common.Interactive.Managers
 		public bool IsCreateMode
 		{
 			get { return mActive == this; }
+		}
+
+		/// <summary>The manager in create mode (the chart's clicks go to its MouseDown), or null.</summary>
+		public static ProjectedShapeManager Active
+		{
+			get { return mActive; }
 		}
 
 		/// <summary>Whether the manager's objects are shown on the charts (one layer).</summary>
@@ -294,7 +298,7 @@ namespace AlreRo.Common.Interactive.Managers
 			Redraw();
 		}
 
-		private static void Redraw()
+		protected static void Redraw()
 		{
 			ViewManager viewManager = ComponentToolbox.GetComponent("ViewManager") as ViewManager;
 			if (viewManager != null)

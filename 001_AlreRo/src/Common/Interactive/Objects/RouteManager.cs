@@ -24,7 +24,7 @@ namespace AlreRo.Common.Interactive.Objects
 		public bool ShowWaypointWeatherDetails
 		{
 			get { return mShowWaypointWeatherDetails; }
-			set { mShowWaypointWeatherDetails = value; OnModified(); }
+			set { mShowWaypointWeatherDetails = value; Redraw(); }
 		}
 
 		public RouteManager(IDatabase db, NumberServer numberServer)
@@ -47,7 +47,7 @@ namespace AlreRo.Common.Interactive.Objects
 			return new Route();
 		}
 
-		/// <summary>Also follows the vessel's position from the real-time devices.</summary>
+		/// <summary>Also follows the vessel's position.</summary>
 		public override void OnLoad(ProgramState ps)
 		{
 			base.OnLoad(ps);
@@ -55,9 +55,9 @@ namespace AlreRo.Common.Interactive.Objects
 			if (navigation == null || navigation == mNavigation)
 				return;
 			if (mNavigation != null)
-				mNavigation.RealTimeNavigationController.PositionChanged -= new EventHandler(Navigation_PositionChanged);
+				mNavigation.PositionChanged -= new EventHandler(Navigation_PositionChanged);
 			mNavigation = navigation;
-			mNavigation.RealTimeNavigationController.PositionChanged += new EventHandler(Navigation_PositionChanged);
+			mNavigation.PositionChanged += new EventHandler(Navigation_PositionChanged);
 		}
 
 		private void Navigation_PositionChanged(object sender, EventArgs e)

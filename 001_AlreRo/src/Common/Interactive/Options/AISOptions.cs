@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using AlreRo.Common.Fundamental.Utility.Units;
 
 namespace AlreRo.Common.Interactive.Options
 {
@@ -32,6 +33,10 @@ namespace AlreRo.Common.Interactive.Options
 		private int mNumTrackPoints = 10;
 		private bool mShowAISLabels = true;
 		private bool mShowTargetVectors = true;
+		private AISSerialOptions mAISSerialPortOptions = new AISSerialOptions();
+		private Angle mAISGyroOffset = Angle.CreateDefault(0);
+		private bool mUpdatePrimaryDeviceHDG;
+		private bool mUpdatePrimaryDeviceROT;
 		#endregion
 
 		#region Properties
@@ -108,6 +113,39 @@ namespace AlreRo.Common.Interactive.Options
 		{
 			get { return mShowAISLabels; }
 			set { mShowAISLabels = value; }
+		}
+
+		/// <summary>
+		/// The transponder's port and own-ship settings.
+		/// </summary>
+		public AISSerialOptions AISSerialPortOptions
+		{
+			get { return mAISSerialPortOptions; }
+		}
+
+		/// <summary>
+		/// Added to the heading the transponder reports.
+		/// </summary>
+		public Angle AISGyroOffset
+		{
+			get { return mAISGyroOffset; }
+			set { mAISGyroOffset = value; }
+		}
+
+		/// <summary>
+		/// Whether the transponder's true heading and rate of turn update the primary positioning
+		/// device.
+		/// </summary>
+		public bool UpdatePrimaryDeviceHDG
+		{
+			get { return mUpdatePrimaryDeviceHDG; }
+			set { mUpdatePrimaryDeviceHDG = value; }
+		}
+
+		public bool UpdatePrimaryDeviceROT
+		{
+			get { return mUpdatePrimaryDeviceROT; }
+			set { mUpdatePrimaryDeviceROT = value; }
 		}
 
 		/// <summary>

@@ -13,12 +13,11 @@ namespace AlreRo.Common.Interactive.Objects.TrashBin
 	{
 		#region Fields
 		private static TrashBin mInstance;
-		private ViewManager mViewManager;
 		#endregion
 
+		/// <summary>The trash bin of the view manager's objects.</summary>
 		public TrashBin(ViewManager viewManager)
 		{
-			mViewManager = viewManager;
 			mInstance = this;
 		}
 
