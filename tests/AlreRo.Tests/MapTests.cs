@@ -11,6 +11,7 @@ using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Interactive.Mapping;
 using AlreRo.Common.Interactive.Mapping.Distance;
 using AlreRo.Common.Interactive.Mapping.View;
+using AlreRo.Common.Interactive.Mapping.Zoom;
 using AlreRo.Common.Interactive.Navigation;
 using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Modeling.Mapping.View;
@@ -40,16 +41,20 @@ namespace AlreRo.Tests
 			ApplicationManager.SecondaryDataSource = "Default";
 			MapManager mapManager = new MapManager();
 			mViews = new ViewManager(mapManager);
-			ComponentToolbox.RegisterComponent("ViewManager", mViews);
-			ComponentToolbox.RegisterComponent("MapManager", mapManager);
 			mPrimary = new Primary(true, mViews) { Size = new Size(400, 300) };
 			mSecondary = new Primary(false, mViews) { Size = new Size(400, 300) };
 			mViews.SetMapViews(mPrimary, mSecondary);
+			// Registered once it has its views: other classes' toolbars ask it for the focused view.
+			ComponentToolbox.RegisterComponent("ViewManager", mViews);
+			ComponentToolbox.RegisterComponent("MapManager", mapManager);
 			mViews.ObjectManager = new ObjectManager(mViews, mPrimary, mSecondary);
 			mDatabases = new DatabaseManager(Path.Combine(mDir, "Argus.nsd"), Path.Combine(mDir, "Charts.nsd"), Path.Combine(mDir, "Tracks.nsd"));
 			mDatabases.Open();
 			mMarkers = new MarkerManager(mDatabases.Primary, new NumberServer(mDatabases.Primary));
 			ComponentToolbox.RegisterComponent("MarkerManager", mMarkers);
+			foreach (ProjectedShapeManager manager in new ProjectedShapeManager[] { mMarkers, RangeCircleManager.Instance,
+				StraightLineDistanceManager.Instance, SelectBoxManager.Instance, ZoomBoxManager.Instance })
+				mViews.ObjectManager.Add(manager);
 			ComponentToolbox.RegisterComponent("NavigationControllerManager", mNavigation);
 			mDeadReckoning.NavigationController = mNavigation.RealTimeNavigationController;
 			ComponentToolbox.RegisterComponent("DeadReckoningManager", mDeadReckoning);
@@ -217,17 +222,21 @@ namespace AlreRo.Tests
 			MouseDragManager.Active.MouseUp(mPrimary, new Point(200, 50));
 			Assert.Null(MouseDragManager.Active);
 			Assert.Equal(1, StraightLineDistanceManager.Instance.Count);
-			Coordinate[] m = (Coordinate[])StraightLineDistanceManager.Instance.Measurements[0];
+			ProjectedShape m = StraightLineDistanceManager.Instance[0];
 			Assert.Equal(0.0, m[0].BearingTo(m[1]).ToDegree(), 6);
 			Assert.Equal(100 * mPrimary.ViewState.MetersPerPixel * Math.Cos(47.6 * Math.PI / 180), m[0].TrueDistanceTo(m[1]).ToMeter(), 50.0);
 			Assert.True(Run("Action.DistanceTools.Clear"));
 			Assert.Equal(0, StraightLineDistanceManager.Instance.Count);
 
+			// One tool or object manager is in create mode at a time; the zoom box keeps nothing.
 			double mpp = mPrimary.ViewState.MetersPerPixel;
+			mMarkers.Create();
 			Assert.True(Run("Action.ZoomBox.Start"));
+			Assert.False(mMarkers.IsCreateMode);
 			MouseDragManager.Active.MouseDown(mPrimary, new Point(100, 100));
 			MouseDragManager.Active.MouseUp(mPrimary, new Point(200, 150));
 			Assert.Equal(mpp / 4, mPrimary.ViewState.MetersPerPixel, 9);
+			Assert.Equal(0, ZoomBoxManager.Instance.Count);
 		}
 
 		[Fact]

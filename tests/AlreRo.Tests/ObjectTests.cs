@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Windows.Forms;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Database;
@@ -83,7 +84,10 @@ namespace AlreRo.Tests
 			Binder.AddBinders(new[] { typeof(ViewManager).Assembly });
 			ProgramState ps = ProgramState.Initialize(new Database(Path.Combine(sDir, "State.nsd"), Database.SerializationMode.Binary, false));
 			foreach (ProjectedShapeManager manager in new ProjectedShapeManager[] { sLines, sTexts, sCircles, sZones, sRoutes, sMarkers })
+			{
 				manager.OnLoad(ps);
+				sViews.ObjectManager.Add(manager);
+			}
 			sViews.ObjectManager.DeselectAll();
 			sNavigation.DeactivateRoute();
 		}
@@ -92,6 +96,12 @@ namespace AlreRo.Tests
 		{
 			IAction action = Binder.GetAction(name);
 			return action.Enabled && action.Execute(null, new ActionEventArgs());
+		}
+
+		/// <summary>A left click on the primary view, handed to the ObjectManager as Operative does.</summary>
+		private static bool Click(int x, int y)
+		{
+			return sViews.ObjectManager.MouseDown(sPrimary, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
 		}
 
 		private static Route AddRoute(params Coordinate[] points)
@@ -121,8 +131,9 @@ namespace AlreRo.Tests
 			int routes = sRoutes.Count;
 			Assert.True(Run("Action.Route.Create"));
 			Assert.True(Binder.GetAction("Action.Route.Create").On);
-			Assert.True(ProjectedShapeManager.Active.MouseDown(sPrimary, new Point(100, 100)));
-			Assert.True(ProjectedShapeManager.Active.MouseDown(sPrimary, new Point(200, 150)));
+			Assert.True(Click(100, 100));
+			Assert.True(Click(200, 150));
+			Assert.False(sViews.ObjectManager.MouseDown(sPrimary, new MouseEventArgs(MouseButtons.Right, 1, 300, 150, 0)));
 			Assert.True(Run("Action.Route.Create"));
 			Assert.False(sRoutes.IsCreateMode);
 			Assert.Equal(routes + 1, sRoutes.Count);
@@ -132,25 +143,25 @@ namespace AlreRo.Tests
 			// A zone needs three points; starting a mark ends the zone's creation and drops it.
 			int zones = sZones.Count;
 			Assert.True(Run("Action.Zone.Create"));
-			ProjectedShapeManager.Active.MouseDown(sPrimary, new Point(10, 10));
-			ProjectedShapeManager.Active.MouseDown(sPrimary, new Point(50, 10));
+			Click(10, 10);
+			Click(50, 10);
 			Assert.True(Run("Action.Marker.Create"));
 			Assert.False(sZones.IsCreateMode);
 			Assert.Equal(zones, sZones.Count);
 
 			// A mark is done after one click; a text takes the text last entered.
-			ProjectedShapeManager.Active.MouseDown(sPrimary, new Point(20, 30));
+			Click(20, 30);
 			Assert.False(sMarkers.IsCreateMode);
 			Assert.False(sMarkers.MouseDown(sPrimary, new Point(40, 30)));
 			// A circle is done after its centre and a point on its rim.
 			Assert.True(Run("Action.CircleAnnotation.Create"));
-			ProjectedShapeManager.Active.MouseDown(sPrimary, new Point(20, 30));
-			ProjectedShapeManager.Active.MouseDown(sPrimary, new Point(40, 30));
+			Click(20, 30);
+			Click(40, 30);
 			Assert.Null(ProjectedShapeManager.Active);
 			Assert.Equal(2, sCircles[sCircles.Count - 1].Count);
 			TextAnnotationManager.LastNameEntered = "Shoal!";
 			Assert.True(Run("Action.TextAnnotation.Create"));
-			ProjectedShapeManager.Active.MouseDown(sPrimary, new Point(20, 30));
+			Click(20, 30);
 			Assert.Equal("Shoal!", sTexts[sTexts.Count - 1].Name);
 			TextAnnotationManager.LastNameEntered = "";
 		}
@@ -159,15 +170,21 @@ namespace AlreRo.Tests
 		public void ActivateRoute_NeedsOneSelectedRoute_AdvancesOnArrival_AndAbandonRouteEndsIt()
 		{
 			Route first = AddRoute(new Coordinate(47.6, -122.3), new Coordinate(47.7, -122.4));
-			Route second = AddRoute(new Coordinate(47.6, -122.3), new Coordinate(47.5, -122.2));
+			Waypoint tight = new Waypoint(new Coordinate(47.6, -122.3)) { ArrivalRadius = new Length.Meter(20) };
+			Route second = AddRoute(tight, new Coordinate(47.5, -122.2));
+			Assert.Equal(0, second.IndexOf(tight));
+			Assert.Same(second, tight.ParentShape);
 			Assert.False(Binder.GetAction("Action.ActivateRoute").Enabled);
 			second.IsSelected = true;
 			sNavigation.RealTimeNavigationController.SetPosition(new Coordinate(47.0, -122.0));
 			Assert.True(Run("Action.ActivateRoute"));
 			Assert.Same(second, sNavigation.ActiveRoute);
 			Assert.Equal(0, sNavigation.ActiveLeg);
-			// Arriving at a waypoint steers for the next; arriving at the last ends the route.
+			// Arriving at a waypoint (within its own radius) steers for the next; arriving at the
+			// last ends the route.
 			sNavigation.RealTimeNavigationController.SetPosition(new Coordinate(47.6003, -122.3));
+			Assert.Equal(0, sNavigation.ActiveLeg);
+			sNavigation.RealTimeNavigationController.SetPosition(new Coordinate(47.6001, -122.3));
 			Assert.Equal(1, sNavigation.ActiveLeg);
 			sNavigation.RealTimeNavigationController.SetPosition(new Coordinate(47.5, -122.2));
 			Assert.False(sNavigation.IsConnected);
@@ -194,10 +211,6 @@ namespace AlreRo.Tests
 			Assert.Equal(1, route.NextLeg(1, near0));
 			Assert.Equal(-1, route.NextLeg(1, new Coordinate(47.1, -122.0)));
 			Assert.Equal(-1, route.NextLeg(2, far));
-
-			Waypoint tight = new Waypoint(new Coordinate(47.0, -122.0)) { ArrivalRadius = new Length.Meter(50) };
-			Assert.False(tight.IsArrived(near0));
-			Assert.True(tight.IsArrived(new Coordinate(47.0004, -122.0)));
 		}
 
 		[Fact]
@@ -210,6 +223,7 @@ namespace AlreRo.Tests
 
 			Assert.True(Run("Action.Delete"));
 			Assert.Equal(-1, IndexOf(sZones, open));
+			Assert.False(sViews.ObjectManager.Objects.Contains(open));
 			Assert.NotEqual(-1, IndexOf(sZones, locked));
 			ObjectBinItem item = (ObjectBinItem)sTrash.ItemList[sTrash.ItemList.Count - 1];
 			Assert.Same(open, item.ViewableObject);
@@ -303,15 +317,47 @@ namespace AlreRo.Tests
 		}
 
 		[Fact]
+		public void HiddenLayer_IsNeitherDrawnNorFoundInTheView()
+		{
+			sTexts.IsVisible = true;
+			TextAnnotation text = (TextAnnotation)sTexts.CreateAndAddProjectedShape();
+			text.Add(new Coordinate(333, 77, sPrimary.ViewState));
+			Assert.NotEqual(0, DrawnAt(333, 77));
+			Assert.True(sViews.ObjectManager.GetObjectsInView(sPrimary.ViewState).Contains(text));
+
+			Assert.True(Run("Action.ViewAnnotations"));
+			Assert.Equal(0, DrawnAt(333, 77));
+			Assert.False(sViews.ObjectManager.GetObjectsInView(sPrimary.ViewState).Contains(text));
+			Assert.True(sViews.ObjectManager.GetObjectsInView(sPrimary.ViewState, true).Contains(text));
+			Assert.True(Run("Action.ViewAnnotations"));
+		}
+
+		/// <summary>The colour the ObjectManager draws at the pixel of the primary view.</summary>
+		private static int DrawnAt(int x, int y)
+		{
+			using (Bitmap bitmap = new Bitmap(400, 300))
+			{
+				using (Graphics graphics = Graphics.FromImage(bitmap))
+					sViews.ObjectManager.Draw(graphics, sPrimary.ViewState);
+				return bitmap.GetPixel(x, y).ToArgb();
+			}
+		}
+
+		[Fact]
 		public void Home_IsTheMarkNamedHome_AndItsChangesAreTold()
 		{
 			int changes = 0;
 			EventHandler counter = delegate { changes++; };
 			sMarkers.HomeChanged += counter;
 			Marker mark = (Marker)sMarkers.CreateAndAddProjectedShape();
+			mark.Coordinate = new Coordinate(48.0, -123.0);
 			Assert.Null(sMarkers.Home);
+			Assert.False(Binder.GetAction("Action.JumpToHome").Enabled);
 			mark.Name = "home";
 			Assert.Same(mark, sMarkers.Home);
+			Assert.True(Run("Action.JumpToHome"));
+			Assert.Equal(48.0, sPrimary.ViewState.CenterCoordinate.LatitudeD, 9);
+			sPrimary.ViewState.CenterCoordinate = new Coordinate(47.6, -122.3);
 			sMarkers.Delete(mark);
 			Assert.Null(sMarkers.Home);
 			sMarkers.HomeChanged -= counter;

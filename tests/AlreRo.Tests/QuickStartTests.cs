@@ -8,6 +8,15 @@ using Xunit;
 
 namespace AlreRo.Tests
 {
+	/// <summary>
+	/// The wizard runs a modal window; Mono's WinForms takes no other window work beside it.
+	/// </summary>
+	[CollectionDefinition("Modal windows", DisableParallelization = true)]
+	public class ModalWindows
+	{
+	}
+
+	[Collection("Modal windows")]
 	public class QuickStartTests
 	{
 		/// <summary>

@@ -322,7 +322,8 @@ namespace AlreRo.AlreRoWpfControls.WPFControls
 		}
 
 		/// <summary>
-		/// A new profile holding the selected profile's settings.
+		/// A new profile holding the selected profile's settings. It gets a row in every table (a
+		/// blank one where the selected profile has none), as saving an imported profile expects.
 		/// </summary>
 		private void NewProfile()
 		{
@@ -333,42 +334,52 @@ namespace AlreRo.AlreRoWpfControls.WPFControls
 			foreach (DataTable table in mManagerDataSet.Tables)
 			{
 				string key = table.TableName == PROFILES_TABLE ? "Name" : "Profile";
-				foreach (DataRow row in table.Select(key + " = '" + source.Replace("'", "''") + "'"))
-				{
-					DataRow copy = table.NewRow();
-					copy.ItemArray = row.ItemArray;
-					copy[key] = name;
-					if (table.TableName == PROFILES_TABLE)
-						copy["Data"] = DBNull.Value;
-					table.Rows.Add(copy);
-				}
+				DataRow[] rows = table.Select(key + " = '" + source.Replace("'", "''") + "'");
+				DataRow copy = table.NewRow();
+				if (rows.Length > 0)
+					copy.ItemArray = rows[0].ItemArray;
+				copy[key] = name;
+				if (table.TableName == PROFILES_TABLE)
+					copy["Data"] = DBNull.Value;
+				table.Rows.Add(copy);
 			}
 			Directory.CreateDirectory(Path.Combine(ProductInfo.ProfilesPath, name));
 			ProfilesChanged("Profile added: " + name, name);
 		}
 
 		/// <summary>
-		/// Renames the selected profile's rows and its layout folder.
+		/// Renames the selected profile's rows and its layout folder. On saving, the new name comes
+		/// in as an imported profile and the old one goes as a deleted one.
 		/// </summary>
 		private void RenameProfile()
 		{
 			string oldName = mProfileCombo.SelectedItem as string;
-			if (oldName == null)
+			// The program keeps saving under the name of the profile in use, so that one stays.
+			if (oldName == null || oldName == mCurrentProfile)
+			{
+				MessageBox.Show("The profile in use can't be renamed.", "Rename Profile");
 				return;
+			}
 			string name = AskName("New name of profile \"" + oldName + "\":", "Rename Profile");
 			if (name == null)
 				return;
 			foreach (DataTable table in mManagerDataSet.Tables)
 			{
 				string key = table.TableName == PROFILES_TABLE ? "Name" : "Profile";
-				foreach (DataRow row in table.Select(key + " = '" + oldName.Replace("'", "''") + "'"))
+				DataRow[] rows = table.Select(key + " = '" + oldName.Replace("'", "''") + "'");
+				foreach (DataRow row in rows)
 					row[key] = name;
+				// The renamed profile is saved as an imported one, which needs a row in every table.
+				if (rows.Length == 0)
+				{
+					DataRow row = table.NewRow();
+					row[key] = name;
+					table.Rows.Add(row);
+				}
 			}
 			string oldFolder = Path.Combine(ProductInfo.ProfilesPath, oldName);
 			if (Directory.Exists(oldFolder))
 				Directory.Move(oldFolder, Path.Combine(ProductInfo.ProfilesPath, name));
-			if (oldName == mCurrentProfile)
-				mCurrentProfile = name;
 			ProfilesChanged("Profile renamed: " + oldName + " to " + name, name);
 		}
 

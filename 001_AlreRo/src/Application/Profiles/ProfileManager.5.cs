@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 
-using Global = ComponentToolbox;
+using Global = AlreRo.Common.Fundamental.Foundation.ComponentToolbox;
 
 using AlreRo.Common;
 using AlreRo.Common.Utility;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Drawing;
+using System.Windows.Forms;
 using AlreRo.Common.Interactive.Mapping;
 using AlreRo.Common.Modeling.Managers;
 using AlreRo.Common.Modeling.Mapping.View;
@@ -9,14 +10,15 @@ using AlreRo.Common.Modeling.Orienteering;
 namespace AlreRo.Common.Interactive.Managers
 {
 	/// <summary>
-	/// The objects on the chart and their selection (the ViewManager's ObjectManager): selecting,
-	/// hiding, deleting, locking and unlocking what is selected. Locked objects are neither hidden
-	/// nor deleted.
+	/// The managers of what is on the chart (the ViewManager's ObjectManager; Operative adds them)
+	/// and the selection of their objects: selecting, hiding, deleting, locking and unlocking what
+	/// is selected. Locked objects are neither hidden nor deleted; deleted ones go to the trash bin
+	/// through their manager. A manager's hidden layer is neither drawn nor found in a view.
 	/// </summary>
 	public class ObjectManager
 	{
 		#region Fields
-		private ArrayList mObjects = new ArrayList();
+		private ArrayList mManagers = new ArrayList();
 		private ViewManager mViewManager;
 		#endregion
 
@@ -32,18 +34,19 @@ namespace AlreRo.Common.Interactive.Managers
 		public event EventHandler SelectionChanged;
 
 		#region Properties
+		/// <summary>The objects of every manager, manager by manager.</summary>
 		public ArrayList Objects
 		{
-			get { return mObjects; }
+			get { return GetObjects(false); }
 		}
 
-		/// <summary>The selected objects, in the order they were added.</summary>
+		/// <summary>The selected objects, manager by manager.</summary>
 		public ArrayList SelectedObjects
 		{
 			get
 			{
 				ArrayList selected = new ArrayList();
-				foreach (ISelectable s in mObjects)
+				foreach (ISelectable s in Objects)
 					if (s.IsSelected)
 						selected.Add(s);
 				return selected;
@@ -79,16 +82,51 @@ namespace AlreRo.Common.Interactive.Managers
 		#endregion
 
 		#region Methods
-		public void Add(ISelectable selectable)
+		/// <summary>The objects of the managers (only the shown ones of shown layers, if asked).</summary>
+		private ArrayList GetObjects(bool shownOnly)
 		{
-			if (!mObjects.Contains(selectable))
-				mObjects.Add(selectable);
+			ArrayList objects = new ArrayList();
+			foreach (object manager in mManagers)
+			{
+				ProjectedShapeManager shapes = manager as ProjectedShapeManager;
+				if (shapes == null || (shownOnly && !shapes.IsVisible))
+					continue;
+				for (int i = 0; i < shapes.Count; i++)
+					if (!shownOnly || shapes[i].IsVisible)
+						objects.Add(shapes[i]);
+			}
+			return objects;
 		}
 
-		public void Remove(ISelectable selectable)
+		/// <summary>
+		/// Adds a manager of what is on the chart (a manager of objects, a layer, a tool).
+		/// </summary>
+		public void Add(object manager)
 		{
-			mObjects.Remove(selectable);
-			OnSelectionChanged();
+			if (manager != null && !mManagers.Contains(manager))
+				mManagers.Add(manager);
+		}
+
+		/// <summary>
+		/// The shown objects (of shown layers) with a position inside the view; with includeHidden
+		/// the hidden ones (and those of hidden layers) as well.
+		/// </summary>
+		public ArrayList GetObjectsInView(IViewState viewState, bool includeHidden)
+		{
+			ArrayList inView = new ArrayList();
+			RectangleF bounds = new RectangleF(0, 0, viewState.Width, viewState.Height);
+			foreach (ProjectedShape shape in GetObjects(!includeHidden))
+			{
+				for (int i = 0; i < shape.Count; i++)
+				{
+					if (bounds.Contains(viewState.ToScreenPoint(shape[i])))
+					{
+						inView.Add(shape);
+						break;
+					}
+				}
+			}
+			return inView;
 		}
 
 		/// <summary>
@@ -96,23 +134,7 @@ namespace AlreRo.Common.Interactive.Managers
 		/// </summary>
 		public ArrayList GetObjectsInView(IViewState viewState)
 		{
-			ArrayList inView = new ArrayList();
-			RectangleF bounds = new RectangleF(0, 0, viewState.Width, viewState.Height);
-			foreach (ISelectable s in mObjects)
-			{
-				ProjectedShape shape = s as ProjectedShape;
-				if (!s.IsVisible || shape == null)
-					continue;
-				for (int i = 0; i < shape.Count; i++)
-				{
-					if (bounds.Contains(viewState.ToScreenPoint(shape[i])))
-					{
-						inView.Add(s);
-						break;
-					}
-				}
-			}
-			return inView;
+			return GetObjectsInView(viewState, false);
 		}
 
 		/// <summary>Selects every object in the view.</summary>
@@ -126,14 +148,9 @@ namespace AlreRo.Common.Interactive.Managers
 		/// <summary>Selects the visible objects with a position inside the box (view pixels).</summary>
 		public void SelectInRectangle(IViewState viewState, RectangleF box)
 		{
-			foreach (ISelectable s in mObjects)
-			{
-				ProjectedShape shape = s as ProjectedShape;
-				if (!s.IsVisible || shape == null)
-					continue;
-				for (int i = 0; i < shape.Count && !s.IsSelected; i++)
-					s.IsSelected = box.Contains(viewState.ToScreenPoint(shape[i]));
-			}
+			foreach (ProjectedShape shape in GetObjectsInView(viewState))
+				for (int i = 0; i < shape.Count && !shape.IsSelected; i++)
+					shape.IsSelected = box.Contains(viewState.ToScreenPoint(shape[i]));
 			OnSelectionChanged();
 		}
 
@@ -161,17 +178,25 @@ namespace AlreRo.Common.Interactive.Managers
 			mViewManager.Redraw();
 		}
 
-		/// <summary>Removes the selected objects that are not locked; true when any was removed.</summary>
+		/// <summary>
+		/// Deletes the selected objects that are not locked through their managers (to the trash
+		/// bin); true when any was deleted.
+		/// </summary>
 		public bool DeleteSelectedObjects()
 		{
 			bool deleted = false;
-			foreach (ISelectable s in SelectedObjects)
+			foreach (object manager in mManagers)
 			{
-				if (s.IsLocked)
+				ProjectedShapeManager shapes = manager as ProjectedShapeManager;
+				if (shapes == null)
 					continue;
-				mObjects.Remove(s);
-				s.IsSelected = false;
-				deleted = true;
+				foreach (ProjectedShape shape in shapes.SelectedObjectList)
+				{
+					if (shape.IsLocked)
+						continue;
+					shapes.Delete(shape);
+					deleted = true;
+				}
 			}
 			OnSelectionChanged();
 			mViewManager.Redraw();
@@ -185,8 +210,34 @@ namespace AlreRo.Common.Interactive.Managers
 			OnSelectionChanged();
 		}
 
+		/// <summary>
+		/// A press on the chart: a left click goes to the manager in create mode, which adds the
+		/// point under it to the object being created; true when it took the click.
+		/// </summary>
+		public bool MouseDown(IMapView view, MouseEventArgs e)
+		{
+			ProjectedShapeManager creating = ProjectedShapeManager.Active;
+			return e.Button == MouseButtons.Left && creating != null && mManagers.Contains(creating)
+				&& creating.MouseDown(view, e.Location);
+		}
+
+		/// <summary>Draws on a view the managers whose layer is shown (each draws its objects).</summary>
+		public void Draw(Graphics graphics, IViewState viewState)
+		{
+			foreach (object manager in mManagers)
+			{
+				ProjectedShapeManager shapes = manager as ProjectedShapeManager;
+				if (shapes != null && shapes.IsVisible)
+					shapes.Draw(graphics, viewState);
+			}
+		}
+
+		/// <summary>Tells the listeners, and each manager of objects whose selection changed.</summary>
 		private void OnSelectionChanged()
 		{
+			foreach (object manager in mManagers)
+				if (manager is ProjectedShapeManager)
+					((ProjectedShapeManager)manager).OnSelectionChanged();
 			if (SelectionChanged != null)
 				SelectionChanged(this, EventArgs.Empty);
 		}

@@ -16,10 +16,11 @@ namespace AlreRo.Common.Interactive.Managers
 {
 	/// <summary>
 	/// The objects of one kind (marks, routes, zones …): kept in the database, shown on the charts
-	/// through the ViewManager's ObjectManager, created on the chart in create mode (each click
-	/// adds a point; a mark is done after one), and moved to the trash bin when deleted.
+	/// as one layer through the ViewManager's ObjectManager (Operative adds the manager to it),
+	/// created on the chart in create mode (each click adds a point; a mark is done after one),
+	/// and moved to the trash bin when deleted.
 	/// </summary>
-	public abstract class ProjectedShapeManager : ISelectableManager, ICreateableManager, IViewableManager
+	public abstract class ProjectedShapeManager : ISelectableManager, ICreateableManager, IViewableManager, IManager
 	{
 		#region Types
 		public delegate void CollectionModifiedHandler(ProjectedShapeManager manager);
@@ -47,7 +48,6 @@ namespace AlreRo.Common.Interactive.Managers
 		private ShapeList mShapes;
 		private ProjectedShape mCreating;
 		private bool mIsVisible = true;
-		private ObjectManager mObjectManager;
 		private int mSelectedCount;
 		private ProgramState mProgramState;
 		#endregion
@@ -79,6 +79,15 @@ namespace AlreRo.Common.Interactive.Managers
 			}
 			foreach (ProjectedShape shape in mShapes)
 				shape.ModifiedEvent += new EventHandler(Shape_ModifiedEvent);
+		}
+
+		/// <summary>
+		/// Objects kept for the session only (the chart tools: distance lines, range circles …).
+		/// </summary>
+		protected ProjectedShapeManager()
+		{
+			mShapes = new ShapeList();
+			mShapes.Kind = GetType().FullName;
 		}
 
 		#region Properties
@@ -138,6 +147,12 @@ namespace AlreRo.Common.Interactive.Managers
 			}
 		}
 
+		/// <summary>The object being created, or null.</summary>
+		protected ProjectedShape Creating
+		{
+			get { return mCreating; }
+		}
+
 		/// <summary>Points an object needs before its creation can end (a route needs two).</summary>
 		protected virtual int MinimumPoints
 		{
@@ -146,32 +161,12 @@ namespace AlreRo.Common.Interactive.Managers
 		#endregion
 
 		#region Methods
-		/// <summary>
-		/// Restores whether the objects are shown and joins the ViewManager's ObjectManager.
-		/// </summary>
+		/// <summary>Restores whether the objects are shown.</summary>
 		public virtual void OnLoad(ProgramState ps)
 		{
 			mProgramState = ps;
 			if (ps.Contains(Name + ".Visible"))
 				mIsVisible = (bool)ps[Name + ".Visible"];
-			JoinObjectManager();
-		}
-
-		/// <summary>
-		/// Every object is selectable on the charts through the ViewManager's ObjectManager (the
-		/// one it has now); its selection changes are followed.
-		/// </summary>
-		private void JoinObjectManager()
-		{
-			ViewManager viewManager = ComponentToolbox.GetComponent("ViewManager") as ViewManager;
-			if (viewManager == null || viewManager.ObjectManager == mObjectManager)
-				return;
-			if (mObjectManager != null)
-				mObjectManager.SelectionChanged -= new EventHandler(ObjectManager_SelectionChanged);
-			mObjectManager = viewManager.ObjectManager;
-			foreach (ProjectedShape shape in mShapes)
-				mObjectManager.Add(shape);
-			mObjectManager.SelectionChanged += new EventHandler(ObjectManager_SelectionChanged);
 		}
 
 		/// <summary>The indices of the selected objects.</summary>
@@ -192,9 +187,6 @@ namespace AlreRo.Common.Interactive.Managers
 				return;
 			mShapes.Add(shape);
 			shape.ModifiedEvent += new EventHandler(Shape_ModifiedEvent);
-			JoinObjectManager();
-			if (mObjectManager != null)
-				mObjectManager.Add(shape);
 			OnCollectionModified();
 		}
 
@@ -241,7 +233,7 @@ namespace AlreRo.Common.Interactive.Managers
 		/// A click on the chart in create mode: the position under it is added to the object being
 		/// created (creation ends once the object can take no more points).
 		/// </summary>
-		public bool MouseDown(IMapView view, Point point)
+		public virtual bool MouseDown(IMapView view, Point point)
 		{
 			if (!IsCreateMode || mCreating == null)
 				return false;
@@ -274,7 +266,30 @@ namespace AlreRo.Common.Interactive.Managers
 		/// <summary>The name of a new object: the kind with the kind's next number (Route 001).</summary>
 		protected virtual string NewName()
 		{
-			return Name + " " + mNumberServer.GetNextNumber(GetType().Name).ToString("000");
+			int number = mNumberServer != null ? mNumberServer.GetNextNumber(GetType().Name) : Count + 1;
+			return Name + " " + number.ToString("000");
+		}
+
+		/// <summary>Draws the manager's shown objects on a view: their points, joined by lines.</summary>
+		public virtual void Draw(Graphics graphics, IViewState viewState)
+		{
+			foreach (ProjectedShape shape in mShapes)
+			{
+				if (!shape.IsVisible || shape.Count == 0)
+					continue;
+				PointF[] points = new PointF[shape.Count];
+				for (int i = 0; i < points.Length; i++)
+					points[i] = viewState.ToScreenPoint(shape[i]);
+				Color color = shape.IsSelected ? Color.Red : Color.Navy;
+				using (Pen pen = new Pen(color, 2))
+				using (Brush brush = new SolidBrush(color))
+				{
+					if (points.Length > 1)
+						graphics.DrawLines(pen, points);
+					foreach (PointF p in points)
+						graphics.FillEllipse(brush, p.X - 3, p.Y - 3, 6, 6);
+				}
+			}
 		}
 
 		/// <summary>A new, empty object of the manager's kind.</summary>
@@ -286,8 +301,7 @@ namespace AlreRo.Common.Interactive.Managers
 			mShapes.Remove(shape);
 			shape.ModifiedEvent -= new EventHandler(Shape_ModifiedEvent);
 			shape.IsSelected = false;
-			if (mObjectManager != null && mObjectManager.Objects.Contains(shape))
-				mObjectManager.Remove(shape);
+			OnSelectionChanged();
 			OnCollectionModified();
 		}
 
@@ -312,14 +326,11 @@ namespace AlreRo.Common.Interactive.Managers
 		}
 
 		/// <summary>
-		/// The ObjectManager's selection changed: objects it deleted go to the trash bin, and a
-		/// change of this manager's selection is told.
+		/// The selection may have changed (the ObjectManager tells after it selected or deselected):
+		/// a change of this manager's selection is told.
 		/// </summary>
-		private void ObjectManager_SelectionChanged(object sender, EventArgs e)
+		public void OnSelectionChanged()
 		{
-			foreach (ProjectedShape shape in (ArrayList)mShapes.Clone())
-				if (!mObjectManager.Objects.Contains(shape))
-					Delete(shape);
 			int selected = SelectedCount;
 			if (selected == mSelectedCount)
 				return;

@@ -17,6 +17,11 @@ namespace AlreRo.Common.Interactive.Managers
 			get { return mInstance; }
 		}
 
+		public override string Name
+		{
+			get { return "Select Box"; }
+		}
+
 		protected override void Finish(IMapView view, Point start, Point end)
 		{
 			RectangleF box = RectangleF.FromLTRB(Math.Min(start.X, end.X), Math.Min(start.Y, end.Y),

@@ -3,6 +3,7 @@ using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Interactive.Mapping.View;
 using AlreRo.Common.Interactive.Navigation;
+using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Modeling.Mapping.View;
 using AlreRo.Common.Modeling.Orienteering;
 
@@ -130,6 +131,14 @@ namespace AlreRo.Common.Interactive.Mapping
 		public void GoToLocation(IMapView view, ICoordinate location)
 		{
 			view.ViewState.CenterCoordinate = location.GetCoordinate();
+		}
+
+		/// <summary>Centres the view on the home mark (MarkerManager's), when there is one.</summary>
+		public void GoToHome(IMapView view)
+		{
+			MarkerManager markers = ComponentToolbox.GetComponent("MarkerManager") as MarkerManager;
+			if (markers != null && markers.Home != null)
+				GoToLocation(view, markers.Home);
 		}
 
 		/// <summary>Centres the focused view on the location.</summary>

@@ -84,7 +84,7 @@ namespace AlreRo.Common.Modeling.Orienteering
 		public Coordinate this[int index]
 		{
 			get { return (Coordinate)mCoordinates[index]; }
-			set { mCoordinates[index] = new Coordinate(value); OnModified(); }
+			set { mCoordinates[index] = Keep(value); OnModified(); }
 		}
 		#endregion
 
@@ -101,13 +101,13 @@ namespace AlreRo.Common.Modeling.Orienteering
 
 		public void Add(ICoordinate coordinate)
 		{
-			mCoordinates.Add(new Coordinate(coordinate));
+			mCoordinates.Add(Keep(coordinate));
 			OnModified();
 		}
 
 		public void Insert(int index, ICoordinate coordinate)
 		{
-			mCoordinates.Insert(index, new Coordinate(coordinate));
+			mCoordinates.Insert(index, Keep(coordinate));
 			OnModified();
 		}
 
@@ -120,6 +120,19 @@ namespace AlreRo.Common.Modeling.Orienteering
 		public int IndexOf(Coordinate coordinate)
 		{
 			return mCoordinates.IndexOf(coordinate);
+		}
+
+		/// <summary>
+		/// The point as the shape keeps it: a given Coordinate (a waypoint with its own arrival
+		/// radius) is kept as it is and linked to the shape; another position is copied.
+		/// </summary>
+		private Coordinate Keep(ICoordinate coordinate)
+		{
+			Coordinate point = coordinate as Coordinate ?? new Coordinate(coordinate);
+			Waypoint waypoint = point as Waypoint;
+			if (waypoint != null)
+				waypoint.ParentShape = this;
+			return point;
 		}
 
 		protected void OnModified()

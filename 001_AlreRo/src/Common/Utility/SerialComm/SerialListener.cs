@@ -55,7 +55,7 @@ namespace AlreRo.Common.Utility.SerialComm
 		/// <summary>
 		/// Opens the port; false (and the error logged) when it can't be opened.
 		/// </summary>
-		public bool Open()
+		public bool Start()
 		{
 			lock (mLock)
 			{
@@ -85,7 +85,7 @@ namespace AlreRo.Common.Utility.SerialComm
 		/// <summary>
 		/// Closes the port; Disconnected is raised when it was open.
 		/// </summary>
-		public void Close()
+		public void Stop()
 		{
 			bool wasConnected;
 			lock (mLock)
@@ -204,7 +204,7 @@ namespace AlreRo.Common.Utility.SerialComm
 					return;
 				if (n <= 0)
 				{
-					Close();
+					Stop();
 					return;
 				}
 				for (int i = 0; i < n; i++)

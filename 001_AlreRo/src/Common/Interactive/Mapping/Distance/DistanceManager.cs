@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Drawing;
 using AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Interactive.Managers;
@@ -14,39 +13,21 @@ namespace AlreRo.Common.Interactive.Mapping.Distance
 	/// </summary>
 	public abstract class DistanceManager : MouseDragManager
 	{
-		#region Fields
-		private ArrayList mMeasurements = new ArrayList();
-		#endregion
-
 		/// <summary>Raised after a tool's measurements were added or cleared.</summary>
 		public static event EventHandler CountChanged;
 
-		/// <summary>The measurements, as pairs of coordinates (from, to).</summary>
-		public ArrayList Measurements
+		/// <summary>Keeps the drag as a measurement (a shape from the start to the end).</summary>
+		protected override void Finish(IMapView view, Point start, Point end)
 		{
-			get { return mMeasurements; }
-		}
-
-		public int Count
-		{
-			get { return mMeasurements.Count; }
-		}
-
-		public void Add(Coordinate from, Coordinate to)
-		{
-			mMeasurements.Add(new Coordinate[] { from, to });
+			Creating.Add(new Coordinate(start.X, start.Y, view.ViewState));
+			Creating.Add(new Coordinate(end.X, end.Y, view.ViewState));
 			OnCountChanged();
 		}
 
 		public override void Clear()
 		{
-			mMeasurements.Clear();
+			base.Clear();
 			OnCountChanged();
-		}
-
-		protected override void Finish(IMapView view, Point start, Point end)
-		{
-			Add(new Coordinate(start.X, start.Y, view.ViewState), new Coordinate(end.X, end.Y, view.ViewState));
 		}
 
 		/// <summary>
@@ -59,11 +40,14 @@ namespace AlreRo.Common.Interactive.Mapping.Distance
 				distance.Value, distance.Abbreviation);
 		}
 
-		/// <summary>Draws the tool's measurements on a view.</summary>
-		public void Draw(Graphics graphics, IViewState state)
+		/// <summary>Draws the tool's shown measurements on a view.</summary>
+		public override void Draw(Graphics graphics, IViewState state)
 		{
-			foreach (Coordinate[] m in mMeasurements)
+			for (int i = 0; i < Count; i++)
 			{
+				ProjectedShape m = this[i];
+				if (!m.IsVisible || m.Count < 2)
+					continue;
 				PointF from = state.ToScreenPoint(m[0]);
 				PointF to = state.ToScreenPoint(m[1]);
 				DrawMeasurement(graphics, from, to);

@@ -15,6 +15,11 @@ namespace AlreRo.Common.Interactive.Mapping.Distance
 			get { return mInstance; }
 		}
 
+		public override string Name
+		{
+			get { return "Range Circle"; }
+		}
+
 		protected override void DrawMeasurement(Graphics graphics, PointF from, PointF to)
 		{
 			float r = (float)Math.Sqrt((to.X - from.X) * (to.X - from.X) + (to.Y - from.Y) * (to.Y - from.Y));

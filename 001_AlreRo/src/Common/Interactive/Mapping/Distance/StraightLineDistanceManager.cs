@@ -15,6 +15,11 @@ namespace AlreRo.Common.Interactive.Mapping.Distance
 			get { return mInstance; }
 		}
 
+		public override string Name
+		{
+			get { return "Distance Line"; }
+		}
+
 		protected override void DrawMeasurement(Graphics graphics, PointF from, PointF to)
 		{
 			graphics.DrawLine(Pens.Black, from, to);

@@ -147,8 +147,8 @@ namespace AlreRo.Common.Interactive.Mapping.View
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			mViewState.Draw(e.Graphics);
-			StraightLineDistanceManager.Instance.Draw(e.Graphics, mViewState);
-			RangeCircleManager.Instance.Draw(e.Graphics, mViewState);
+			if (mViewManager.ObjectManager != null)
+				mViewManager.ObjectManager.Draw(e.Graphics, mViewState);
 			base.OnPaint(e);
 		}
 

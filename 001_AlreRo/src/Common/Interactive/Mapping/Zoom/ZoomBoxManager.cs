@@ -20,6 +20,11 @@ namespace AlreRo.Common.Interactive.Mapping.Zoom
 			get { return mInstance; }
 		}
 
+		public override string Name
+		{
+			get { return "Zoom Box"; }
+		}
+
 		protected override void Finish(IMapView view, Point start, Point end)
 		{
 			IViewState state = view.ViewState;
