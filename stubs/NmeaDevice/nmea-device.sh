@@ -10,6 +10,7 @@
 # Point the device's port setting (COMPort) at /tmp/NAME1.
 name=${1:-gps}
 file=${2:-$(dirname "$0")/sentences.nmea}
+rm -f /tmp/${name}0 /tmp/${name}1
 socat pty,raw,echo=0,link=/tmp/${name}0 pty,raw,echo=0,link=/tmp/${name}1 &
 socat_pid=$!
 trap 'kill $socat_pid 2>/dev/null' EXIT INT TERM

@@ -9,7 +9,13 @@ using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Fundamental.Utility;
+using System.Collections.Concurrent;
+using AlreRo.Common.Fundamental.Database;
+using AlreRo.Common.Interactive.Autopilot;
 using AlreRo.Common.Interactive.CPA.AIS;
+using AlreRo.Common.Interactive.Devices;
+using AlreRo.Common.Interactive.GPS.Garmin;
+using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Interactive.DepthFinder;
 using AlreRo.Common.Interactive.WindInstrumentManager;
 using AlreRo.Common.Interactive.GPS;
@@ -80,6 +86,8 @@ namespace AlreRo.Tests
 				mSocat.Kill();
 				mSocat.WaitForExit();
 			}
+			File.Delete(mLink + "0");
+			File.Delete(mLink + "1");
 		}
 
 		/// <summary>Writes sentences into the device end, as the device would.</summary>
@@ -295,6 +303,150 @@ namespace AlreRo.Tests
 			Assert.Equal(7.368, wind.TrueSpeed.BaseValue / AlreRo.Common.Fundamental.Utility.Units.Speed.MPS_PER_KNOT, 3);
 			wind.ProcessLine(NMEASentence.Build("WIMWV,050.0,R,10.0,N,V"));
 			Assert.Equal(45.0, wind.ApparentAngle.ToDegree(), 6);
+		}
+
+		[Fact]
+		public void DeviceFinder_TellsTheDevicesOnAPort()
+		{
+			StartDevice();
+			GyroManager gyro = new GyroManager();
+			Register("GyroManager", gyro);
+			NMEADeviceFinder finder = new NMEADeviceFinder(new DeviceManager().DeviceManagers);
+			finder.SerialOptions.COMPort = mLink + "1";
+			finder.SerialOptions.Baudrate = 4800;
+			finder.Start();
+			Device("GPRMC,123519,A,4807.038,N,01131.000,E,022.4,084.4,230394,003.1,W", "HEHDT,086.2,T", "GPGGA,123519,4807.038,N,01131.000,E,1,08,0.9,545.4,M,46.9,M,,");
+			Assert.True(WaitFor(() => finder.DevicesFound.Length == 2));
+			finder.Stop();
+			finder.StopForce();
+			Assert.Same(mGps, finder.DevicesFound[0].Manager);
+			Assert.Same(gyro, finder.DevicesFound[1].Manager);
+			Assert.Equal(mLink + "1", finder.DevicesFound[1].Options.COMPort);
+			Assert.Equal("NMEA", finder.DevicesFound[0].Protocol.Name);
+		}
+
+		[Fact]
+		public void Garmin_ProductCapabilitiesAndWaypointsReceived()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+			DatabaseManager databases = new DatabaseManager(Path.Combine(dir, "Argus.nsd"), Path.Combine(dir, "Charts.nsd"), Path.Combine(dir, "Tracks.nsd"));
+			databases.Open();
+			try
+			{
+				MarkerManager markers = new MarkerManager(databases.Primary, new NumberServer(databases.Primary));
+				Register("MarkerManager", markers);
+				StartDevice();
+				BlockingCollection<GarminPacket> fromProgram = new BlockingCollection<GarminPacket>();
+				FileStream device = new FileStream(mLink + "0", FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
+				Thread reader = new Thread(delegate()
+				{
+					GarminPacket decoder = new GarminPacket();
+					byte[] buffer = new byte[256];
+					try
+					{
+						for (int n; (n = device.Read(buffer, 0, buffer.Length)) > 0; )
+							foreach (GarminPacket p in decoder.Feed(buffer, n))
+								fromProgram.Add(p);
+					}
+					catch (Exception)
+					{
+					}
+				});
+				reader.IsBackground = true;
+				reader.Start();
+				Func<byte, GarminPacket> expect = delegate(byte id)
+				{
+					GarminPacket p;
+					while (fromProgram.TryTake(out p, 5000))
+						if (p.Id == id)
+							return p;
+					return null;
+				};
+				Action<byte, byte[]> send = delegate(byte id, byte[] data)
+				{
+					byte[] bytes = new GarminPacket(id, data).ToBytes();
+					device.Write(bytes, 0, bytes.Length);
+					device.Flush();
+				};
+
+				mGps.Protocol = new ProtocolCapabilityProtocol(mGps);
+				Assert.True(mGps.Connect());
+				Assert.NotNull(expect(GarminPacket.Pid_Product_Rqst));
+				send(GarminPacket.Pid_Ack_Byte, new byte[] { GarminPacket.Pid_Product_Rqst, 0 });
+				send(GarminPacket.Pid_Product_Data, Bytes(new byte[] { 1, 0, 200, 0 }, "eTrex Test\0"));
+				Assert.NotNull(expect(GarminPacket.Pid_Ack_Byte));
+				Binder.AddBinders(new[] { typeof(GPSManager).Assembly });
+				IAction requestMarkers = Binder.GetAction("Action.GPSRequestMarkers");
+				Assert.False(requestMarkers.Enabled);
+				// P000 L001 A010 A100 D108
+				send(GarminPacket.Pid_Protocol_Array, new byte[] { (byte)'P', 0, 0, (byte)'L', 1, 0, (byte)'A', 10, 0, (byte)'A', 100, 0, (byte)'D', 108, 0 });
+				Assert.NotNull(expect(GarminPacket.Pid_Ack_Byte));
+				Assert.True(WaitFor(() => requestMarkers.Enabled));
+				Assert.Equal("eTrex Test", ((ProtocolCapabilityProtocol)mGps.Protocol).ProductDescription);
+
+				requestMarkers.Execute(null, ActionEventArgs.Empty);
+				GarminPacket command = expect(GarminPacket.Pid_Command_Data);
+				Assert.Equal(GarminPacket.Cmnd_Transfer_Wpt, command.Data[0]);
+				send(GarminPacket.Pid_Ack_Byte, new byte[] { GarminPacket.Pid_Command_Data, 0 });
+				send(GarminPacket.Pid_Records, new byte[] { 1, 0 });
+				byte[] wpt = new byte[54];
+				BitConverter.GetBytes((int)Math.Round(48.5 / 180.0 * 2147483648.0)).CopyTo(wpt, 24);
+				BitConverter.GetBytes((int)Math.Round(-4.25 / 180.0 * 2147483648.0)).CopyTo(wpt, 28);
+				Encoding.ASCII.GetBytes("BUOY1").CopyTo(wpt, 48);
+				send(GarminPacket.Pid_Wpt_Data, wpt);
+				send(GarminPacket.Pid_Xfer_Cmplt, new byte[] { GarminPacket.Cmnd_Transfer_Wpt, 0 });
+				Assert.True(WaitFor(() => markers.Count == 1));
+				Assert.Equal("BUOY1", markers[0].Name);
+				Assert.Equal(48.5, markers[0].Coordinate.LatitudeD, 6);
+				Assert.Equal(-4.25, markers[0].Coordinate.LongitudeD, 6);
+				device.Dispose();
+			}
+			finally
+			{
+				mGps.Disconnect();
+				databases.Close();
+				Directory.Delete(dir, true);
+			}
+		}
+
+		[Fact]
+		public void Autopilot_IsSentTheSteeringSentencesOfTheActiveRoute()
+		{
+			StartDevice();
+			Register("NavigationControllerManager", mNavigation);
+			Route route = new Route();
+			route.Name = "R";
+			route.Add(new Coordinate(0, 0));
+			route.Add(new Coordinate(0, 1));
+			mNavigation.ActivateRoute(route, 1);
+			mNavigation.RealTimeNavigationController.SetPosition(new Coordinate(0.01, 0.5));
+			AutopilotManager autopilot = new AutopilotManager();
+			autopilot.Options.COMPort = mLink + "1";
+			foreach (string type in new[] { "XTE", "BOD", "APB" })
+				autopilot.AddToAcceptSentences(type);
+			autopilot.AddToIgnoreSentences("APB");
+			Assert.True(autopilot.Connect());
+			try
+			{
+				// North of an eastbound track: 0.60 nm left of it, so steer right; the leg bears 090°.
+				StreamReader device = new StreamReader(new FileStream(mLink + "0", FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1), Encoding.ASCII);
+				Task<string[]> read = Task.Run(() => new[] { device.ReadLine(), device.ReadLine() });
+				Assert.True(read.Wait(5000));
+				Assert.Equal(new[] { NMEASentence.Build("ECXTE,A,A,0.60,R,N,A"), NMEASentence.Build("ECBOD,90.0,T,,M,R002,R001") }, read.Result);
+			}
+			finally
+			{
+				autopilot.Disconnect();
+			}
+		}
+
+		private static byte[] Bytes(byte[] head, string text)
+		{
+			byte[] tail = Encoding.ASCII.GetBytes(text);
+			byte[] all = new byte[head.Length + tail.Length];
+			head.CopyTo(all, 0);
+			tail.CopyTo(all, head.Length);
+			return all;
 		}
 	}
 }

@@ -1,10 +1,21 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Text;
+using System.Threading;
 using System.Windows.Forms;
+using AlreRo.Common.Components.QuickStart.Wizards.DeviceFinder;
+using AlreRo.Common.Fundamental.Foundation;
+using AlreRo.Common.Interactive.GPS;
+using AlreRo.Common.Interactive.NMEA;
+using AlreRo.Common.Utility.SerialComm;
 using AlreRo.Components.QuickStart.Wizards;
 using AlreRo.Components.QuickStart.Wizards.ChartImporter;
 using Xunit;
+using Timer = System.Windows.Forms.Timer;
 
 namespace AlreRo.Tests
 {
@@ -35,9 +46,41 @@ namespace AlreRo.Tests
 			{
 				Clear();
 				AddPage("SelectCharts", new SelectChartsPage());
-				AddPage("ImportCharts", new FinishedPage());
+				AddPage("ImportCharts", new AlreRo.Components.QuickStart.Wizards.ChartImporter.FinishedPage());
 				base.Initialize();
 			}
+		}
+
+		/// <summary>
+		/// Runs the wizard as the user would: each page, once shown, gets its action (a page with
+		/// none is left to move on by itself). Returns the captions of the pages shown; a wizard
+		/// still open after 30 s is closed.
+		/// </summary>
+		private static List<string> Run(Wizard wizard, Action<WizardPage> act)
+		{
+			List<string> shown = new List<string>();
+			Stopwatch watch = Stopwatch.StartNew();
+			Timer timer = new Timer { Interval = 100 };
+			timer.Tick += delegate
+			{
+				Form form = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+				if (form != null && watch.Elapsed.TotalSeconds > 30)
+					form.Close();
+				WizardPage page = form == null ? null : form.Controls.OfType<WizardPage>().FirstOrDefault();
+				if (page == null || shown.Contains(page.Caption))
+					return;
+				shown.Add(page.Caption);
+				act(page);
+			};
+			timer.Start();
+			wizard.Execute(null);
+			timer.Stop();
+			return shown;
+		}
+
+		private static void Click(WizardPage page, string button)
+		{
+			page.Controls.OfType<Button>().First(b => b.Name == button).PerformClick();
 		}
 
 		[Fact]
@@ -47,30 +90,82 @@ namespace AlreRo.Tests
 			wizard.Initialize();
 			wizard.AddData("ChartFilenamesArrayList", new ArrayList { "a.kap", "b.000" });
 
-			List<string> shown = new List<string>();
-			Timer timer = new Timer { Interval = 100 };
-			timer.Tick += delegate
+			List<string> shown = Run(wizard, page =>
 			{
-				Form form = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-				WizardPage page = form == null ? null : form.Controls.OfType<WizardPage>().FirstOrDefault();
-				if (page == null || shown.Contains(page.Caption))
-					return;
-				shown.Add(page.Caption);
 				ListView charts = page.Controls.OfType<ListView>().FirstOrDefault();
 				if (charts != null)
 				{
 					Assert.Equal(2, charts.Items.Count);
 					charts.Items[1].Checked = false;
 				}
-				string button = charts != null ? "mNextButton" : "mCancelButton";
-				page.Controls.OfType<Button>().First(b => b.Name == button).PerformClick();
-			};
-			timer.Start();
-			wizard.Execute(null);
-			timer.Stop();
+				Click(page, charts != null ? "mNextButton" : "mCancelButton");
+			});
 
 			Assert.Equal(new[] { "Chart Import Wizard: Select Charts to Import", "Chart Import Wizard: Finished" }, shown);
 			Assert.Equal(new ArrayList { "a.kap" }, wizard.GetData("ChartFilenamesArrayList"));
+		}
+
+		[Fact]
+		public void DeviceFinderWizard_FindsTheGpsOnItsPortAndConnectsIt()
+		{
+			string link = Path.Combine(Path.GetTempPath(), "qs" + Guid.NewGuid().ToString("N").Substring(0, 8));
+			object registered = ComponentToolbox.GetComponent("GPSManager");
+			GPSManager gps = new GPSManager();
+			ComponentToolbox.RegisterComponent("GPSManager", gps);
+			Process socat = Process.Start(new ProcessStartInfo("socat", String.Format("pty,raw,echo=0,link={0}0 pty,raw,echo=0,link={0}1", link)) { UseShellExecute = false });
+			bool feeding = true;
+			Thread device = new Thread(() =>
+			{
+				while (feeding)
+				{
+					if (File.Exists(link + "0"))
+						using (FileStream fs = new FileStream(link + "0", FileMode.Open, FileAccess.Write, FileShare.ReadWrite))
+						{
+							byte[] bytes = Encoding.ASCII.GetBytes(NMEASentence.Build("GPGSA,A,3,04,05,,09,12,,,24,,,,,2.5,1.3,2.1") + "\r\n");
+							fs.Write(bytes, 0, bytes.Length);
+						}
+					Thread.Sleep(200);
+				}
+			}) { IsBackground = true };
+			device.Start();
+			try
+			{
+				DeviceFinderWizard wizard = new DeviceFinderWizard(null);
+				wizard.Initialize();
+				List<string> shown = Run(wizard, page =>
+				{
+					if (page is AutoFindPage)
+						return;
+					if (page is DeviceOptionsPage)
+					{
+						// The stand-in device's port is chosen (the system's ports are not searched).
+						ListBox[] lists = page.Controls.Find("mPanel", false)[0].Controls.OfType<ListBox>().ToArray();
+						ListBox bauds = lists.First(l => l.Items.Contains(4800));
+						ListBox ports = lists.First(l => l != bauds);
+						ports.ClearSelected();
+						ports.SetSelected(ports.Items.Add(new PortInfo(link + "1", "Stand-in GPS", 0)), true);
+						bauds.ClearSelected();
+						bauds.SetSelected(bauds.Items.IndexOf(4800), true);
+					}
+					Click(page, page is AlreRo.Common.Components.QuickStart.Wizards.DeviceFinder.FinishedPage ? "mCancelButton" : "mNextButton");
+				});
+
+				Assert.Equal(new[] { "Device Finding Wizard : Introduction", "Device Finding Wizard : Device Options",
+					"Device Finding Wizard : Searching for Devices", "Device Finding Wizard : Devices Found",
+					"Device Finding Wizard : Auto Connect", "Device Finding Wizard : Finished" }, shown);
+				Assert.Equal(link + "1", gps.Listener.Options.COMPort);
+				Assert.Equal(4800, gps.Listener.Options.Baudrate);
+				Assert.True(gps.Listener.IsConnected);
+				Assert.True(gps.Listener.Options.ConnectOnStartUp);
+			}
+			finally
+			{
+				feeding = false;
+				gps.Disconnect();
+				socat.Kill();
+				socat.WaitForExit();
+				ComponentToolbox.RegisterComponent("GPSManager", registered);
+			}
 		}
 	}
 }

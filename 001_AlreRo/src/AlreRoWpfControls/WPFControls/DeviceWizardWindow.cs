@@ -3,6 +3,7 @@ using System.IO.Ports;
 using System.Windows;
 using System.Windows.Controls;
 using AlreRo.Common.Fundamental.Foundation;
+using AlreRo.Common.Fundamental.Utility;
 using AlreRo.Common.Interactive.CPA.AIS;
 using AlreRo.Common.Interactive.GPS;
 using AlreRo.Common.Interactive.NMEA;
@@ -17,6 +18,8 @@ namespace AlreRo.AlreRoWpfControls.WPFControls
 	/// the profile keeps and Action.ReconnectDevices reads); for the devices with a manager, the
 	/// port, baud rate, connect-on-start-up and Connect/Disconnect. The action that opens it picks
 	/// the first page (Action.ShowGPSSetup, ShowAISSetup, ShowGyroSetup; ShowDeviceSetup = all).
+	/// A change of the flags or of connect-on-start-up is told to the general options
+	/// (DeviceReconnectSetupChanged).
 	/// </summary>
 	public class DeviceWizardWindow : Window
 	{
@@ -76,7 +79,11 @@ namespace AlreRo.AlreRoWpfControls.WPFControls
 			CheckBox have = new CheckBox();
 			have.Content = "I have a " + title + " device";
 			have.IsChecked = isChecked;
-			have.Click += delegate { setChecked(have.IsChecked == true); };
+			have.Click += delegate
+			{
+				setChecked(have.IsChecked == true);
+				SetupChanged();
+			};
 			page.Children.Add(have);
 
 			TimeOutManager manager = managerName == null ? null : ComponentToolbox.GetComponent(managerName) as TimeOutManager;
@@ -95,7 +102,11 @@ namespace AlreRo.AlreRoWpfControls.WPFControls
 				CheckBox onStartUp = new CheckBox();
 				onStartUp.Content = "Connect on start-up";
 				onStartUp.IsChecked = options.ConnectOnStartUp;
-				onStartUp.Click += delegate { options.ConnectOnStartUp = onStartUp.IsChecked == true; };
+				onStartUp.Click += delegate
+				{
+					options.ConnectOnStartUp = onStartUp.IsChecked == true;
+					SetupChanged();
+				};
 				TextBlock status = new TextBlock();
 				Button connect = new Button();
 				connect.Width = 100;
@@ -131,6 +142,14 @@ namespace AlreRo.AlreRoWpfControls.WPFControls
 			tab.Header = title;
 			tab.Content = page;
 			return tab;
+		}
+
+		/// <summary>Tells the general options that the devices' set-up changed.</summary>
+		private static void SetupChanged()
+		{
+			Option option = ComponentToolbox.GetComponent("GeneralOptions") as Option;
+			if (option != null)
+				option.OnDeviceReconnectSetupChanged();
 		}
 
 		private static SerialOptions OptionsOf(TimeOutManager manager)

@@ -62,11 +62,8 @@ namespace AlreRo.Application.Actions
                         string importMessage = string.Empty; 
                         try
                         {                                
-                            // The last-file flag compares numberCharts with max - 1, but
-                            // numberCharts is never incremented, so the flag is true only when
-                            // exactly one file is given. For 3 files max - 1 is 2 and numberCharts
-                            // stays 0.
-                            imported = fileImporter.ImportSingleFile(file, importPage, false, ref renamefiles, ref myCancel, (numberCharts == max -1), null);
+                            // numberCharts counts the files handed to the importer; the flag marks the last.
+                            imported = fileImporter.ImportSingleFile(file, importPage, false, ref renamefiles, ref myCancel, (numberCharts++ == max -1), null);
                             if (!imported)
                                 importMessage = fileImporter.ImportError;
                             else

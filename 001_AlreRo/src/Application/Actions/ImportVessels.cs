@@ -165,7 +165,7 @@ namespace AlreRo.Application.Actions
 												vesselRow.AISX = Convert.ToDouble(dataValue[11]);
 												vesselRow.AISY = Convert.ToDouble(dataValue[12]);
 
-												vesselRow.Notes = dataValue[13];
+												vesselRow.Notes = dataValue.Length > 13 ? dataValue[13] : string.Empty;
 											}
 											catch (System.Exception)
 											{

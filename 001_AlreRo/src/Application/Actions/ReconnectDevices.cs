@@ -146,7 +146,7 @@ namespace AlreRo.Application.Actions
             bool flag = false;
             LayoutController layoutController = ComponentToolbox.GetComponent("LayoutController") as LayoutController;
             if (layoutController != null && layoutController.StatusBar != null && layoutController.StatusBar.GPSStatusBtn != null)
-                flag = layoutController.StatusBar.GPSStatusBtn.Status != Common.Fundamental.Components.TriStateButton.TriState.Connected;
+                flag = layoutController.StatusBar.GPSStatusBtn.Status != Common.Fundamental.Components.TriStateButton.TriState.Normal;
             return flag;
         }
 
@@ -164,7 +164,7 @@ namespace AlreRo.Application.Actions
             bool flag = false;
             LayoutController layoutController = ComponentToolbox.GetComponent("LayoutController") as LayoutController;
             if (layoutController != null && (layoutController.StatusBar != null && layoutController.StatusBar.AISStatusBtn != null))
-                flag = layoutController.StatusBar.AISStatusBtn.Status != Common.Fundamental.Components.TriStateButton.TriState.Connected;
+                flag = layoutController.StatusBar.AISStatusBtn.Status != Common.Fundamental.Components.TriStateButton.TriState.Normal;
             return flag;
         }
 
@@ -182,7 +182,7 @@ namespace AlreRo.Application.Actions
             bool flag = false;
             LayoutController layoutController = ComponentToolbox.GetComponent("LayoutController") as LayoutController;
             if (layoutController != null && layoutController.StatusBar != null && layoutController.StatusBar.GyroStatusBtn != null)
-                flag = layoutController.StatusBar.GyroStatusBtn.Status != Common.Fundamental.Components.TriStateButton.TriState.Connected;
+                flag = layoutController.StatusBar.GyroStatusBtn.Status != Common.Fundamental.Components.TriStateButton.TriState.Normal;
             return flag;
         }
 

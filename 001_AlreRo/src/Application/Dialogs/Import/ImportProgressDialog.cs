@@ -8,7 +8,6 @@ using Xenocode.Client.Attributes;
 
 using AlreRo.Application.Layouts;
 using AlreRo.Common.Fundamental.Foundation;
-using AlreRo.Common.Fundamental.Formatters;
 using AlreRo.Common.Fundamental.Resources;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Interactive.Importer;

@@ -122,7 +122,8 @@ namespace AlreRo.Common.Fundamental.Binders
 					return null;
 				try
 				{
-					action = (IAction)Activator.CreateInstance(binder.Type);
+					PropertyInfo create = binder.Create == null ? null : binder.Type.GetProperty(binder.Create, BindingFlags.Public | BindingFlags.Static);
+					action = create != null ? (IAction)create.GetValue(null, null) : (IAction)Activator.CreateInstance(binder.Type);
 				}
 				catch (Exception e)
 				{

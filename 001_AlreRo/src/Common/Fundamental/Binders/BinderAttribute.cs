@@ -44,6 +44,12 @@ namespace AlreRo.Common.Fundamental.Binders
 		public ActionBinderAttribute(string name) : base(name)
 		{
 		}
+
+		/// <summary>
+		/// The static property that gives the action ("Instance": the one the class keeps); unset,
+		/// or when the class has no such property, the Binder makes one.
+		/// </summary>
+		public string Create;
 	}
 
 	/// <summary>

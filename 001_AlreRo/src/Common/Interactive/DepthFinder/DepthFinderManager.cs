@@ -35,7 +35,11 @@ namespace AlreRo.Common.Interactive.DepthFinder
 		public DepthFinderOptions Options
 		{
 			get { return mOptions; }
-			set { mOptions = value; }
+			set
+			{
+				mOptions = value;
+				Listener.Options = value;
+			}
 		}
 
 		/// <summary>The depth below the surface; null until given.</summary>
@@ -46,6 +50,11 @@ namespace AlreRo.Common.Interactive.DepthFinder
 		#endregion
 
 		#region Methods
+		public override bool Handles(string type)
+		{
+			return Array.IndexOf(new string[] { "DPT", "DBT", "DBS" }, type) >= 0;
+		}
+
 		protected override void ProcessSentence(NMEASentence s)
 		{
 			double metres;

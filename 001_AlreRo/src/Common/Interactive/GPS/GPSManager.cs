@@ -40,7 +40,6 @@ namespace AlreRo.Common.Interactive.GPS
 
 		#region Fields
 		private GPSOptions mOptions = new GPSOptions();
-		private IGPSProtocol mProtocol = new AlreRo.Common.Interactive.GPS.NMEA.Protocol();
 		private NavigationController mNavigationController;
 		private bool mIsVisible = true;
 		private bool mProcessLatLon = true;
@@ -51,6 +50,7 @@ namespace AlreRo.Common.Interactive.GPS
 		private Speed mSpeed;
 		private Angle mCourse;
 		private Angle mHeading;
+		private double mMagneticVariation = Double.NaN;
 		private FixType mFixType = FixType.typeNoFix;
 		private int mSatellitesUsed;
 		private double mPDOP = Double.NaN;
@@ -59,6 +59,11 @@ namespace AlreRo.Common.Interactive.GPS
 		private HashMap_int_object_ mSatellitesInView = new HashMap_int_object_();
 		private HashMap_int_object_ mIncomingSatellites;
 		#endregion
+
+		public GPSManager()
+		{
+			Listener.Protocol = new AlreRo.Common.Interactive.GPS.NMEA.Protocol();
+		}
 
 		#region Properties
 		public override string Name
@@ -74,16 +79,20 @@ namespace AlreRo.Common.Interactive.GPS
 		public GPSOptions Options
 		{
 			get { return mOptions; }
-			set { mOptions = value; }
-		}
-
-		/// <summary>The protocol the GPS talks; a change raises ProtocolChange.</summary>
-		public IGPSProtocol Protocol
-		{
-			get { return mProtocol; }
 			set
 			{
-				mProtocol = value;
+				mOptions = value;
+				Listener.Options = value;
+			}
+		}
+
+		/// <summary>The protocol the GPS talks (its listener's); a change raises ProtocolChange.</summary>
+		public IGPSProtocol Protocol
+		{
+			get { return Listener.Protocol; }
+			set
+			{
+				Listener.Protocol = value;
 				if (mOptions != null && value != null)
 					mOptions.ProtocolName = value.Name;
 				if (ProtocolChange != null)
@@ -158,6 +167,12 @@ namespace AlreRo.Common.Interactive.GPS
 			get { return mHeading; }
 		}
 
+		/// <summary>Magnetic variation in degrees, east positive (from RMC); NaN until given.</summary>
+		public double MagneticVariation
+		{
+			get { return mMagneticVariation; }
+		}
+
 		public int SatellitesUsed
 		{
 			get { return mSatellitesUsed; }
@@ -207,9 +222,9 @@ namespace AlreRo.Common.Interactive.GPS
 			if (options == null)
 				ps["GPSOptions"] = mOptions;
 			else
-				mOptions = options;
+				Options = options;
 			if (mOptions.ProtocolName == "Magellan")
-				mProtocol = new AlreRo.Common.Interactive.GPS.Magellan.Protocol();
+				Listener.Protocol = new AlreRo.Common.Interactive.GPS.Magellan.Protocol();
 			if (ps.Contains("GPSManager.Visible"))
 				mIsVisible = (bool)ps["GPSManager.Visible"];
 			VisibleEvent += delegate(IViewableManager m) { ps["GPSManager.Visible"] = mIsVisible; };
@@ -234,16 +249,16 @@ namespace AlreRo.Common.Interactive.GPS
 			ProtocolCapabilites cap = type == typeof(Marker) ? ProtocolCapabilites.Markers
 				: type == typeof(Route) ? ProtocolCapabilites.Routes
 				: type == typeof(Trajectory) ? ProtocolCapabilites.Tracks : ProtocolCapabilites.None;
-			if (cap == ProtocolCapabilites.None || (mProtocol.ProtocolCapabilites & cap) != cap || !IsConnected)
+			if (cap == ProtocolCapabilites.None || (Protocol.ProtocolCapabilites & cap) != cap || !IsConnected)
 				return false;
-			mProtocol.Request(this, type);
+			Protocol.Request(this, type);
 			return true;
 		}
 
 		/// <summary>Sends a marker or route to the GPS in its protocol.</summary>
 		public bool Send(ProjectedShape shape)
 		{
-			return IsConnected && mProtocol.Send(this, shape);
+			return IsConnected && Protocol.Send(this, shape);
 		}
 
 		/// <summary>Writes one sentence (body without "$" and checksum) to the GPS.</summary>
@@ -252,9 +267,14 @@ namespace AlreRo.Common.Interactive.GPS
 			return Listener.Write(NMEASentence.Build(body) + "\r\n");
 		}
 
+		public override bool Handles(string type)
+		{
+			return Array.IndexOf(new string[] { "RMC", "GGA", "GLL", "VTG", "GSA", "GSV" }, type) >= 0;
+		}
+
 		protected override void ProcessSentence(NMEASentence s)
 		{
-			if (mProtocol.Process(this, s))
+			if (Protocol.Process(this, s))
 				return;
 			switch (s.Type)
 			{
@@ -265,6 +285,8 @@ namespace AlreRo.Common.Interactive.GPS
 						break;
 					}
 					ProcessMotion(s.GetDouble(6), s.GetDouble(7));
+					if (!Double.IsNaN(s.GetDouble(9)))
+						mMagneticVariation = SignedValue(s, 9, "W");
 					SetFix(s.GetDegrees(2, 3), s.GetDegrees(4, 5), s.GetTime(0, ParseDate(s[8])));
 					break;
 				case "GGA":

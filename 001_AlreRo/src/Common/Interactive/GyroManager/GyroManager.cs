@@ -46,7 +46,11 @@ namespace AlreRo.Common.Interactive.GyroManager
 		public GyroOptions GyroOptions
 		{
 			get { return mGyroOptions; }
-			set { mGyroOptions = value; }
+			set
+			{
+				mGyroOptions = value;
+				Listener.Options = value;
+			}
 		}
 
 		/// <summary>True heading with the gyro offset; null until given.</summary>
@@ -72,7 +76,12 @@ namespace AlreRo.Common.Interactive.GyroManager
 			if (options == null)
 				ps["GyroOptions"] = mGyroOptions;
 			else
-				mGyroOptions = options;
+				GyroOptions = options;
+		}
+
+		public override bool Handles(string type)
+		{
+			return Array.IndexOf(new string[] { "HDT", "HDG", "ROT" }, type) >= 0;
 		}
 
 		protected override void ProcessSentence(NMEASentence s)

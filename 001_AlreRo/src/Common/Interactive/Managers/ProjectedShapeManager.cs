@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
+using AlreRo.Common.Fundamental.Collections;
 using AlreRo.Common.Fundamental.Database;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Fundamental.Utility;
@@ -24,6 +25,7 @@ namespace AlreRo.Common.Interactive.Managers
 	{
 		#region Types
 		public delegate void CollectionModifiedHandler(ProjectedShapeManager manager);
+		public delegate void DeleteEventHandler(ProjectedShapeManager manager, ArrayList_ProjectedShape_ projectedShapes);
 
 		/// <summary>
 		/// The stored list of one manager's objects.
@@ -60,6 +62,8 @@ namespace AlreRo.Common.Interactive.Managers
 		public event VisibleHandler VisibleEvent;
 		public event ModifiedHandler ModifiedEvent;
 		public event CollectionModifiedHandler CollectionModifiedEvent;
+		/// <summary>Raised after objects were deleted (moved to the trash bin).</summary>
+		public event DeleteEventHandler DeleteAfterEvent;
 		#endregion
 
 		/// <summary>
@@ -261,6 +265,12 @@ namespace AlreRo.Common.Interactive.Managers
 			TrashBin trashBin = ComponentToolbox.GetComponent("TrashBin") as TrashBin;
 			if (trashBin != null)
 				trashBin.Add(new ObjectBinItem(shape, this));
+			if (DeleteAfterEvent != null)
+			{
+				ArrayList_ProjectedShape_ deleted = new ArrayList_ProjectedShape_();
+				deleted.Add(shape);
+				DeleteAfterEvent(this, deleted);
+			}
 		}
 
 		/// <summary>The name of a new object: the kind with the kind's next number (Route 001).</summary>

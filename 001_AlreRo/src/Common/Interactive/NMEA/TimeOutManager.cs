@@ -35,10 +35,15 @@ namespace AlreRo.Common.Interactive.NMEA
 		#endregion
 
 		#region Constructor
+		/// <summary>
+		/// The listener starts with the manager's port options (a subclass's field initializers have
+		/// run by now); when it is started by itself (the device finder) the watch starts too.
+		/// </summary>
 		protected TimeOutManager()
 		{
-			mListener = new SerialListener(null);
+			mListener = new SerialListener(PortOptions);
 			mListener.LineReceived += new LineReceivedDelegate(ProcessLine);
+			mListener.Connected += new ConnectedDelegate(Listener_Connected);
 		}
 		#endregion
 
@@ -112,25 +117,41 @@ namespace AlreRo.Common.Interactive.NMEA
 		/// </summary>
 		public bool Connect()
 		{
-			mWantConnected = true;
 			mListener.Options = PortOptions;
-			mDeviceHasTimedOut = false;
-			mLastReceived = DateTime.UtcNow;
-			if (mTimer == null)
-				mTimer = new Timer(new TimerCallback(CheckConnection), null, 1000, 1000);
+			StartWatch();
 			mLastReconnect = DateTime.UtcNow;
 			return mListener.Start();
 		}
 
-		public void Disconnect()
+		private void Listener_Connected()
 		{
+			StartWatch();
+		}
+
+		/// <summary>Connected is wanted from now on; the once-a-second check runs.</summary>
+		private void StartWatch()
+		{
+			mWantConnected = true;
+			mDeviceHasTimedOut = false;
+			mLastReceived = DateTime.UtcNow;
+			lock (mListener)
+				if (mTimer == null)
+					mTimer = new Timer(new TimerCallback(CheckConnection), null, 1000, 1000);
+		}
+
+		/// <summary>Closes the port and stops the watch; whether the port was open.</summary>
+		public bool Disconnect()
+		{
+			bool wasConnected = mListener.IsConnected;
 			mWantConnected = false;
-			if (mTimer != null)
-			{
-				mTimer.Dispose();
-				mTimer = null;
-			}
+			lock (mListener)
+				if (mTimer != null)
+				{
+					mTimer.Dispose();
+					mTimer = null;
+				}
 			mListener.Stop();
+			return wasConnected;
 		}
 
 		public void AddToReceivedSentences(string type)
@@ -186,6 +207,12 @@ namespace AlreRo.Common.Interactive.NMEA
 		}
 
 		protected abstract void ProcessSentence(NMEASentence sentence);
+
+		/// <summary>
+		/// Whether a sentence of this type comes from this kind of device (the device finder tells
+		/// the devices on a port apart by it).
+		/// </summary>
+		public abstract bool Handles(string type);
 
 		/// <summary>
 		/// Marks the device timed out and raises DataReceivedTimeOut.

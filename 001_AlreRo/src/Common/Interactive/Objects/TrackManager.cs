@@ -65,6 +65,12 @@ namespace AlreRo.Common.Interactive.Objects
 			return new Trajectory();
 		}
 
+		/// <summary>Takes the track out of the manager (not to the trash bin): it is kept elsewhere.</summary>
+		public void Unload(Trajectory track)
+		{
+			Remove(track);
+		}
+
 		/// <summary>
 		/// Exports the tracks that ended more than DaysOldForAutoExport days ago (locked ones stay)
 		/// to one file in AutoExportPath, "Tracks yyyy-MM-dd.nso", and takes them out; gives the

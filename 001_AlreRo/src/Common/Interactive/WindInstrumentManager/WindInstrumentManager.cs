@@ -44,7 +44,11 @@ namespace AlreRo.Common.Interactive.WindInstrumentManager
 		public WindInstrumentOptions WindInstrumentOptions
 		{
 			get { return mWindInstrumentOptions; }
-			set { mWindInstrumentOptions = value; }
+			set
+			{
+				mWindInstrumentOptions = value;
+				Listener.Options = value;
+			}
 		}
 
 		/// <summary>Apparent wind angle off the bow (0–360, clockwise); null until given.</summary>
@@ -56,6 +60,11 @@ namespace AlreRo.Common.Interactive.WindInstrumentManager
 		#endregion
 
 		#region Methods
+		public override bool Handles(string type)
+		{
+			return Array.IndexOf(new string[] { "MWV" }, type) >= 0;
+		}
+
 		protected override void ProcessSentence(NMEASentence s)
 		{
 			if (s.Type != "MWV" || s[4] != "A")

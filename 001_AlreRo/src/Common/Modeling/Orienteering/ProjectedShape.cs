@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using AlreRo.Common.Fundamental.Database;
 using AlreRo.Common.Modeling.Managers;
 
 namespace AlreRo.Common.Modeling.Orienteering
@@ -10,7 +11,7 @@ namespace AlreRo.Common.Modeling.Orienteering
 	/// read-only to users signed in under other cloud credentials.
 	/// </summary>
 	[Serializable]
-	public class ProjectedShape : ISelectable
+	public class ProjectedShape : ISelectable, IStorable, INameable, IEnumerable
 	{
 		#region Fields
 		/// <summary>Cloud credentials of the user signed in on this computer.</summary>
@@ -26,6 +27,7 @@ namespace AlreRo.Common.Modeling.Orienteering
 		private bool mIsCloudAdmin;
 		private string mCloudUsername = "";
 		private string mCloudPassword = "";
+		private long mVersion;
 		#endregion
 
 		[field: NonSerialized]
@@ -76,6 +78,12 @@ namespace AlreRo.Common.Modeling.Orienteering
 			set { mCloudPassword = value; }
 		}
 
+		/// <summary>Goes up with every change of the shape (IStorable).</summary>
+		public long Version
+		{
+			get { return mVersion; }
+		}
+
 		public int Count
 		{
 			get { return mCoordinates.Count; }
@@ -117,6 +125,12 @@ namespace AlreRo.Common.Modeling.Orienteering
 			OnModified();
 		}
 
+		/// <summary>The shape's points in order.</summary>
+		public IEnumerator GetEnumerator()
+		{
+			return mCoordinates.GetEnumerator();
+		}
+
 		public int IndexOf(Coordinate coordinate)
 		{
 			return mCoordinates.IndexOf(coordinate);
@@ -137,6 +151,7 @@ namespace AlreRo.Common.Modeling.Orienteering
 
 		protected void OnModified()
 		{
+			mVersion++;
 			if (ModifiedEvent != null)
 				ModifiedEvent(this, EventArgs.Empty);
 		}

@@ -32,6 +32,12 @@ namespace AlreRo.Common.Modeling.Orienteering
 			Add(coordinate);
 		}
 
+		/// <summary>Time the position at the index was recorded.</summary>
+		public DateTime GetTime(int index)
+		{
+			return (DateTime)mTimes[index];
+		}
+
 		/// <summary>
 		/// The index of the last position recorded at or before the time; -1 when the time is
 		/// before the track.

@@ -5,13 +5,15 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using AlreRo.Common.Fundamental.Foundation;
+using AlreRo.Common.Interactive.GPS;
 
 namespace AlreRo.Common.Utility.SerialComm
 {
 	/// <summary>
 	/// Listens on a device's port: the serial port its options name at their baud rate, or the
 	/// network host and port when the options give a web address. Lines read are handed to
-	/// LineReceived on the listener's own thread; Write sends text to the device.
+	/// LineReceived on the listener's own thread; Write sends text (or bytes) to the device. A
+	/// protocol that talks in binary packets (IPacketProtocol, Garmin) gets the bytes instead.
 	/// </summary>
 	public class SerialListener
 	{
@@ -23,6 +25,7 @@ namespace AlreRo.Common.Utility.SerialComm
 
 		#region Fields
 		private SerialOptions mOptions;
+		private IGPSProtocol mProtocol;
 		private SerialPort mPort;
 		private TcpClient mClient;
 		private Stream mStream;
@@ -48,6 +51,13 @@ namespace AlreRo.Common.Utility.SerialComm
 		public bool IsConnected
 		{
 			get { return mIsConnected; }
+		}
+
+		/// <summary>The protocol spoken on the port (null: plain NMEA lines).</summary>
+		public IGPSProtocol Protocol
+		{
+			get { return mProtocol; }
+			set { mProtocol = value; }
 		}
 		#endregion
 
@@ -103,12 +113,19 @@ namespace AlreRo.Common.Utility.SerialComm
 		/// </summary>
 		public bool Write(string text)
 		{
+			return Write(Encoding.ASCII.GetBytes(text));
+		}
+
+		/// <summary>
+		/// Sends bytes to the device; false when the port is closed or the write failed.
+		/// </summary>
+		public bool Write(byte[] bytes)
+		{
 			Stream stream = mStream;
 			if (!mIsConnected || stream == null)
 				return false;
 			try
 			{
-				byte[] bytes = Encoding.ASCII.GetBytes(text);
 				stream.Write(bytes, 0, bytes.Length);
 				stream.Flush();
 				return true;
@@ -206,6 +223,12 @@ namespace AlreRo.Common.Utility.SerialComm
 				{
 					Stop();
 					return;
+				}
+				IPacketProtocol packets = mProtocol as IPacketProtocol;
+				if (packets != null)
+				{
+					packets.Receive(buffer, n);
+					continue;
 				}
 				for (int i = 0; i < n; i++)
 				{

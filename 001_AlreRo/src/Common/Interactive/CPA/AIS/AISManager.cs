@@ -66,7 +66,11 @@ namespace AlreRo.Common.Interactive.CPA.AIS
 		public AISOptions Options
 		{
 			get { return mOptions; }
-			set { mOptions = value; }
+			set
+			{
+				mOptions = value;
+				Listener.Options = value.AISSerialPortOptions;
+			}
 		}
 
 		public AISDataHandler DataHandler
@@ -185,12 +189,17 @@ namespace AlreRo.Common.Interactive.CPA.AIS
 			if (options == null)
 				ps["AISOptions"] = mOptions;
 			else
-				mOptions = options;
+				Options = options;
 		}
 
 		public ShipInfo GetTarget(int mmsi)
 		{
 			return mDataHandler.Targets[mmsi] as ShipInfo;
+		}
+
+		public override bool Handles(string type)
+		{
+			return Array.IndexOf(new string[] { "VDM", "VDO", "ALR" }, type) >= 0;
 		}
 
 		protected override void ProcessSentence(NMEASentence s)

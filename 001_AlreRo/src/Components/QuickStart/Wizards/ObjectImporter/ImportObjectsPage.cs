@@ -10,7 +10,6 @@ using AlreRo.Common.Fundamental.Utility.IO;
 
 using AlreRo.Components.QuickStart.Wizards.Templates;
 
-using AlreRo.Common.Interactive.IO;
 using AlreRo.Common.Interactive.Importer;
 
 

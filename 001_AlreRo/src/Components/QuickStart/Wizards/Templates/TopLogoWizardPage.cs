@@ -5,8 +5,9 @@ using System.Windows.Forms;
 namespace AlreRo.Components.QuickStart.Wizards.Templates
 {
 	/// <summary>
-	/// Wizard page with a banner on top (logo box and caption), a bold title under it, and a
-	/// bottom line over the Back, Next and Cancel buttons. Pages put their own controls between.
+	/// Wizard page with a banner on top (logo box with the caption and, under it, the lower
+	/// title), and a bottom line over the Back, Next and Cancel buttons. Pages put their own
+	/// controls between (y 72 to 352).
 	/// </summary>
 	public class TopLogoWizardPage : WizardPage
 	{
@@ -42,7 +43,7 @@ namespace AlreRo.Components.QuickStart.Wizards.Templates
 		}
 
 		/// <summary>
-		/// The title under the banner.
+		/// The smaller title in the banner, under the caption.
 		/// </summary>
 		public string LowerTitle
 		{
@@ -65,46 +66,48 @@ namespace AlreRo.Components.QuickStart.Wizards.Templates
 
 			mLogoBox.BackColor = Color.FromArgb(49, 83, 157);
 			mLogoBox.Location = new Point(0, 0);
-			mLogoBox.Size = new Size(496, 56);
+			mLogoBox.Size = new Size(496, 64);
 			mLogoBox.TabStop = false;
 
 			mCaptionLabel.BackColor = Color.FromArgb(49, 83, 157);
 			mCaptionLabel.Font = new Font("Arial", 12F, FontStyle.Bold);
 			mCaptionLabel.ForeColor = Color.White;
-			mCaptionLabel.Location = new Point(8, 16);
+			mCaptionLabel.Location = new Point(8, 8);
 			mCaptionLabel.Size = new Size(480, 24);
 
-			mLowerTitleLabel.Font = new Font("Arial", 12F, FontStyle.Bold);
-			mLowerTitleLabel.Location = new Point(16, 64);
-			mLowerTitleLabel.Size = new Size(464, 24);
+			mLowerTitleLabel.BackColor = Color.FromArgb(49, 83, 157);
+			mLowerTitleLabel.Font = new Font("Arial", 10F);
+			mLowerTitleLabel.ForeColor = Color.White;
+			mLowerTitleLabel.Location = new Point(24, 36);
+			mLowerTitleLabel.Size = new Size(464, 20);
 
 			mBottomLine.BorderStyle = BorderStyle.Fixed3D;
-			mBottomLine.Location = new Point(8, 320);
+			mBottomLine.Location = new Point(8, 360);
 			mBottomLine.Size = new Size(480, 2);
 
-			mBackButton.Location = new Point(240, 332);
+			mBackButton.Location = new Point(248, 368);
 			mBackButton.TabIndex = 1;
 			mBackButton.Text = "< Back";
 			mBackButton.Click += new EventHandler(mBackButton_Click);
 
-			mNextButton.Location = new Point(320, 332);
+			mNextButton.Location = new Point(328, 368);
 			mNextButton.TabIndex = 0;
 			mNextButton.Text = "Next >";
 			mNextButton.Click += new EventHandler(mNextButton_Click);
 
-			mCancelButton.Location = new Point(408, 332);
+			mCancelButton.Location = new Point(416, 368);
 			mCancelButton.TabIndex = 2;
 			mCancelButton.Text = "Cancel";
 			mCancelButton.Click += new EventHandler(mCancelButton_Click);
 
 			Controls.Add(mCaptionLabel);
-			Controls.Add(mLogoBox);
 			Controls.Add(mLowerTitleLabel);
+			Controls.Add(mLogoBox);
 			Controls.Add(mBottomLine);
 			Controls.Add(mBackButton);
 			Controls.Add(mNextButton);
 			Controls.Add(mCancelButton);
-			Size = new Size(496, 368);
+			Size = new Size(496, 400);
 			ResumeLayout(false);
 		}
 

@@ -7,7 +7,6 @@ using AlreRo.Components.QuickStart.Wizards;
 using AlreRo.Components.QuickStart.Wizards.Templates; 
 using AlreRo.Common.Utility.SerialComm; 
 using AlreRo.Common.Interactive.Dialogs.LayoutTools;
-using AlreRo.Common.Resources;
 
 
 

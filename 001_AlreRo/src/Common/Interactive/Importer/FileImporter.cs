@@ -1,0 +1,242 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Threading;
+using AlreRo.Common.Fundamental.Database;
+using AlreRo.Common.Fundamental.Foundation;
+using AlreRo.Common.Interactive.Layouts;
+using AlreRo.Common.Interactive.Managers;
+using AlreRo.Common.Modeling.Orienteering;
+
+namespace AlreRo.Common.Interactive.Importer
+{
+	/// <summary>
+	/// Imports files into the program: the program's own object files (.nso, databases of objects)
+	/// and GPX files; their marks, routes, tracks and other objects go to the managers of their
+	/// kind. A list of files and folders can also be imported on a thread of its own
+	/// (SetOperation_ImportSupportedFiles, Start), reported through the events.
+	/// </summary>
+	public class FileImporter : Importer
+	{
+		#region Types
+		public delegate void FileChangedHandler(string filename, int filenumber, int filecount);
+		public delegate void DirectoryChangedHandler(string directoryname);
+		public delegate void NewFilesFoundHandler(int fileCount);
+		public delegate void FileImportedHandler(string filename);
+		public delegate void ImportFinishedHandler();
+		#endregion
+
+		#region Fields
+		private ILayoutManager mLayoutManager;
+		private IProgressable mProgressUpdater;
+		private string[] mOperationFiles = new string[0];
+		private ArrayList mPending;
+		private int mDone;
+		private Thread mThread;
+		private volatile bool mCancel;
+		private bool mApplyToAll;
+		private bool mReplace;
+		#endregion
+
+		#region Events
+		public event FileChangedHandler FileChanged;
+		public event DirectoryChangedHandler DirectoryChanged;
+		public event NewFilesFoundHandler NewFilesFound;
+		public event FileImportedHandler FileImported;
+		public event ImportFinishedHandler ImportFinished;
+		#endregion
+
+		/// <summary>An importer for the windows of the layout manager (null: no windows).</summary>
+		public FileImporter(ILayoutManager manager)
+		{
+			mLayoutManager = manager;
+		}
+
+		#region Properties
+		public IProgressable ProgressUpdater
+		{
+			get { return mProgressUpdater; }
+			set { mProgressUpdater = value; }
+		}
+
+		public bool IsRunning
+		{
+			get { return mThread != null && mThread.IsAlive; }
+		}
+
+		/// <summary>True when a started import was cancelled with files left: Resume goes on with them.</summary>
+		public bool IsPaused
+		{
+			get { return !IsRunning && mPending != null && mDone < mPending.Count; }
+		}
+		#endregion
+
+		#region Methods
+		/// <summary>The extensions of the files the importer reads: object files, databases, GPX.</summary>
+		public static bool IsSupported(string file)
+		{
+			string ext = Path.GetExtension(file).ToLower();
+			return ext == ".nso" || ext == ".nsd" || ext == ".gpx";
+		}
+
+		/// <summary>
+		/// Imports one object file (.nso or .gpx); false with ImportError set when the file can't
+		/// be read or holds nothing to import. Chart files are the chart engine's.
+		/// </summary>
+		public override bool ImportSingleFile(string file, IProgressable progress, bool charts, ref bool applyToAll, ref bool replace, bool lastFile, object caller)
+		{
+			ImportError = String.Empty;
+			if (progress == null)
+				progress = mProgressUpdater;
+			if (!File.Exists(file))
+			{
+				ImportError = "The file " + file + " does not exist.";
+				return false;
+			}
+			if (charts || !IsSupported(file))
+			{
+				ImportError = "The file type " + Path.GetExtension(file) + " can't be imported as objects.";
+				return false;
+			}
+
+			ArrayList shapes;
+			try
+			{
+				shapes = Path.GetExtension(file).ToLower() == ".gpx" ? GpxFile.Read(file) : ReadObjectFile(file);
+			}
+			catch (Exception e)
+			{
+				ImportError = e.Message;
+				ErrorLog.Add(e, "FileImporter.ImportSingleFile " + file);
+				return false;
+			}
+			if (shapes.Count == 0)
+			{
+				ImportError = "The file " + Path.GetFileName(file) + " holds no objects.";
+				return false;
+			}
+
+			int imported = 0;
+			for (int i = 0; i < shapes.Count; i++)
+			{
+				if (ProjectedShapeImporter.Import((ProjectedShape)shapes[i], ref applyToAll, ref replace))
+					imported++;
+				if (progress != null)
+					progress.UpdateProgress((i + 1) * 100 / shapes.Count);
+			}
+			if (imported == 0)
+				ImportError = "No object of " + Path.GetFileName(file) + " was imported.";
+			if (progress != null)
+				progress.AddMessage(file, imported > 0);
+			return imported > 0;
+		}
+
+		/// <summary>The files and folders (searched with their subfolders) that Start imports.</summary>
+		public void SetOperation_ImportSupportedFiles(string[] files)
+		{
+			mOperationFiles = files == null ? new string[0] : files;
+			mPending = null;
+		}
+
+		/// <summary>Starts importing the operation's files on a thread of its own.</summary>
+		public void Start()
+		{
+			if (IsRunning)
+				return;
+			mPending = null;
+			mDone = 0;
+			mApplyToAll = false;
+			mReplace = false;
+			RunThread();
+		}
+
+		/// <summary>Goes on with the files a cancelled import left.</summary>
+		public void Resume()
+		{
+			if (IsPaused)
+				RunThread();
+		}
+
+		/// <summary>Stops the import after the file being imported.</summary>
+		public void CancelCurrentOperation()
+		{
+			mCancel = true;
+		}
+		#endregion
+
+		#region Implementation
+		/// <summary>
+		/// The objects of a file written by the export bin or the track manager's export: the
+		/// objects themselves and the objects of any stored lists.
+		/// </summary>
+		private static ArrayList ReadObjectFile(string file)
+		{
+			Database database = new Database(file, Database.SerializationMode.BinaryPackedMultiVersionCode, true);
+			ArrayList shapes = new ArrayList();
+			foreach (object o in database.GetObjects(typeof(object)))
+			{
+				if (o is ProjectedShape)
+					shapes.Add(o);
+				else if (o is IEnumerable)
+					foreach (object item in (IEnumerable)o)
+						if (item is ProjectedShape)
+							shapes.Add(item);
+			}
+			return shapes;
+		}
+
+		private void RunThread()
+		{
+			mCancel = false;
+			mThread = new Thread(new ThreadStart(Run));
+			mThread.Name = "File Import Thread";
+			mThread.IsBackground = true;
+			mThread.Start();
+		}
+
+		private void Run()
+		{
+			if (mPending == null)
+			{
+				mPending = new ArrayList();
+				foreach (string path in mOperationFiles)
+				{
+					if (Directory.Exists(path))
+					{
+						if (DirectoryChanged != null)
+							DirectoryChanged(path);
+						foreach (string file in Directory.GetFiles(path, "*", SearchOption.AllDirectories))
+							if (IsSupported(file))
+								mPending.Add(file);
+					}
+					else if (IsSupported(path))
+					{
+						mPending.Add(path);
+					}
+				}
+				SortFiles(mPending);
+				if (NewFilesFound != null)
+					NewFilesFound(mPending.Count);
+			}
+			while (mDone < mPending.Count && !mCancel)
+			{
+				string file = (string)mPending[mDone];
+				if (FileChanged != null)
+					FileChanged(file, mDone + 1, mPending.Count);
+				try
+				{
+					if (ImportSingleFile(file, mProgressUpdater, false, ref mApplyToAll, ref mReplace, mDone == mPending.Count - 1, null) && FileImported != null)
+						FileImported(file);
+				}
+				catch (Exception e)
+				{
+					ErrorLog.Add(e, "FileImporter " + file);
+				}
+				mDone++;
+			}
+			if (mDone >= mPending.Count && ImportFinished != null)
+				ImportFinished();
+		}
+		#endregion
+	}
+}
