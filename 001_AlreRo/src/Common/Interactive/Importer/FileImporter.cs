@@ -80,8 +80,9 @@ namespace AlreRo.Common.Interactive.Importer
 		}
 
 		/// <summary>
-		/// Imports one object file (.nso or .gpx); false with ImportError set when the file can't
-		/// be read or holds nothing to import. Chart files are the chart engine's.
+		/// Imports one object file (.nso, .nsd or .gpx); false with ImportError set when the file
+		/// can't be read or holds nothing to import. Chart files are the chart engine's. The caller
+		/// lists the file's outcome; progress gets the status and the share of objects done.
 		/// </summary>
 		public override bool ImportSingleFile(string file, IProgressable progress, bool charts, ref bool applyToAll, ref bool replace, bool lastFile, object caller)
 		{
@@ -116,6 +117,8 @@ namespace AlreRo.Common.Interactive.Importer
 				return false;
 			}
 
+			if (progress != null)
+				progress.UpdateStatusMessage("Importing " + Path.GetFileName(file));
 			int imported = 0;
 			for (int i = 0; i < shapes.Count; i++)
 			{
@@ -126,8 +129,6 @@ namespace AlreRo.Common.Interactive.Importer
 			}
 			if (imported == 0)
 				ImportError = "No object of " + Path.GetFileName(file) + " was imported.";
-			if (progress != null)
-				progress.AddMessage(file, imported > 0);
 			return imported > 0;
 		}
 
