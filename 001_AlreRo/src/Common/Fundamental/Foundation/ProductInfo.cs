@@ -188,6 +188,32 @@ namespace AlreRo.Common.Fundamental.Foundation
 			get { return InfoFile.IsTrial; }
 		}
 
+		/// <summary>
+		/// The activation code kept for the serial; the activation window stores the code the
+		/// activation service gave once it activates the serial on this computer.
+		/// </summary>
+		public static string ActivationCode
+		{
+			get { return InfoFile.ActivationCode; }
+			set { InfoFile.ActivationCode = value; }
+		}
+
+		/// <summary>
+		/// Days of a trial serial's period (0 when the serial is no trial or names no period).
+		/// </summary>
+		public static int TrialPeriodDays
+		{
+			get { return InfoFile.ExtractTrialPeriodDays(); }
+		}
+
+		/// <summary>
+		/// True until the program has finished its first start on this computer.
+		/// </summary>
+		public static bool IsFirstRun
+		{
+			get { return InfoFile.FirstRun; }
+		}
+
 		public static string GetS63IDCodeFromProdInfoFile()
 		{
 			return InfoFile.S63ID;
