@@ -8,13 +8,21 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using AlreRo.Common.Components.QuickStart.Wizards.DeviceFinder;
+using AlreRo.Common.Fundamental.Database;
 using AlreRo.Common.Fundamental.Foundation;
+using AlreRo.Common.Fundamental.Utility;
 using AlreRo.Common.Interactive.GPS;
+using AlreRo.Common.Interactive.Importer;
+using AlreRo.Common.Interactive.Managers;
+using AlreRo.Common.Interactive.Mapping;
+using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Interactive.NMEA;
 using AlreRo.Common.Utility.SerialComm;
 using AlreRo.Components.QuickStart.Wizards;
 using AlreRo.Components.QuickStart.Wizards.ChartImporter;
+using AlreRo.Components.QuickStart.Wizards.ObjectImporter;
 using Xunit;
+using FormatterBinder = AlreRo.Common.Fundamental.Database.Formatter.Binder;
 using Timer = System.Windows.Forms.Timer;
 
 namespace AlreRo.Tests
@@ -81,6 +89,16 @@ namespace AlreRo.Tests
 		private static void Click(WizardPage page, string button)
 		{
 			page.Controls.OfType<Button>().First(b => b.Name == button).PerformClick();
+		}
+
+		private static IEnumerable<Control> AllControls(Control parent)
+		{
+			foreach (Control control in parent.Controls)
+			{
+				yield return control;
+				foreach (Control child in AllControls(control))
+					yield return child;
+			}
 		}
 
 		[Fact]
@@ -165,6 +183,62 @@ namespace AlreRo.Tests
 				socat.Kill();
 				socat.WaitForExit();
 				ComponentToolbox.RegisterComponent("GPSManager", registered);
+			}
+		}
+
+		[Fact]
+		public void ObjectImporterWizard_FindsTheObjectFilesInAFolderAndImportsThem()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "qs" + Guid.NewGuid().ToString("N").Substring(0, 8));
+			Directory.CreateDirectory(dir);
+			File.WriteAllText(Path.Combine(dir, "marks.gpx"), "<?xml version=\"1.0\"?><gpx version=\"1.1\" creator=\"test\" xmlns=\"http://www.topografix.com/GPX/1/1\">" +
+				"<wpt lat=\"47.6062\" lon=\"-122.3321\"><name>Fuel dock</name></wpt></gpx>");
+			File.WriteAllText(Path.Combine(dir, "notes.txt"), "not an object file");
+			string[] names = { "ViewManager", "NumberServer", "MarkerManager" };
+			object[] registered = names.Select(ComponentToolbox.GetComponent).ToArray();
+			FormatterBinder.Product = "Argus";
+			FormatterBinder.Version = new Version(3, 3, 0, 758);
+			FormatterBinder.AddAssembly(typeof(ProgramState).Assembly);
+			ViewManager views = new ViewManager(new MapManager());
+			views.ObjectManager = new ObjectManager(views, null, null);
+			IDatabase db = new Database(Path.Combine(dir, "Argus.nsd"), Database.SerializationMode.Binary, false);
+			NumberServer numbers = new NumberServer(db);
+			MarkerManager markers = new MarkerManager(db, numbers);
+			ComponentToolbox.RegisterComponent("ViewManager", views);
+			ComponentToolbox.RegisterComponent("NumberServer", numbers);
+			ComponentToolbox.RegisterComponent("MarkerManager", markers);
+			try
+			{
+				ObjectImporterWizard wizard = new ObjectImporterWizard(new FileImporter(null), null);
+				wizard.Initialize();
+				List<string> shown = Run(wizard, page =>
+				{
+					if (page is FindObjectsPageBase || page is ImportObjectsPage)
+						return;
+					if (page is AlreRo.Components.QuickStart.Wizards.ObjectImporter.SearchOptionsPage)
+					{
+						// "Search for objects in the following locations" is the default: the folder is included.
+						AllControls(page).OfType<CheckBox>().First(c => c.Name == "mIncludeCheckBox").Checked = true;
+						AllControls(page).OfType<TextBox>().First().Text = dir;
+					}
+					if (page is ObjectFormatPage)
+						AllControls(page).OfType<CheckBox>().First(c => c.Text == "GPX Object (gpx)").Checked = true;
+					Click(page, page is AlreRo.Components.QuickStart.Wizards.ObjectImporter.FinishedPage ? "mCancelButton" : "mNextButton");
+				});
+
+				// The searching and importing pages move on by themselves (they may pass between two looks).
+				Assert.Equal(new[] { "Object Import Wizard: Introduction", "Object Import Wizard: Search Options",
+					"Object Import Wizard: Object Formats", "Object Import Wizard: Select Objects to Import",
+					"Object Import Wizard: Finish" }, shown.Where(c => !c.EndsWith("Searching for Objects") && !c.EndsWith("Importing Objects")));
+				Assert.Equal(new ArrayList { Path.Combine(dir, "marks.gpx") }, wizard.GetData("ObjectFilenamesArrayList"));
+				Assert.Equal("Fuel dock", markers[0].Name);
+			}
+			finally
+			{
+				for (int i = 0; i < names.Length; i++)
+					ComponentToolbox.RegisterComponent(names[i], registered[i]);
+				db.Close();
+				Directory.Delete(dir, true);
 			}
 		}
 	}

@@ -1429,7 +1429,7 @@ namespace AlreRo.Application
                     if (!activated)
                     {
                         string x = string.Empty;
-                        return ProdActivationWindow.ActivateSerial(ProductInfo.SerialNumber, ref x, true);
+                        return ProdActivationWindow.ActivateSerial(ProductInfo.SerialNumber, out x, true);
                     }
                     else return true;
                 }

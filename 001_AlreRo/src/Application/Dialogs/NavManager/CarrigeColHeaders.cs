@@ -12,16 +12,8 @@ using AlreRo.Common.Modeling.Mapping.Chart;
 using AlreRo.Common.Modeling.Mapping.Chart.NSM;
 using AlreRo.Common.Modeling.Orienteering;
 using AlreRo.Common.Modeling.Orienteering.Locations;
-using AlreRo.Common.Interactive.CPA.Track;
 using AlreRo.Common.Interactive.Objects;
-using AlreRo.Common.Interactive.CPA.Configurations.Mounters;
-using AlreRo.Common.Interactive.CPA.Configurations.Sensors;
-using AlreRo.Common.Interactive.CPA.VirtualHardware;
-using AlreRo.Common.Modeling.Graphics.Basic;
-using AlreRo.Common.Modeling.Environmental;
 using System.Collections.Generic;
-using AlreRo.Common.Modeling.Hydrographic.S57;
-using AlreRo.Common.Modeling.Mapping.Chart.BaseTypes;
 
 namespace AlreRo.Application.Dialogs.NavManager
 {

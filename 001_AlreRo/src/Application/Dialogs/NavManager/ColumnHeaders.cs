@@ -8,11 +8,6 @@ using AlreRo.Common.Modeling.Orienteering;
 using AlreRo.Common.Modeling.Mapping;
 using AlreRo.Common.Modeling.Mapping.Chart;
 using AlreRo.Common.Modeling;
-using AlreRo.Common.Modeling.Corridors;
-using AlreRo.Common.Modeling.Media;
-using AlreRo.Common.Modeling.Os;
-using AlreRo.Common.Modeling.Targets;
-using AlreRo.Common.Fundamental.Exceptions;
 using GlacialComponents.Controls.GLVCommon;
 
 namespace AlreRo.Application.Dialogs.NavManager

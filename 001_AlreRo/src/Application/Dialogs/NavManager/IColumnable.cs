@@ -2,10 +2,8 @@ using System.Windows.Forms;
 
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Resources;
-using AlreRo.Common.Fundamental.Output;
 using AlreRo.Common.Interactive.Viewable;
 using AlreRo.Common.Interactive.Dialogs;
-using AlreRo.Common.Interactive.Resources;
 
 namespace AlreRo.Application.Dialogs.NavManager
 {

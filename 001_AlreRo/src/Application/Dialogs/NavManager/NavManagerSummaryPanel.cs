@@ -111,12 +111,12 @@ namespace AlreRo.Application.Dialogs.NavManager
                 thumbnail = ThumbnailCache.GenerateThumbnail(binItem, new Size(150, 150), mPreview, 0);
 				try
 				{
-					// Alpha dims the thumbnail: 100 of 255 in Standard mode, 50 in Dark, and left
-					// opaque in any other mode.
+					// Alpha dims the thumbnail: 100 of 255 in Night (dusk) mode, 50 in Night_2, and
+					// left opaque in any other mode.
 					int alpha = 255;
-                    if ((ComponentToolbox.GetComponent("GeneralOptions") as Option).ApplicationColorMode == ApplicationColorMode.Standard)
+                    if ((ComponentToolbox.GetComponent("GeneralOptions") as Option).ApplicationColorMode == ApplicationColorMode.Night)
 						alpha = 100;
-                    else if ((ComponentToolbox.GetComponent("GeneralOptions") as Option).ApplicationColorMode == ApplicationColorMode.Dark)
+                    else if ((ComponentToolbox.GetComponent("GeneralOptions") as Option).ApplicationColorMode == ApplicationColorMode.Night_2)
 						alpha = 50;
 					if(alpha < 255)
 					{

@@ -22,7 +22,6 @@ using AlreRo.Common.Interactive.Viewable;
 using AlreRo.Common.Interactive.Objects;
 
 using AlreRo.Application.Actions;
-using AlreRo.Application.Option;
 
 using GlacialComponents.Controls.GlacialListView;
 
@@ -410,8 +409,8 @@ namespace AlreRo.Application.Dialogs.NavManager	// This is a dependent class, so
 				}
 			}
 
-			// If the object matched none of the branches above, bitmap is still null here.
-			if (!skip)
+			// An object that matched none of the branches above has no bitmap: nothing to label.
+			if (!skip && bitmap != null)
 			{
 
 				// Obtain a graphics object for the background bitmap.

@@ -1,18 +1,14 @@
 using System;
 using System.Windows.Forms;
-using AlreRo.Components.AutoDisplay.Properties;
 using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Modeling;
 using AlreRo.Common.Fundamental.Utility;
-using AlreRo.Common.Modeling.Render;
 using AlreRo.Common.Fundamental;
 using AlreRo.Common.Modeling.Managers;
 using AlreRo.Common.Interactive.Viewable;
 using AlreRo.Common.Modeling.Orienteering;
-using AlreRo.Common.Interactive.Components;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Fundamental.Binders;
-using AlreRo.Common.Fundamental.BinderItems;
 
 namespace AlreRo.Application.Dialogs.NavManager
 {

@@ -13,6 +13,7 @@ namespace AlreRo.Common.Fundamental.Drawing
 	{
 		#region Fields
 		private static bool mAntialiasing = true;
+		private static Font mFont = new Font("Arial", 8f);
 		private System.Drawing.Graphics mGraphics;
 		private Size mSize;
 		#endregion
@@ -30,6 +31,19 @@ namespace AlreRo.Common.Fundamental.Drawing
 		{
 			get { return mAntialiasing; }
 			set { mAntialiasing = value; }
+		}
+
+		/// <summary>The font the chart's texts are drawn in (the general options' font).</summary>
+		public static Font Font
+		{
+			get { return mFont; }
+		}
+
+		/// <summary>Sets the chart's text font; an unknown name gives the system's sans serif.</summary>
+		public static void SetFont(string name, float size, bool bold, bool italic, bool underline)
+		{
+			FontStyle style = (bold ? FontStyle.Bold : 0) | (italic ? FontStyle.Italic : 0) | (underline ? FontStyle.Underline : 0);
+			mFont = new Font(string.IsNullOrEmpty(name) ? FontFamily.GenericSansSerif.Name : name, size > 0 ? size : 8f, style);
 		}
 
 		public Size Size

@@ -12,7 +12,7 @@ namespace AlreRo.Common.Fundamental.Resources
 	/// lists, in two image lists with one index per icon name. Icons load on first use from the
 	/// resource manager, under the icon folders given at construction.
 	/// </summary>
-	public class IconManager
+	public class IconManager : AlreRo.Common.Fundamental.Viewable.IIconManager
 	{
 		#region Fields
 		private static IconManager mInstance;

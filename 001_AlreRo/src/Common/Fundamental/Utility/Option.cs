@@ -165,6 +165,9 @@ namespace AlreRo.Common.Fundamental.Utility
 			OnColorModeChanged();
 			if (PrimaryPositioningDeviceChanged != null)
 				PrimaryPositioningDeviceChanged(this, EventArgs.Empty);
+			OnFontChanged();
+			if (BiDirectionalDistanceToolsChanged != null)
+				BiDirectionalDistanceToolsChanged(this, EventArgs.Empty);
 		}
 	}
 }

@@ -2,7 +2,10 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
+using AlreRo.Common.Fundamental.Database;
+using AlreRo.Common.Fundamental.Utility;
 using AlreRo.Common.Interactive.Mapping;
+using AlreRo.Common.Interactive.PieMenus;
 using AlreRo.Common.Modeling.Managers;
 using AlreRo.Common.Modeling.Mapping.View;
 using AlreRo.Common.Modeling.Orienteering;
@@ -20,7 +23,12 @@ namespace AlreRo.Common.Interactive.Managers
 		#region Fields
 		private ArrayList mManagers = new ArrayList();
 		private ViewManager mViewManager;
+		private Hashtable mPointers = new Hashtable();
+		private Hashtable mHits = new Hashtable();
 		#endregion
+
+		/// <summary>Pixels around an object's point that still hit it.</summary>
+		private const float HitDistance = 6;
 
 		/// <summary>
 		/// The objects of the view manager's views (the primary and the secondary one).
@@ -219,6 +227,132 @@ namespace AlreRo.Common.Interactive.Managers
 			ProjectedShapeManager creating = ProjectedShapeManager.Active;
 			return e.Button == MouseButtons.Left && creating != null && mManagers.Contains(creating)
 				&& creating.MouseDown(view, e.Location);
+		}
+
+		/// <summary>
+		/// The pointer moved over a view: remembered for the hit test; true when it came onto
+		/// another object (or off one).
+		/// </summary>
+		public bool MouseMove(IMapView view, MouseEventArgs e, ref Rectangle viewRegion)
+		{
+			mPointers[view] = e.Location;
+			object hit = HitTest(view.ViewState, e.Location);
+			bool changed = hit != mHits[view];
+			mHits[view] = hit;
+			return changed;
+		}
+
+		/// <summary>
+		/// A release on the chart. Left: unless a manager is creating, the object under the pointer
+		/// becomes the selection (with Ctrl it is added to or taken from it; nothing under the
+		/// pointer clears it). Right: the pie menu added here opens for the object under the pointer
+		/// (or the chart). True when the view needs a redraw.
+		/// </summary>
+		public bool MouseUp(IMapView view, MouseEventArgs e, ref Rectangle viewRegion)
+		{
+			ProjectedShape hit = HitTest(view.ViewState, e.Location);
+			if (e.Button == MouseButtons.Right)
+			{
+				// The menu's actions work on the selection: the object clicked becomes it.
+				if (hit != null && !hit.IsSelected)
+				{
+					foreach (ISelectable s in SelectedObjects)
+						s.IsSelected = false;
+					hit.IsSelected = true;
+					OnSelectionChanged();
+				}
+				foreach (object manager in mManagers)
+					if (manager is PieMenuManager)
+						return ((PieMenuManager)manager).Show(view, e.Location, hit);
+				return false;
+			}
+			if (e.Button != MouseButtons.Left || ProjectedShapeManager.Active != null)
+				return false;
+			if ((Control.ModifierKeys & Keys.Control) == Keys.Control)
+			{
+				if (hit == null)
+					return false;
+				hit.IsSelected = !hit.IsSelected;
+				OnSelectionChanged();
+				return true;
+			}
+			bool changed = false;
+			foreach (ISelectable s in SelectedObjects)
+				if (s != hit)
+				{
+					s.IsSelected = false;
+					changed = true;
+				}
+			if (hit != null && !hit.IsSelected)
+			{
+				hit.IsSelected = true;
+				changed = true;
+			}
+			if (changed)
+				OnSelectionChanged();
+			return changed;
+		}
+
+		/// <summary>Whether the pointer is over an object of the view.</summary>
+		public bool GetHitDetect(IMapView view)
+		{
+			return mPointers.Contains(view) && HitTest(view.ViewState, (Point)mPointers[view]) != null;
+		}
+
+		/// <summary>The cursor of the manager in create mode (null when none is creating).</summary>
+		public Cursor GetActiveCursor()
+		{
+			return mManagers.Contains(ProjectedShapeManager.Active) ? Cursors.Cross : null;
+		}
+
+		/// <summary>
+		/// A key on a view: Escape ends the creating manager's create mode, else clears the selection.
+		/// True when the view needs a redraw.
+		/// </summary>
+		public bool OnKeyDown(IMapView view, Control surface, KeyEventArgs e)
+		{
+			if (e.KeyCode != Keys.Escape)
+				return false;
+			ProjectedShapeManager creating = ProjectedShapeManager.Active;
+			if (creating != null && mManagers.Contains(creating))
+			{
+				creating.EndCreate();
+				return true;
+			}
+			return DeselectAll();
+		}
+
+		/// <summary>Restores the managers' own state (whether each layer is shown).</summary>
+		public void OnLoad(ProgramState ps)
+		{
+			foreach (object manager in mManagers)
+				if (manager is ProjectedShapeManager)
+					((ProjectedShapeManager)manager).OnLoad(ps);
+		}
+
+		/// <summary>Keeps every manager's objects in the database (written by its next Commit).</summary>
+		public void SaveAll(IDatabase db)
+		{
+			foreach (object manager in mManagers)
+				if (manager is ProjectedShapeManager)
+					((ProjectedShapeManager)manager).SaveAll(db);
+		}
+
+		/// <summary>The topmost shown object with a point within HitDistance pixels of the given one.</summary>
+		private ProjectedShape HitTest(IViewState viewState, Point point)
+		{
+			ArrayList shown = GetObjects(true);
+			for (int j = shown.Count - 1; j >= 0; j--)
+			{
+				ProjectedShape shape = (ProjectedShape)shown[j];
+				for (int i = 0; i < shape.Count; i++)
+				{
+					PointF p = viewState.ToScreenPoint(shape[i]);
+					if (Math.Abs(p.X - point.X) <= HitDistance && Math.Abs(p.Y - point.Y) <= HitDistance)
+						return shape;
+				}
+			}
+			return null;
 		}
 
 		/// <summary>Draws on a view the managers whose layer is shown (each draws its objects).</summary>

@@ -52,6 +52,7 @@ namespace AlreRo.Common.Interactive.Managers
 		private bool mIsVisible = true;
 		private int mSelectedCount;
 		private ProgramState mProgramState;
+		private bool mKeptInDatabase;
 		#endregion
 
 		#region Events
@@ -72,6 +73,7 @@ namespace AlreRo.Common.Interactive.Managers
 		protected ProjectedShapeManager(IDatabase db, NumberServer numberServer)
 		{
 			mNumberServer = numberServer;
+			mKeptInDatabase = true;
 			foreach (ShapeList list in db.GetObjects(typeof(ShapeList)))
 				if (list.Kind == GetType().FullName)
 					mShapes = list;
@@ -82,7 +84,10 @@ namespace AlreRo.Common.Interactive.Managers
 				db.Store(mShapes);
 			}
 			foreach (ProjectedShape shape in mShapes)
+			{
+				shape.Manager = this;
 				shape.ModifiedEvent += new EventHandler(Shape_ModifiedEvent);
+			}
 		}
 
 		/// <summary>
@@ -190,8 +195,21 @@ namespace AlreRo.Common.Interactive.Managers
 			if (mShapes.Contains(shape))
 				return;
 			mShapes.Add(shape);
+			shape.Manager = this;
 			shape.ModifiedEvent += new EventHandler(Shape_ModifiedEvent);
 			OnCollectionModified();
+		}
+
+		/// <summary>
+		/// Keeps the objects in the database (its next Commit writes them); false for the tools'
+		/// session-only objects.
+		/// </summary>
+		public bool SaveAll(IDatabase db)
+		{
+			if (!mKeptInDatabase)
+				return false;
+			db.Store(mShapes);
+			return true;
 		}
 
 		/// <summary>A new object of the manager's kind with the next number in its name, added.</summary>
@@ -309,6 +327,8 @@ namespace AlreRo.Common.Interactive.Managers
 		protected void Remove(ProjectedShape shape)
 		{
 			mShapes.Remove(shape);
+			if (shape.Manager == this)
+				shape.Manager = null;
 			shape.ModifiedEvent -= new EventHandler(Shape_ModifiedEvent);
 			shape.IsSelected = false;
 			OnSelectionChanged();

@@ -21,6 +21,7 @@ namespace AlreRo.Common.Interactive.Mapping
 		private IMapView mSecondaryView;
 		private IMapView mFocusedView;
 		private ObjectManager mObjectManager;
+		private VectorChartManager mVectorChartManager;
 		private MapManager mMapManager;
 		private ChartViewOptions mChartViewOptions = new ChartViewOptions();
 		#endregion
@@ -57,6 +58,13 @@ namespace AlreRo.Common.Interactive.Mapping
 		{
 			get { return mObjectManager; }
 			set { mObjectManager = value; }
+		}
+
+		/// <summary>The vector charts' layer of search marks (StartupManager sets it).</summary>
+		public VectorChartManager VectorChartManager
+		{
+			get { return mVectorChartManager; }
+			set { mVectorChartManager = value; }
 		}
 
 		public ChartViewOptions ChartViewOptions

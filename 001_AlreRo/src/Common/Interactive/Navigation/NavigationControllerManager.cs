@@ -17,6 +17,7 @@ namespace AlreRo.Common.Interactive.Navigation
 		private object mActiveRoute;
 		private int mActiveLeg;
 		private string mMessageText = "";
+		private Recorder mRecorder;
 		#endregion
 
 		/// <summary>Raised after a route was activated or abandoned.</summary>
@@ -34,7 +35,29 @@ namespace AlreRo.Common.Interactive.Navigation
 			mPlaybackNavigationController.PositionChanged += Controller_PositionChanged;
 		}
 
+		/// <summary>
+		/// A manager whose recorder records the real-time controller's positions.
+		/// </summary>
+		public NavigationControllerManager(Recorder recorder)
+			: this()
+		{
+			mRecorder = recorder;
+			mRecorder.Attach(mRealTimeNavigationController);
+		}
+
 		#region Properties
+		/// <summary>The track recorder (null when the manager has none).</summary>
+		public Recorder Recorder
+		{
+			get { return mRecorder; }
+		}
+
+		/// <summary>True while the track is recorded.</summary>
+		public bool IsRecording
+		{
+			get { return mRecorder != null && mRecorder.IsRecording; }
+		}
+
 		/// <summary>The controller the GPS devices (and dead reckoning) feed.</summary>
 		public NavigationController RealTimeNavigationController
 		{
@@ -102,6 +125,11 @@ namespace AlreRo.Common.Interactive.Navigation
 		{
 			mRealTimeNavigationController.PositionChanged -= Controller_PositionChanged;
 			mPlaybackNavigationController.PositionChanged -= Controller_PositionChanged;
+			if (mRecorder != null)
+			{
+				mRecorder.Detach(mRealTimeNavigationController);
+				mRecorder.Attach(realTime);
+			}
 			mRealTimeNavigationController = realTime;
 			mPlaybackNavigationController = playback;
 			mRealTimeNavigationController.PositionChanged += Controller_PositionChanged;

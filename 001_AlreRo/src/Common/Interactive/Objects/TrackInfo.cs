@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using AlreRo.Common.Fundamental.Viewable;
 using AlreRo.Common.Modeling.Orienteering;
 
 namespace AlreRo.Common.Interactive.Objects
@@ -7,12 +9,25 @@ namespace AlreRo.Common.Interactive.Objects
 	/// A track as the NavManager lists it: shown when loaded in the track manager, else kept
 	/// aside (an exported or stored track) until loaded.
 	/// </summary>
-	public class TrackInfo
+	public class TrackInfo : INavManagerObject
 	{
 		#region Fields
 		private Trajectory mTrack;
 		private TrackManager mManager;
+		private Bitmap mThumbnail;
 		#endregion
+
+		/// <summary>The track's NavManager thumbnail, made once (null until made).</summary>
+		public Bitmap Thumbnail
+		{
+			get { return mThumbnail; }
+			set { mThumbnail = value; }
+		}
+
+		public bool ThumbnailExists
+		{
+			get { return mThumbnail != null; }
+		}
 
 		public TrackInfo(Trajectory track, TrackManager manager)
 		{
@@ -23,6 +38,27 @@ namespace AlreRo.Common.Interactive.Objects
 		public Trajectory Track
 		{
 			get { return mTrack; }
+		}
+
+		/// <summary>The boat the track was recorded with (null when not known).</summary>
+		public BoatShape Shape
+		{
+			get { return mTrack.Shape; }
+		}
+
+		public string ViewableName
+		{
+			get { return mTrack.ViewableName; }
+		}
+
+		public string DefaultPath
+		{
+			get { return mTrack.DefaultPath; }
+		}
+
+		public string Path
+		{
+			get { return mTrack.Path; }
 		}
 
 		/// <summary>True while the track is loaded in the track manager (shown on the charts).</summary>

@@ -1,27 +1,28 @@
 using System;
 using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Modeling.Managers;
+using AlreRo.Common.Fundamental.Viewable;
 
 namespace AlreRo.Common.Interactive.Viewable
 {
 	/// <summary>
 	/// An object in a bin (the trash bin, the export bin), with the manager it came from.
 	/// </summary>
-	public class ObjectBinItem
+	public class ObjectBinItem : INavManagerObject
 	{
 		#region Fields
-		private object mViewableObject;
+		private INavManagerObject mViewableObject;
 		private ProjectedShapeManager mManager;
 		#endregion
 
-		public ObjectBinItem(object viewableObject, ProjectedShapeManager manager)
+		public ObjectBinItem(INavManagerObject viewableObject, ProjectedShapeManager manager)
 		{
 			mViewableObject = viewableObject;
 			mManager = manager;
 		}
 
 		#region Properties
-		public object ViewableObject
+		public INavManagerObject ViewableObject
 		{
 			get { return mViewableObject; }
 		}
@@ -36,9 +37,13 @@ namespace AlreRo.Common.Interactive.Viewable
 		{
 			get
 			{
-				ISelectable selectable = mViewableObject as ISelectable;
-				return selectable != null ? selectable.Name : mViewableObject.ToString();
+				return mViewableObject.ViewableName;
 			}
+		}
+
+		public string DefaultPath
+		{
+			get { return mViewableObject.DefaultPath; }
 		}
 
 		/// <summary>The NavManager folder the object came from: its manager's kind.</summary>

@@ -8,5 +8,21 @@ namespace AlreRo.Common.Modeling.Orienteering
 	[Serializable]
 	public class Corridor : ProjectedShape
 	{
+		/// <summary>Who made the corridor: the user, or an administrator who handed it out.</summary>
+		public enum CorridorSource
+		{
+			User,
+			Admin
+		}
+
+		#region Fields
+		private CorridorSource mSource = CorridorSource.User;
+		#endregion
+
+		public CorridorSource Source
+		{
+			get { return mSource; }
+			set { mSource = value; OnModified(); }
+		}
 	}
 }

@@ -1,6 +1,10 @@
 using System;
 using System.Collections;
+using System.Runtime.Serialization;
 using AlreRo.Common.Fundamental.Database;
+using AlreRo.Common.Fundamental.Foundation;
+using AlreRo.Common.Fundamental.Viewable;
+using AlreRo.Common.Interactive.Viewable;
 using AlreRo.Common.Modeling.Managers;
 
 namespace AlreRo.Common.Modeling.Orienteering
@@ -11,7 +15,7 @@ namespace AlreRo.Common.Modeling.Orienteering
 	/// read-only to users signed in under other cloud credentials.
 	/// </summary>
 	[Serializable]
-	public class ProjectedShape : ISelectable, IStorable, INameable, IEnumerable
+	public class ProjectedShape : ISelectable, IStorable, INameable, IEnumerable, IObject, IDrawable, IModified
 	{
 		#region Fields
 		/// <summary>Cloud credentials of the user signed in on this computer.</summary>
@@ -28,6 +32,14 @@ namespace AlreRo.Common.Modeling.Orienteering
 		private string mCloudUsername = "";
 		private string mCloudPassword = "";
 		private long mVersion;
+		[OptionalField]
+		private string mDescription = "";
+		[OptionalField]
+		private DateTime mDate = DateTime.Now;
+		[OptionalField]
+		private DateTime mLastPublished = DateTime.MinValue;
+		[NonSerialized]
+		private IManager mManager;
 		#endregion
 
 		[field: NonSerialized]
@@ -76,6 +88,63 @@ namespace AlreRo.Common.Modeling.Orienteering
 		{
 			get { return mCloudPassword; }
 			set { mCloudPassword = value; }
+		}
+
+		public string Description
+		{
+			get { return mDescription; }
+			set { mDescription = value; OnModified(); }
+		}
+
+		/// <summary>When the shape was made.</summary>
+		public DateTime Date
+		{
+			get { return mDate; }
+			set { mDate = value; OnModified(); }
+		}
+
+		/// <summary>Who the shape came from through the cloud: "Admin", the publisher, or "" for a local shape.</summary>
+		public string CloudSource
+		{
+			get { return mIsCloudAdmin ? "Admin" : mCloudUsername; }
+		}
+
+		/// <summary>When the shape was last published to the cloud (UTC; MinValue when never).</summary>
+		public DateTime LastPublished
+		{
+			get { return mLastPublished; }
+			set { mLastPublished = value; }
+		}
+
+		public DateTime LastPublished_LocalTime
+		{
+			get { return mLastPublished == DateTime.MinValue ? mLastPublished : mLastPublished.ToLocalTime(); }
+		}
+
+		/// <summary>The manager that holds the shape (set when a manager takes it in).</summary>
+		public IManager Manager
+		{
+			get { return mManager; }
+			set { mManager = value; }
+		}
+
+		public string ViewableName
+		{
+			get { return mName; }
+		}
+
+		/// <summary>
+		/// The NavManager folder of the shape's kind: its manager's name (the type name when no
+		/// manager holds it), ended by a backslash.
+		/// </summary>
+		public virtual string DefaultPath
+		{
+			get { return (mManager != null && mManager.Name != null ? mManager.Name : GetType().Name) + "\\"; }
+		}
+
+		public string Path
+		{
+			get { return DefaultPath; }
 		}
 
 		/// <summary>Goes up with every change of the shape (IStorable).</summary>

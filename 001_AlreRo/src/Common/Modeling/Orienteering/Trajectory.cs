@@ -11,7 +11,16 @@ namespace AlreRo.Common.Modeling.Orienteering
 	{
 		#region Fields
 		private ArrayList mTimes = new ArrayList();
+		[System.Runtime.Serialization.OptionalField]
+		private BoatShape mShape;
 		#endregion
+
+		/// <summary>The boat the track was recorded with (null when not known).</summary>
+		public BoatShape Shape
+		{
+			get { return mShape; }
+			set { mShape = value; OnModified(); }
+		}
 
 		/// <summary>Time of the first recorded position (MinValue for an empty track).</summary>
 		public DateTime StartTime

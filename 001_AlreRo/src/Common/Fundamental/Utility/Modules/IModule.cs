@@ -20,6 +20,9 @@ namespace AlreRo.Common.Fundamental.Utility.Modules
 		/// <summary>The module's option sets and the menu entries that show them.</summary>
 		ModuleOption[] Options { get; }
 
+		/// <summary>The pie menus the module adds to the chart's.</summary>
+		AlreRo.Common.Interactive.PieMenus.PieMenu[] PieMenus { get; }
+
 		/// <summary>The module's QuickStart wizards.</summary>
 		object[] Wizards { get; }
 

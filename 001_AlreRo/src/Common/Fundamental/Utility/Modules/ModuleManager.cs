@@ -116,6 +116,16 @@ namespace AlreRo.Common.Fundamental.Utility.Modules
 			return (IManager[])all.ToArray(typeof(IManager));
 		}
 
+		/// <summary>The pie menus of every module, module by module.</summary>
+		public static AlreRo.Common.Interactive.PieMenus.PieMenu[] GetPieMenus()
+		{
+			ArrayList all = new ArrayList();
+			foreach (IModule module in mModules)
+				if (module.PieMenus != null)
+					all.AddRange(module.PieMenus);
+			return (AlreRo.Common.Interactive.PieMenus.PieMenu[])all.ToArray(typeof(AlreRo.Common.Interactive.PieMenus.PieMenu));
+		}
+
 		/// <summary>The main-menu entries of every module, module by module.</summary>
 		public static ModuleMenuItem[] GetAllModuleMenuItem()
 		{

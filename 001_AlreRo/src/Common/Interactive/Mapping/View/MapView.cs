@@ -27,6 +27,9 @@ namespace AlreRo.Common.Interactive.Mapping.View
 		private Point mCursor;
 		private bool mCursorInView;
 		private bool mInMultipleChartMode;
+		private BorderPanController mBPC;
+		private bool mPanning;
+		private Point mPanPoint;
 		#endregion
 
 		public MapView(bool primary, ViewManager viewManager)
@@ -89,6 +92,42 @@ namespace AlreRo.Common.Interactive.Mapping.View
 		#endregion
 
 		#region Methods
+		/// <summary>The view's border pan controller (Operative pairs them).</summary>
+		public BorderPanController BPC
+		{
+			get { return mBPC; }
+			set { mBPC = value; }
+		}
+
+		/// <summary>Whether the chart follows the pointer (a drag started by StartPanning).</summary>
+		public bool Panning
+		{
+			get { return mPanning; }
+		}
+
+		public bool IsPanning
+		{
+			get { return mPanning; }
+		}
+
+		/// <summary>The cursor while the chart is dragged.</summary>
+		public Cursor PanningCursor
+		{
+			get { return Cursors.SizeAll; }
+		}
+
+		/// <summary>From now on the chart follows the pointer until StopPanning.</summary>
+		public void StartPanning()
+		{
+			mPanning = true;
+			mPanPoint = mCursor;
+		}
+
+		public void StopPanning()
+		{
+			mPanning = false;
+		}
+
 		public Control ToControl()
 		{
 			return this;
@@ -161,6 +200,11 @@ namespace AlreRo.Common.Interactive.Mapping.View
 
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
+			if (mPanning)
+			{
+				Pan(mPanPoint.X - e.X, mPanPoint.Y - e.Y);
+				mPanPoint = e.Location;
+			}
 			mCursor = e.Location;
 			mCursorInView = true;
 			base.OnMouseMove(e);

@@ -25,6 +25,9 @@ namespace AlreRo.Common.Modeling.Mapping.View
 		/// <summary>While off, redraws do nothing.</summary>
 		bool DrawingOn { get; set; }
 
+		/// <summary>The control the view draws on (pie menus and key handling draw there).</summary>
+		System.Windows.Forms.Control ScreenSurface { get; }
+
 		/// <summary>True when the view's pixels map to positions.</summary>
 		bool IsGeoReferenced { get; }
 

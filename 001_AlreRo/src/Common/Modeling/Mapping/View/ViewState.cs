@@ -16,7 +16,7 @@ namespace AlreRo.Common.Modeling.Mapping.View
 	/// it follows (Follow). A state taking over from another (CopyFrom) keeps its follow settings and
 	/// listeners.
 	/// </summary>
-	public class ViewState : IViewState
+	public class ViewState : IViewState, IViewPixelProjection
 	{
 		#region Fields
 		/// <summary>Scale ratio of one zoom step.</summary>
@@ -139,6 +139,12 @@ namespace AlreRo.Common.Modeling.Mapping.View
 		{
 			get { return mMapView; }
 			set { mMapView = value; }
+		}
+
+		/// <summary>The control the view draws on: its MapView.</summary>
+		public Control ScreenSurface
+		{
+			get { return mMapView; }
 		}
 
 		/// <summary>While off (at start, before the layout is up), redraws do nothing.</summary>

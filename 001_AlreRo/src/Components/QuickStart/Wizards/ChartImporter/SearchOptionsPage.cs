@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using AlreRo.Common.Fundamental.Utility;
 using AlreRo.Common.Fundamental.Utility.IO;
-using AlreRo.Components.Fundamental;
 using AlreRo.Common.Interactive.Dialogs.LayoutTools;
 using AlreRo.Application.Layouts.Panels;
 
