@@ -46,17 +46,21 @@ namespace AlreRo.Tests
 			Binder.AddBinders(new[] { typeof(ViewManager).Assembly });
 			Rectangle region = new Rectangle(0, 0, 400, 300);
 
-			// A mark placed by a click in create mode; a left release on it selects it, off it clears.
+			// A mark placed by a click in create mode (its release selects it); a left release off
+			// it clears the selection, on it (within a few pixels) selects it again.
 			markers.Create();
+			Assert.Equal(Cursors.Cross, om.GetActiveCursor());
 			Assert.True(om.MouseDown(primary, new MouseEventArgs(MouseButtons.Left, 1, 200, 150, 0)));
 			Marker mark = markers[markers.Count - 1];
-			Assert.False(om.MouseUp(primary, new MouseEventArgs(MouseButtons.Left, 1, 200, 150, 0), ref region));
+			Assert.True(om.MouseUp(primary, new MouseEventArgs(MouseButtons.Left, 1, 200, 150, 0), ref region));
+			Assert.True(mark.IsSelected);
+			Assert.True(om.MouseUp(primary, new MouseEventArgs(MouseButtons.Left, 1, 20, 20, 0), ref region));
+			Assert.False(mark.IsSelected);
 			om.MouseMove(primary, new MouseEventArgs(MouseButtons.None, 0, 203, 148, 0), ref region);
 			Assert.True(om.GetHitDetect(primary));
 			Assert.True(om.MouseUp(primary, new MouseEventArgs(MouseButtons.Left, 1, 203, 148, 0), ref region));
 			Assert.True(mark.IsSelected);
-			Assert.True(om.MouseUp(primary, new MouseEventArgs(MouseButtons.Left, 1, 20, 20, 0), ref region));
-			Assert.False(mark.IsSelected);
+			om.DeselectAll();
 
 			// Right release on the mark: the objects' pie menu; a release on its third slice
 			// (Delete, 144° clockwise from the top) deletes the mark to the trash bin.

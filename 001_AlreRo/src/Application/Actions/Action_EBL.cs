@@ -6,7 +6,6 @@ using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Modeling.Mapping.View;
 using AlreRo.Common.Modeling.Orienteering;
-using AlreRo.Common.Modeling.ProtoType.Singleton;
 
 namespace AlreRo.Application.Actions
 {

@@ -59,6 +59,17 @@ namespace AlreRo.Common.Interactive.Viewable
 		}
 		#endregion
 
+		/// <summary>
+		/// Checks a name for a folder (or a layout file): trimmed in place; an empty name or one
+		/// with any of \ / : * ? " < > | throws ArgumentException.
+		/// </summary>
+		public static void ValidateFolderName(ref string name)
+		{
+			name = name == null ? "" : name.Trim();
+			if (name.Length == 0 || name.IndexOfAny(new char[] { '\\', '/', ':', '*', '?', '"', '<', '>', '|' }) >= 0)
+				throw new ArgumentException("Not a valid folder name: " + name, "name");
+		}
+
 		public void Delete(ObjectBinItem[] items)
 		{
 			if (items == null)
