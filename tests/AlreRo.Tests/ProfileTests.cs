@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using AlreRo.Common.Fundamental.Actions;
+using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Database;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Fundamental.Utility;
@@ -71,6 +73,29 @@ namespace AlreRo.Tests
 			Assert.True(RecordingOptions.OnLoad(ps).RecordOnlyOnRemovable);
 			Assert.Equal(0.5, TrackToRouteConverterOptions.OnLoad(ps).StoppedSpeed.BaseValue, 6);
 			Assert.Equal(1.0, DeadReckoningOptions.OnLoad(ps).TrueCourse.BaseValue, 6);
+			dbm.Close();
+		}
+
+		/// <summary>
+		/// The range toggles (Action.PROXIMITY, Action.AISFILTER) switch the ranges the range alarm
+		/// options show, registered as StartupManager registers them, and report the state.
+		/// </summary>
+		[Fact]
+		public void RangeToggles_SwitchTheRangeAlarmOptions()
+		{
+			Binder.AddBinders(new[] { typeof(RangeAlarmOptions).Assembly });
+			DatabaseManager dbm = OpenDatabases();
+			RangeAlarmOptions options = RangeAlarmOptions.Load(ProgramState.Initialize(dbm.Primary));
+			ComponentToolbox.RegisterComponent("RangeAlarmOptions", options);
+
+			IAction proximity = Binder.GetAction("Action.PROXIMITY");
+			IAction filter = Binder.GetAction("Action.AISFILTER");
+			Assert.True(proximity.Execute(null, ActionEventArgs.Empty));
+			Assert.True(options.ShowProximityRange && proximity.On);
+			Assert.True(filter.Execute(null, ActionEventArgs.Empty));
+			Assert.True(options.ShowFilterRange && filter.On);
+			proximity.Execute(null, ActionEventArgs.Empty);
+			Assert.False(options.ShowProximityRange || proximity.On);
 			dbm.Close();
 		}
 	}

@@ -12,6 +12,7 @@ using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Fundamental.Utility;
+using AlreRo.Common.Interactive.CloudSync;
 using AlreRo.Common.Interactive.ExportBin;
 using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Interactive.Objects;

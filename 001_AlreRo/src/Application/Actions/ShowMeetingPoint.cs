@@ -88,7 +88,7 @@ namespace AlreRo.Application.Actions
           ais.SelectionChanged += new EventHandler(AisInfoManager_SelectionChanged);
 
           // Follow mode is switched off so the view does not move away from the meeting point.
-          ViewManager.Instance.FocusedView.ViewState.FollowMode = FollowMode.NONE;
+          ViewManager.Instance.FocusedView.ViewState.FollowMode = FollowMode.None;
         }
         else 
         {

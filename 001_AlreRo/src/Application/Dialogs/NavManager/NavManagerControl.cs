@@ -15,6 +15,7 @@ using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Fundamental.Resources;
 using AlreRo.Common.Fundamental.Utility;
 using AlreRo.Common.Fundamental.Viewable;
+using AlreRo.Common.Interactive.CloudSync;
 using AlreRo.Common.Interactive.ExportBin;
 using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Interactive.Objects;

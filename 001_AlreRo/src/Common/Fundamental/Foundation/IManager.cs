@@ -8,5 +8,8 @@ namespace AlreRo.Common.Fundamental.Foundation
 	{
 		/// <summary>The name of the manager's kind of object, or null.</summary>
 		string Name { get; }
+
+		/// <summary>The name in the plural (lists, the cloud account's folders).</summary>
+		string PluralName { get; }
 	}
 }

@@ -170,7 +170,7 @@ namespace AlreRo.Common.Interactive.Importer
 		/// The objects of a file written by the export bin or the track manager's export: the
 		/// objects themselves and the objects of any stored lists.
 		/// </summary>
-		private static ArrayList ReadObjectFile(string file)
+		internal static ArrayList ReadObjectFile(string file)
 		{
 			Database database = new Database(file, Database.SerializationMode.BinaryPackedMultiVersionCode, true);
 			ArrayList shapes = new ArrayList();

@@ -363,6 +363,9 @@ namespace AlreRo.Common.Interactive.Managers
 				ProjectedShapeManager shapes = manager as ProjectedShapeManager;
 				if (shapes != null && shapes.IsVisible)
 					shapes.Draw(graphics, viewState);
+				Objects.MeetingPlaceManager meetingPlaces = manager as Objects.MeetingPlaceManager;
+				if (meetingPlaces != null && meetingPlaces.IsVisible)
+					meetingPlaces.Draw(graphics, viewState);
 			}
 		}
 

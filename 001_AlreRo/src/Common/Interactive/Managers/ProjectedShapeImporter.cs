@@ -22,7 +22,8 @@ namespace AlreRo.Common.Interactive.Managers
 			{ typeof(Trajectory).FullName, "TrackManager" },
 			{ typeof(TextAnnotation).FullName, "TextAnnotationManager" },
 			{ typeof(LineAnnotation).FullName, "LineAnnotationManager" },
-			{ typeof(CircleAnnotation).FullName, "CircleAnnotationManager" } };
+			{ typeof(CircleAnnotation).FullName, "CircleAnnotationManager" },
+			{ typeof(AlreRo.Modules.DockingAddOn.Dock).FullName, "DockManager" } };
 		#endregion
 
 		private ProjectedShapeImporter()

@@ -103,6 +103,11 @@ namespace AlreRo.Common.Interactive.Managers
 		/// <summary>The name of the manager's kind of object, also the start of new objects' names.</summary>
 		public abstract string Name { get; }
 
+		public virtual string PluralName
+		{
+			get { return Name + "s"; }
+		}
+
 		public int Count
 		{
 			get { return mShapes.Count; }

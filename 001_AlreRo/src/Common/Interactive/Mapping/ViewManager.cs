@@ -6,6 +6,7 @@ using AlreRo.Common.Interactive.Navigation;
 using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Modeling.Mapping.View;
 using AlreRo.Common.Modeling.Orienteering;
+using AlreRo.Common.Modeling.Orienteering.MapProjections;
 
 namespace AlreRo.Common.Interactive.Mapping
 {
@@ -153,6 +154,28 @@ namespace AlreRo.Common.Interactive.Mapping
 		public void JumpToLocation(ICoordinate location)
 		{
 			GoToLocation(FocusedView, location);
+		}
+
+		/// <summary>
+		/// Brings the area between the corners into the focused view: centred on it, at the
+		/// metres a pixel that fit it with the offset's margin (pixels) on each side. The views
+		/// draw no frames between, so a smooth zoom lands at once like the other.
+		/// </summary>
+		public void ZoomToArea(Coordinate upperLeft, Coordinate lowerRight, int offset, ZoomAreaArgs.OffsetType type, bool smooth)
+		{
+			IViewState state = FocusedView.ViewState;
+			// The views' metres a pixel are Mercator metres.
+			MappingPoint ul = Mercator.ToMappingPoint(upperLeft.LatitudeD, upperLeft.LongitudeD);
+			MappingPoint lr = Mercator.ToMappingPoint(lowerRight.LatitudeD, lowerRight.LongitudeD);
+			double width = Math.Abs(lr.X - ul.X), height = Math.Abs(ul.Y - lr.Y);
+			state.CenterCoordinate = new Coordinate((upperLeft.LatitudeD + lowerRight.LatitudeD) / 2, (upperLeft.LongitudeD + lowerRight.LongitudeD) / 2);
+			state.MetersPerPixel = Math.Max(width / Math.Max(1, state.Width - 2 * offset), height / Math.Max(1, state.Height - 2 * offset));
+		}
+
+		/// <summary>Gives the focus to the view (the primary one when null).</summary>
+		public void OnFocusViewChanged(IMapView view)
+		{
+			mFocusedView = view;
 		}
 
 		/// <summary>Redraws every view.</summary>

@@ -1,4 +1,6 @@
 using System;
+using AlreRo.Common.Fundamental.Utility;
+using AlreRo.Common.Interactive.Boat;
 using AlreRo.Common.Modeling.Orienteering;
 
 namespace AlreRo.Common.Interactive.Navigation
@@ -13,6 +15,7 @@ namespace AlreRo.Common.Interactive.Navigation
 		#region Fields
 		private NavigationController mNavigationController = new NavigationController();
 		private bool mIsActive;
+		private DeadReckoningOptions mOptions;
 		#endregion
 
 		public NavigationController NavigationController
@@ -25,6 +28,24 @@ namespace AlreRo.Common.Interactive.Navigation
 		{
 			get { return mIsActive; }
 			set { mIsActive = value; }
+		}
+
+		/// <summary>
+		/// Takes the dead-reckoning options kept in the state: active while they enable dead
+		/// reckoning (Action.ToggleDeadReckoning switches it).
+		/// </summary>
+		public void OnLoad(ProgramState ps)
+		{
+			if (mOptions != null)
+				mOptions.EnableDeadReckoningChanged -= new DeadReckoningOptions.EnableDeadReckoningChangedHandler(Options_EnableDeadReckoningChanged);
+			mOptions = DeadReckoningOptions.OnLoad(ps);
+			mOptions.EnableDeadReckoningChanged += new DeadReckoningOptions.EnableDeadReckoningChangedHandler(Options_EnableDeadReckoningChanged);
+			mIsActive = mOptions.EnableDeadReckoning;
+		}
+
+		private void Options_EnableDeadReckoningChanged()
+		{
+			mIsActive = mOptions.EnableDeadReckoning;
 		}
 
 		/// <summary>Puts the vessel at the position.</summary>

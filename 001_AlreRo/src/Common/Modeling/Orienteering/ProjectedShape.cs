@@ -38,6 +38,8 @@ namespace AlreRo.Common.Modeling.Orienteering
 		private DateTime mDate = DateTime.Now;
 		[OptionalField]
 		private DateTime mLastPublished = DateTime.MinValue;
+		[OptionalField]
+		private string mCloudLastFileName = "";
 		[NonSerialized]
 		private IManager mManager;
 		#endregion
@@ -88,6 +90,13 @@ namespace AlreRo.Common.Modeling.Orienteering
 		{
 			get { return mCloudPassword; }
 			set { mCloudPassword = value; }
+		}
+
+		/// <summary>The file the shape was last published to the cloud in.</summary>
+		public string CloudLastFileName
+		{
+			get { return mCloudLastFileName; }
+			set { mCloudLastFileName = value; }
 		}
 
 		public string Description

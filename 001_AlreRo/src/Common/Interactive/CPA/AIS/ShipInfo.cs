@@ -1,5 +1,8 @@
 using System;
 using System.Collections;
+using System.Drawing;
+using AlreRo.Common.Fundamental.Foundation;
+using AlreRo.Common.Interactive.Navigation;
 using AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Modeling.Orienteering;
 
@@ -24,6 +27,7 @@ namespace AlreRo.Common.Interactive.CPA.AIS
 		private DateTime mLastUpdate;
 		private ArrayList mTrack = new ArrayList();
 		private ShipStaticAndVoyageRelatedData mStaticData;
+		private static Color[] mMeetingPlaceColors = new Color[] { Color.Magenta };
 		#endregion
 
 		public ShipInfo(int mmsi)
@@ -62,6 +66,19 @@ namespace AlreRo.Common.Interactive.CPA.AIS
 				return mMMSI.ToString();
 			}
 		}
+
+		/// <summary>
+		/// Where and when the own ship (the navigation's last step) meets this ship; null while
+		/// they are not closing.
+		/// </summary>
+		public MeetingPlace MeetingPlace
+		{
+			get
+			{
+				NavigationControllerManager navigation = ComponentToolbox.GetComponent("NavigationControllerManager") as NavigationControllerManager;
+				return navigation == null ? null : MeetingPlace.Find(navigation.CurrentStep, this);
+			}
+		}
 		#endregion
 
 		/// <summary>
@@ -76,6 +93,20 @@ namespace AlreRo.Common.Interactive.CPA.AIS
 					mTrack.RemoveAt(0);
 			}
 			mPosition = position;
+		}
+
+		/// <summary>
+		/// Sets the colours the targets' meeting places are drawn in, told apart by MMSI.
+		/// </summary>
+		public static void InitializeMeetingPlaceColors()
+		{
+			mMeetingPlaceColors = new Color[] { Color.Magenta, Color.DarkOrange, Color.DeepSkyBlue, Color.LimeGreen, Color.Red, Color.Gold, Color.BlueViolet, Color.Teal };
+		}
+
+		/// <summary>The colour of the ship's meeting place.</summary>
+		public static Color GetMeetingPlaceColor(ShipInfo ship)
+		{
+			return mMeetingPlaceColors[(ship.MMSI & int.MaxValue) % mMeetingPlaceColors.Length];
 		}
 	}
 }

@@ -1,0 +1,13 @@
+namespace AlreRo.Common.Fundamental.Utility.Units
+{
+	public partial class UnitSystem
+	{
+		/// <summary>Units of the slow speeds a Doppler log and the docking cell show.</summary>
+		public enum DopplerSpeedUnits
+		{
+			Knots,
+			MetersPerSecond,
+			FeetPerSecond
+		}
+	}
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Drawing;
+
+namespace AlreRo.Common.Interactive.Navigation
+{
+	/// <summary>
+	/// Navigation display settings shared by the views and the docking cell (kept in the profile).
+	/// </summary>
+	public partial class NavigationManager
+	{
+		#region Fields
+		private static double sDockingVectorTimeSpan = 30;
+		private static Color sDockingVectorOnChartColor = Color.Orange;
+		private static bool sShowBowSternVectorInChartView = true;
+		#endregion
+
+		/// <summary>Raised when the docking cell should be drawn again (time locked or unlocked …).</summary>
+		public static event EventHandler ReloadDockingCell;
+
+		#region Properties
+		/// <summary>The seconds ahead the docking vectors show the vessel's movement.</summary>
+		public static double DockingVectorTimeSpan
+		{
+			get { return sDockingVectorTimeSpan; }
+			set { sDockingVectorTimeSpan = value; }
+		}
+
+		public static Color DockingVectorOnChartColor
+		{
+			get { return sDockingVectorOnChartColor; }
+			set { sDockingVectorOnChartColor = value; }
+		}
+
+		/// <summary>Whether the chart shows the bow's and the stern's movement vectors.</summary>
+		public static bool ShowBowSternVectorInChartView
+		{
+			get { return sShowBowSternVectorInChartView; }
+			set { sShowBowSternVectorInChartView = value; }
+		}
+		#endregion
+
+		public static void InvokeReloadDockingCell()
+		{
+			EventHandler handler = ReloadDockingCell;
+			if (handler != null)
+				handler(null, EventArgs.Empty);
+		}
+	}
+}
