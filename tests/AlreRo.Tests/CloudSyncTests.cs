@@ -61,12 +61,12 @@ namespace AlreRo.Tests
 			CorridorManager corridors = new CorridorManager(db, new NumberServer(db));
 			Register("CorridorManager", corridors);
 			Corridor corridor = (Corridor)corridors.CreateAndAddProjectedShape();
-			corridor.Name = "Harbour entrance";
+			// A name of its own: the local copy (DataPath) is shared with other runs.
+			corridor.Name = "Harbour entrance " + Path.GetFileName(mDir);
+			string local = CloudSync.NavStoragePath + "Corridors\\" + CloudSync.GetFilename(corridor.Name);
 			corridor.Add(new Coordinate(44.2, -76.5));
 			corridor.Add(new Coordinate(44.21, -76.49));
 			CloudSync.CloudPath = "ftp://127.0.0.1:" + port + "/";
-			if (Directory.Exists(CloudSync.NavStoragePath))
-				Directory.Delete(CloudSync.NavStoragePath, true);
 
 			CloudSync.Username = "skipper";
 			CloudSync.Password = "wrong";
@@ -80,12 +80,12 @@ namespace AlreRo.Tests
 			Assert.Equal("skipper", corridor.CloudUsername);
 
 			// Another computer: no local copy, no corridor; the sync brings it back.
-			Directory.Delete(CloudSync.NavStoragePath, true);
+			File.Delete(local);
 			corridors.Delete(corridor);
 			Assert.Equal(0, corridors.Count);
 			CloudSync.CheckCorridorCloudStorage();
 			Assert.Equal(1, corridors.Count);
-			Assert.Equal("Harbour entrance", corridors[0].Name);
+			Assert.Equal(corridor.Name, corridors[0].Name);
 			Assert.True(corridors[0].IsCloudAdmin);
 			Assert.Equal(2, corridors[0].Count);
 			Assert.True(state.Contains("LastCloudSync"));
@@ -94,7 +94,7 @@ namespace AlreRo.Tests
 			Corridor synced = corridors[0];
 			CloudSync.CheckCorridorCloudStorage();
 			Assert.Same(synced, corridors[0]);
-			Directory.Delete(CloudSync.NavStoragePath, true);
+			File.Delete(local);
 		}
 	}
 }

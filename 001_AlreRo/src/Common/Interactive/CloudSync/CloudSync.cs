@@ -123,7 +123,15 @@ namespace AlreRo.Common.Interactive.CloudSync
 				}
 				if (!String.IsNullOrEmpty(oldFilename) && oldFilename != shape.CloudLastFileName)
 				{
-					Request(folder + "/" + oldFilename, WebRequestMethods.Ftp.DeleteFile).Close();
+					// The shape is published; a former file that can't be deleted only stays behind.
+					try
+					{
+						Request(folder + "/" + oldFilename, WebRequestMethods.Ftp.DeleteFile).Close();
+					}
+					catch (WebException e)
+					{
+						ErrorLog.Add(e, "CloudSync: former file " + oldFilename + " not deleted");
+					}
 					File.Delete(NavStoragePath + folder + "\\" + oldFilename);
 				}
 				return true;
