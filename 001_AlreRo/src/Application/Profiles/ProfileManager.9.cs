@@ -494,6 +494,7 @@ namespace AlreRo.Application.Profiles
 
                 if (currentOM.CurrentsAtlanticCoast1 != row.AtlanticCoastCurrents1 ||
                     currentOM.CurrentsAtlanticCoast2 != row.AtlanticCoastCurrents2 ||
+                    currentOM.CurrentsAtlanticCoast3 != row.AtlanticCoastCurrents3 ||
                     currentOM.CurrentsAtlanticCoast4 != row.AtlanticCoastCurrents4 ||
                     currentOM.CurrentsAtlanticCoast5 != row.AtlanticCoastCurrents5 ||
                     currentOM.CurrentsAtlanticCoast6 != row.AtlanticCoastCurrents6 ||
