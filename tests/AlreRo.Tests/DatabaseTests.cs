@@ -10,11 +10,15 @@ using FormatterBinder = AlreRo.Common.Fundamental.Database.Formatter.Binder;
 
 namespace AlreRo.Tests
 {
-	public class DatabaseTests : IDisposable
+	/// <summary>
+	/// The databases of a start in a folder of the test's own: stamped as at start, opened as
+	/// StartupManager opens them, removed after the test.
+	/// </summary>
+	public abstract class DatabaseTestBase : IDisposable
 	{
-		private readonly string mDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		protected readonly string mDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
-		public DatabaseTests()
+		protected DatabaseTestBase()
 		{
 			// As BinaryFormatterTypeBindings stamps the databases at start.
 			FormatterBinder.Product = "Argus";
@@ -27,7 +31,7 @@ namespace AlreRo.Tests
 			Directory.Delete(mDir, true);
 		}
 
-		private DatabaseManager OpenDatabases()
+		protected DatabaseManager OpenDatabases()
 		{
 			// StartupManager.InitializeDatabase: the three files in the data folder.
 			DatabaseManager dbm = new DatabaseManager(Path.Combine(mDir, "Argus.nsd"),
@@ -35,6 +39,10 @@ namespace AlreRo.Tests
 			dbm.Open();
 			return dbm;
 		}
+	}
+
+	public class DatabaseTests : DatabaseTestBase
+	{
 
 		/// <summary>
 		/// Start (databases created, state loaded), a change, the save (Operative.Save order) and

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Database;
@@ -10,33 +9,11 @@ using AlreRo.Common.Interactive.Boat;
 using AlreRo.Common.Interactive.Options;
 using AlreRo.Common.Modeling.Mapping.Chart.Vector.S57.Presentation;
 using Xunit;
-using FormatterBinder = AlreRo.Common.Fundamental.Database.Formatter.Binder;
 
 namespace AlreRo.Tests
 {
-	public class ProfileTests : IDisposable
+	public class ProfileTests : DatabaseTestBase
 	{
-		private readonly string mDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-
-		public ProfileTests()
-		{
-			FormatterBinder.Product = "Argus";
-			FormatterBinder.Version = new Version(3, 3, 0, 758);
-			FormatterBinder.AddAssembly(typeof(ProgramState).Assembly);
-		}
-
-		public void Dispose()
-		{
-			Directory.Delete(mDir, true);
-		}
-
-		private DatabaseManager OpenDatabases()
-		{
-			DatabaseManager dbm = new DatabaseManager(Path.Combine(mDir, "Argus.nsd"),
-				Path.Combine(mDir, "Charts.nsd"), Path.Combine(mDir, "Tracks.nsd"));
-			dbm.Open();
-			return dbm;
-		}
 
 		/// <summary>
 		/// The option sets the profiles load and save start from the program state (as
