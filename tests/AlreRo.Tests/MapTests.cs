@@ -113,7 +113,7 @@ namespace AlreRo.Tests
 			Assert.Equal(47.5, engine.Vessel[0], 9);
 
 			Assert.True(Run("Action.ActivateOtherDataSource"));
-			Assert.IsType<ViewState>(mPrimary.ViewState);
+			Assert.IsType<DefaultViewState>(mPrimary.ViewState);
 		}
 
 		[Fact]

@@ -136,6 +136,16 @@ namespace AlreRo.Tests
 			public void Delete(ObjectBinItem[] items)
 			{
 			}
+
+			public bool Delete(ObjectBinItem item, bool confirm)
+			{
+				return false;
+			}
+
+			public bool Delete(AlreRo.Common.Fundamental.Viewable.INavManagerObject obj, string path, bool confirm)
+			{
+				return false;
+			}
 		}
 	}
 }

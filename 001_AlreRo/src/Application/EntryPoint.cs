@@ -1,5 +1,6 @@
 using System;
 using AlreRo.Application.Layouts;
+using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application
 {
@@ -51,10 +52,17 @@ namespace AlreRo.Application
 
         /// <summary>
         /// Ends the program as the user would: every layout window is closed, so Operative saves
-        /// and the message loop ends (AutoUpdate calls it once the updater runs).
+        /// and the message loop ends (AutoUpdate calls it once the updater runs, also from the
+        /// start's update thread: the windows are then closed on the main window's thread).
         /// </summary>
         public static void ShutDown(object sender, EventArgs e)
         {
+            System.Windows.Forms.Form mainForm = ApplicationManager.MainForm;
+            if (mainForm != null && !mainForm.IsDisposed && mainForm.InvokeRequired)
+            {
+                mainForm.Invoke(new EventHandler(ShutDown), sender, e);
+                return;
+            }
             if (LayoutManager.ActiveLayoutManager != null)
                 LayoutManager.ActiveLayoutManager.CloseAll();
             else

@@ -7,7 +7,7 @@ using AlreRo.Application.Profiles;
 using AlreRo.Application.Actions;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
-using AlreRo.Common.Fundamental.ControlFP;
+using ControlFP = AlreRo.Common.Fundamental.ControlFP;
 using AlreRo.Common.Fundamental.Database;
 using AlreRo.Common.Fundamental.Database.Formatter;
 using AlreRo.Common.Fundamental.Database.Security;
@@ -411,7 +411,7 @@ namespace AlreRo.Application
                 mPrimary = new Primary(true, mViewManager);
                 mPrimary.ViewState.DrawingOn = false;
                 NewStatusMessage("Initializing Secondary View... ");
-                mSecondary = new Primary(true, mViewManager);
+                mSecondary = new Primary(false, mViewManager);
                 mSecondary.ViewState.DrawingOn = false;
                 mViewManager.SetMapViews(mPrimary, mSecondary);
 
@@ -1026,7 +1026,7 @@ namespace AlreRo.Application
                     // current exit code; any other windows are not closed one by one.
                     case "-x":
                         System.Collections.Generic.IEnumerator<LayoutController> enumerator;
-                        for (enumerator = mLayoutManager.GetAll().GetEnumerator(); enumerator.MoveNext(); )
+                        for (enumerator = ((System.Collections.Generic.IEnumerable<LayoutController>)mLayoutManager.GetAll()).GetEnumerator(); enumerator.MoveNext(); )
                         {
                             LayoutController layoutController = enumerator.Current;
                             layoutController.Form.Close();

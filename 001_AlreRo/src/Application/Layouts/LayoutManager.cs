@@ -23,7 +23,6 @@ using AlreRo.Common.Modeling.Orienteering.Alarms;
 using AlreRo.Common.Modeling.Orienteering.Cursors;
 using AlreRo.Common.Modeling.Orienteering.Geometric;
 using AlreRo.Common.Modeling.Orienteering.Hydrographic.GIS;
-using AlreRo.Common.Modeling.Orienteering.Route;
 using AlreRo.Application.Layouts.Items;
 
 

@@ -11,6 +11,7 @@ using AlreRo;
 using AlreRo.Common;
 using AlreRo.Common.Interactive;
 using AlreRo.Common.Interactive.Navigation;
+using Boat = AlreRo.Common.Interactive.Boat;
 using AlreRo.Common.Fundamental;
 using AlreRo.Common.Fundamental.Options;
 using AlreRo.Common.Fundamental.Utility;

@@ -19,6 +19,7 @@ using AlreRo.Common.Modeling.Orienteering.Data;
 using AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Fundamental.Drawing;
 using AlreRo.Common.Fundamental.Utility;
+using Units = AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Fundamental.Drawing.Support.ArgusMask;
 
 namespace AlreRo.Application.Profiles

@@ -518,19 +518,19 @@ namespace AlreRo.Application.Profiles
                         }break;
                     case 1:
                         {
-                            options.PrimaryFollowMode = FollowMode.Vessel;
+                            options.PrimaryFollowMode = FollowMode.Center;
                         }break;
                     case 2:
                         {
-                            options.PrimaryFollowMode = FollowMode.Scale;
+                            options.PrimaryFollowMode = FollowMode.Screen;
                         }break;
                     case 3:
                         {
-                            options.PrimaryFollowMode = FollowMode.Wheel;
+                            options.PrimaryFollowMode = FollowMode.Point;
                         }break;
                     case 4:
                         {
-                            options.PrimaryFollowMode = FollowMode.Backward;
+                            options.PrimaryFollowMode = FollowMode.Ellipse;
                         }break;
                 }
                 // Rotation modes are checked with Enum.IsDefined. An unknown stored integer falls
@@ -555,19 +555,19 @@ namespace AlreRo.Application.Profiles
                         }break;
                     case 1:
                         {
-                            options.SecondaryFollowMode = FollowMode.Vessel;
+                            options.SecondaryFollowMode = FollowMode.Center;
                         }break;
                     case 2:
                         {
-                            options.SecondaryFollowMode = FollowMode.Scale;
+                            options.SecondaryFollowMode = FollowMode.Screen;
                         }break;
                     case 3:
                         {
-                            options.SecondaryFollowMode = FollowMode.Wheel;
+                            options.SecondaryFollowMode = FollowMode.Point;
                         }break;
                     case 4:
                         {
-                            options.SecondaryFollowMode = FollowMode.Backward;
+                            options.SecondaryFollowMode = FollowMode.Ellipse;
                         }break;
                 }
                 // An undefined secondary rotation value falls back to AutoRotation.

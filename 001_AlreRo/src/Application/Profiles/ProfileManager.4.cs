@@ -296,10 +296,10 @@ namespace AlreRo.Application.Profiles
 				switch (vo.PrimaryFollowMode)
 				{
 					case FollowMode.None: row.PrimaryFollowModeEnum = 0; break;
-					case FollowMode.StayAtTop: row.PrimaryFollowModeEnum = 1; break;
-					case FollowMode.StayCentered: row.PrimaryFollowModeEnum = 2; break;
-					case FollowMode.Projection: row.PrimaryFollowModeEnum = 3; break;
-					case FollowMode.TrueCenter: row.PrimaryFollowModeEnum = 4; break;
+					case FollowMode.Center: row.PrimaryFollowModeEnum = 1; break;
+					case FollowMode.Screen: row.PrimaryFollowModeEnum = 2; break;
+					case FollowMode.Point: row.PrimaryFollowModeEnum = 3; break;
+					case FollowMode.Ellipse: row.PrimaryFollowModeEnum = 4; break;
 				}
 
 				row.PrimaryRotationModeEnum =  (int)vo.PrimaryRotationMode;
@@ -311,10 +311,10 @@ namespace AlreRo.Application.Profiles
 				switch (vo.SecondaryFollowMode)
 				{
 					case FollowMode.None: row.SecondaryFollowModeEnum = 0; break;
-					case FollowMode.StayAtTop: row.SecondaryFollowModeEnum = 1; break;
-					case FollowMode.StayCentered: row.SecondaryFollowModeEnum = 2; break;
-					case FollowMode.Projection: row.SecondaryFollowModeEnum = 3; break;
-					case FollowMode.TrueCenter: row.SecondaryFollowModeEnum = 4; break;
+					case FollowMode.Center: row.SecondaryFollowModeEnum = 1; break;
+					case FollowMode.Screen: row.SecondaryFollowModeEnum = 2; break;
+					case FollowMode.Point: row.SecondaryFollowModeEnum = 3; break;
+					case FollowMode.Ellipse: row.SecondaryFollowModeEnum = 4; break;
 				}
 
 				row.SecondaryRotationModeEnum = (int)vo.SecondaryRotationMode;

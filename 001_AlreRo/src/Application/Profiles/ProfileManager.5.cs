@@ -11,6 +11,7 @@ using AlreRo.Common.Utility;
 using AlreRo.Common.Fundamental;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Fundamental.Utility;
+using Units = AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Fundamental.Geometry;
 using AlreRo.Common.Utility.SerialComm;
 using AlreRo.Common.Interactive.GPS;

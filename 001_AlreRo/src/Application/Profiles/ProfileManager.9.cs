@@ -13,6 +13,7 @@ using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Interactive.Weather;
 using AlreRo.Common.Interactive.Wind;
 using AlreRo.Common.Interactive.Objects;
+using AlreRo.Common.Interactive.CloudSync;
 using AlreRo.Modules.WeatherAddOn;
 using AlreRo.AlreRoWpfControls.DataSets;
 using AlreRo.AlreRoWpfControls.WPFControls;

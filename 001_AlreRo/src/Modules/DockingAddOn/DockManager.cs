@@ -10,7 +10,7 @@ namespace AlreRo.Modules.DockingAddOn
 	/// The docking module's manager (registered as "DockManager" when the module is associated): the
 	/// docks kept in the database and the vessel's docking points.
 	/// </summary>
-	public class DockManager : ProjectedShapeManager, IEnumerable
+	public class DockManager : ProjectedShapeManager
 	{
 		#region Fields
 		private BoatDockingPoints mDockingPoints = new BoatDockingPoints();
@@ -61,12 +61,6 @@ namespace AlreRo.Modules.DockingAddOn
 			EventHandler handler = RefreshSettingsInDockingCell;
 			if (handler != null)
 				handler(null, EventArgs.Empty);
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			for (int i = 0; i < Count; i++)
-				yield return this[i];
 		}
 
 		protected override ProjectedShape CreateShape()

@@ -11,6 +11,7 @@ using System.Linq;
 
 using AlreRo.Common.Fundamental;
 using AlreRo.Common.Fundamental.Binders;
+using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Fundamental.Resources;
 using AlreRo.Common.Fundamental.Utility;
@@ -24,6 +25,7 @@ using AlreRo.Common.Interactive.Mapping;
 using AlreRo.Common.Interactive.Mapping.Distance;
 using AlreRo.Common.Fundamental.Utility.Modules;
 using AlreRo.Common.Modeling.Mapping;
+using AlreRo.Common.Modeling.Mapping.View;
 using AlreRo.Application.Dialogs.NavManager.MapViewer17;
 using AlreRo.Application.Actions;
 using AlreRo.Components.ZenriTix;
@@ -1781,7 +1783,7 @@ namespace AlreRo.Application.Dialogs.NavManager
 
             // The window belongs to the other thread, so it must be closed through its own
             // dispatcher. Invoke waits until the close has run.
-            var ctrlClose = mExportStatus.Dispatcher.Invoke(new System.Action(CloseProgress));
+            var ctrlClose = mExportStatus.Dispatcher.Invoke((Delegate)new System.Action(CloseProgress));
         }
         private void CloseProgress()
         {

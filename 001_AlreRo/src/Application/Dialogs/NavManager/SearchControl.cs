@@ -205,7 +205,7 @@ namespace AlreRo.Application.Dialogs.NavManager
 				//update the Groupfilter based on sub managers (eg TrackLabels)
 				else if (manager.SubManagers != null)
 				{
-					foreach (ISearchableManager subManager in manager)
+					foreach (ISearchableManager subManager in manager.SubManagers)
 					{
 						selectedString = mLookInComboBox.Text.Trim();
 						if (string.Compare(selectedString, subManager.PluralName, true) == 0)

@@ -1420,7 +1420,7 @@ namespace AlreRo.Application.Dialogs.Printing
 				else
 				{
 					//Here we draw at 100% scaling.
-					mAspectRatio = (double) this.mChartPreviewState.Width.Value / (double) this.mChartPreviewState.Height.Value;
+					mAspectRatio = (double) this.mChartPreviewState.Width / (double) this.mChartPreviewState.Height;
 					size = GetBestFit(mPreviewPanel.Size, mAspectRatio);
 					
 						previewBitmap = new Bitmap(size.Width, size.Height);

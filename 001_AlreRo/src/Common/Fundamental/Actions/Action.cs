@@ -103,6 +103,15 @@ namespace AlreRo.Common.Fundamental.Actions
 		}
 
 		/// <summary>
+		/// Runs the action on one part of the sender, the index naming it (a corridor's section);
+		/// an action without parts runs as it does on the whole sender.
+		/// </summary>
+		public virtual bool Execute(object sender, int index, ActionEventArgs e)
+		{
+			return Execute(sender, e);
+		}
+
+		/// <summary>
 		/// Tells menus and buttons to read Enabled and On again.
 		/// </summary>
 		protected void OnPropertyChanged()

@@ -11,9 +11,9 @@ namespace AlreRo.Common.Fundamental.Components
 	public class BitmapButton : Control
 	{
 		/// <summary>The mouse state of the button.</summary>
-		public enum State
+		public enum ButtonState
 		{
-			Up,
+			Normal,
 			Hover,
 			Down
 		}
@@ -21,7 +21,7 @@ namespace AlreRo.Common.Fundamental.Components
 		#region Fields
 		private Image mUpImage;
 		private bool mCenterImage;
-		private State mButtonState = State.Up;
+		private ButtonState mButtonState = ButtonState.Normal;
 		#endregion
 
 		public BitmapButton()
@@ -46,9 +46,10 @@ namespace AlreRo.Common.Fundamental.Components
 			set { mCenterImage = value; Invalidate(); }
 		}
 
-		public State ButtonState
+		public ButtonState State
 		{
 			get { return mButtonState; }
+			set { SetButtonState(value); }
 		}
 
 		/// <summary>The image drawn now; subclasses choose it from their own state.</summary>
@@ -59,7 +60,7 @@ namespace AlreRo.Common.Fundamental.Components
 		#endregion
 
 		#region Mouse
-		private void SetButtonState(State state)
+		private void SetButtonState(ButtonState state)
 		{
 			mButtonState = state;
 			Invalidate();
@@ -68,26 +69,26 @@ namespace AlreRo.Common.Fundamental.Components
 		protected override void OnMouseEnter(EventArgs e)
 		{
 			base.OnMouseEnter(e);
-			SetButtonState(State.Hover);
+			SetButtonState(ButtonState.Hover);
 		}
 
 		protected override void OnMouseLeave(EventArgs e)
 		{
 			base.OnMouseLeave(e);
-			SetButtonState(State.Up);
+			SetButtonState(ButtonState.Normal);
 		}
 
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown(e);
 			if (e.Button == MouseButtons.Left)
-				SetButtonState(State.Down);
+				SetButtonState(ButtonState.Down);
 		}
 
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			base.OnMouseUp(e);
-			SetButtonState(ClientRectangle.Contains(e.Location) ? State.Hover : State.Up);
+			SetButtonState(ClientRectangle.Contains(e.Location) ? ButtonState.Hover : ButtonState.Normal);
 		}
 
 		protected override void OnEnabledChanged(EventArgs e)
@@ -106,13 +107,13 @@ namespace AlreRo.Common.Fundamental.Components
 			Rectangle dest = ClientRectangle;
 			if (mCenterImage)
 				dest = new Rectangle((Width - image.Width) / 2, (Height - image.Height) / 2, image.Width, image.Height);
-			if (mButtonState == State.Down)
+			if (mButtonState == ButtonState.Down)
 				dest.Offset(1, 1);
 			if (Enabled)
 				e.Graphics.DrawImage(image, dest);
 			else
 				ControlPaint.DrawImageDisabled(e.Graphics, image, dest.X, dest.Y, BackColor);
-			if (mButtonState == State.Hover && Enabled)
+			if (mButtonState == ButtonState.Hover && Enabled)
 				ControlPaint.DrawBorder(e.Graphics, ClientRectangle, SystemColors.ControlDark, ButtonBorderStyle.Solid);
 		}
 	}

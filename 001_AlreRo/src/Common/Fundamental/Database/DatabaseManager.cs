@@ -31,6 +31,12 @@ namespace AlreRo.Common.Fundamental.Database
 			get { return mPrimary; }
 		}
 
+		/// <summary>The charts database (the installed charts' entries).</summary>
+		public IDatabase Charts
+		{
+			get { return mCharts; }
+		}
+
 		public IDatabase Tracks
 		{
 			get { return mTracks; }

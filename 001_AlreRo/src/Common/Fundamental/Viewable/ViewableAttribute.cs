@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Windows.Forms;
 
 namespace AlreRo.Common.Fundamental.Viewable
 {
@@ -11,6 +13,7 @@ namespace AlreRo.Common.Fundamental.Viewable
 	public class ViewableAttribute : Attribute
 	{
 		#region Fields
+		private static Hashtable sContextMenus = new Hashtable();
 		private string mSmallIcon;
 		private string mLargeIcon;
 		#endregion
@@ -42,6 +45,18 @@ namespace AlreRo.Common.Fundamental.Viewable
 				return attr;
 			string name = type.Name.ToLowerInvariant();
 			return new ViewableAttribute("mc_ob_16_" + name, "mc_ob_32_" + name);
+		}
+
+		/// <summary>Registers the context menu the NavManager's tree opens under that name.</summary>
+		public static void AddContextMenu(string name, ContextMenuStrip menu)
+		{
+			sContextMenus[name] = menu;
+		}
+
+		/// <summary>The context menu registered under the name, or null.</summary>
+		public static ContextMenuStrip GetContextMenu(string name)
+		{
+			return (ContextMenuStrip)sContextMenus[name];
 		}
 	}
 }

@@ -161,6 +161,8 @@ namespace AlreRo.Common.Interactive.Boat
 				options = new Options();
 				ps["BoatOptions"] = options;
 			}
+			if (options.Shape == null)
+				options.Shape = new AlreRo.Common.Modeling.Orienteering.GPSShape();
 			mInstance = options;
 			return options;
 		}

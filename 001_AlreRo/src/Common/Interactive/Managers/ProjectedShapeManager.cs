@@ -21,7 +21,7 @@ namespace AlreRo.Common.Interactive.Managers
 	/// created on the chart in create mode (each click adds a point; a mark is done after one),
 	/// and moved to the trash bin when deleted.
 	/// </summary>
-	public abstract class ProjectedShapeManager : ISelectableManager, ICreateableManager, IViewableManager, IManager
+	public abstract partial class ProjectedShapeManager : ISelectableManager, ICreateableManager, IViewableManager, IManager
 	{
 		#region Types
 		public delegate void CollectionModifiedHandler(ProjectedShapeManager manager);

@@ -1,4 +1,8 @@
+using System;
+using System.Drawing;
 using AlreRo.Common.Interactive.Managers;
+using AlreRo.Common.Modeling.Mapping.Chart;
+using AlreRo.Common.Modeling.Mapping.View;
 using AlreRo.Common.Modeling.Orienteering;
 
 namespace AlreRo.Common.Interactive.Mapping
@@ -58,6 +62,32 @@ namespace AlreRo.Common.Interactive.Mapping
 		protected override ProjectedShape CreateShape()
 		{
 			return new Marker();
+		}
+
+		/// <summary>
+		/// Makes the vector charts' pictures: the view's area drawn at the picture's size, with
+		/// the objects on it.
+		/// </summary>
+		public class ThumbnailGenerator : IThumbnailGenerator
+		{
+			public Bitmap Generate(IMapView view, Size size)
+			{
+				IViewState state = view.ViewState.Copy();
+				// The same area at the smaller size: the metres a pixel grow by the same factor.
+				double factor = Math.Max((double)state.Width / size.Width, (double)state.Height / size.Height);
+				state.Size = size;
+				if (factor > 0)
+					state.MetersPerPixel = state.MetersPerPixel * factor;
+				Bitmap picture = new Bitmap(size.Width, size.Height);
+				using (Graphics graphics = Graphics.FromImage(picture))
+				{
+					state.Draw(graphics);
+					ViewManager viewManager = ViewManager.Instance;
+					if (viewManager != null && viewManager.ObjectManager != null)
+						viewManager.ObjectManager.Draw(graphics, state);
+				}
+				return picture;
+			}
 		}
 	}
 }

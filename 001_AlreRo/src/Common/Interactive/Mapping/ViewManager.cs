@@ -102,6 +102,18 @@ namespace AlreRo.Common.Interactive.Mapping
 				navigation.PositionChanged += Navigation_PositionChanged;
 		}
 
+		/// <summary>
+		/// Once the main form is up: the views draw (drawing stays off while the program starts)
+		/// and draw their whole scene.
+		/// </summary>
+		public void InitializeDrawingHandlers()
+		{
+			foreach (IMapView view in new IMapView[] { mPrimaryView, mSecondaryView })
+				if (view != null)
+					view.ViewState.DrawingOn = true;
+			Redraw(true);
+		}
+
 		private void Navigation_PositionChanged(object sender, EventArgs e)
 		{
 			NavigationControllerManager navigation = (NavigationControllerManager)sender;

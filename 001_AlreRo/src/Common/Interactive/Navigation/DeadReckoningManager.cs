@@ -10,7 +10,7 @@ namespace AlreRo.Common.Interactive.Navigation
 	/// controller it works on (the real-time one)
 	/// (registered as "DeadReckoningManager").
 	/// </summary>
-	public class DeadReckoningManager
+	public class DeadReckoningManager : NavigationManager
 	{
 		#region Fields
 		private NavigationController mNavigationController = new NavigationController();

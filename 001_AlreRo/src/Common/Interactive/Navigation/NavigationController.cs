@@ -1,6 +1,8 @@
 using System;
+using AlreRo.Common.Fundamental.Utility;
 using AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Modeling.Orienteering;
+using AlreRo.Common.Modeling.Orienteering.Alarms;
 
 namespace AlreRo.Common.Interactive.Navigation
 {
@@ -11,11 +13,29 @@ namespace AlreRo.Common.Interactive.Navigation
 	/// </summary>
 	public class NavigationController
 	{
+		#region Types
+		/// <summary>Tells that the manager the vessel's position comes from changed.</summary>
+		public delegate void ActiveManagerChangedFcn(NavigationManager activeManager);
+		#endregion
+
 		#region Fields
 		private Coordinate mPosition;
 		private DateTime mTime;
 		private Step mCurrentStep;
+		private GPSShape mShape = new GPSShape();
+		private AlarmManager mAlarmManager;
+		private NavigationControllerManager mNavigationControllerManager;
 		#endregion
+
+		public NavigationController()
+		{
+		}
+
+		/// <summary>A controller whose alarms show as the alarm manager sets them.</summary>
+		public NavigationController(AlarmManager alarmManager)
+		{
+			mAlarmManager = alarmManager;
+		}
 
 		/// <summary>Raised after the position was set.</summary>
 		public event EventHandler PositionChanged;
@@ -45,9 +65,51 @@ namespace AlreRo.Common.Interactive.Navigation
 			get { return mPosition != null && mPosition.IsValid(); }
 		}
 
+		/// <summary>The vessel's model drawn at the position.</summary>
+		public virtual GPSShape Shape
+		{
+			get { return mShape; }
+		}
+
+		public AlarmManager AlarmManager
+		{
+			get { return mAlarmManager; }
+		}
+
+		/// <summary>The manager the controller belongs to.</summary>
+		public NavigationControllerManager NavigationControllerManager
+		{
+			get { return mNavigationControllerManager; }
+			set { mNavigationControllerManager = value; }
+		}
+
+		/// <summary>
+		/// Starts the controller afresh, once its devices are attached: no position until the
+		/// first one comes in.
+		/// </summary>
+		public virtual void Initialize()
+		{
+			mPosition = null;
+			mCurrentStep = null;
+			mTime = DateTime.MinValue;
+		}
+
+		/// <summary>
+		/// Takes the controller's settings kept in the state; a controller without settings of its
+		/// own keeps none.
+		/// </summary>
+		public virtual void OnLoad(ProgramState ps)
+		{
+		}
+
 		public void SetPosition(Coordinate position)
 		{
-			DateTime now = DateTime.UtcNow;
+			SetPosition(position, DateTime.UtcNow);
+		}
+
+		/// <summary>Sets the position the vessel had at the time (UTC; a simulation's own clock).</summary>
+		public void SetPosition(Coordinate position, DateTime now)
+		{
 			Speed speed = Speed.Default;
 			Angle course = Angle.Default;
 			double seconds = (now - mTime).TotalSeconds;

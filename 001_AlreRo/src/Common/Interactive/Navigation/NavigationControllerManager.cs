@@ -1,5 +1,10 @@
 using System;
+using System.Collections;
+using System.IO;
+using System.Xml;
 using AlreRo.Common.Fundamental.Foundation;
+using AlreRo.Common.Fundamental.Utility;
+using AlreRo.Common.Interactive.Boat;
 using AlreRo.Common.Modeling.Orienteering;
 
 namespace AlreRo.Common.Interactive.Navigation
@@ -7,7 +12,9 @@ namespace AlreRo.Common.Interactive.Navigation
 	/// <summary>
 	/// Chooses where the vessel's position comes from (registered as
 	/// "NavigationControllerManager"): the playback controller while a track is played back, else
-	/// the real-time one (which dead reckoning also moves). It also holds the route being navigated.
+	/// the real-time one (which dead reckoning also moves). It also holds the route being navigated,
+	/// and the table (NavigationControllers.xml in the data folder) naming the manager of each
+	/// positioning device.
 	/// </summary>
 	public class NavigationControllerManager
 	{
@@ -18,7 +25,10 @@ namespace AlreRo.Common.Interactive.Navigation
 		private int mActiveLeg;
 		private string mMessageText = "";
 		private Recorder mRecorder;
+		private Hashtable mPositioningManagers = new Hashtable();
 		#endregion
+
+		private const string XML_FILE = "NavigationControllers.xml";
 
 		/// <summary>Raised after a route was activated or abandoned.</summary>
 		public event EventHandler ActiveRouteChanged;
@@ -28,6 +38,9 @@ namespace AlreRo.Common.Interactive.Navigation
 
 		/// <summary>Raised with a message the status strip shows for a while.</summary>
 		public event EventHandler DisplayMessageText;
+
+		/// <summary>Raised after the manager the real-time position comes from changed.</summary>
+		public event NavigationController.ActiveManagerChangedFcn ActiveManagerChanged;
 
 		public NavigationControllerManager()
 		{
@@ -56,6 +69,12 @@ namespace AlreRo.Common.Interactive.Navigation
 		public bool IsRecording
 		{
 			get { return mRecorder != null && mRecorder.IsRecording; }
+		}
+
+		/// <summary>The track being recorded; null when not recording or before its first position.</summary>
+		public Trajectory TrackBeingRecorded
+		{
+			get { return IsRecording ? mRecorder.Track : null; }
 		}
 
 		/// <summary>The controller the GPS devices (and dead reckoning) feed.</summary>
@@ -125,6 +144,12 @@ namespace AlreRo.Common.Interactive.Navigation
 		{
 			mRealTimeNavigationController.PositionChanged -= Controller_PositionChanged;
 			mPlaybackNavigationController.PositionChanged -= Controller_PositionChanged;
+			RealTimeNavigationController chooserOwner = mRealTimeNavigationController as RealTimeNavigationController;
+			if (chooserOwner != null)
+				chooserOwner.PositioningDeviceChooser.ActiveManagerChanged -= new PositioningDeviceChooser.ActiveManagerChangedHandler(Chooser_ActiveManagerChanged);
+			chooserOwner = realTime as RealTimeNavigationController;
+			if (chooserOwner != null)
+				chooserOwner.PositioningDeviceChooser.ActiveManagerChanged += new PositioningDeviceChooser.ActiveManagerChangedHandler(Chooser_ActiveManagerChanged);
 			if (mRecorder != null)
 			{
 				mRecorder.Detach(mRealTimeNavigationController);
@@ -134,6 +159,70 @@ namespace AlreRo.Common.Interactive.Navigation
 			mPlaybackNavigationController = playback;
 			mRealTimeNavigationController.PositionChanged += Controller_PositionChanged;
 			mPlaybackNavigationController.PositionChanged += Controller_PositionChanged;
+		}
+
+		private void Chooser_ActiveManagerChanged(NavigationManager active)
+		{
+			if (ActiveManagerChanged != null)
+				ActiveManagerChanged(active);
+		}
+
+		/// <summary>
+		/// Writes the default device table (GPS → GPSManager, AIS → AISManager) to the data folder
+		/// unless one is there.
+		/// </summary>
+		public void WriteDefaultXML()
+		{
+			string path = Path.Combine(ProductInfo.DataPath, XML_FILE);
+			if (File.Exists(path))
+				return;
+			XmlDocument doc = new XmlDocument();
+			XmlElement root = doc.CreateElement("NavigationControllers");
+			doc.AppendChild(root);
+			foreach (string device in Enum.GetNames(typeof(Option.PositioningDevice)))
+			{
+				XmlElement element = doc.CreateElement("PositioningDevice");
+				element.SetAttribute("Name", device);
+				element.SetAttribute("Manager", device + "Manager");
+				root.AppendChild(element);
+			}
+			doc.Save(path);
+		}
+
+		/// <summary>
+		/// Reads the device table, and starts recording when the recording options say recording
+		/// starts with the program.
+		/// </summary>
+		public void OnLoad(ProgramState ps)
+		{
+			mPositioningManagers.Clear();
+			string path = Path.Combine(ProductInfo.DataPath, XML_FILE);
+			try
+			{
+				if (File.Exists(path))
+				{
+					XmlDocument doc = new XmlDocument();
+					doc.Load(path);
+					foreach (XmlElement element in doc.DocumentElement.GetElementsByTagName("PositioningDevice"))
+						mPositioningManagers[element.GetAttribute("Name")] = element.GetAttribute("Manager");
+				}
+			}
+			catch (XmlException e)
+			{
+				ErrorLog.Add(e, "NavigationControllerManager.OnLoad");
+			}
+			RecordingOptions options = RecordingOptions.OnLoad(ps);
+			if (mRecorder != null && options.EnableOnStartup)
+			{
+				mRecorder.IsRecording = true;
+				options.IsRecording = true;
+			}
+		}
+
+		/// <summary>The registered name of the positioning device's manager; null when the table has none.</summary>
+		public string GetPositioningManagerName(string device)
+		{
+			return mPositioningManagers[device] as string;
 		}
 
 		/// <summary>Shows the message on the status strip.</summary>

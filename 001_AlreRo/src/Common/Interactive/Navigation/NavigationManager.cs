@@ -4,7 +4,9 @@ using System.Drawing;
 namespace AlreRo.Common.Interactive.Navigation
 {
 	/// <summary>
-	/// Navigation display settings shared by the views and the docking cell (kept in the profile).
+	/// Navigation display settings shared by the views and the docking cell (kept in the profile),
+	/// and the base of the managers the vessel's position can come from (dead reckoning, playback),
+	/// which the positioning device chooser reports as the active one.
 	/// </summary>
 	public partial class NavigationManager
 	{
@@ -12,6 +14,9 @@ namespace AlreRo.Common.Interactive.Navigation
 		private static double sDockingVectorTimeSpan = 30;
 		private static Color sDockingVectorOnChartColor = Color.Orange;
 		private static bool sShowBowSternVectorInChartView = true;
+		private static Color sCtLineColor = Color.Magenta;
+		private static int sCtLineThickness = 2;
+		private static bool sShowTextOnCurve = true;
 		#endregion
 
 		/// <summary>Raised when the docking cell should be drawn again (time locked or unlocked …).</summary>
@@ -36,6 +41,27 @@ namespace AlreRo.Common.Interactive.Navigation
 		{
 			get { return sShowBowSternVectorInChartView; }
 			set { sShowBowSternVectorInChartView = value; }
+		}
+
+		/// <summary>The colour of the curved EBL (the curved track ahead while turning).</summary>
+		public static Color CtLineColor
+		{
+			get { return sCtLineColor; }
+			set { sCtLineColor = value; }
+		}
+
+		/// <summary>The curved EBL's line thickness in pixels.</summary>
+		public static int CtLineThickness
+		{
+			get { return sCtLineThickness; }
+			set { sCtLineThickness = value; }
+		}
+
+		/// <summary>Whether the curved EBL is labelled along the curve.</summary>
+		public static bool ShowTextOnCurve
+		{
+			get { return sShowTextOnCurve; }
+			set { sShowTextOnCurve = value; }
 		}
 		#endregion
 

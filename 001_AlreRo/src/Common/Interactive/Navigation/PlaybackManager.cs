@@ -1,4 +1,5 @@
 using System;
+using AlreRo.Common.Fundamental.Utility;
 using AlreRo.Common.Modeling.Orienteering;
 
 namespace AlreRo.Common.Interactive.Navigation
@@ -7,7 +8,7 @@ namespace AlreRo.Common.Interactive.Navigation
 	/// Playback of a recorded track: while active, the vessel's position is the playback's
 	/// (registered as "PlaybackManager"). The user can move the played-back vessel.
 	/// </summary>
-	public class PlaybackManager
+	public class PlaybackManager : NavigationManager
 	{
 		#region Fields
 		private NavigationController mNavigationController = new NavigationController();
@@ -20,10 +21,20 @@ namespace AlreRo.Common.Interactive.Navigation
 			set { mNavigationController = value; }
 		}
 
+		/// <summary>Raised after IsActive changed.</summary>
+		public event EventHandler IsActiveChanged;
+
 		public bool IsActive
 		{
 			get { return mIsActive; }
-			set { mIsActive = value; }
+			set
+			{
+				if (mIsActive == value)
+					return;
+				mIsActive = value;
+				if (IsActiveChanged != null)
+					IsActiveChanged(this, EventArgs.Empty);
+			}
 		}
 
 		public Coordinate Position
@@ -31,10 +42,25 @@ namespace AlreRo.Common.Interactive.Navigation
 			get { return mNavigationController.Position; }
 		}
 
+		/// <summary>
+		/// Playback is not resumed with the program: it starts off, with the vessel's position from
+		/// the devices, until a playback or simulation switches it on.
+		/// </summary>
+		public void OnLoad(ProgramState ps)
+		{
+			IsActive = false;
+		}
+
 		/// <summary>Moves the played-back vessel to the position.</summary>
 		public void SetPosition(Coordinate position)
 		{
 			mNavigationController.SetPosition(position);
+		}
+
+		/// <summary>Moves the played-back vessel to the position it has at the time (UTC).</summary>
+		public void SetPosition(Coordinate position, DateTime time)
+		{
+			mNavigationController.SetPosition(position, time);
 		}
 	}
 }

@@ -1,6 +1,10 @@
 using System;
+using System.Collections;
+using AlreRo.Common.Fundamental.Collections.Filters;
 using AlreRo.Common.Fundamental.Database;
 using AlreRo.Common.Fundamental.Foundation;
+using AlreRo.Common.Fundamental.Resources;
+using AlreRo.Common.Fundamental.Viewable;
 using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Interactive.Navigation;
 using AlreRo.Common.Modeling.Orienteering;
@@ -107,5 +111,37 @@ namespace AlreRo.Common.Interactive.Objects
 			marker.Coordinate = new Coordinate(navigation.RealTimeNavigationController.Position);
 			return true;
 		}
+
+		#region Search
+		/// <summary>The search's filters, and the marks' symbols as a filter of pictures ("Type").</summary>
+		protected override void AddFilters(ArrayList filters)
+		{
+			base.AddFilters(filters);
+			IconManager icons = IconManager.Instance;
+			ImageDomainFilter type = new ImageDomainFilter("Type", "BitmapName", icons != null ? icons.SmallIconList : null);
+			filters.Add(type);
+			AddSymbols(type);
+		}
+
+		/// <summary>Adds the symbols of marks made since to the Type filter.</summary>
+		public override void UpdateFilters()
+		{
+			foreach (object filter in Filters)
+				if (filter is ImageDomainFilter)
+					AddSymbols((ImageDomainFilter)filter);
+		}
+
+		private void AddSymbols(ImageDomainFilter type)
+		{
+			IconManager icons = IconManager.Instance;
+			if (icons == null)
+				return;
+			for (int i = 0; i < Count; i++)
+			{
+				string symbol = this[i].BitmapName;
+				type.Add(symbol.Length > 0 ? icons.GetSmallToolTip(symbol) : Name, symbol, ViewableTreeNode.GetSmallIcon(this[i], icons));
+			}
+		}
+		#endregion
 	}
 }

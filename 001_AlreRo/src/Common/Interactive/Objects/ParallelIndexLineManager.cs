@@ -17,7 +17,7 @@ namespace AlreRo.Common.Interactive.Objects
 	/// was placed, dashed across the whole view. Kept in the primary database of the registered
 	/// DatabaseManager (for the session without one).
 	/// </summary>
-	public class ParallelIndexLineManager : ProjectedShapeManager, IEnumerable
+	public class ParallelIndexLineManager : ProjectedShapeManager
 	{
 		#region Fields
 		private static ParallelIndexLineManager mInstance;
@@ -59,15 +59,6 @@ namespace AlreRo.Common.Interactive.Objects
 		}
 
 		#region Methods
-		/// <summary>The lines.</summary>
-		public IEnumerator GetEnumerator()
-		{
-			ArrayList lines = new ArrayList();
-			for (int i = 0; i < Count; i++)
-				lines.Add(this[i]);
-			return lines.GetEnumerator();
-		}
-
 		private static NavigationControllerManager Navigation
 		{
 			get { return ComponentToolbox.GetComponent("NavigationControllerManager") as NavigationControllerManager; }

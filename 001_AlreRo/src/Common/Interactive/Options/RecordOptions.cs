@@ -23,7 +23,7 @@ namespace AlreRo.Common.Interactive.Options
 		#endregion
 
 		#region Fields
-		private GPSShape mShape;
+		private GPSShape mShape = new GPSShape();
 		#endregion
 
 		#region Properties

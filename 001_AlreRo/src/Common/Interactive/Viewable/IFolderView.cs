@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using GlacialComponents.Controls.GlacialListView;
+using AlreRo.Common.Fundamental.Viewable;
 
 namespace AlreRo.Common.Interactive.Viewable
 {
@@ -18,5 +19,14 @@ namespace AlreRo.Common.Interactive.Viewable
 
 		/// <summary>Deletes the objects (to the trash bin).</summary>
 		void Delete(ObjectBinItem[] items);
+
+		/// <summary>Deletes one object, asking first when displayConfirmation; false when it stays.</summary>
+		bool Delete(ObjectBinItem item, bool displayConfirmation);
+
+		/// <summary>
+		/// Deletes the object at the path (a folder: its objects), asking first when
+		/// displayConfirmation; false when it stays.
+		/// </summary>
+		bool Delete(INavManagerObject obj, string path, bool displayConfirmation);
 	}
 }

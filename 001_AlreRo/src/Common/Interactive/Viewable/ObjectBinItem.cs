@@ -13,12 +13,20 @@ namespace AlreRo.Common.Interactive.Viewable
 		#region Fields
 		private INavManagerObject mViewableObject;
 		private ProjectedShapeManager mManager;
+		private string mPath;
 		#endregion
 
 		public ObjectBinItem(INavManagerObject viewableObject, ProjectedShapeManager manager)
 		{
 			mViewableObject = viewableObject;
 			mManager = manager;
+		}
+
+		/// <summary>An object found in the folder of that path (an object can be in several).</summary>
+		public ObjectBinItem(INavManagerObject viewableObject, string path, ProjectedShapeManager manager)
+			: this(viewableObject, manager)
+		{
+			mPath = path;
 		}
 
 		#region Properties
@@ -46,10 +54,10 @@ namespace AlreRo.Common.Interactive.Viewable
 			get { return mViewableObject.DefaultPath; }
 		}
 
-		/// <summary>The NavManager folder the object came from: its manager's kind.</summary>
+		/// <summary>The NavManager folder the object came from: the path given, else its manager's kind.</summary>
 		public string Path
 		{
-			get { return mManager != null ? mManager.Name : ""; }
+			get { return mPath != null ? mPath : mManager != null ? mManager.Name : ""; }
 		}
 		#endregion
 	}

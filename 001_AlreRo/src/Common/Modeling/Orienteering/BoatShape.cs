@@ -11,11 +11,15 @@ namespace AlreRo.Common.Modeling.Orienteering
 	public class BoatShape
 	{
 		#region Fields
-		private double mLength;
-		private double mWidth;
-		private double mAISOffsetX;
-		private double mAISOffsetY;
+		protected double mLength;
+		protected double mWidth;
+		protected double mAISOffsetX;
+		protected double mAISOffsetY;
 		#endregion
+
+		protected BoatShape()
+		{
+		}
 
 		public BoatShape(double length, double width, double aisOffsetX, double aisOffsetY)
 		{

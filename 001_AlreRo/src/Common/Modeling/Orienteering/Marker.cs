@@ -1,4 +1,6 @@
 using System;
+using System.Runtime.Serialization;
+using AlreRo.Common.Fundamental.Utility;
 
 namespace AlreRo.Common.Modeling.Orienteering
 {
@@ -6,10 +8,12 @@ namespace AlreRo.Common.Modeling.Orienteering
 	/// A mark: a shape of one position, drawn with the named bitmap.
 	/// </summary>
 	[Serializable]
-	public class Marker : ProjectedShape, ICoordinate
+	public class Marker : ProjectedShape, ICoordinate, IAttachable
 	{
 		#region Fields
 		private string mBitmapName = "";
+		[OptionalField]
+		private AttachmentCollection mAttachments;
 		#endregion
 
 		public string BitmapName
@@ -39,6 +43,17 @@ namespace AlreRo.Common.Modeling.Orienteering
 		public double LongitudeD
 		{
 			get { return Coordinate.LongitudeD; }
+		}
+
+		/// <summary>The files attached to the mark (its photos).</summary>
+		public AttachmentCollection Attachments
+		{
+			get { return mAttachments ?? (mAttachments = new AttachmentCollection()); }
+		}
+
+		public bool HasAttachments
+		{
+			get { return mAttachments != null && mAttachments.Count > 0; }
 		}
 
 		public Coordinate GetCoordinate()

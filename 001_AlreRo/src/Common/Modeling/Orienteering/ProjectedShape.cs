@@ -40,6 +40,8 @@ namespace AlreRo.Common.Modeling.Orienteering
 		private DateTime mLastPublished = DateTime.MinValue;
 		[OptionalField]
 		private string mCloudLastFileName = "";
+		[OptionalField]
+		private string mPath;
 		[NonSerialized]
 		private IManager mManager;
 		#endregion
@@ -151,9 +153,14 @@ namespace AlreRo.Common.Modeling.Orienteering
 			get { return (mManager != null && mManager.Name != null ? mManager.Name : GetType().Name) + "\\"; }
 		}
 
+		/// <summary>
+		/// The NavManager folders the shape is in, separated by ';' (its kind's folder when none
+		/// is set).
+		/// </summary>
 		public string Path
 		{
-			get { return DefaultPath; }
+			get { return mPath != null && mPath.Length > 0 ? mPath : DefaultPath; }
+			set { mPath = value; OnModified(); }
 		}
 
 		/// <summary>Goes up with every change of the shape (IStorable).</summary>

@@ -12,11 +12,11 @@ namespace AlreRo.Common.Modeling.Orienteering
 		#region Fields
 		private ArrayList mTimes = new ArrayList();
 		[System.Runtime.Serialization.OptionalField]
-		private BoatShape mShape;
+		private GPSShape mShape;
 		#endregion
 
-		/// <summary>The boat the track was recorded with (null when not known).</summary>
-		public BoatShape Shape
+		/// <summary>The vessel model the track was recorded with (null when not known).</summary>
+		public GPSShape Shape
 		{
 			get { return mShape; }
 			set { mShape = value; OnModified(); }

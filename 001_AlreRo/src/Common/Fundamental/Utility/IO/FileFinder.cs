@@ -18,17 +18,18 @@ namespace AlreRo.Common.Fundamental.Utility.IO
 		}
 
 		/// <summary>
-		/// The full paths of the files with the extension (with or without its dot) in the folder,
-		/// and in its subfolders when recursive, sorted by name; empty when the folder is missing.
+		/// The full paths of the files with the extension (with or without its dot; several as a
+		/// comma list, "?" matching any character) in the folder, and in its subfolders when
+		/// recursive, sorted by name; empty when the folder is missing.
 		/// </summary>
 		public static ArrayList FindFiles(string folder, string extension, bool recursive)
 		{
 			ArrayList result = new ArrayList();
 			if (!Directory.Exists(folder))
 				return result;
-			string pattern = "*." + extension.TrimStart('.');
-			result.AddRange(Directory.GetFiles(folder, pattern,
-				recursive ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly));
+			foreach (string one in extension.Split(','))
+				result.AddRange(Directory.GetFiles(folder, "*." + one.Trim().TrimStart('.'),
+					recursive ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly));
 			result.Sort(StringComparer.OrdinalIgnoreCase);
 			return result;
 		}

@@ -79,6 +79,11 @@ namespace AlreRo.Common.Fundamental.Utility.Units
 			return BaseValue;
 		}
 
+		public double ToNauticalMile()
+		{
+			return BaseValue / METERS_PER_NAUTICAL_MILE;
+		}
+
 		/// <summary>
 		/// The distance unit of the unit system; below its distance threshold the short unit
 		/// (feet with statute miles, metres otherwise).

@@ -9,5 +9,14 @@ namespace AlreRo.Common.Fundamental.Utility.Units
 			MetersPerSecond,
 			FeetPerSecond
 		}
+
+		private int mDopplerSpeedEnum;
+
+		/// <summary>The Doppler speed unit as the profiles store it (a DopplerSpeedUnits number).</summary>
+		public int DopplerSpeedEnum
+		{
+			get { return mDopplerSpeedEnum; }
+			set { mDopplerSpeedEnum = value; }
+		}
 	}
 }

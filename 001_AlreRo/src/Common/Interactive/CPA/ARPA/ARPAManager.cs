@@ -24,7 +24,7 @@ namespace AlreRo.Common.Interactive.CPA.ARPA
 		#endregion
 
 		#region Fields
-		private SerialOptions mSerialOptions = new SerialOptions();
+		private ARPAOptions mOptions = new ARPAOptions();
 		private Hashtable mTargets = new Hashtable();
 		#endregion
 
@@ -37,7 +37,13 @@ namespace AlreRo.Common.Interactive.CPA.ARPA
 		/// <summary>The radar's port (the profile's ARPA settings).</summary>
 		protected override SerialOptions PortOptions
 		{
-			get { return mSerialOptions; }
+			get { return mOptions.SerialPortOptions; }
+		}
+
+		/// <summary>The ARPA device's options (its port).</summary>
+		public ARPAOptions Options
+		{
+			get { return mOptions; }
 		}
 
 		/// <summary>The tracked targets, in no order.</summary>

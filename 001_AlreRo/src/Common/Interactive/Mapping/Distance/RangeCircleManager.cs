@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using AlreRo.Common.Modeling.Orienteering;
 
 namespace AlreRo.Common.Interactive.Mapping.Distance
 {
@@ -18,6 +19,11 @@ namespace AlreRo.Common.Interactive.Mapping.Distance
 		public override string Name
 		{
 			get { return "Range Circle"; }
+		}
+
+		protected override ProjectedShape CreateShape()
+		{
+			return new RangeCircleTool();
 		}
 
 		protected override void DrawMeasurement(Graphics graphics, PointF from, PointF to)

@@ -15,7 +15,7 @@ namespace AlreRo.Common.Interactive.Mapping.View
 	/// the program's own view state does; a change of source swaps the state, keeping what the view
 	/// shows.
 	/// </summary>
-	public class MapView : UserControl, IMapView
+	public partial class MapView : UserControl, IMapView
 	{
 		#region Fields
 		public const string ZenriTixDataSource = "ZenriTixMax";
@@ -146,7 +146,7 @@ namespace AlreRo.Common.Interactive.Mapping.View
 
 		private void CreateViewState()
 		{
-			ViewState state = InOtherDataSource ? new ViewState() : new ZenriTixViewState();
+			ViewState state = InOtherDataSource ? new DefaultViewState() : new ZenriTixViewState();
 			state.IsPrimary = mPrimary;
 			state.IsSecondary = !mPrimary;
 			state.MapView = this;

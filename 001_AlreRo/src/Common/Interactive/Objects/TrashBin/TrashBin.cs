@@ -40,5 +40,11 @@ namespace AlreRo.Common.Interactive.Objects.TrashBin
 			item.Manager.Add(shape);
 			return true;
 		}
+
+		/// <summary>Deletes every item in the bin for good.</summary>
+		public void Empty()
+		{
+			Delete((ObjectBinItem[])ItemList.ToArray(typeof(ObjectBinItem)));
+		}
 	}
 }

@@ -16,6 +16,9 @@ namespace AlreRo.Common.Modeling.Mapping.View
 		bool InZenriTixDataSource { get; }
 		bool InZenriTixMaxProDataSource { get; }
 
+		/// <summary>The chart the view shows alone (null when none is chosen).</summary>
+		AlreRo.Common.Modeling.Mapping.Chart.ISingleChartInfo CurrentChartInfo { get; }
+
 		Control ToControl();
 	}
 }

@@ -10,7 +10,7 @@ namespace AlreRo.Common.Modeling.Mapping.View
 	/// What a map view shows: the centre, the scale (Mercator metres per pixel), the rotation and
 	/// the size in pixels, with the projection between pixels and positions.
 	/// </summary>
-	public interface IViewState : IMapProjection, IDisposable
+	public partial interface IViewState : IMapProjection, IDisposable
 	{
 		Coordinate CenterCoordinate { get; set; }
 		double MetersPerPixel { get; set; }

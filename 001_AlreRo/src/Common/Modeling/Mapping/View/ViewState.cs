@@ -16,7 +16,7 @@ namespace AlreRo.Common.Modeling.Mapping.View
 	/// it follows (Follow). A state taking over from another (CopyFrom) keeps its follow settings and
 	/// listeners.
 	/// </summary>
-	public class ViewState : IViewState, IViewPixelProjection
+	public partial class ViewState : IViewState, IViewPixelProjection
 	{
 		#region Fields
 		/// <summary>Scale ratio of one zoom step.</summary>

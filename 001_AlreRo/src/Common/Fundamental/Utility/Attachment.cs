@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 
-namespace AlreRo.Common.Modeling.Orienteering
+namespace AlreRo.Common.Fundamental.Utility
 {
 	/// <summary>
 	/// An object that carries attached files (photos, documents).
@@ -64,6 +64,11 @@ namespace AlreRo.Common.Modeling.Orienteering
 		{
 			get { return (Attachment)List[index]; }
 			set { List[index] = value; }
+		}
+
+		public int Add(Attachment attachment)
+		{
+			return List.Add(attachment);
 		}
 
 		/// <summary>Attaches the files (as links).</summary>
