@@ -15,36 +15,22 @@ using AlreRo.Common.Fundamental.Resources;
 using AlreRo.Common.Fundamental.Foundation;
 
 using AlreRo.Common.Fundamental.Utility.LogBook;
-using AlreRo.Common.Utility.Serial;
-using AlreRo.Common.Utility.SplashSupport;
 
 using AlreRo.Common.Components.AutoDisplay;
-using AlreRo.Common.Components.Diagnostics;
 
 using AlreRo.Common.Interactive.CPA.AIS;
 using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Interactive.Mapping;
 
 using AlreRo.Common.Modeling.Mapping.Chart;
-using AlreRo.Common.Modeling.Mapping.Chart.Raster;
 using AlreRo.Common.Modeling.Mapping.Chart.Vector.S57.VectorChart;
-using AlreRo.Common.Modeling.Mapping.Location;
-using AlreRo.Common.Modeling.Mapping.Object;
 using AlreRo.Common.Modeling.Mapping.View;
 using AlreRo.Common.Modeling.Orienteering;
 
 using AlreRo.Common.Fundamental.Geometry.Discrete;
-using AlreRo.Common.Fundamental.Graphics;
 using AlreRo.AlreRoWpfControls.WPFControlWrappers;
 
-using AlreRo.Controls.BdcStatus;
 
-using ChartUpdaterLib;
-using ClipboardItems;
-using DockingAddOn;
-using GlacialListView;
-using NavigationManager;
-using WeatherAddOn;
 
 namespace AlreRo.Application
 {

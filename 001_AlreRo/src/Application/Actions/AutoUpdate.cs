@@ -6,8 +6,6 @@ using System.Windows.Forms;
 
 using AlreRo.Application.Dialogs.NavManager;
 using AlreRo.Common.Fundamental.Foundation;
-using AlreRo.Common.Interactive.Main;
-using AlreRo.Common.Modeling.NavManager;
 using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 

@@ -7,7 +7,6 @@ using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Utility.IO;
 using AlreRo.Common.Interactive.Mapping;
-using AlreRo.Common.Interoperability;
 using AlreRo.Common.Fundamental.Foundation;
 namespace AlreRo.Application.Actions
 {

@@ -16,13 +16,8 @@ using AlreRo.Common.Interactive.CPA.AIS;
 using AlreRo.Common.Interactive.Layouts;
 using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Modeling;
-using AlreRo.Common.Modeling.Environmental.Currents;
-using AlreRo.Common.Modeling.Environmental.Tidal;
 using AlreRo.Common.Modeling.Orienteering;
 using AlreRo.Common.Modeling.Orienteering.Alarms;
-using AlreRo.Common.Modeling.Orienteering.Cursors;
-using AlreRo.Common.Modeling.Orienteering.Geometric;
-using AlreRo.Common.Modeling.Orienteering.Hydrographic.GIS;
 using AlreRo.Application.Layouts.Items;
 
 

@@ -5,21 +5,16 @@ using System.Windows.Forms;
 using AlreRo.Common.Interactive.Navigation;
 using AlreRo.Common.Interactive.GPS;
 using AlreRo.Common.Interactive.NMEA;
-using AlreRo.Common.Interactive.Tools;
 using AlreRo.Common.Fundamental.Components;
 using AlreRo.Common.Fundamental.Components.Buttons;
 using AlreRo.Common.Fundamental.Resources;
-using AlreRo.Common.Utility.Logging;
 using AlreRo.Common.Utility.SerialComm;
-using AlreRo.Common.Fundamental.Graphics;
-using AlreRo.Common.Interactive.AIS;
 using AlreRo.Common.Fundamental.Utility;
 using AlreRo.Common.Interactive.CPA.AIS;
 using GyroManager = AlreRo.Common.Interactive.GyroManager;
 using AlreRo.Common.Interactive.Boat;
 using AlreRo.Common.Utility;
 using AlreRo.Common.Interactive;
-using AlreRo.Common.Interactive.NavManager.NavLog;
 using AlreRo.Common.Fundamental.Foundation;
 
 

@@ -13,7 +13,6 @@ using AlreRo.Common.Interactive;
 using AlreRo.Common.Interactive.Navigation;
 using Boat = AlreRo.Common.Interactive.Boat;
 using AlreRo.Common.Fundamental;
-using AlreRo.Common.Fundamental.Options;
 using AlreRo.Common.Fundamental.Utility;
 using AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Fundamental.Foundation;
@@ -23,12 +22,6 @@ using AlreRo.Modules.DockingAddOn;
 using AlreRo.Common.Fundamental.Resources;
 using System.Resources;
 
-using NavOptions       = AlreRo.Common.Fundamental.Options.Store;
-using CategoryData     = AlreRo.Common.Fundamental.Options.Option.CategoryData;
-using OptionData       = AlreRo.Common.Fundamental.Options.Option.OptionData;
-using NotifyData       = AlreRo.Common.Fundamental.Options.Option.NotificationData;
-using ValidatorFailed  = AlreRo.Common.Fundamental.Options.Validator.ValidationFailedException;
-using OptionNotFound   = AlreRo.Common.Fundamental.Options.Store.OptionNotFoundException;
 
 using MsgBox           = System.Windows.Forms.MessageBox;
 

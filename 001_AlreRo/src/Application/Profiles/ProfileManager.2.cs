@@ -14,13 +14,10 @@ using AlreRo.Common.Interactive;
 using AlreRo.Common.Interactive.Boat;
 using AlreRo.Common.Interactive.Navigation;
 using AlreRo.Common.Interactive.Options;
-using AlreRo.Common.Fundamental.Widgets;
-using AlreRo.Common.Modeling.Orienteering.Data;
 using AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Fundamental.Drawing;
 using AlreRo.Common.Fundamental.Utility;
 using Units = AlreRo.Common.Fundamental.Utility.Units;
-using AlreRo.Common.Fundamental.Drawing.Support.ArgusMask;
 
 namespace AlreRo.Application.Profiles
 {   

@@ -12,15 +12,11 @@ using AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Interactive.Mapping;
 using AlreRo.Common.Interactive.Mapping.View;
 using AlreRo.Common.Modeling.Mapping.View;
-using AlreRo.Common.Interactive.Maneuvering.UI;
 
 using AlreRo.Common.Interactive.Options;
-using AlreRo.Common.Interactive.Mapping.Charts;
-using AlreRo.AlreRoWpfControls.Common;
 using AlreRo.AlreRoWpfControls.DataSets;
 using AlreRo.AlreRoWpfControls.WPFControls;
 using AlreRo.AlreRoWpfControls.WPFControlWrappers;
-using AlreRo.Common.Interactive.Mapping.View.Binders.MapControl.View;
 using AlreRo.Common.Interactive.Boat;
 using AlreRo.Common.Interactive.Navigation;
 using AlreRo.Common.Fundamental.Utility.Units.Struct;

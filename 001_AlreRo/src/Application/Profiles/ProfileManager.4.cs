@@ -12,16 +12,13 @@ using AlreRo.Common.Interactive.CPA.AIS;
 using AlreRo.Common.Interactive.Mapping;
 using AlreRo.Common.Interactive.Mapping.View;
 using AlreRo.Common.Interactive.Options;
-using AlreRo.Common.Modeling.Geometry;
 using AlreRo.Common.Modeling.Mapping.Chart.Vector.S57.Presentation;
 using AlreRo.Common.Modeling.Mapping.View;
 
 using ApplicationManager = AlreRo.Common.Fundamental.Foundation.ApplicationManager;
 using ComponentToolbox = AlreRo.Common.Fundamental.Foundation.ComponentToolbox;
 
-using ChartStyle = AlreRo.Common.Modeling.Mapping.View.ChartStyle;
 using Measure = AlreRo.Common.Fundamental.Utility.Units.Measure;
-using AlreRo.Common.Foundation;
 
 namespace AlreRo.Application.Profiles
 {

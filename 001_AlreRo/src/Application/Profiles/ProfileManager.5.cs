@@ -16,8 +16,6 @@ using AlreRo.Common.Fundamental.Geometry;
 using AlreRo.Common.Utility.SerialComm;
 using AlreRo.Common.Interactive.GPS;
 using AlreRo.Common.Interactive.GPS.Garmin;
-using AlreRo.Common.Interactive.AIS.Device;
-using AlreRo.Common.Interactive.AIS.Sim;
 using AlreRo.Common.Interactive.CPA.ARPA;
 using AlreRo.Common.Interactive.DepthFinder;
 using AlreRo.Common.Interactive.WindInstrument;
@@ -25,24 +23,13 @@ using AlreRo.Common.Interactive.WindInstrumentManager;
 using AlreRo.Common.Interactive.Navigation;
 using AlreRo.Common.Interactive.GyroManager;
 using AlreRo.Common.Interactive.Autopilot;
-using AlreRo.Common.Interactive.Routes;
 using AlreRo.Common.Interactive.CPA.AIS;
 using AlreRo.Common.Interactive.Options;
 using AlreRo.Common.Interactive.Managers;
-using AlreRo.Common.Interactive.Annotations;
-using AlreRo.Common.Interactive.Info;
 using AlreRo.AlreRoWpfControls.DataSets;
 
-using AlreRo.Application.Databinding.DataSets;
 using AlreRo.Application.Dialogs;
-using AlreRo.Application.Information;
-using AlreRo.Application.UpdateCurrents;
-using AlreRo.Application.UpdateIceInformation;
-using AlreRo.Application.ScenarioWizard;
-using AlreRo.Application.ScenarioMgr;
-using AlreRo.Application.TrainingManager;
 
-using AlreRo.Modules.WeatherAddOn;
 using AlreRo.Modules.DockingAddOn;
 
 namespace AlreRo.Application.Profiles

@@ -16,7 +16,6 @@ using AlreRo.Common.Interactive.Options;
 using AlreRo.Common.Interactive.WindInstrument;
 using AlreRo.Common.Interactive.WindInstrumentManager;
 using AlreRo.Common.Utility;
-using AlreRo.Common.Utility.Compression;
 using AlreRo.Common.Utility.SerialComm;
 using AlreRo.AlreRoWpfControls.DataSets;
 

@@ -6,27 +6,15 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 
 using Microsoft.Win32;
-using AlreRo.Common.Fundamental.Systems.AIS.Modeling;
 using AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Interactive.Boat;
-using AlreRo.Common.Interactive.Components;
 using AlreRo.Common.Interactive.Navigation;
 using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Interactive.Options;
-using AlreRo.Common.Modeling.AIS.Ship;
 using AlreRo.Common.Modeling.Orienteering;
 using AlreRo.Common.Modeling.Orienteering.Alarms;
-using AlreRo.Common.Modeling.Orienteering.Speeds;
-using AlreRo.Common.Modeling.Settings;
-using AlreRo.Common.Modeling.Settings.Display;
-using AlreRo.Common.Modeling.Settings.Files;
-using AlreRo.Common.Modeling.Settings.Navigation;
-using AlreRo.Common.Modeling.Settings.User;
-using AlreRo.Common.Modeling.Three_Dimensional;
 using AlreRo.AlreRoWpfControls;
 using AlreRo.AlreRoWpfControls.DataSets;
-using AlreRo.AlreRoWpfControls.OptionsPages.NAVTEX;
-using AlreRo.Options.OptionsPages;
 using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application.Profiles

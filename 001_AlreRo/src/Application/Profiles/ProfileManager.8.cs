@@ -5,21 +5,15 @@ using System.Windows;
 using System.Windows.Controls;
 using AlreRo.Common;
 using AlreRo.Common.Fundamental.Utility;
-using AlreRo.Common.Fundamental.Utility.Interfaces;
-using AlreRo.Common.Fundamental.Utility.RWE;
 using AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Interactive.Boat;
 using AlreRo.Common.Interactive.Mapping;
 using AlreRo.Common.Interactive.Options;
-using AlreRo.Common.Interactive.Programs;
-using AlreRo.Common.Interactive.RPD.ARPA;
 using AlreRo.Common.Modeling.Orienteering;
 using AlreRo.Common.Modeling.Orienteering.Alarms;
 using AlreRo.AlreRoWpfControls.DataSets;
 using AlreRo.AlreRoWpfControls.WPFControls;
 using AlreRo.AlreRoWpfControls.WPFControls.CellWPFs;
-using SystemTime = AlreRo.Common.SystemTime;
-using AlreRo.Common.Interactive.RPD;
 using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.Application.Profiles

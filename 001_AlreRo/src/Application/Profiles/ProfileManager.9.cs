@@ -10,24 +10,18 @@ using AlreRo.Common.Interactive.Mapping;
 using AlreRo.Common.Interactive.Boat;
 using AlreRo.Common.Interactive.Navigation;
 using AlreRo.Common.Fundamental.Foundation;
-using AlreRo.Common.Interactive.Weather;
-using AlreRo.Common.Interactive.Wind;
 using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Interactive.CloudSync;
-using AlreRo.Modules.WeatherAddOn;
 using AlreRo.AlreRoWpfControls.DataSets;
 using AlreRo.AlreRoWpfControls.WPFControls;
-using Xenocode.SmartClient.Activation;
 using System.Data;
 using AlreRo.Common.Fundamental.Utility;
 using System.Security.Cryptography;
 using AlreRo.Modules.DockingAddOn;
 using AlreRo.AlreRoWpfControls.WPFControls.Docking2;
-using AlreRo.Common.Interactive.Boat.PilotCalc;
 using AlreRo.AlreRoWpfControls.WPFControls.CellWPFs;
 using System.Drawing;
 using AlreRo.Common.Modeling.Orienteering;
-using AlreRo.AlreRoWpfControls.DataSets.ProfileDataTableAdapters;
 namespace AlreRo.Application.Profiles
 {
     public partial class ProfileManager

@@ -18,14 +18,10 @@ namespace AlreRo.Application.Dialogs.NavManager
     using AlreRo.Common.Fundamental.Actions;
     using AlreRo.Common.Fundamental.Binders;
 	using AlreRo.Common.Fundamental.Foundation;
-    using AlreRo.Common.Interactive.NavManager;
 	using GlacialComponents.Controls.GlacialListView;
-    using AlreRo.Common.Interactive.Renderables;
     using AlreRo.Common.Modeling.Orienteering.Locations;
     using AlreRo.Common.Fundamental.Utility;
     using System.Collections;
-    using AlreRo.Common.Fundamental.Graphics.Rendering;
-    using AlreRo.Common.Fundamental.Database.Storage;
 
 	public class FolderView : ListView, IFolderView
     {

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using AlreRo.Common.Fundamental.Foundation;
-using AlreRo.Common.Fundamental.ProgramControl;
 using AlreRo.Common.Fundamental.Resources;
 using AlreRo.Common.Fundamental.Components;
 using AlreRo.Common.Fundamental.Actions;

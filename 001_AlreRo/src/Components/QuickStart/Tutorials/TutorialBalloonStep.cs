@@ -7,7 +7,6 @@ using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Fundamental.Resources;
-using AlreRo.Common.Fundamental.Serialization;
 using AlreRo.Application.Layouts;
 using System.Windows.Forms.Integration;
 

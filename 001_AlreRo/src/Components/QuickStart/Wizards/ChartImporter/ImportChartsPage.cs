@@ -9,7 +9,6 @@ using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Fundamental.Utility.IO;
 using AlreRo.Common.Modeling.Mapping.Chart;
 using AlreRo.Common.Interactive.Importer;
-using AlreRo.Components.Common.Wizards;
 using AlreRo.Components.QuickStart.Wizards.Templates;
 
 using Utility = AlreRo.Common.Fundamental.Utility;
