@@ -1,7 +1,6 @@
 using System;
 
 using AlreRo.Common.Fundamental.Actions;
-using AlreRo.Common.Interactive.Actions;
 using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Interactive.Navigation;
 using AlreRo.Common.Interactive.Objects;

@@ -3,8 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
-using AlreRo.Application.ModuleProxies;
-using AlreRo.Application.Launchers;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Application.Layouts;
 using Action = AlreRo.Common.Fundamental.Actions.Action;

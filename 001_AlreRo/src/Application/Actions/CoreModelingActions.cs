@@ -1,13 +1,11 @@
 using System;
 using System.Windows.Forms;
 using System.Windows.Media;
-using AlreRo.Common.Components.Import.Formats;
 using AlreRo.Common.Fundamental;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Collections;
 using AlreRo.Common.Fundamental.Foundation;
-using AlreRo.Common.Fundamental.Time;
 using AlreRo.Common.Interactive.Dialogs;
 using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Interactive.Mapping;

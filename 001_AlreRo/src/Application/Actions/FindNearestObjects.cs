@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Application.Dialogs.Search;
 using AlreRo.Components.AutoDisplay.Properties;
-using AlreRo.Common.Interactive.Geography;
 using AlreRo.Common.Interactive.Mapping.View;
 using AlreRo.Common.Fundamental;
 

@@ -5,7 +5,6 @@ namespace AlreRo.Application.Actions
     using AlreRo.Common.Fundamental.Binders;
     using AlreRo.Common.Fundamental.Components;
     using AlreRo.Common.Fundamental.Foundation;
-    using AlreRo.Common.Fundamental.IOSupport;
     using AlreRo.Common.Interactive.Managers;
     using AlreRo.Common.Interactive.Navigation;
     using AlreRo.Common.Fundamental.Utility;

@@ -5,7 +5,6 @@ using System.Diagnostics;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Foundation;
-using AlreRo.Common.Fundamental.Properties;
 
 using AlreRo.Application.Layouts;
 

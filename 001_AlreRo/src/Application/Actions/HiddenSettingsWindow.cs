@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Foundation;
-using AlreRo.Common.Interoperability;
 using AlreRo.AlreRoWpfControls.UtilityClasses;
 namespace AlreRo.Application.Actions
 {

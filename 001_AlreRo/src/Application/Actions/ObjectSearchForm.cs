@@ -9,7 +9,6 @@ using AlreRo.Application.Dialogs.Search;
 using GlacialComponents.Controls.GlacialListView;
 
 using AlreRo.Common.Fundamental.Binders;
-using AlreRo.Common.Interactive.Geography;
 using AlreRo.Common.Interactive.Mapping.View;
 using AlreRo.Common.Modeling.Orienteering;
 

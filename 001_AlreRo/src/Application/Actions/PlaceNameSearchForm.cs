@@ -5,7 +5,6 @@ using AlreRo.Application.Dialogs.Search;
 
 using GlacialComponents.Controls.GlacialListView;
 
-using AlreRo.Common.Interactive.Geography;
 using AlreRo.Common.Interactive.Mapping.View;
 
 namespace AlreRo.Application.Actions

@@ -6,9 +6,7 @@ namespace AlreRo.Application.Actions
     using AlreRo.Common.Fundamental.Binders;
     using AlreRo.Common.Fundamental.Components;
     using AlreRo.Common.Fundamental.Foundation;
-    using AlreRo.Common.Fundamental.IOSupport;
     using AlreRo.Common.Fundamental.Utility;
-    using AlreRo.Common.Interactive.Components;
     using AlreRo.Common.Interactive.Managers;
     using AlreRo.Common.Interactive.Mapping.View;
     using AlreRo.Common.Modeling.Mapping;

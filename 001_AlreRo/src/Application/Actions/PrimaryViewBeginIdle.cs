@@ -5,7 +5,6 @@ using AlreRo.Common.Interactive.Mapping.Distance;
 using AlreRo.Common.Interactive.Mapping.Zoom;
 using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Modeling.Mapping.View;
-using AlreRo.Widgets;
 using AlreRo.WeatherAddOn;
 using AlreRo.Common.Fundamental.Foundation;
 

@@ -10,8 +10,6 @@ using AlreRo.Common.Interactive.Mapping;
 using AlreRo.Common.Interactive.Mapping.View;
 using AlreRo.Common.Modeling.Mapping.View;
 using AlreRo.Common.Modeling.Orienteering;
-using AlreRo.Common.Modeling.Orienteering.ProjectedShape;
-using AlreRo.Common.Modeling.Wizards;
 using AlreRo.AlreRoWpfControls.WPFControls;
 namespace AlreRo.Application.Actions
 {

@@ -4,7 +4,6 @@ using AlreRo.Application.Layouts;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Foundation;
-using AlreRo.Common.Fundamental.Geography;
 using AlreRo.Common.Interactive.Mapping;
 using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Modeling.Mapping;
@@ -18,10 +17,7 @@ using AlreRo.AlreRoWpfControls.WPFControls.Weather;
 using System.Windows.Interop;
 using AlreRo.Common.Modeling.Weather;
 using Microsoft.Win32;
-using AlreRo.Common.Modeling.Fundamental;
 using AlreRo.Common.Interactive.Managers;
-using AlreRo.Components.ProgramControl.Interactive.Commands;
-using AlreRo.Common.Interactive.ScreenBrightness;
 
 namespace AlreRo.Application.Actions
 {

@@ -4,7 +4,6 @@ using Xenocode.Client.Attributes.AssemblyLevel;
 
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
-using AlreRo.Application.RoutePlan;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Fundamental.Resources;
 

@@ -6,7 +6,6 @@ namespace AlreRo.Application.Actions
 
 	using AlreRo.Common.Fundamental.Actions;
 	using AlreRo.Common.Fundamental.Binders;
-	using AlreRo.Application.RoutePlan;
 	using AlreRo.Common.Fundamental.Foundation;
 	using AlreRo.Common.Fundamental.Resources;
     using AlreRo.Application.Profiles;

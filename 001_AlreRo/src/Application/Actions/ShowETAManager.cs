@@ -11,7 +11,6 @@ using AlreRo.AlreRoWpfControls.WPFControls;
 using AlreRo.Application.Layouts;
 using AlreRo.AlreRoWpfControls.WPFControlWrappers;
 using AlreRo.AlreRoWpfControls.UtilityClasses;
-using AlreRo.Application.Objects;
 using AlreRo.Common.Fundamental.Foundation;
 using Action = AlreRo.Common.Fundamental.Actions.Action;
 

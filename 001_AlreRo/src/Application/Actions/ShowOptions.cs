@@ -1,7 +1,6 @@
 using System;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
-using AlreRo.Application.Forms;
 using AlreRo.Application.Profiles;
 
 namespace AlreRo.Application.Actions

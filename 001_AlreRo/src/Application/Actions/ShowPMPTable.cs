@@ -1,11 +1,8 @@
 using System;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
-using AlreRo.Application.Forms;
 using AlreRo.Application.Profiles;
-using AlreRo.AlreRoWpfControls.WPFControls.PMPTable.Views;
 using AlreRo.AlreRoWpfControls.UtilityClasses;
-using AlreRo.Common.Fundamental.Services.PMP;
 
 namespace AlreRo.Application.Actions
 {

@@ -2,19 +2,12 @@ using System;
 
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Modeling.Orienteering;
-using AlreRo.Common.Interactive.Environment;
-using AlreRo.Common.Interactive.Environment.Current;
-using AlreRo.Common.Interactive.Environment.Tide;
 using AlreRo.Common.Interactive.Mapping;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Interactive.Mapping.View;
 using AlreRo.Common.Interactive.Boat;
-using AlreRo.Common.Modeling.Positioning;
-using AlreRo.Common.Modeling.Data.Settings;
 using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Modeling.Environment.Current;
-using AlreRo.Common.Modeling.Mapping.MaxProT;
-using AlreRo.Common.Modeling.Mapping.ZenriTix;
 using AlreRo.Common.Modeling.Environment.Tide;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Modeling.Mapping.View;
@@ -24,15 +17,9 @@ using AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Modeling.Mapping;
 using AlreRo.Common.Interactive.GPS;
 using AlreRo.Common.Interactive.CPA.AIS;
-using AlreRo.Common.Modeling.CPA;
-using AlreRo.Common.Interactive.CPA.AIS.Options;
 using AlreRo.Common.Interactive.Options;
 using AlreRo.Common.Interactive.Navigation;
-using AlreRo.Common.Interactive.Alarms;
 using AlreRo.Common.Interactive.Boat;
-using AlreRo.Common.Interactive.ColorEditing;
-using AlreRo.Common.Interactive.Tripometer;
-using AlreRo.Common.Modeling.Mapping.BSB;
 using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions

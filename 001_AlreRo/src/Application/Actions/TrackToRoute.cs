@@ -9,7 +9,6 @@ using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Interactive.Options;
 
 using AlreRo.Common.Modeling.Orienteering;
-using AlreRo.Common.Modeling.Orienteering.Persistence;
 using AlreRo.Common.Fundamental.Foundation;
 
 using Action = AlreRo.Common.Fundamental.Actions.Action;

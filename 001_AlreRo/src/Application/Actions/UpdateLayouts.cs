@@ -2,18 +2,14 @@ using System;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Interactive.Importer;
-using AlreRo.Common.Fundamental.DataElements;
 using AlreRo.Common.Fundamental.Foundation;
-using AlreRo.Common.Fundamental.Services;
 using AlreRo.Common.Interactive.Layouts;
-using AlreRo.Common.Fundamental.Logging;
 using System.Windows;
 using AlreRo.AlreRoWpfControls.DataSets;
 using AlreRo.AlreRoWpfControls.WPFControls;
 using AlreRo.Application.Layouts;
 using AlreRo.Common.Interactive.Objects;
 using AlreRo.AlreRoWpfControls.WPFControlWrappers;
-using AlreRo.Application.Objects;
 using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
 
-using AlreRo.Common.Fundamental.Properties;
 
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
@@ -12,24 +11,16 @@ using AlreRo.Common.Fundamental.Utility;
 using AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Fundamental.Viewable;
 
-using AlreRo.Common.Interactive.Appearance;
 using AlreRo.Common.Interactive.ExportBin;
 using AlreRo.Common.Interactive.Layouts;
 using AlreRo.Common.Interactive.Mapping;
 using AlreRo.Common.Interactive.Mapping.View;
-using AlreRo.Common.Interactive.Utility;
 using AlreRo.Common.Interactive.Viewable;
-using AlreRo.Common.Interactive.Managers.Autohide;
 
-using AlreRo.Common.Modeling.Appearance;
-using AlreRo.Common.Modeling.Mapping.Layouts;
 using AlreRo.Common.Modeling.Mapping.View;
 using AlreRo.Common.Modeling.Orienteering;
-using AlreRo.Common.Modeling.Orienteering.Charting;
 using AlreRo.Common.Modeling.Orienteering.Alarms;
-using AlreRo.Common.Modeling.Managers.DataDisclosure;
 using AlreRo.Common.Modeling.Managers;
-using AlreRo.Common.Modeling.Orienteering.S57.Catalog;
 
 using AlreRo.Application.Layouts;
 using System.Collections;

@@ -4,7 +4,6 @@ namespace AlreRo.Application.Actions
 	using AlreRo.Common.Fundamental.Binders;
 	using AlreRo.Common.Fundamental.Actions;
 	using AlreRo.Application.Layouts;
-	using AlreRo.Application.Forms;
 	using System.Windows.Forms;
 
 	/// <summary>

@@ -3,9 +3,6 @@ using System;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Foundation;
-using AlreRo.Common.Fundamental.Managers.Debug;
-using AlreRo.Common.Fundamental.Times;
-using AlreRo.Common.Interactive.Management;
 using AlreRo.Common.Interactive.Mapping;
 using AlreRo.Common.Interactive.Objects;
 

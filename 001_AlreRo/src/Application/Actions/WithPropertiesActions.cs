@@ -10,7 +10,6 @@ using System.Drawing.Drawing2D;
 using AlreRo.Common.Modeling.Managers;
 using AlreRo.Common.Interactive.CPA.AIS;
 using AlreRo.Common.Interactive.Boat;
-using AlreRo.Common.Fundamental.Components.TabControl;
 using AlreRo.AlreRoWpfControls.UtilityClasses;
 using AlreRo.Common.Fundamental.Foundation;
 using Action = AlreRo.Common.Fundamental.Actions.Action;

@@ -18,7 +18,6 @@ using AlreRo.Common.Interactive.Mapping;
 using AlreRo.Common.Modeling.Managers;
 using AlreRo.Common.Modeling.Orienteering;
 using AlreRo.Common.Interactive.Mapping.View;
-using AlreRo.Common.Interactive.Geography;
 using AlreRo.Components.AutoDisplay.Properties;
 
 namespace AlreRo.Application.Actions

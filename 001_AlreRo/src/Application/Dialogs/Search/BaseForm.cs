@@ -1,13 +1,10 @@
 using System;
 using System.Windows.Forms;
 using AlreRo.Common.Fundamental.Resources;
-using AlreRo.Common.Fundamental.Utility.Network;
-using AlreRo.Common.Modeling.Mapping.Ap;
 using AlreRo.Common.Interactive.Mapping.View;
 using AlreRo.Common.Interactive.Mapping;
 using AlreRo.Common.Modeling.Orienteering;
 using GlacialComponents.Controls.GlacialListView;
-using AlreRo.Common.Interactive.Mapping.ListViewColumn;
 using AlreRo.Application.Actions;
 using AlreRo.Common.Fundamental.Foundation;
 

@@ -3,9 +3,6 @@ using System.Data;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using AlreRo.Common.Fundamental.Utility.Network;
-using AlreRo.Common.Fundamental.Utility.IO.Storage;
-using AlreRo.Common.Fundamental.Utility.IO.Compression;
 
 namespace AlreRo.Application.Dialogs.Search
 {
