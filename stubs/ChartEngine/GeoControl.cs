@@ -1,7 +1,9 @@
 // Stand-in for the chart engine's chart control (the ActiveX class behind LorveDex.GeoControl's
 // ICMapGeoControl), which draws the charts and can't be had or hosted on Mono. It keeps what it
 // is told (view parameters, properties, presentation parameters, databases, the vessel) and
-// counts the scene redraws; it draws nothing and finds no chart objects.
+// counts the scene redraws; it draws nothing. Its chart objects are those the caller adds
+// (AddObject): SearchGeoObjects hands back those within the radius of the point, each as
+// { class code, latitude, longitude, text } (the text one "ACRONYM=value" line an attribute).
 using System;
 using System.Collections.Generic;
 using LorveDex.GeoControl;
@@ -16,6 +18,7 @@ namespace ChartEngine
 		private Dictionary<string, object> mFilters = new Dictionary<string, object>();
 		private Dictionary<InterfaceType, object> mInterfaces = new Dictionary<InterfaceType, object>();
 		private string mWorkObject = "";
+		private List<object[]> mObjects = new List<object[]>();
 
 		/// <summary>Last view parameters put: scale denominator, longitude, latitude, azimuth (degrees).</summary>
 		public double Scale, Longitude, Latitude, Azimuth;
@@ -30,7 +33,27 @@ namespace ChartEngine
 		public int get_Property(PropertyType type) { int v; return mProperties.TryGetValue(type, out v) ? v : 0; }
 		public void LockControl() { }
 		public void UnlockControl() { }
-		public void SearchGeoObjects(int la, int fi, int offset, out object value) { value = new object[0]; }
+		/// <summary>Adds a chart object: its class code, position in degrees and attribute text.</summary>
+		public void AddObject(int classCode, double lat, double lon, string text) { mObjects.Add(new object[] { classCode, lat, lon, text }); }
+
+		/// <summary>
+		/// The objects within offset metres of the point (la, fi: longitude and latitude in
+		/// millionths of a degree), great-circle distance on the mean earth radius; all of them
+		/// when offset is negative.
+		/// </summary>
+		public void SearchGeoObjects(int la, int fi, int offset, out object value)
+		{
+			double lat1 = fi / 1e6 * Math.PI / 180, lon1 = la / 1e6 * Math.PI / 180;
+			List<object> found = new List<object>();
+			foreach (object[] o in mObjects)
+			{
+				double lat2 = (double)o[1] * Math.PI / 180, lon2 = (double)o[2] * Math.PI / 180;
+				double a = Math.Pow(Math.Sin((lat2 - lat1) / 2), 2) + Math.Cos(lat1) * Math.Cos(lat2) * Math.Pow(Math.Sin((lon2 - lon1) / 2), 2);
+				if (offset < 0 || 2 * 6371008.8 * Math.Asin(Math.Min(1.0, Math.Sqrt(a))) <= offset)
+					found.Add(o);
+			}
+			value = found.ToArray();
+		}
 		public string WorkObject { set { mWorkObject = value; } }
 		public void PrintPage(int hPrintDC, int nClipLeft, int nClipTop, int nClipRight, int nClipBottom, double resolution) { }
 		public void Overview() { }

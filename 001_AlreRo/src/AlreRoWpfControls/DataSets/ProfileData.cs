@@ -1649,7 +1649,7 @@ namespace AlreRo.AlreRoWpfControls.DataSets
 			public double Length { get { return Get<double>("Length"); } set { Set("Length", value); } }
 			public int LocationOfOriginEnum { get { return Get<int>("LocationOfOriginEnum"); } set { Set("LocationOfOriginEnum", value); } }
 			public int NumberOfPredictedHeadings { get { return Get<int>("NumberOfPredictedHeadings"); } set { Set("NumberOfPredictedHeadings", value); } }
-			public double ROTPredictor { get { return Get<double>("ROTPredictor"); } set { Set("ROTPredictor", value); } }
+			public TimeSpan ROTPredictor { get { return Get<TimeSpan>("ROTPredictor"); } set { Set("ROTPredictor", value); } }
 			public string Shape { get { return Get<string>("Shape"); } set { Set("Shape", value); } }
 			public bool ShowBullsEyeWhenNotToScale { get { return Get<bool>("ShowBullsEyeWhenNotToScale"); } set { Set("ShowBullsEyeWhenNotToScale", value); } }
 			public bool ShowOnlyPrimary { get { return Get<bool>("ShowOnlyPrimary"); } set { Set("ShowOnlyPrimary", value); } }

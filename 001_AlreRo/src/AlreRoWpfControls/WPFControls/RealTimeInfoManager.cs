@@ -3,6 +3,7 @@ using System.Collections;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
+using AlreRo.Common.Interactive.CPA.AIS;
 using AlreRo.Common.Modeling.Managers;
 using AlreRo.Common.Modeling.Orienteering;
 
@@ -53,16 +54,19 @@ namespace AlreRo.AlreRoWpfControls.WPFControls
 				window.Close();
 		}
 
-		/// <summary>A line an object: its name and, for a shape, its (first) position.</summary>
+		/// <summary>A line an object: its name and, for a shape, its (first) position, for an AIS ship where it is.</summary>
 		private static string Describe(ISelectable[] objects)
 		{
 			StringBuilder text = new StringBuilder();
 			foreach (ISelectable obj in objects)
 			{
 				ProjectedShape shape = obj as ProjectedShape;
+				ShipInfo ship = obj as ShipInfo;
 				text.Append(obj.Name);
 				if (shape != null && shape.Count > 0)
 					text.Append("  " + shape[0]);
+				else if (ship != null && ship.Position != null)
+					text.Append("  " + ship.Position);
 				text.AppendLine();
 			}
 			return text.ToString();

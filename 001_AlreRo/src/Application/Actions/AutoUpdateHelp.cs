@@ -77,7 +77,7 @@ namespace AlreRo.Application.Actions
         private string GetLatestHelpFileUrl(Common.AutoUpdate.AutoUpdate au)
         {
             Common.AutoUpdate.AutoUpdate.StringResource sr = new Common.AutoUpdate.AutoUpdate.StringResource();
-            var Url = "http://www.helpupdates.example/autoupdate/latestv3helpurl.php?ProductName=" + "Argus";
+            var Url = Common.AutoUpdate.AutoUpdate.ServerUrl + "latestv3helpurl.php?ProductName=" + "Argus";
             var err = au.DownloadFile(Url, "./", sr);
             if (err != Common.AutoUpdate.AutoUpdate.Error.NSE_NoError)
                 return null;
@@ -87,7 +87,7 @@ namespace AlreRo.Application.Actions
         private string GetLatestHelpVersion(Common.AutoUpdate.AutoUpdate au)
         {
             Common.AutoUpdate.AutoUpdate.StringResource sr = new Common.AutoUpdate.AutoUpdate.StringResource();
-            var Url = "http://www.helpupdates.example/autoupdate/latestv3helpversion.php?ProductName=" + "Argus";
+            var Url = Common.AutoUpdate.AutoUpdate.ServerUrl + "latestv3helpversion.php?ProductName=" + "Argus";
             var err = au.DownloadFile(Url, "./", sr);
             if (err != Common.AutoUpdate.AutoUpdate.Error.NSE_NoError)
                 return null;

@@ -4,7 +4,7 @@ using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Interactive.Importer;
 using AlreRo.Common.Interactive.Layouts;
-using AlreRo.AlreRoWpfControls.WPFControls.QuickStart;
+using AlreRo.Components.QuickStart.Wizards.ChartImporter;
 using AlreRo.ChartUpdaterLibrary.Controls;
 using Action = AlreRo.Common.Fundamental.Actions.Action;
 
@@ -23,8 +23,9 @@ namespace AlreRo.Application.Actions
 
 		public override bool Execute(object sender, ActionEventArgs e)
 		{
-			ChartImportWizard imp = new ChartImportWizard(new FileImporter(Application.Layouts.LayoutManager.ActiveLayoutManager));
-			imp.ShowDialog();
+			ChartImporterWizard imp = new ChartImporterWizard(new FileImporter(Application.Layouts.LayoutManager.ActiveLayoutManager), Application.Layouts.LayoutManager.ActiveLayoutManager.Active.Form);
+			imp.Initialize();
+			imp.Execute(null);
 
 			if (ProductInfo.ChartUpdaterModuleAssociated)
 			{

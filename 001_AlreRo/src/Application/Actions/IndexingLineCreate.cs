@@ -8,13 +8,13 @@ using AlreRo.Common.Interactive.Objects;
 namespace AlreRo.Application.Actions
 {
     /// <summary>
-    /// Starts indexing line drawing through the IndexingLineManager singleton.
+    /// Starts indexing line drawing through the ParallelIndexLineManager singleton (the indexing lines are the radar's parallel index lines).
     /// </summary>
     [AlreRo.Common.Fundamental.Binders.ActionBinderAttribute( "Action.IndexingLine.Create" )]
     public class IndexingLineCreate : ManagerAction
     {
         public IndexingLineCreate() 
-            : base( "Action.IndexingLine.Create", IndexingLineManager.Instance )
+            : base( "Action.IndexingLine.Create", ParallelIndexLineManager.Instance )
         {
 
         }

@@ -12,7 +12,6 @@ namespace AlreRo.Application.Actions
     using AlreRo.Common.Modeling.Mapping;
     using AlreRo.Common.Modeling.Mapping.View;
     using Action = AlreRo.Common.Fundamental.Actions.Action;
-    using DrawMode = AlreRo.Common.Modeling.Mapping.View.DrawMode;
 
     /// <summary>
     /// Action to toggle on and off the GPS primary positioning source

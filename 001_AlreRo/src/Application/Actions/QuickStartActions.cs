@@ -18,6 +18,7 @@ using System.Windows.Interop;
 using AlreRo.Common.Modeling.Weather;
 using Microsoft.Win32;
 using AlreRo.Common.Interactive.Managers;
+using AlreRo.Common.Interactive.ScreenBrightness;
 
 namespace AlreRo.Application.Actions
 {

@@ -14,7 +14,7 @@ namespace AlreRo.Application.Actions
     /// Invokes the Dash
     /// </summary>
     [UsesType(typeof(ActionBinderAttribute))]
-    [UsesType(typeof(AlreRo.Application.RoutePlan.BoatWakes.ShowBoatWakesDialog))]
+    [UsesType(typeof(PilotDash))]
     [UsesType(typeof(CommonIcon))]
     [ActionBinder("Action.ShowOptions.Boat")]
     public class ShowBoatOptions : Common.Fundamental.Actions.Action

@@ -2,6 +2,7 @@ using System;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Application.Profiles;
+using AlreRo.AlreRoWpfControls.WPFControls.PMPTable.Views;
 using AlreRo.AlreRoWpfControls.UtilityClasses;
 
 namespace AlreRo.Application.Actions

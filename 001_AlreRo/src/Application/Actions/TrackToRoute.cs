@@ -528,7 +528,7 @@ namespace AlreRo.Application.Actions
 			
 			AlreRo.Common.Modeling.Mapping.IPixelProjectionBase p = (AlreRo.Common.Modeling.Mapping.IPixelProjectionBase)m.FocusedView.ViewState;
 
-			CoordinateList coordList = new CoordinateList(t as AlreRo.Common.Fundamental.Collections.ArrayList_Coordinate_);
+			CoordinateList coordList = new CoordinateList(t);
 			ICoordinateList reduced = null;
 
 			// The focused view's projection decides which points remain; its out value is returned

@@ -20,8 +20,33 @@ namespace AlreRo.Common.AutoUpdate
 		private const string UPDATE_MANAGER = "AutoUpdateManager.exe";
 		#endregion
 
-		/// <summary>The update server's address, ending in a slash.</summary>
-		private static string ServerUrl
+		#region Types
+		/// <summary>How a download went.</summary>
+		public enum Error
+		{
+			NSE_NoError,
+			NSE_DownloadFailed
+		}
+
+		/// <summary>A download kept as text (the server's answer to a query) instead of a file.</summary>
+		public class StringResource
+		{
+			private string mText = String.Empty;
+
+			internal string Text
+			{
+				set { mText = value; }
+			}
+
+			public override string ToString()
+			{
+				return mText;
+			}
+		}
+		#endregion
+
+		/// <summary>The update server's address, ending in a slash (also the help updates').</summary>
+		public static string ServerUrl
 		{
 			get
 			{
@@ -58,6 +83,30 @@ namespace AlreRo.Common.AutoUpdate
 			{
 				ErrorLog.Add(ex, "AutoUpdate.GetLatestPatchUrl");
 				return null;
+			}
+		}
+
+		/// <summary>
+		/// Downloads the address: its text into the resource, or without one the file into the
+		/// folder. NSE_DownloadFailed when the server can't be reached or refuses.
+		/// </summary>
+		public Error DownloadFile(string url, string folder, StringResource resource)
+		{
+			try
+			{
+				using (WebClient client = new WebClient())
+				{
+					if (resource != null)
+						resource.Text = client.DownloadString(url).Trim();
+					else
+						client.DownloadFile(url, Path.Combine(folder, Path.GetFileName(new Uri(url).LocalPath)));
+				}
+				return Error.NSE_NoError;
+			}
+			catch (WebException ex)
+			{
+				ErrorLog.Add(ex, "AutoUpdate.DownloadFile " + url);
+				return Error.NSE_DownloadFailed;
 			}
 		}
 

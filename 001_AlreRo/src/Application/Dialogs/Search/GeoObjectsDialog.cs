@@ -4,7 +4,6 @@ using System.Drawing;
 
 using GlacialComponents.Controls;
 using GlacialComponents.Controls.GlacialListView;
-using GlacialComponents.Controls.GLVBCLParser;
 using GlacialComponents.Controls.GLVCommon;
 
 using AlreRo.Common.Fundamental.Binders;
@@ -61,13 +60,13 @@ namespace AlreRo.Application.Dialogs.Search
             GLVColumn pGLVColumn7 = mList.Columns.Add("Bearing");
             mList.Columns.Add("Other");
 
-            // In daytime mode the list is dark gray, in night mode black; any other mode keeps the
+            // In dusk mode the list is dark gray, in night mode black; day mode keeps the
             // control's default colour.
-            if (((Option)ComponentToolbox.GetComponent("GeneralOptions")).ApplicationColorMode == AlreRo.Common.Fundamental.Foundation.ApplicationColorMode.Daytime)
+            if (((Option)ComponentToolbox.GetComponent("GeneralOptions")).ApplicationColorMode == AlreRo.Common.Fundamental.Foundation.ApplicationColorMode.Night)
             {
                 mList.BackColor = System.Drawing.Color.DarkGray;
             }
-            else if (((Option)ComponentToolbox.GetComponent("GeneralOptions")).ApplicationColorMode == AlreRo.Common.Fundamental.Foundation.ApplicationColorMode.Nighttime)
+            else if (((Option)ComponentToolbox.GetComponent("GeneralOptions")).ApplicationColorMode == AlreRo.Common.Fundamental.Foundation.ApplicationColorMode.Night_2)
             {
                 mList.BackColor = System.Drawing.Color.Black;
             }

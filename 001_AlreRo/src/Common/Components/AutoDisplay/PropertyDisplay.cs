@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using AlreRo.Common.Fundamental.Binders;
+using AlreRo.Common.Interactive.Mapping;
 
 namespace AlreRo.Common.Components.AutoDisplay
 {
@@ -19,6 +20,19 @@ namespace AlreRo.Common.Components.AutoDisplay
 		private PropertyDisplay()
 			: base(new object[0], "Properties", true)
 		{
+		}
+
+		/// <summary>
+		/// The objects shown, a page each: an object, an object array or the PropertyDisplayParams
+		/// of Action.Properties (no objects there: no page).
+		/// </summary>
+		public new object Pages
+		{
+			set
+			{
+				PropertyDisplayParams args = value as PropertyDisplayParams;
+				base.Pages = args == null ? value : (args.Objects == null ? new object[0] : args.Objects);
+			}
 		}
 
 		/// <summary>The properties window that is up, else a new one.</summary>

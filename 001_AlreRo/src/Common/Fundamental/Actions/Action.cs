@@ -68,12 +68,17 @@ namespace AlreRo.Common.Fundamental.Actions
 		}
 
 		/// <summary>
-		/// The shortcut as keys, for key combinations the Shortcut enum does not name.
+		/// The shortcut as keys, for key combinations the Shortcut enum does not name (a menu
+		/// can't show those, so they are not shown).
 		/// </summary>
 		public Keys Keys
 		{
 			get { return (Keys)mShortcut; }
-			set { mShortcut = (Shortcut)value; }
+			set
+			{
+				mShortcut = (Shortcut)value;
+				mShowShortcut = Enum.IsDefined(typeof(Shortcut), mShortcut);
+			}
 		}
 
 		public bool ShowShortcut

@@ -56,9 +56,10 @@ namespace AlreRo.Common.Fundamental.Binders
 	/// Binds a dialog class to its name ("Dialogs.X"). The named members are read by
 	/// ApplicationManager.ShowDialog: Control is the static property that gives the dialog
 	/// ("Create" makes one, "Instance" gives the one instance), Data the property that receives
-	/// the caller's data, Result the property whose value goes back to the caller.
+	/// the caller's data, Result the property whose value goes back to the caller. One dialog may
+	/// be bound under several names (the icon dialog is both the browser and the chooser).
 	/// </summary>
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = false)]
 	public class DialogBinderAttribute : BinderAttribute
 	{
 		#region Fields

@@ -34,7 +34,7 @@ namespace AlreRo.Common.Interactive.Boat
 		private System.Drawing.Color mVesselPredictorNightColor = Color.Red;
 		private double mVesselPredictorNightOpacity = 1;
 		private bool mVesselPredictorOutlineWhenSolid;
-		private double mVesselPredictorTime = 3;
+		private TimeSpan mVesselPredictorTime = TimeSpan.FromMinutes(3);
 		private int mVesselPredictorWeight = 1;
 		#endregion
 
@@ -135,7 +135,8 @@ namespace AlreRo.Common.Interactive.Boat
 			set { mVesselPredictorOutlineWhenSolid = value; }
 		}
 
-		public double VesselPredictorTime
+		/// <summary>How far ahead the vessel predictor looks (Action.Increase/DecreasePredictorTime step it by 15 s).</summary>
+		public TimeSpan VesselPredictorTime
 		{
 			get { return mVesselPredictorTime; }
 			set { mVesselPredictorTime = value; }

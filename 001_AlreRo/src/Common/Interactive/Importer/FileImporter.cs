@@ -7,6 +7,8 @@ using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Interactive.Layouts;
 using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Modeling.Orienteering;
+using AlreRo.Components.QuickStart.Wizards.ChartImporter;
+using ICSharpCode.SharpZipLib.Zip;
 
 namespace AlreRo.Common.Interactive.Importer
 {
@@ -130,6 +132,39 @@ namespace AlreRo.Common.Interactive.Importer
 			if (imported == 0)
 				ImportError = "No object of " + Path.GetFileName(file) + " was imported.";
 			return imported > 0;
+		}
+
+		/// <summary>
+		/// Unpacks the zip file into a temporary folder of its own and imports the files it holds as
+		/// ImportSingleFile does (the object files, or every file when charts); with
+		/// showStartUpScreens "true" they go through the object import wizard's screens instead.
+		/// The extracted files in import order; null when the zip file does not exist.
+		/// </summary>
+		public string[] ProcessZipFile(string zipFile, IProgressable progress, bool charts, string showStartUpScreens = null)
+		{
+			if (!File.Exists(zipFile))
+			{
+				ImportError = "The file " + zipFile + " does not exist.";
+				return null;
+			}
+			string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+			new FastZip().ExtractZip(zipFile, folder, null);
+			string[] files = Directory.Exists(folder) ? SortFiles(Directory.GetFiles(folder, "*", SearchOption.AllDirectories)) : new string[0];
+
+			bool showScreens;
+			if (Boolean.TryParse(showStartUpScreens, out showScreens) && showScreens)
+			{
+				ChartAndObjectListImportWizard wizard = new ChartAndObjectListImportWizard(this, null);
+				wizard.Initialize();
+				wizard.AddChartList(files);
+				wizard.Execute(null);
+				return files;
+			}
+			bool applyToAll = false, replace = false;
+			for (int i = 0; i < files.Length; i++)
+				if (charts || IsSupported(files[i]))
+					ImportSingleFile(files[i], progress, charts, ref applyToAll, ref replace, i == files.Length - 1, null);
+			return files;
 		}
 
 		/// <summary>The files and folders (searched with their subfolders) that Start imports.</summary>

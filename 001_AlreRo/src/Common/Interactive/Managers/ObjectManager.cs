@@ -61,6 +61,12 @@ namespace AlreRo.Common.Interactive.Managers
 			}
 		}
 
+		/// <summary>The selected objects, manager by manager (Action.Properties, Send to C-Card).</summary>
+		public ISelectable[] SelectedObjectList
+		{
+			get { return (ISelectable[])SelectedObjects.ToArray(typeof(ISelectable)); }
+		}
+
 		public int SelectedCount
 		{
 			get { return SelectedObjects.Count; }

@@ -65,6 +65,8 @@ namespace AlreRo.Common.Interactive.Managers
 		public event CollectionModifiedHandler CollectionModifiedEvent;
 		/// <summary>Raised after objects were deleted (moved to the trash bin).</summary>
 		public event DeleteEventHandler DeleteAfterEvent;
+		/// <summary>Raised after a manager entered or left create mode (the views' mode changed).</summary>
+		public static event EventHandler ActiveChanged;
 		#endregion
 
 		/// <summary>
@@ -238,6 +240,8 @@ namespace AlreRo.Common.Interactive.Managers
 			mCreating = CreateAndAddProjectedShape();
 			if (CreatedEvent != null)
 				CreatedEvent(this, CreateMode.Created);
+			if (ActiveChanged != null)
+				ActiveChanged(this, EventArgs.Empty);
 			return Cursors.Cross;
 		}
 
@@ -254,6 +258,8 @@ namespace AlreRo.Common.Interactive.Managers
 				Remove(creating);
 			if (EndedEvent != null)
 				EndedEvent(this, CreateMode.Ended);
+			if (ActiveChanged != null)
+				ActiveChanged(this, EventArgs.Empty);
 		}
 
 		/// <summary>

@@ -91,6 +91,40 @@ namespace AlreRo.Common.Interactive.Mapping
 			if (SingleMultipleModeChanged != null)
 				SingleMultipleModeChanged(view, EventArgs.Empty);
 		}
+
+		/// <summary>
+		/// Puts the view in single chart mode: it shows the chart chosen for it (its
+		/// CurrentChartInfo) alone.
+		/// </summary>
+		public void SetSingleChartMode(IMapView view)
+		{
+			MapView mapView = view as MapView;
+			if (mapView != null)
+				mapView.InMultipleChartMode = false;
+			view.ViewState.Redraw(true);
+			if (SingleMultipleModeChanged != null)
+				SingleMultipleModeChanged(view, EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// Shows every chart under the view: raster and vector charts, all at once (multiple chart
+		/// mode at the view's scale and centre).
+		/// </summary>
+		public void ShowAllChartsInView(IMapView view)
+		{
+			if (!(view is MapView) || !((MapView)view).InMultipleChartMode)
+				SetMultipleChartMode(view);
+			Repository.SetRasterAndVector();
+		}
+
+		/// <summary>Copies of the route's waypoint positions, in order (the charts under it are found from them).</summary>
+		public Coordinate[] GetRouteWPCoords(Route route)
+		{
+			Coordinate[] coordinates = new Coordinate[route.Count];
+			for (int i = 0; i < route.Count; i++)
+				coordinates[i] = new Coordinate(route[i]);
+			return coordinates;
+		}
 		#endregion
 	}
 }

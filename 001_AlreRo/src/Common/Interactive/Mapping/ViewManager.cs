@@ -1,5 +1,6 @@
 using System;
 using AlreRo.Common.Fundamental.Foundation;
+using AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Interactive.Mapping.View;
 using AlreRo.Common.Interactive.Navigation;
@@ -26,6 +27,9 @@ namespace AlreRo.Common.Interactive.Mapping
 		private MapManager mMapManager;
 		private ChartViewOptions mChartViewOptions = new ChartViewOptions();
 		#endregion
+
+		/// <summary>Raised after a view's rotation mode was changed.</summary>
+		public event EventHandler RotationModeChanged;
 
 		public ViewManager(MapManager mapManager)
 		{
@@ -124,7 +128,75 @@ namespace AlreRo.Common.Interactive.Mapping
 					((ZenriTixViewState)state).SetVessel(navigation.CurrentStep);
 				if (state != null && state.FollowType == FollowType.None)
 					state.Follow(navigation.Position);
+				Rotate(view, navigation);
 			}
+		}
+
+		/// <summary>The view's rotation mode (the chart view options keep one for each view).</summary>
+		public RotationMode GetRotationMode(IMapView view)
+		{
+			return view != null && view == mSecondaryView ? mChartViewOptions.SecondaryRotationMode : mChartViewOptions.PrimaryRotationMode;
+		}
+
+		/// <summary>Sets the view's rotation mode and turns the view to it at once.</summary>
+		public void SetRotationMode(IMapView view, RotationMode mode)
+		{
+			if (view != null && view == mSecondaryView)
+				mChartViewOptions.SecondaryRotationMode = mode;
+			else
+				mChartViewOptions.PrimaryRotationMode = mode;
+			Rotate(view, ComponentToolbox.GetComponent("NavigationControllerManager") as NavigationControllerManager);
+			if (RotationModeChanged != null)
+				RotationModeChanged(this, EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// Turns the view as its rotation mode asks: north up; the vessel's course up; its heading
+		/// up (kept as it is without a heading source); or heading up with a heading source and
+		/// course up otherwise. The rotation filter smooths the turn: each position turns the view
+		/// by 1 / (1 + filter) of what is left.
+		/// </summary>
+		private void Rotate(IMapView view, NavigationControllerManager navigation)
+		{
+			if (view == null)
+				return;
+			RotationMode mode = GetRotationMode(view);
+			Angle up = null;
+			if (mode == RotationMode.TrueNorthUp)
+				up = Angle.Default;
+			else if (navigation != null)
+			{
+				Angle course = navigation.CurrentStep == null ? null : navigation.CurrentStep.TrueCourse;
+				if (mode == RotationMode.CourseUp)
+					up = course;
+				else if (mode == RotationMode.HeadingUp)
+					up = navigation.Heading;
+				else
+					up = navigation.Heading ?? course;
+			}
+			if (up == null || up.IsNaN)
+				return;
+			IViewState state = view.ViewState;
+			Angle current = state.RotationAngle ?? Angle.Default;
+			double filter = mode == RotationMode.TrueNorthUp ? 0 : Math.Max(0, mChartViewOptions.RotationFilter);
+			Angle turn = (up - current).Mapped;
+			if (Math.Abs(turn.ToDegree()) < 1e-6)
+				return;
+			state.RotationAngle = current + turn / (1 + filter);
+		}
+
+		/// <summary>
+		/// Zooms the view to 100 %: the scale its chart was made at (the chart it shows alone, or
+		/// its raster chart). A view without such a chart stays as it is.
+		/// </summary>
+		public void Scale100(IMapView view)
+		{
+			AlreRo.Common.Modeling.Mapping.Chart.ISingleChartInfo chart = view.CurrentChartInfo;
+			DefaultViewState state = view.ViewState as DefaultViewState;
+			if (chart == null && state != null && state.Chart != null)
+				chart = state.Chart.SingleChartInfo;
+			if (chart != null && chart.OriginalScale > 0)
+				view.ViewState.Zoom(chart.OriginalScale);
 		}
 
 		/// <summary>The layout's chart views; the focus goes back to the primary one.</summary>

@@ -4,6 +4,7 @@ using System.IO;
 using System.Xml;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Fundamental.Utility;
+using AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Interactive.Boat;
 using AlreRo.Common.Modeling.Orienteering;
 
@@ -26,6 +27,7 @@ namespace AlreRo.Common.Interactive.Navigation
 		private string mMessageText = "";
 		private Recorder mRecorder;
 		private Hashtable mPositioningManagers = new Hashtable();
+		private Tripometer mTripometer = new Tripometer();
 		#endregion
 
 		private const string XML_FILE = "NavigationControllers.xml";
@@ -112,6 +114,66 @@ namespace AlreRo.Common.Interactive.Navigation
 		public Step CurrentStep
 		{
 			get { return ActiveNavigationController.CurrentStep; }
+		}
+
+		/// <summary>
+		/// The vessel's true heading from a heading source (the gyro's, else the GPS's); null in
+		/// playback or while no source gave one.
+		/// </summary>
+		public Fundamental.Utility.Units.Angle Heading
+		{
+			get
+			{
+				if (Playback)
+					return null;
+				GyroManager.GyroManager gyro = ComponentToolbox.GetComponent("GyroManager") as GyroManager.GyroManager;
+				if (gyro != null && gyro.Heading != null && !gyro.Heading.IsNaN)
+					return gyro.Heading;
+				GPS.GPSManager gps = ComponentToolbox.GetComponent("GPSManager") as GPS.GPSManager;
+				if (gps != null && gps.Heading != null && !gps.Heading.IsNaN)
+					return gps.Heading;
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// Where the bow is: the position (the conning position) moved forward by the vessel
+		/// model's offset from the bow and sideways by its offset from the centre line, along the
+		/// heading (the course without one). The position itself without a direction.
+		/// </summary>
+		public Coordinate ShipBowCoordinate
+		{
+			get
+			{
+				Coordinate position = Position;
+				Fundamental.Utility.Units.Angle direction = Heading;
+				if (direction == null && CurrentStep != null)
+					direction = CurrentStep.TrueCourse;
+				GPSShape shape = ActiveNavigationController.Shape;
+				if (position == null || direction == null || direction.IsNaN || shape == null)
+					return position;
+				double forward = shape.ConningOffsetY == null ? 0 : shape.ConningOffsetY.ToMeter();
+				double port = shape.ConningOffsetX == null ? 0 : shape.ConningOffsetX.ToMeter();
+				double r = direction.ToRadian();
+				double north = forward * Math.Cos(r) + port * Math.Sin(r);
+				double east = forward * Math.Sin(r) - port * Math.Cos(r);
+				double lat = position.LatitudeD + north / Coordinate.EarthRadius * 180.0 / Math.PI;
+				double lon = position.LongitudeD + east / (Coordinate.EarthRadius * Math.Cos(position.LatitudeD * Math.PI / 180.0)) * 180.0 / Math.PI;
+				return new Coordinate(lat, lon);
+			}
+		}
+
+		/// <summary>The trip logs of the vessel's way.</summary>
+		public Tripometer Tripometer
+		{
+			get { return mTripometer; }
+		}
+
+		/// <summary>The way of trip A.</summary>
+		public Length TripLengthA
+		{
+			get { return mTripometer.TripLengthA; }
+			set { mTripometer.TripLengthA = value; }
 		}
 
 		/// <summary>The message last given to StartDisplayMessageText.</summary>
@@ -235,7 +297,10 @@ namespace AlreRo.Common.Interactive.Navigation
 
 		private void Controller_PositionChanged(object sender, EventArgs e)
 		{
-			if (sender == ActiveNavigationController && PositionChanged != null)
+			if (sender != ActiveNavigationController)
+				return;
+			mTripometer.Add(Position);
+			if (PositionChanged != null)
 				PositionChanged(this, EventArgs.Empty);
 		}
 

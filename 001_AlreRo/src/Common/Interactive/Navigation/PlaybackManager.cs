@@ -57,6 +57,17 @@ namespace AlreRo.Common.Interactive.Navigation
 			mNavigationController.SetPosition(position);
 		}
 
+		/// <summary>
+		/// Draws the played-back vessel for the program's time (the TimeManager's): while playback
+		/// is on, its last position is given again with that time.
+		/// </summary>
+		public void UpdateDrawingData()
+		{
+			Managers.TimeManager time = Fundamental.Foundation.ComponentToolbox.GetComponent("TimeManager") as Managers.TimeManager;
+			if (IsActive && time != null && Position != null)
+				SetPosition(Position, time.UTCCurrentTime);
+		}
+
 		/// <summary>Moves the played-back vessel to the position it has at the time (UTC).</summary>
 		public void SetPosition(Coordinate position, DateTime time)
 		{

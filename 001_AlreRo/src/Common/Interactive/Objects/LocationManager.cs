@@ -75,8 +75,14 @@ namespace AlreRo.Common.Interactive.Objects
 				Marker place = (Marker)CreateShape();
 				place.Name = fields[0].Trim();
 				place.Coordinate = position;
+				ReadDetails(place, fields);
 				Add(place);
 			}
+		}
+
+		/// <summary>Reads what a layer's places hold beyond name and position from the line's further fields.</summary>
+		protected virtual void ReadDetails(Marker place, string[] fields)
+		{
 		}
 
 		/// <summary>The places whose name holds the text (any case).</summary>

@@ -11,6 +11,13 @@ namespace AlreRo.Common.Interactive.Options
 	public class QuickInfoDisplayOptions
 	{
 		private const string STATE_NAME = "QuickInfoDisplayOptions";
+		private static QuickInfoOptions mOptions = new QuickInfoOptions();
+
+		/// <summary>The options the quick info options window edits.</summary>
+		public static QuickInfoOptions Options
+		{
+			get { return mOptions; }
+		}
 
 		/// <summary>
 		/// The options kept in the program state, or new ones kept there.

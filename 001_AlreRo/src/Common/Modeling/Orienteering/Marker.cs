@@ -14,6 +14,12 @@ namespace AlreRo.Common.Modeling.Orienteering
 		private string mBitmapName = "";
 		[OptionalField]
 		private AttachmentCollection mAttachments;
+		[OptionalField]
+		private Alarms.AlarmTrigger mTrigger = Alarms.AlarmTrigger.Entry;
+		[OptionalField]
+		private Fundamental.Utility.Units.Length mArrivalRadius;
+		[OptionalField]
+		private bool mIsWheelover;
 		#endregion
 
 		public string BitmapName
@@ -49,6 +55,27 @@ namespace AlreRo.Common.Modeling.Orienteering
 		public AttachmentCollection Attachments
 		{
 			get { return mAttachments ?? (mAttachments = new AttachmentCollection()); }
+		}
+
+		/// <summary>Whether the mark's alarm goes off on entering its radius or on leaving it (an anchor's).</summary>
+		public Alarms.AlarmTrigger Trigger
+		{
+			get { return mTrigger; }
+			set { mTrigger = value; OnModified(); }
+		}
+
+		/// <summary>The radius of the mark's alarm (a waypoint's default until set).</summary>
+		public Fundamental.Utility.Units.Length ArrivalRadius
+		{
+			get { return mArrivalRadius ?? Waypoint.DefaultArrivalRadius; }
+			set { mArrivalRadius = value; OnModified(); }
+		}
+
+		/// <summary>True for a route's wheel-over mark (kept out of the hidden objects a user may show).</summary>
+		public bool IsWheelover
+		{
+			get { return mIsWheelover; }
+			set { mIsWheelover = value; }
 		}
 
 		public bool HasAttachments

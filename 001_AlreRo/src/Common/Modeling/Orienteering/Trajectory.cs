@@ -13,7 +13,16 @@ namespace AlreRo.Common.Modeling.Orienteering
 		private ArrayList mTimes = new ArrayList();
 		[System.Runtime.Serialization.OptionalField]
 		private GPSShape mShape;
+		[System.Runtime.Serialization.OptionalField]
+		private ArrayList mWaypointList;
 		#endregion
+
+		/// <summary>The waypoints the GPS file the track came from had with it (null when none).</summary>
+		public ArrayList WaypointList
+		{
+			get { return mWaypointList; }
+			set { mWaypointList = value; }
+		}
 
 		/// <summary>The vessel model the track was recorded with (null when not known).</summary>
 		public GPSShape Shape

@@ -38,7 +38,7 @@ namespace AlreRo.Components.AutoDisplay.Properties
 		}
 
 		/// <summary>Shows the objects (null: none) at the position (null: none).</summary>
-		public void Update(Coordinate location, object[] objects)
+		public void Update(Coordinate location, params object[] objects)
 		{
 			mLocation = location;
 			mObjects = objects;

@@ -9,6 +9,7 @@ using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Collections;
 using AlreRo.Common.Fundamental.Resources;
 using AlreRo.Common.Fundamental.Utility;
+using AlreRo.Products.MapCruiser.Dialogs.Components;
 
 using Xenocode.Client.Attributes;
 using AlreRo.Common.Fundamental.Foundation;

@@ -89,6 +89,27 @@ namespace AlreRo.Common.Fundamental.Utility.Units
 			return !(a == b);
 		}
 
+		/// <summary>Orders measures of one kind by their base values (a NaN compares false).</summary>
+		public static bool operator <(Measure a, Measure b)
+		{
+			return a.mBaseValue < b.mBaseValue;
+		}
+
+		public static bool operator >(Measure a, Measure b)
+		{
+			return a.mBaseValue > b.mBaseValue;
+		}
+
+		public static bool operator <=(Measure a, Measure b)
+		{
+			return a < b || a == b;
+		}
+
+		public static bool operator >=(Measure a, Measure b)
+		{
+			return a > b || a == b;
+		}
+
 		public override bool Equals(object obj)
 		{
 			Measure other = obj as Measure;

@@ -88,5 +88,13 @@ namespace AlreRo.Common.Fundamental.Utility.Units
 					return new Knot(BaseValue / MPS_PER_KNOT);
 			}
 		}
+
+		#region Arithmetic
+		/// <summary>The change of speed, in the unit of the first.</summary>
+		public static Speed operator -(Speed a, Speed b)
+		{
+			return (Speed)a.CreateFromBaseValue(a.BaseValue - b.BaseValue);
+		}
+		#endregion
 	}
 }

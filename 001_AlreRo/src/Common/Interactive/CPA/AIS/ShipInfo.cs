@@ -3,6 +3,7 @@ using System.Collections;
 using System.Drawing;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Interactive.Navigation;
+using AlreRo.Common.Modeling.Managers;
 using AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Modeling.Orienteering;
 
@@ -11,9 +12,9 @@ namespace AlreRo.Common.Interactive.CPA.AIS
 	/// <summary>
 	/// An AIS target: its MMSI, last reported position, speed and course over ground, heading, rate
 	/// of turn and navigational status, the past positions drawn behind it, and its static data once
-	/// received.
+	/// received. It is selectable, so the quick info (Action.ShowQuickInfo) shows it.
 	/// </summary>
-	public class ShipInfo
+	public class ShipInfo : ISelectable
 	{
 		#region Fields
 		private int mMMSI;
@@ -27,6 +28,9 @@ namespace AlreRo.Common.Interactive.CPA.AIS
 		private DateTime mLastUpdate;
 		private ArrayList mTrack = new ArrayList();
 		private ShipStaticAndVoyageRelatedData mStaticData;
+		private bool mIsSelected;
+		private bool mIsVisible = true;
+		private bool mIsLocked;
 		private static Color[] mMeetingPlaceColors = new Color[] { Color.Magenta };
 		#endregion
 
@@ -65,7 +69,20 @@ namespace AlreRo.Common.Interactive.CPA.AIS
 					return mStaticData.Name;
 				return mMMSI.ToString();
 			}
+			set
+			{
+				if (mStaticData == null)
+					mStaticData = new ShipStaticAndVoyageRelatedData(mMMSI);
+				mStaticData.Name = value;
+			}
 		}
+
+		public bool IsSelected { get { return mIsSelected; } set { mIsSelected = value; } }
+		public bool IsVisible { get { return mIsVisible; } set { mIsVisible = value; } }
+		public bool IsLocked { get { return mIsLocked; } set { mIsLocked = value; } }
+
+		/// <summary>Raised after the ship moved.</summary>
+		public event EventHandler ModifiedEvent;
 
 		/// <summary>
 		/// Where and when the own ship (the navigation's last step) meets this ship; null while
@@ -93,6 +110,8 @@ namespace AlreRo.Common.Interactive.CPA.AIS
 					mTrack.RemoveAt(0);
 			}
 			mPosition = position;
+			if (ModifiedEvent != null)
+				ModifiedEvent(this, EventArgs.Empty);
 		}
 
 		/// <summary>

@@ -22,8 +22,8 @@ namespace AlreRo.Common.Interactive.Mapping.View
 		private FollowView mDefaultAISFollowView = FollowView.Secondary;
 		private FollowMode mPrimaryFollowMode = FollowMode.None;
 		private FollowMode mSecondaryFollowMode = FollowMode.None;
-		private RotationMode mPrimaryRotationMode = RotationMode.AutoRotation;
-		private RotationMode mSecondaryRotationMode = RotationMode.AutoRotation;
+		private RotationMode mPrimaryRotationMode = RotationMode.TrueNorthUp;
+		private RotationMode mSecondaryRotationMode = RotationMode.TrueNorthUp;
 		private double mRotationFilter;
 		private double mScreenFollowModeTime;
 		#endregion

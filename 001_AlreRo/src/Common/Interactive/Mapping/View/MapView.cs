@@ -32,6 +32,9 @@ namespace AlreRo.Common.Interactive.Mapping.View
 		private Point mPanPoint;
 		#endregion
 
+		/// <summary>Raised after the view's mode changed (create mode began or ended, a drag began or ended).</summary>
+		public event EventHandler ModeChanged;
+
 		public MapView(bool primary, ViewManager viewManager)
 		{
 			mPrimary = primary;
@@ -42,6 +45,7 @@ namespace AlreRo.Common.Interactive.Mapping.View
 			else
 				ApplicationManager.SecondaryDataSourceChanged += DataSourceChanged;
 			DistanceManager.CountChanged += ViewState_RedrawRequested;
+			ProjectedShapeManager.ActiveChanged += Manager_ActiveChanged;
 			CreateViewState();
 		}
 
@@ -110,6 +114,17 @@ namespace AlreRo.Common.Interactive.Mapping.View
 			get { return mPanning; }
 		}
 
+		/// <summary>Create while a manager or drag tool is creating, Pan while the chart is dragged.</summary>
+		public Modes Mode
+		{
+			get
+			{
+				if (ProjectedShapeManager.Active != null)
+					return Modes.Create;
+				return mPanning ? Modes.Pan : Modes.Idle;
+			}
+		}
+
 		/// <summary>The cursor while the chart is dragged.</summary>
 		public Cursor PanningCursor
 		{
@@ -121,11 +136,30 @@ namespace AlreRo.Common.Interactive.Mapping.View
 		{
 			mPanning = true;
 			mPanPoint = mCursor;
+			OnModeChanged();
 		}
 
 		public void StopPanning()
 		{
 			mPanning = false;
+			OnModeChanged();
+		}
+
+		/// <summary>Back to idle: the creation in progress (of any manager or drag tool) and a drag end.</summary>
+		public void BeginIdle()
+		{
+			if (ProjectedShapeManager.Active != null)
+				ProjectedShapeManager.Active.EndCreate();
+			if (mPanning)
+				StopPanning();
+			Cursor = Cursors.Default;
+		}
+
+		/// <summary>The charts are read again from the repository at the next draw.</summary>
+		public void OpenRepository()
+		{
+			mViewState.BufferStatus = BufferMode.Update;
+			mViewState.Redraw(true);
 		}
 
 		public Control ToControl()
@@ -169,6 +203,17 @@ namespace AlreRo.Common.Interactive.Mapping.View
 			if ((mViewState is ZenriTixViewState) == InOtherDataSource)
 				CreateViewState();
 			mViewState.Redraw(true);
+		}
+
+		private void Manager_ActiveChanged(object sender, EventArgs e)
+		{
+			OnModeChanged();
+		}
+
+		private void OnModeChanged()
+		{
+			if (ModeChanged != null)
+				ModeChanged(this, EventArgs.Empty);
 		}
 
 		private void ViewState_Modified(object sender, EventArgs e)
@@ -244,6 +289,7 @@ namespace AlreRo.Common.Interactive.Mapping.View
 				ApplicationManager.PrimaryDataSourceChanged -= DataSourceChanged;
 				ApplicationManager.SecondaryDataSourceChanged -= DataSourceChanged;
 				DistanceManager.CountChanged -= ViewState_RedrawRequested;
+				ProjectedShapeManager.ActiveChanged -= Manager_ActiveChanged;
 				mViewState.Dispose();
 			}
 			base.Dispose(disposing);

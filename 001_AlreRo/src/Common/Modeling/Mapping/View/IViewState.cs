@@ -58,6 +58,12 @@ namespace AlreRo.Common.Modeling.Mapping.View
 		/// <summary>Centres on the position and zooms in one step.</summary>
 		void Zoom(Coordinate coordinate);
 
+		/// <summary>Zooms to the chart scale 1 : scale, keeping the centre.</summary>
+		void Zoom(double scale);
+
+		/// <summary>Shows the whole world: centred on 0° 0°, the world's width filling the view.</summary>
+		void GoToWorldView();
+
 		/// <summary>Moves the view as its follow mode asks for the followed position.</summary>
 		void Follow(Coordinate position);
 

@@ -204,6 +204,17 @@ namespace AlreRo.Common.Modeling.Mapping.View
 			ZoomByFactor(1);
 		}
 
+		public void Zoom(double scale)
+		{
+			Scale = scale;
+		}
+
+		public void GoToWorldView()
+		{
+			mCenter = new Coordinate(0.0, 0.0);
+			MetersPerPixel = 2 * Math.PI * Mercator.EarthRadius / Math.Max(1, mSize.Width);
+		}
+
 		public void Follow(Coordinate position)
 		{
 			if (mFollowMode == FollowMode.None || position == null)
