@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using AlreRo.Application.Layouts;
+using AlreRo.Application.Profiles;
+using AlreRo.AlreRoWpfControls.WPFControlWrappers;
+using AlreRo.Common.Fundamental.Foundation;
+using Xunit;
+
+namespace AlreRo.Tests
+{
+	/// <summary>
+	/// The main window on its layouts, in a profile of its own (as the profile the start opened;
+	/// the profile dialogs and the layout list window are WPF, so tabs are only added here).
+	/// </summary>
+	public class WindowTests : StartFixture
+	{
+		private readonly string mProfile = "Test " + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+		public WindowTests()
+		{
+			ProfileManager profiles = (ProfileManager)ComponentToolbox.GetComponent("ProfileManager");
+			typeof(ProfileManager).GetProperty("ProfileName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(profiles, mProfile);
+			Directory.CreateDirectory(ProfileFolder);
+		}
+
+		private string ProfileFolder
+		{
+			get { return Path.Combine(ProductInfo.ProfilesPath, mProfile); }
+		}
+
+		public override void Dispose()
+		{
+			base.Dispose();
+			Directory.Delete(ProfileFolder, true);
+		}
+
+		/// <summary>The start's window, activated as the user's first click makes it.</summary>
+		private LayoutController OpenWindow()
+		{
+			LayoutController window = mLayouts.NewWindow(true, true, false, true);
+			typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { EventArgs.Empty });
+			return window;
+		}
+
+		/// <summary>
+		/// Start: the window opens on the default layout with its menu, toolbar and status bar;
+		/// a layout cloned into the profile is switched away from (saved first) and back; a layout
+		/// file is imported into the profile. One window a test run: Mono's test host hangs when a
+		/// second LayoutManager opens one.
+		/// </summary>
+		[Fact]
+		public void MainWindow_OpensOnTheDefaultLayout_ClonesSwitchesAndImportsLayouts()
+		{
+			LayoutController window = OpenWindow();
+
+			Assert.Equal("Planning", Path.GetFileNameWithoutExtension(window.Layout.Name));
+			Assert.Equal("&Layouts", window.Form.Menu.MenuItems[6].Text);
+			Assert.IsType<WPFToolbarWrapper>(window.Form.Controls[window.Form.Controls.Count - 1]);
+			Assert.Equal(window.Form.ClientSize.Height, window.Form.Controls[1].Bottom);
+			Assert.NotEmpty(window.Form.Controls[0].Controls);
+
+			Assert.True(window.CloneLayout("Planning"));
+			string copy = window.Layout.Name;
+			Assert.Equal(Path.GetFullPath(ProfileFolder), Path.GetFullPath(Path.GetDirectoryName(copy)));
+			Assert.False(window.RenameLayout("Planning", "Other"));   // a shipped layout keeps its name
+			Assert.True(window.NextLayout());
+			Assert.Equal("Planning", Path.GetFileNameWithoutExtension(window.Layout.Name));
+			Assert.True(File.Exists(copy));
+
+			string file = Path.Combine(mDir, "Two.nsl");
+			File.Copy(Path.Combine(ProductInfo.DefaultLayoutsPath, "Planning.nsl"), file);
+			bool replace = false, applyToAll = false;
+			Assert.True(mLayouts.ImportLayout(file, ref replace, ref applyToAll, false));
+			Assert.True(File.Exists(Path.Combine(ProfileFolder, "Two.nsl")));
+			Assert.True(mLayouts.HasLayout("Two"));
+			Assert.Equal(3, mLayouts.AvailableLayouts.Length);
+		}
+	}
+}
