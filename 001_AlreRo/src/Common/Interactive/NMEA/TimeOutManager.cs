@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Threading;
 using AlreRo.Common.Fundamental.Foundation;
+using AlreRo.Common.Interactive.Navigation;
 using AlreRo.Common.Utility.SerialComm;
 
 namespace AlreRo.Common.Interactive.NMEA
@@ -13,7 +14,7 @@ namespace AlreRo.Common.Interactive.NMEA
 	/// the reset the user asks for (UserRequestedReset) and the sentence types received and ignored.
 	/// Each line read is parsed (checksum checked) and handed to ProcessSentence.
 	/// </summary>
-	public abstract class TimeOutManager : ITransportLayerListenerManager
+	public abstract class TimeOutManager : NavigationManager, ITransportLayerListenerManager
 	{
 		#region Events
 		public event EventHandler DataReceivedTimeOut;
