@@ -77,6 +77,9 @@ namespace AlreRo.Tests
 			Register("GyroManager", gyro);
 			realTime.Gyro = gyro;
 			Register("RemovableStorageManager", new AlreRo.Common.Interactive.Managers.RemovableStorage.RemovableStorageManager());
+			// A fresh state's data sources (other tests change these statics).
+			ApplicationManager.PrimaryDataSource = "Default";
+			ApplicationManager.SecondaryDataSource = "Default";
 			MapManager maps = new MapManager();
 			mViews = new ViewManager(maps);
 			Register("ViewManager", mViews);
