@@ -120,6 +120,7 @@ namespace AlreRo.Tests
 			ais.NavigationController = realTime;
 			Register("AISManager", ais);
 			ais.OnLoad(mState);
+			Register("PPNManager", new PPNManager());
 			mViews.Initialize();
 			DeadReckoningManager deadReckoning = new DeadReckoningManager();
 			deadReckoning.NavigationController = realTime;

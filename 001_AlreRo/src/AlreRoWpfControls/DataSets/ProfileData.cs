@@ -475,6 +475,9 @@ namespace AlreRo.AlreRoWpfControls.DataSets
 		{
 			public AlarmOptionsDataTable() : base("AlarmOptions", "Profile")
 			{
+				// SaveAlarmOptions leaves a new row's direct speed limit at the column default when
+				// none is set; the default is the options' own speed threshold.
+				Columns["DirectSpeedLimit"].DefaultValue = 5.0;
 			}
 
 			public AlarmOptionsRow FindByProfile(string profile)
