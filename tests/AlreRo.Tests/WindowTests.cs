@@ -64,6 +64,7 @@ namespace AlreRo.Tests
 			Assert.True(window.CloneLayout("Planning"));
 			string copy = window.Layout.Name;
 			Assert.Equal(Path.GetFullPath(ProfileFolder), Path.GetFullPath(Path.GetDirectoryName(copy)));
+			Assert.Equal(new[] { 0, 1 }, Array.ConvertAll(mLayouts.AvailableLayouts, e => e.Index));   // tab order
 			Assert.False(window.RenameLayout("Planning", "Other"));   // a shipped layout keeps its name
 			Assert.True(window.NextLayout());
 			Assert.Equal("Planning", Path.GetFileNameWithoutExtension(window.Layout.Name));
