@@ -36,9 +36,9 @@ namespace AlreRo.Common.Fundamental.Utility.IO
 	
 		/// <summary>
 		/// Searches the folder (and its subfolders when recursive) for files with any of the
-		/// extensions (a comma list, with or without dots, any case): each folder entered is
-		/// reported to currentPath, each file found to found. Folders that can't be read are
-		/// passed over.
+		/// extensions (a comma list, with or without dots, any case, "?" matching any character):
+		/// each folder entered is reported to currentPath, each file found to found. Folders that
+		/// can't be read are passed over.
 		/// </summary>
 		public static void FindFiles(string folder, string extensions, bool recursive, FoundFileDelegate found, CurrentPathDelegate currentPath)
 		{
@@ -68,11 +68,24 @@ namespace AlreRo.Common.Fundamental.Utility.IO
 			}
 			Array.Sort(files, StringComparer.OrdinalIgnoreCase);
 			foreach (string file in files)
-				if (found != null && wanted.Contains(Path.GetExtension(file).ToLower()))
+				if (found != null && Matches(Path.GetExtension(file).ToLower(), wanted))
 					found(file);
 			Array.Sort(folders, StringComparer.OrdinalIgnoreCase);
 			foreach (string sub in folders)
 				Search(sub, wanted, recursive, found, currentPath);
+		}
+
+		private static bool Matches(string extension, ArrayList wanted)
+		{
+			foreach (string pattern in wanted)
+			{
+				int i = 0;
+				while (i < pattern.Length && i < extension.Length && (pattern[i] == '?' || pattern[i] == extension[i]))
+					i++;
+				if (i == pattern.Length && i == extension.Length)
+					return true;
+			}
+			return false;
 		}
 	}
 }
