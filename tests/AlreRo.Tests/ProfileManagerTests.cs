@@ -43,17 +43,10 @@ namespace AlreRo.Tests
 			mManager = (ProfileManager)ComponentToolbox.GetComponent("ProfileManager");
 		}
 
-		private static string MoveProfilesAside()
-		{
-			Directory.Move(sProfiles, sProfiles + ".test-aside");
-			return sProfiles + ".test-aside";
-		}
-
 		public override void Dispose()
 		{
 			base.Dispose();
-			Directory.Delete(sProfiles, true);
-			Directory.Move(mAside, sProfiles);
+			RestoreProfiles(mAside);
 		}
 
 		private static string PathOf(string file)

@@ -137,6 +137,24 @@ namespace AlreRo.Tests
 			Binder.AddBinders(new[] { typeof(Operative).Assembly });
 		}
 
+		/// <summary>
+		/// Moves the user's profiles folder aside, so a test's profiles start from none; the
+		/// returned folder goes back with RestoreProfiles.
+		/// </summary>
+		protected static string MoveProfilesAside()
+		{
+			string aside = ProductInfo.ProfilesPath + ".test-aside";
+			Directory.Move(ProductInfo.ProfilesPath, aside);
+			return aside;
+		}
+
+		protected static void RestoreProfiles(string aside)
+		{
+			string profiles = ProductInfo.ProfilesPath;   // (the property makes the folder again)
+			Directory.Delete(profiles, true);
+			Directory.Move(aside, profiles);
+		}
+
 		protected static void Register(string name, object component)
 		{
 			ComponentToolbox.RegisterComponent(name, component);

@@ -14,9 +14,12 @@ namespace AlreRo.Tests
 	/// The main window on its layouts, in a profile of its own (as the profile the start opened;
 	/// the profile dialogs and the layout list window are WPF, so tabs are only added here).
 	/// </summary>
+	[Collection("Profiles")]
 	public class WindowTests : StartFixture
 	{
-		private readonly string mProfile = "Test " + Guid.NewGuid().ToString("N").Substring(0, 8);
+		// A field initializer runs before the start (the base constructor) reads the folder.
+		private readonly string mAside = MoveProfilesAside();
+		private readonly string mProfile = "Test";
 
 		public WindowTests()
 		{
@@ -33,7 +36,7 @@ namespace AlreRo.Tests
 		public override void Dispose()
 		{
 			base.Dispose();
-			Directory.Delete(ProfileFolder, true);
+			RestoreProfiles(mAside);
 		}
 
 		/// <summary>The start's window, activated as the user's first click makes it.</summary>
@@ -77,6 +80,17 @@ namespace AlreRo.Tests
 			Assert.True(File.Exists(Path.Combine(ProfileFolder, "Two.nsl")));
 			Assert.True(mLayouts.HasLayout("Two"));
 			Assert.Equal(3, mLayouts.AvailableLayouts.Length);
+
+			// The layouts' state is saved per profile in LayoutsState.xml and read back.
+			BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Instance;
+			ProfileManager profiles = (ProfileManager)ComponentToolbox.GetComponent("ProfileManager");
+			mLayouts.GetLayoutElement("Two").Locked = true;
+			typeof(ProfileManager).GetMethod("SaveLayouts", hidden).Invoke(profiles, null);
+			mLayouts.GetLayoutElement("Two").Locked = false;
+			new ProfileManager();                                       // the next start reads the file
+			typeof(ProfileManager).GetMethod("LoadLayouts", hidden).Invoke(profiles, null);
+			Assert.True(mLayouts.IsLocked("Two"));
+			Assert.False(mLayouts.IsLocked("Planning"));
 		}
 	}
 }
