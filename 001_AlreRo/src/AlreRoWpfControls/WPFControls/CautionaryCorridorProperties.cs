@@ -38,26 +38,7 @@ namespace AlreRo.AlreRoWpfControls.WPFControls
 			source.Text = "Sections: " + corridor.SectionCount + "    Source: " + corridor.Source;
 			panel.Children.Add(source);
 
-			Button ok = new Button();
-			ok.Content = "OK";
-			ok.IsDefault = true;
-			ok.Width = 75;
-			ok.Margin = new Thickness(4);
-			ok.Click += new RoutedEventHandler(OK_Click);
-
-			Button cancel = new Button();
-			cancel.Content = "Cancel";
-			cancel.IsCancel = true;
-			cancel.Width = 75;
-			cancel.Margin = new Thickness(4);
-
-			StackPanel buttons = new StackPanel();
-			buttons.Orientation = Orientation.Horizontal;
-			buttons.HorizontalAlignment = HorizontalAlignment.Right;
-			buttons.Margin = new Thickness(4);
-			buttons.Children.Add(ok);
-			buttons.Children.Add(cancel);
-			panel.Children.Add(buttons);
+			panel.Children.Add(EnterTextControl.MakeOkCancelButtons(new RoutedEventHandler(OK_Click)));
 			Content = panel;
 		}
 

@@ -18,6 +18,34 @@ namespace AlreRo.AlreRoWpfControls.WPFControls
 		#endregion
 
 		#region Constructors
+		/// <summary>
+		/// The right-aligned OK/Cancel row of the program's small windows: OK is the default
+		/// button and runs okClick, Cancel is the cancel button.
+		/// </summary>
+		internal static StackPanel MakeOkCancelButtons(RoutedEventHandler okClick)
+		{
+			Button ok = new Button();
+			ok.Content = "OK";
+			ok.IsDefault = true;
+			ok.Width = 75;
+			ok.Margin = new Thickness(4);
+			ok.Click += okClick;
+
+			Button cancel = new Button();
+			cancel.Content = "Cancel";
+			cancel.IsCancel = true;
+			cancel.Width = 75;
+			cancel.Margin = new Thickness(4);
+
+			StackPanel buttons = new StackPanel();
+			buttons.Orientation = Orientation.Horizontal;
+			buttons.HorizontalAlignment = HorizontalAlignment.Right;
+			buttons.Margin = new Thickness(4);
+			buttons.Children.Add(ok);
+			buttons.Children.Add(cancel);
+			return buttons;
+		}
+
 		public EnterTextControl(string prompt, string title)
 			: this(prompt, title, Visibility.Visible)
 		{
@@ -46,25 +74,7 @@ namespace AlreRo.AlreRoWpfControls.WPFControls
 			mTextBox.Margin = new Thickness(8, 0, 8, 8);
 			mTextBox.Visibility = textBoxVisibility;
 
-			Button ok = new Button();
-			ok.Content = "OK";
-			ok.IsDefault = true;
-			ok.Width = 75;
-			ok.Margin = new Thickness(4);
-			ok.Click += new RoutedEventHandler(OK_Click);
-
-			Button cancel = new Button();
-			cancel.Content = "Cancel";
-			cancel.IsCancel = true;
-			cancel.Width = 75;
-			cancel.Margin = new Thickness(4);
-
-			mButtons = new StackPanel();
-			mButtons.Orientation = Orientation.Horizontal;
-			mButtons.HorizontalAlignment = HorizontalAlignment.Right;
-			mButtons.Margin = new Thickness(4);
-			mButtons.Children.Add(ok);
-			mButtons.Children.Add(cancel);
+			mButtons = MakeOkCancelButtons(new RoutedEventHandler(OK_Click));
 
 			StackPanel panel = new StackPanel();
 			panel.Children.Add(promptText);
