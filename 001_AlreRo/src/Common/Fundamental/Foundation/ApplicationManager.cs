@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
@@ -162,15 +162,8 @@ namespace AlreRo.Common.Fundamental.Foundation
 			if (binder.Data != null)
 				SetMember(dialog, binder.Data, data);
 
-			System.Windows.Window window = dialog as System.Windows.Window;
-			if (window != null)
-			{
-				if (binder.Modal)
-					window.ShowDialog();
-				else
-					window.Show();
-				return binder.Result != null ? GetMember(binder.Type, dialog, binder.Result) : null;
-			}
+			if (!(dialog is Control))
+				return ShowWindow(dialog, binder);
 
 			Form form = ToForm(dialog as Control, binder);
 			if (form == null)
@@ -181,6 +174,23 @@ namespace AlreRo.Common.Fundamental.Foundation
 				return binder.Result != null ? GetMember(binder.Type, dialog, binder.Result) : result;
 			}
 			form.Show(ActiveForm);
+			return binder.Result != null ? GetMember(binder.Type, dialog, binder.Result) : null;
+		}
+
+		/// <summary>
+		/// Shows a dialog that is a WPF window; kept apart so that WinForms dialogs open where
+		/// WPF can't be loaded.
+		/// </summary>
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private static object ShowWindow(object dialog, DialogBinderAttribute binder)
+		{
+			System.Windows.Window window = dialog as System.Windows.Window;
+			if (window == null)
+				return null;
+			if (binder.Modal)
+				window.ShowDialog();
+			else
+				window.Show();
 			return binder.Result != null ? GetMember(binder.Type, dialog, binder.Result) : null;
 		}
 
