@@ -3,9 +3,12 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using AlreRo.Application.Actions;
 using AlreRo.Application.Dialogs;
+using AlreRo.Application.Dialogs.Printing;
+using AlreRo.Application.Layouts;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Foundation;
@@ -31,7 +34,7 @@ namespace AlreRo.Tests
 		/// </summary>
 		private static List<Form> Run(string name, object[] parameters, Action<Form> answer)
 		{
-			List<Form> shown = new List<Form>();
+			List<Form> shown = System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList(), before = shown.ToList();
 			Stopwatch clock = Stopwatch.StartNew();
 			using (Timer timer = new Timer { Interval = 100 })
 			{
@@ -46,18 +49,19 @@ namespace AlreRo.Tests
 							continue;
 						}
 						shown.Add(form);
+						// (a window the answer opens is answered in its turn: the timer ticks on in its modal loop)
 						if (answer != null)
-							answer(form);
+							form.BeginInvoke(answer, form);
 						else
 							form.Close();
 					}
 				};
 				timer.Start();
 				Assert.True(Binder.GetAction(name).Execute(null, new ActionEventArgs(parameters)));
-				while (clock.Elapsed.TotalSeconds < 30 && System.Windows.Forms.Application.OpenForms.Cast<Form>().Any(f => f.Visible))
+				while (clock.Elapsed.TotalSeconds < 30 && System.Windows.Forms.Application.OpenForms.Cast<Form>().Any(f => f.Visible && !before.Contains(f)))
 					System.Windows.Forms.Application.DoEvents();
 			}
-			return shown;
+			return shown.Except(before).ToList();
 		}
 
 		[Fact]
@@ -71,6 +75,88 @@ namespace AlreRo.Tests
 			Form simulation = Assert.Single(Run("Action.StartSimulation", new object[0], form => form.Controls.OfType<Button>().Single().PerformClick()));
 			Assert.IsType<SimulationDialog>(simulation);
 			Assert.IsType<ShowRadarOptions.RadarOptionsPage>(Assert.Single(Run("Action.ShowOptions.Radar", new object[0], null)));
+		}
+
+		/// <summary>The PDF printer's folder (cups-pdf's "Out ${HOME}/PDF").</summary>
+		private static readonly string sPdfFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+
+		private static string[] Pdfs()
+		{
+			return Directory.Exists(sPdfFolder) ? Directory.GetFiles(sPdfFolder, "*.pdf") : new string[0];
+		}
+
+		/// <summary>The PDF the printer writes after the ones there before (null after 30 s).</summary>
+		private static string NewPdf(string[] before)
+		{
+			for (Stopwatch clock = Stopwatch.StartNew(); clock.Elapsed.TotalSeconds < 30; System.Threading.Thread.Sleep(200))
+			{
+				string pdf = Pdfs().Except(before).FirstOrDefault();
+				if (pdf != null && new FileInfo(pdf).Length > 0)
+					return pdf;
+			}
+			return null;
+		}
+
+		private static void Click(Form form, Func<Control, bool> which)
+		{
+			((Button)All(form).First(which)).PerformClick();
+		}
+
+		private static IEnumerable<Control> All(Control parent)
+		{
+			foreach (Control control in parent.Controls)
+			{
+				yield return control;
+				foreach (Control child in All(control))
+					yield return child;
+			}
+		}
+
+		/// <summary>Action.Print with objects (the selection) prints their report on the default printer, after the print dialog.</summary>
+		[Fact]
+		public void Print_WithObjects_PrintsTheirReportToAPdf()
+		{
+			Marker mark = (Marker)ComponentToolbox.Lookup<MarkerManager>().CreateAndAddProjectedShape();
+			mark.Name = "Alpha";
+			string[] before = Pdfs();
+			List<Form> shown = Run("Action.Print", new object[] { mark }, form => ((Button)form.AcceptButton).PerformClick());
+			Assert.Equal("Print", Assert.Single(shown).Text);
+			File.Delete(Assert.IsType<string>(NewPdf(before)));
+		}
+
+		/// <summary>
+		/// Action.Print without objects opens the chart printer on the main window: it prints the chart
+		/// to the default printer, saves its pages to a file and shows them in the preview.
+		/// </summary>
+		[Fact]
+		public void Print_WithoutObjects_PrintsTheChartToAPdfAFileAndThePreview()
+		{
+			LayoutController window = mLayouts.NewWindow(true, true, false, true);
+			typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { EventArgs.Empty });
+			string[] before = Pdfs();
+			string file = Path.Combine(mDir, "chart.jpg");
+			List<Form> shown = Run("Action.Print", new object[0], form =>
+			{
+				if (form is ChartPrinterForm)
+				{
+					foreach (string button in new[] { "mPrint", "mPrintToFile", "mPrintPreview" })
+						Click(form, c => c.Name == button);
+					form.Close();
+				}
+				else if (form.Text == "Print To File")
+				{
+					All(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+					Click(form, c => c.Text == "Save");
+				}
+				else if (form is PrintPreviewDialog)
+					form.Close();
+				else
+					((Button)form.AcceptButton).PerformClick();
+			});
+			Assert.Equal(4, shown.Count);
+			Assert.IsType<PrintPreviewDialog>(shown[3]);
+			File.Delete(Assert.IsType<string>(NewPdf(before)));
+			Assert.True(File.Exists(Path.Combine(mDir, "chart_p0of1.jpg")));
 		}
 	}
 }

@@ -77,9 +77,10 @@ namespace AlreRo.Tests
 			Register("GyroManager", gyro);
 			realTime.Gyro = gyro;
 			Register("RemovableStorageManager", new AlreRo.Common.Interactive.Managers.RemovableStorage.RemovableStorageManager());
-			// A fresh state's data sources (other tests change these statics).
+			// A fresh state's data sources and no windows (other tests change these statics).
 			ApplicationManager.PrimaryDataSource = "Default";
 			ApplicationManager.SecondaryDataSource = "Default";
+			ApplicationManager.Forms = null;
 			MapManager maps = new MapManager();
 			mViews = new ViewManager(maps);
 			Register("ViewManager", mViews);
@@ -131,6 +132,9 @@ namespace AlreRo.Tests
 			Register("SimulationManager", new SimulationManager());
 			Register("RangeAlarmOptions", RangeAlarmOptions.Load(mState));
 			navigation.Initialize(realTime, playBack);
+			// The program has one toolbar, whose buttons are static: a test's toolbar gets new ones
+			// (the last test's went with its window).
+			typeof(BCToolbar).GetField("mAllButtons", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 			BCToolbar toolbar = new BCToolbar();
 			toolbar.OnLoad(mState);
 			Register("MainToolbar", toolbar);

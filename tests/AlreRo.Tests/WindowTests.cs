@@ -50,8 +50,7 @@ namespace AlreRo.Tests
 		/// <summary>
 		/// Start: the window opens on the default layout with its menu, toolbar and status bar;
 		/// a layout cloned into the profile is switched away from (saved first) and back; a layout
-		/// file is imported into the profile. One window a test run: Mono's test host hangs when a
-		/// second LayoutManager opens one.
+		/// file is imported into the profile.
 		/// </summary>
 		[Fact]
 		public void MainWindow_OpensOnTheDefaultLayout_ClonesSwitchesAndImportsLayouts()
