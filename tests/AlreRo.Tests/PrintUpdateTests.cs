@@ -3,18 +3,24 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using AlreRo.Application.Actions;
 using AlreRo.Application.Dialogs;
 using AlreRo.Application.Dialogs.Printing;
 using AlreRo.Application.Layouts;
+using AlreRo.Common.AutoUpdate;
+using WebActivation.V3WebActivation;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Interactive.Navigation;
 using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Modeling.Orienteering;
+using AutoUpdateServer;
+using V3SerialLibrary;
 using Xunit;
 using Binder = AlreRo.Common.Fundamental.Binders.Binder;
 using Timer = System.Windows.Forms.Timer;
@@ -28,11 +34,33 @@ namespace AlreRo.Tests
 	[Collection("Modal windows")]
 	public class PrintUpdateTests : StartFixture
 	{
+		private readonly ProductInfoFile mInfo = (ProductInfoFile)typeof(ProductInfo)
+			.GetProperty("InfoFile", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null, null);
+		private readonly string mInstallDirectory, mHelpVersion, mUpdateUrl = Common.AutoUpdate.AutoUpdate.ServerUrl, mActivationUrl = WebActivationService.DefaultUrl;
+		private UpdateServer mUpdateServer;
+
+		public PrintUpdateTests()
+		{
+			mInstallDirectory = mInfo.InstallDirectory;
+			mHelpVersion = mInfo.HelpVersion;
+		}
+
+		public override void Dispose()
+		{
+			mInfo.InstallDirectory = mInstallDirectory;
+			mInfo.HelpVersion = mHelpVersion;
+			if (mUpdateServer != null)
+				mUpdateServer.Dispose();
+			Common.AutoUpdate.AutoUpdate.ServerUrl = mUpdateUrl;
+			WebActivationService.DefaultUrl = mActivationUrl;
+			base.Dispose();
+		}
+
 		/// <summary>
 		/// Runs the action; each window it opens is handed, once shown, to the answer (closed when
 		/// there is none); a window still open after 30 s is closed. Returns the windows shown.
 		/// </summary>
-		private static List<Form> Run(string name, object[] parameters, Action<Form> answer)
+		private static List<Form> Run(string name, ActionEventArgs e, Action<Form> answer)
 		{
 			List<Form> shown = System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList(), before = shown.ToList();
 			Stopwatch clock = Stopwatch.StartNew();
@@ -57,7 +85,7 @@ namespace AlreRo.Tests
 					}
 				};
 				timer.Start();
-				Assert.True(Binder.GetAction(name).Execute(null, new ActionEventArgs(parameters)));
+				Assert.True(Binder.GetAction(name).Execute(null, e));
 				while (clock.Elapsed.TotalSeconds < 30 && System.Windows.Forms.Application.OpenForms.Cast<Form>().Any(f => f.Visible && !before.Contains(f)))
 					System.Windows.Forms.Application.DoEvents();
 			}
@@ -72,9 +100,9 @@ namespace AlreRo.Tests
 			route.Add(new Coordinate(47.6, -122.4));
 			route.Add(new Coordinate(47.7, -122.4));
 			ComponentToolbox.Lookup<NavigationControllerManager>().ActivateRoute(route, 1);
-			Form simulation = Assert.Single(Run("Action.StartSimulation", new object[0], form => form.Controls.OfType<Button>().Single().PerformClick()));
+			Form simulation = Assert.Single(Run("Action.StartSimulation", ActionEventArgs.Empty, form => form.Controls.OfType<Button>().Single().PerformClick()));
 			Assert.IsType<SimulationDialog>(simulation);
-			Assert.IsType<ShowRadarOptions.RadarOptionsPage>(Assert.Single(Run("Action.ShowOptions.Radar", new object[0], null)));
+			Assert.IsType<ShowRadarOptions.RadarOptionsPage>(Assert.Single(Run("Action.ShowOptions.Radar", ActionEventArgs.Empty, null)));
 		}
 
 		/// <summary>The PDF printer's folder (cups-pdf's "Out ${HOME}/PDF").</summary>
@@ -119,7 +147,7 @@ namespace AlreRo.Tests
 			Marker mark = (Marker)ComponentToolbox.Lookup<MarkerManager>().CreateAndAddProjectedShape();
 			mark.Name = "Alpha";
 			string[] before = Pdfs();
-			List<Form> shown = Run("Action.Print", new object[] { mark }, form => ((Button)form.AcceptButton).PerformClick());
+			List<Form> shown = Run("Action.Print", new ActionEventArgs(new object[] { mark }), form => ((Button)form.AcceptButton).PerformClick());
 			Assert.Equal("Print", Assert.Single(shown).Text);
 			File.Delete(Assert.IsType<string>(NewPdf(before)));
 		}
@@ -135,7 +163,7 @@ namespace AlreRo.Tests
 			typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { EventArgs.Empty });
 			string[] before = Pdfs();
 			string file = Path.Combine(mDir, "chart.jpg");
-			List<Form> shown = Run("Action.Print", new object[0], form =>
+			List<Form> shown = Run("Action.Print", ActionEventArgs.Empty, form =>
 			{
 				if (form is ChartPrinterForm)
 				{
@@ -157,6 +185,85 @@ namespace AlreRo.Tests
 			Assert.IsType<PrintPreviewDialog>(shown[3]);
 			File.Delete(Assert.IsType<string>(NewPdf(before)));
 			Assert.True(File.Exists(Path.Combine(mDir, "chart_p0of1.jpg")));
+		}
+
+		private static int FreePort()
+		{
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			return port;
+		}
+
+		/// <summary>
+		/// Starts the update server's stand-in on a free port over a folder of the test and points
+		/// the setting the program reads at it; the folder.
+		/// </summary>
+		private string StartUpdateServer()
+		{
+			int port = FreePort();
+			string folder = Directory.CreateDirectory(Path.Combine(mDir, "server")).FullName;
+			mUpdateServer = new UpdateServer(port, folder);
+			mUpdateServer.Start();
+			Common.AutoUpdate.AutoUpdate.ServerUrl = "http://127.0.0.1:" + port + "/autoupdate/";
+			return folder;
+		}
+
+		private static void Put(string folder, string file, string text)
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(folder, file)));
+			File.WriteAllText(Path.Combine(folder, file), text);
+		}
+
+		/// <summary>
+		/// Help > Check For Updates downloads the update manager and asks the server for a patch
+		/// newer than this version: none while the server has only this version's, then one.
+		/// </summary>
+		[Fact]
+		public void UpdateCheck_FindsANewerPatch_NoneForThisVersion()
+		{
+			string folder = StartUpdateServer();
+			// The licence server can't be reached: the maintenance agreement counts as valid (its
+			// stand-in refuses it, and then no update is offered).
+			WebActivationService.DefaultUrl = "http://127.0.0.1:" + FreePort() + "/";
+			Put(folder, "AutoUpdateManager.exe", "update manager");
+			Put(folder, "Argus/3.3.0.758/Argus-3.3.0.758.exe", "this version");
+			List<Form> shown = Run("Action.AutoUpate", new AutoUpdateArgs(true), form => form.Close());
+			Assert.Equal("No Update Available", Assert.Single(shown).Text);
+			string manager = Path.Combine(ProductInfo.UpdateDownloadPath, "AutoUpdateManager.exe");
+			Assert.True(File.Exists(manager));
+			File.Delete(manager);
+
+			Put(folder, "Argus/3.3.1.0/Argus-3.3.1.0.exe", "newer");
+			shown = Run("Action.AutoUpate", new AutoUpdateArgs(true), form => Click(form, c => c.Text.Replace("&", "") == "No"));
+			Assert.Equal("Update Available", Assert.Single(shown).Text);
+		}
+
+		/// <summary>
+		/// The help update (the non-WPF way, as the WinForms trial window takes it) finds a newer help
+		/// file, downloads it into the install folder, where Help > Contents finds it; then it is current.
+		/// </summary>
+		[Fact]
+		public void HelpUpdate_DownloadsTheHelpFileThatHelpContentsUses()
+		{
+			string folder = StartUpdateServer();
+			Put(folder, "Argus/3.4/Help.chm", "help");
+			mInfo.InstallDirectory = mDir;   // the program installed in the test's folder
+			IAction contents = Binder.GetAction("Action.ShowHelpContents");
+			Assert.False(contents.Enabled);
+
+			AutoUpdateHelp help = (AutoUpdateHelp)Binder.GetAction("Action.AutoUpateHelp");
+			string url, path, latest;
+			Assert.True(help.UpdateNeeded(out url, out path, out latest));
+			help.DownloadHelpFile(url, path, latest);
+			for (Stopwatch clock = Stopwatch.StartNew(); clock.Elapsed.TotalSeconds < 30 && System.Windows.Forms.Application.OpenForms.OfType<FileDownloader>().Any(); )
+				System.Windows.Forms.Application.DoEvents();
+
+			Assert.Equal("3.4", ProductInfo.HelpVersion);
+			Assert.True(contents.Enabled);
+			Assert.Equal("help", File.ReadAllText(ProductInfo.HelpFile));
+			Assert.False(help.UpdateNeeded(out url, out path, out latest));
 		}
 	}
 }

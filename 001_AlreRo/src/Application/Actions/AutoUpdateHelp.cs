@@ -11,7 +11,9 @@ namespace AlreRo.Application.Actions
     public class AutoUpdateHelp : Common.Fundamental.Actions.Action
     {
 
-        private AlreRoWpfControls.WPFControls.ProgressBarWindow ProgWindow;
+        // (the WPF progress window kept as an object: a field of a WPF type would keep the whole
+        // class, DownloadHelpFile too, from loading where WPF can't)
+        private object ProgWindow;
         private Common.AutoUpdate.FileDownloader mFileDownloader;
         private string mHelpVersion;
 
@@ -127,10 +129,11 @@ namespace AlreRo.Application.Actions
                 var path = Common.Fundamental.Foundation.ProductInfo.InstallPath + @"\Help.chm";
                 this.mHelpVersion = latest;
 
-                ProgWindow = new AlreRoWpfControls.WPFControls.ProgressBarWindow();
-                ProgWindow.SetTitleText("Downloading Help File");
-                ProgWindow.SetMsgBoxText("Please wait while the newest help file downloads.");
-                ProgWindow.Show();
+                AlreRoWpfControls.WPFControls.ProgressBarWindow progWindow = new AlreRoWpfControls.WPFControls.ProgressBarWindow();
+                ProgWindow = progWindow;
+                progWindow.SetTitleText("Downloading Help File");
+                progWindow.SetMsgBoxText("Please wait while the newest help file downloads.");
+                progWindow.Show();
 
                 System.Net.WebClient webClient = new System.Net.WebClient();
                 webClient.DownloadFileCompleted += new System.ComponentModel.AsyncCompletedEventHandler(WebClient_DownloadFileCompleted);
@@ -146,13 +149,13 @@ namespace AlreRo.Application.Actions
 
         void WebClient_DownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
-            ProgWindow.UpdateProgressWindow(100, "Download Complete!");
+            ((AlreRoWpfControls.WPFControls.ProgressBarWindow)ProgWindow).UpdateProgressWindow(100, "Download Complete!");
             Common.Fundamental.Foundation.ProductInfo.HelpVersion = this.mHelpVersion;
         }
 
         void WebClient_DownloadProgressChanged(object sender, System.Net.DownloadProgressChangedEventArgs e)
         {
-            ProgWindow.UpdateProgressWindow(e.ProgressPercentage, "Downloading...");
+            ((AlreRoWpfControls.WPFControls.ProgressBarWindow)ProgWindow).UpdateProgressWindow(e.ProgressPercentage, "Downloading...");
         }
 
         public override bool Execute(object sender, Common.Fundamental.Actions.ActionEventArgs e)

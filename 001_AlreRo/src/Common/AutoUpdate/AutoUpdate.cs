@@ -18,6 +18,8 @@ namespace AlreRo.Common.AutoUpdate
 		/// <summary>Used when the appSettings key "AutoUpdateServerUrl" is not set.</summary>
 		private const string DEFAULT_SERVER_URL = "http://127.0.0.1:8734/autoupdate/";
 		private const string UPDATE_MANAGER = "AutoUpdateManager.exe";
+
+		private static string mServerUrl = ConfigurationSettings.AppSettings["AutoUpdateServerUrl"];
 		#endregion
 
 		#region Types
@@ -45,16 +47,20 @@ namespace AlreRo.Common.AutoUpdate
 		}
 		#endregion
 
-		/// <summary>The update server's address, ending in a slash (also the help updates').</summary>
+		/// <summary>
+		/// The update server's address (appSettings "AutoUpdateServerUrl" unless set), ending in a
+		/// slash (also the help updates').
+		/// </summary>
 		public static string ServerUrl
 		{
 			get
 			{
-				string url = ConfigurationSettings.AppSettings["AutoUpdateServerUrl"];
+				string url = mServerUrl;
 				if (String.IsNullOrEmpty(url))
 					url = DEFAULT_SERVER_URL;
 				return url.EndsWith("/") ? url : url + "/";
 			}
+			set { mServerUrl = value; }
 		}
 
 		/// <summary>

@@ -126,9 +126,12 @@ namespace AlreRo.Common.Fundamental.Foundation
 			get { return EnsureDirectory(Path.Combine(DataPath, "Updates")); }
 		}
 
+		/// <summary>
+		/// The help file in the install folder, where the help updates save it.
+		/// </summary>
 		public static string HelpFile
 		{
-			get { return Path.Combine(InstallPath, PRODUCT_NAME + ".chm"); }
+			get { return Path.Combine(InstallPath, "Help.chm"); }
 		}
 
 		public static bool HelpFileExists
