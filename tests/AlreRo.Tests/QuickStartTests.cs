@@ -126,28 +126,21 @@ namespace AlreRo.Tests
 		[Fact]
 		public void DeviceFinderWizard_FindsTheGpsOnItsPortAndConnectsIt()
 		{
-			string link = Path.Combine(Path.GetTempPath(), "qs" + Guid.NewGuid().ToString("N").Substring(0, 8));
+			// The stand-in GPS (stubs/NmeaDevice, its GPS sentences) with its port where a USB serial
+			// adapter appears, a ttyUSB number of its own.
+			string name = "qs" + Guid.NewGuid().ToString("N").Substring(0, 8), sentences = Path.Combine(Path.GetTempPath(), name + ".nmea");
+			string port = Enumerable.Range(100 + new Random().Next(800), 100).Select(n => "/dev/ttyUSB" + n).First(p => !File.Exists(p));
+			string script = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NmeaDevice", "nmea-device.sh");
+			File.WriteAllLines(sentences, File.ReadAllLines(Path.Combine(Path.GetDirectoryName(script), "sentences.nmea")).Where(l => l.StartsWith("$GP")));
 			object registered = ComponentToolbox.GetComponent("GPSManager");
 			GPSManager gps = new GPSManager();
 			ComponentToolbox.RegisterComponent("GPSManager", gps);
-			Process socat = Process.Start(new ProcessStartInfo("socat", String.Format("pty,raw,echo=0,link={0}0 pty,raw,echo=0,link={0}1", link)) { UseShellExecute = false });
-			bool feeding = true;
-			Thread device = new Thread(() =>
-			{
-				while (feeding)
-				{
-					if (File.Exists(link + "0"))
-						using (FileStream fs = new FileStream(link + "0", FileMode.Open, FileAccess.Write, FileShare.ReadWrite))
-						{
-							byte[] bytes = Encoding.ASCII.GetBytes(NMEASentence.Build("GPGSA,A,3,04,05,,09,12,,,24,,,,,2.5,1.3,2.1") + "\r\n");
-							fs.Write(bytes, 0, bytes.Length);
-						}
-					Thread.Sleep(200);
-				}
-			}) { IsBackground = true };
-			device.Start();
+			Process device = Process.Start(new ProcessStartInfo("bash", String.Join(" ", script, name, sentences, port)) { UseShellExecute = false, RedirectStandardOutput = true });
+			for (Stopwatch clock = Stopwatch.StartNew(); !File.Exists(port) && clock.Elapsed.TotalSeconds < 10; )
+				Thread.Sleep(100);
 			try
 			{
+				Assert.Contains(EnumComPorts.EnumerateComPorts(), p => p.strDevPath == port);
 				DeviceFinderWizard wizard = new DeviceFinderWizard(null);
 				wizard.Initialize();
 				List<string> shown = Run(wizard, page =>
@@ -156,12 +149,12 @@ namespace AlreRo.Tests
 						return;
 					if (page is DeviceOptionsPage)
 					{
-						// The stand-in device's port is chosen (the system's ports are not searched).
+						// The stand-in device's port is chosen from the wizard's list (the other ports are not searched).
 						ListBox[] lists = page.Controls.Find("mPanel", false)[0].Controls.OfType<ListBox>().ToArray();
 						ListBox bauds = lists.First(l => l.Items.Contains(4800));
 						ListBox ports = lists.First(l => l != bauds);
 						ports.ClearSelected();
-						ports.SetSelected(ports.Items.Add(new PortInfo(link + "1", "Stand-in GPS", 0)), true);
+						ports.SetSelected(ports.Items.IndexOf(ports.Items.Cast<PortInfo>().Single(p => p.strDevPath == port)), true);
 						bauds.ClearSelected();
 						bauds.SetSelected(bauds.Items.IndexOf(4800), true);
 					}
@@ -171,17 +164,17 @@ namespace AlreRo.Tests
 				Assert.Equal(new[] { "Device Finding Wizard : Introduction", "Device Finding Wizard : Device Options",
 					"Device Finding Wizard : Searching for Devices", "Device Finding Wizard : Devices Found",
 					"Device Finding Wizard : Auto Connect", "Device Finding Wizard : Finished" }, shown);
-				Assert.Equal(link + "1", gps.Listener.Options.COMPort);
+				Assert.Equal(port, gps.Listener.Options.COMPort);
 				Assert.Equal(4800, gps.Listener.Options.Baudrate);
 				Assert.True(gps.Listener.IsConnected);
 				Assert.True(gps.Listener.Options.ConnectOnStartUp);
 			}
 			finally
 			{
-				feeding = false;
 				gps.Disconnect();
-				socat.Kill();
-				socat.WaitForExit();
+				Process.Start("kill", "-TERM " + device.Id).WaitForExit();   // (it takes its links away)
+				device.WaitForExit();
+				File.Delete(sentences);
 				ComponentToolbox.RegisterComponent("GPSManager", registered);
 			}
 		}
