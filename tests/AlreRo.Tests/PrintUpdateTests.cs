@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -264,6 +265,17 @@ namespace AlreRo.Tests
 			Assert.True(contents.Enabled);
 			Assert.Equal("help", File.ReadAllText(ProductInfo.HelpFile));
 			Assert.False(help.UpdateNeeded(out url, out path, out latest));
+		}
+
+		/// <summary>A build's program config points each server and port the code reads at the stand-ins on 127.0.0.1.</summary>
+		[Fact]
+		public void ProgramConfig_PointsEachSettingAtTheStandIns()
+		{
+			KeyValueConfigurationCollection settings = ConfigurationManager.OpenExeConfiguration(typeof(ProductInfo).Assembly.Location).AppSettings.Settings;
+			foreach (string key in new[] { "WebActivationServiceUrl", "ChartUpdaterServerUrl", "AutoUpdateServerUrl", "ShoalServerUrl", "CloudSyncPath" })
+				Assert.Equal("127.0.0.1", new Uri(settings[key].Value).Host);
+			Assert.Equal("127.0.0.1:8734", settings["InternetTestAddress"].Value);
+			Assert.Equal("/tmp/ppn1", settings["PPNCommandPort"].Value);
 		}
 	}
 }
