@@ -13,7 +13,6 @@ using AlreRo.Application.Dialogs;
 using AlreRo.Application.Dialogs.Printing;
 using AlreRo.Application.Layouts;
 using AlreRo.Common.AutoUpdate;
-using WebActivation.V3WebActivation;
 using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Foundation;
@@ -22,6 +21,7 @@ using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Modeling.Orienteering;
 using AutoUpdateServer;
 using V3SerialLibrary;
+using WebActivation.V3WebActivation;
 using Xunit;
 using Binder = AlreRo.Common.Fundamental.Binders.Binder;
 using Timer = System.Windows.Forms.Timer;
@@ -30,7 +30,7 @@ namespace AlreRo.Tests
 {
 	/// <summary>
 	/// The WinForms dialogs the actions open on Mono, printing on the CUPS PDF printer, the update
-	/// server's checks and the help update, the device finder on the stand-in's USB port.
+	/// check and the help update with the update server's stand-in, the program's settings.
 	/// </summary>
 	[Collection("Modal windows")]
 	public class PrintUpdateTests : StartFixture
@@ -93,6 +93,7 @@ namespace AlreRo.Tests
 			return shown.Except(before).ToList();
 		}
 
+		/// <summary>Tools > Start Simulation and Options > Radar - Parallel Indexing open their WinForms windows.</summary>
 		[Fact]
 		public void SimulationAndRadarOptions_OpenFromTheirActions()
 		{
