@@ -281,6 +281,8 @@ namespace AlreRo.Application
 
                 mCurrentObjectManager.SelectedEvent += new SelectedHandler(RefreshView);
                 mCurrentObjectManager.OnLoad(ps);
+                mPieMenuManager.AddModulePieMenus(new StationPieMenu(false));
+                mPieMenuManager.AddModulePieMenus(new StationPieMenu(true));
             }
 
             if (ProductInfo.ChartUpdaterModuleAssociated)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using AlreRo.Common.Modeling.Mapping.View;
 
 namespace AlreRo.Common.Interactive.PieMenus
 {
@@ -49,6 +50,14 @@ namespace AlreRo.Common.Interactive.PieMenus
 			if (target == null || mObjectType == null)
 				return target == null && mObjectType == null;
 			return mObjectType.IsInstanceOfType(target);
+		}
+
+		/// <summary>
+		/// The parameters its actions run with for a click on the target in the view: the view.
+		/// </summary>
+		public virtual object[] GetParameters(object target, IMapView view)
+		{
+			return new object[] { view };
 		}
 
 		/// <summary>The slice under a point (offset from the centre), -1 inside the hub.</summary>

@@ -15,7 +15,7 @@ namespace AlreRo.Common.Interactive.PieMenus
 	/// <summary>
 	/// The chart's context menus: a right click (ObjectManager.MouseUp) opens the pie menu for
 	/// the object under it, or the chart's; the next release on a slice runs its action at the
-	/// click's point (ActionEventArgs X/Y, the view as parameter) and closes the menu.
+	/// click's point (ActionEventArgs X/Y, the menu's parameters, by default the view) and closes the menu.
 	/// </summary>
 	public class PieMenuManager
 	{
@@ -23,6 +23,7 @@ namespace AlreRo.Common.Interactive.PieMenus
 		private ViewManager mViewManager;
 		private ArrayList mMenus = new ArrayList();
 		private PieMenu mShown;
+		private object mTarget;
 		private IMapView mView;
 		private Control mSurface;
 		private Point mCenter;
@@ -76,6 +77,7 @@ namespace AlreRo.Common.Interactive.PieMenus
 				if (!menu.IsFor(target))
 					continue;
 				mShown = menu;
+				mTarget = target;
 				mView = view;
 				mCenter = point;
 				mSurface = view.ViewState.ScreenSurface != null ? view.ViewState.ScreenSurface : view.ToControl();
@@ -98,6 +100,7 @@ namespace AlreRo.Common.Interactive.PieMenus
 			if (mShown == null)
 				return false;
 			PieMenu menu = mShown;
+			object target = mTarget;
 			IMapView menuView = mView;
 			Point center = mCenter;
 			int item = menu.GetItemAt(e.X - center.X, e.Y - center.Y, mRadius / 4f);
@@ -106,7 +109,7 @@ namespace AlreRo.Common.Interactive.PieMenus
 			{
 				IAction action = Binder.GetAction((string)menu.Items[item]);
 				if (action != null && action.Enabled)
-					action.Execute(this, new ActionEventArgs(center.X, center.Y, new object[] { menuView }));
+					action.Execute(this, new ActionEventArgs(center.X, center.Y, menu.GetParameters(target, menuView)));
 			}
 			return true;
 		}
@@ -119,6 +122,7 @@ namespace AlreRo.Common.Interactive.PieMenus
 				mSurface.Invalidate();
 			}
 			mShown = null;
+			mTarget = null;
 			mView = null;
 			mSurface = null;
 		}
