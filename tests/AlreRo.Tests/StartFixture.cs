@@ -169,6 +169,8 @@ namespace AlreRo.Tests
 		{
 			foreach (LayoutController controller in mLayouts.GetAll())
 				controller.Form.Dispose();
+			// Disposed windows own no later test's dialogs.
+			ApplicationManager.Forms = null;
 			// The program has one LayoutManager; the next test's must be the only one the
 			// controllers' static events reach.
 			LayoutController.Loaded -= Handler("LayoutController_Loaded");
