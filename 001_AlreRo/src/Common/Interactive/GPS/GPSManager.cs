@@ -374,7 +374,7 @@ namespace AlreRo.Common.Interactive.GPS
 			mPosition = new Coordinate(lat, lon);
 			mTime = time.HasValue ? time.Value : DateTime.UtcNow;
 			if (mProcessLatLon && mNavigationController != null && PrimaryPositioningDevice)
-				mNavigationController.SetPosition(mPosition);
+				mNavigationController.SetPosition(mPosition, DateTime.UtcNow, mSpeed, mCourse);
 			if (ModifiedEvent != null)
 				ModifiedEvent(this, EventArgs.Empty);
 		}

@@ -9,7 +9,8 @@ namespace AlreRo.Common.Interactive.Navigation
 	/// <summary>
 	/// A source of the vessel's position: the real-time devices, dead reckoning or the playback of
 	/// a recorded track. Its position is valid once it has been given one; its current step carries
-	/// the speed and course made good since the position before.
+	/// the speed and course over ground the device gave, else those made good since the position
+	/// before.
 	/// </summary>
 	public class NavigationController
 	{
@@ -107,8 +108,12 @@ namespace AlreRo.Common.Interactive.Navigation
 			SetPosition(position, DateTime.UtcNow);
 		}
 
-		/// <summary>Sets the position the vessel had at the time (UTC; a simulation's own clock).</summary>
-		public void SetPosition(Coordinate position, DateTime now)
+		/// <summary>
+		/// Sets the position the vessel had at the time (UTC; a simulation's own clock). The speed
+		/// and course over ground are the device's where it gives them (null: made good since the
+		/// position before).
+		/// </summary>
+		public void SetPosition(Coordinate position, DateTime now, Speed sog = null, Angle cog = null)
 		{
 			Speed speed = Speed.Default;
 			Angle course = Angle.Default;
@@ -120,7 +125,7 @@ namespace AlreRo.Common.Interactive.Navigation
 			}
 			mPosition = new Coordinate(position);
 			mTime = now;
-			mCurrentStep = new Step(mPosition, now, speed, course);
+			mCurrentStep = new Step(mPosition, now, sog ?? speed, cog ?? course);
 			if (PositionChanged != null)
 				PositionChanged(this, EventArgs.Empty);
 		}
