@@ -83,9 +83,11 @@ namespace AlreRo.Tests
 			Assert.True(changed.WaitOne(8000));
 			Assert.True(clock.Elapsed.TotalSeconds >= 2);
 			Assert.True(speed.SpeedAlarm);
+			Assert.NotNull(ComponentToolbox.Lookup<AlreRo.Common.Modeling.Orienteering.Alarms.AlarmManager>().Find(AlreRo.Common.Modeling.Orienteering.Alarms.AlarmKind.Speed, speed));
 			gps.SetPosition(new Coordinate(47.61, -122.3), now.AddSeconds(60)); // stopped
 			Assert.True(changed.WaitOne(4000));
 			Assert.False(speed.SpeedAlarm);
+			Assert.Null(ComponentToolbox.Lookup<AlreRo.Common.Modeling.Orienteering.Alarms.AlarmManager>().Find(AlreRo.Common.Modeling.Orienteering.Alarms.AlarmKind.Speed, speed));
 			alarms.SpeedAlarmEnabled = false;
 		}
 

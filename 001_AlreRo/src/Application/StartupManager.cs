@@ -743,6 +743,7 @@ namespace AlreRo.Application
                 mProfileLayoutManager.ReloadProfileCombo(profileManager.Name);
 
                 mWPFAlarmDialog = new AlarmDialog();
+                mAlarmManager.AlarmDialogPopUp += new EventHandler(AlarmManager_AlarmDialogPopUp);
 
                 // initialize Chart updater manager
                 if (ProductInfo.ChartUpdaterModuleAssociated)
@@ -1135,6 +1136,14 @@ namespace AlreRo.Application
             ResourceManager resourceManager = (ResourceManager)ComponentToolbox.GetComponent("ResourceManager");
             resourceManager.ColorMode = mOptions.ApplicationColorMode;
             InitializeBitmapsIcons();
+        }
+        /// <summary>
+        /// A raised alarm pops the alarm window up; alarms come from the devices' threads, so the
+        /// window is shown on its own.
+        /// </summary>
+        private void AlarmManager_AlarmDialogPopUp(object sender, EventArgs e)
+        {
+            mWPFAlarmDialog.Dispatcher.BeginInvoke((System.Action)delegate { mWPFAlarmDialog.Show(); });
         }
         private void ResourceManager_ColorModeChanged(object sender, EventArgs e)
         {

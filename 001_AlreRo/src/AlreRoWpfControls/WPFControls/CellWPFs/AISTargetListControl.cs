@@ -27,7 +27,7 @@ namespace AlreRo.AlreRoWpfControls.WPFControls.CellWPFs
 		{
 			{ "Name", "Name", "Name" }, { "MMSI", "MMSI", "MMSI" }, { "Class", "IsClassB", "IsClassB" },
 			{ "Age", "LastUpdate", "LastUpdate" }, { "BRG", null, null }, { "Distance", null, null },
-			{ "CPA", null, null }, { "TCPA", null, null }, { "COG", "COG", "COG.Value" }, { "SOG", "SOG", "SOG.Value" },
+			{ "CPA", "CPA", "CPA.Value" }, { "TCPA", "TCPA", "TCPA.Value" }, { "COG", "COG", "COG.Value" }, { "SOG", "SOG", "SOG.Value" },
 			{ "Heading", "Heading", "Heading.Value" }, { "ROT", "RateOfTurn", "RateOfTurn" },
 			{ "Position", "Position", "Position.LatitudeD" }, { "Nav. Status", "NavigationStatus", "NavigationStatus" },
 			{ "Call Sign", null, null }, { "Draft", null, null }, { "Length", null, null }, { "Width", null, null },

@@ -8,7 +8,8 @@ using AlreRo.Common.Interactive.Navigation;
 namespace AlreRo.Common.Interactive.CPA
 {
 	/// <summary>
-	/// The list of AIS targets (name, MMSI, range in nm and bearing from the vessel, SOG, COG),
+	/// The list of AIS targets (name, MMSI, range in nm and bearing from the vessel, SOG, COG, CPA
+	/// in nm and TCPA in minutes while closing),
 	/// nearest first, refreshed every second. The column widths are kept with the program state.
 	/// </summary>
 	public class CPATargetListView : ListView
@@ -24,7 +25,7 @@ namespace AlreRo.Common.Interactive.CPA
 		{
 			View = View.Details;
 			FullRowSelect = true;
-			foreach (string column in new string[] { "Name", "MMSI", "Range (nm)", "Bearing", "SOG (kn)", "COG" })
+			foreach (string column in new string[] { "Name", "MMSI", "Range (nm)", "Bearing", "SOG (kn)", "COG", "CPA (nm)", "TCPA (min)" })
 				Columns.Add(column, 80);
 			mTimer.Interval = 1000;
 			mTimer.Tick += new EventHandler(Timer_Tick);
@@ -59,7 +60,9 @@ namespace AlreRo.Common.Interactive.CPA
 					ListViewItem item = new ListViewItem(new string[] { ship.Name, ship.MMSI.ToString(),
 						double.IsNaN(range) ? "" : range.ToString("0.00"), double.IsNaN(bearing) ? "" : bearing.ToString("000") + "°",
 						ship.SOG == null ? "" : (ship.SOG.BaseValue * 3600 / 1852).ToString("0.0"),
-						ship.COG == null ? "" : ship.COG.ToDegree().ToString("000") + "°" });
+						ship.COG == null ? "" : ship.COG.ToDegree().ToString("000") + "°",
+						ship.CPA == null ? "" : (ship.CPA.BaseValue / 1852).ToString("0.00"),
+						ship.TCPA == null ? "" : (ship.TCPA.BaseValue / 60).ToString("0.0") });
 					item.Tag = double.IsNaN(range) ? double.MaxValue : range;
 					int i = 0;
 					while (i < Items.Count && (double)Items[i].Tag <= (double)item.Tag)

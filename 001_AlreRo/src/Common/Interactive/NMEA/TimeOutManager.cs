@@ -3,15 +3,18 @@ using System.Collections;
 using System.Threading;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Interactive.Navigation;
+using AlreRo.Common.Interactive.Options;
+using AlreRo.Common.Modeling.Orienteering.Alarms;
 using AlreRo.Common.Utility.SerialComm;
 
 namespace AlreRo.Common.Interactive.NMEA
 {
 	/// <summary>
 	/// What the GPS, AIS and gyro managers share: the listener on the device's port, connect and
-	/// disconnect, the time-out watch (DataReceivedTimeOut when nothing came in for TimeOut,
-	/// DataReceiveStarted when data comes again), reconnecting a lost port while connected is wanted,
-	/// the reset the user asks for (UserRequestedReset) and the sentence types received and ignored.
+	/// disconnect, the time-out watch (DataReceivedTimeOut and the device time-out alarm when
+	/// nothing came in for TimeOut, DataReceiveStarted when data comes again), reconnecting a lost
+	/// port while connected is wanted, the reset the user asks for (UserRequestedReset) and the
+	/// sentence types received and ignored.
 	/// Each line read is parsed (checksum checked) and handed to ProcessSentence.
 	/// </summary>
 	public abstract class TimeOutManager : NavigationManager, ITransportLayerListenerManager
@@ -140,7 +143,7 @@ namespace AlreRo.Common.Interactive.NMEA
 					mTimer = new Timer(new TimerCallback(CheckConnection), null, 1000, 1000);
 		}
 
-		/// <summary>Closes the port and stops the watch; whether the port was open.</summary>
+		/// <summary>Closes the port and stops the watch (and its time-out alarm); whether the port was open.</summary>
 		public bool Disconnect()
 		{
 			bool wasConnected = mListener.IsConnected;
@@ -152,6 +155,7 @@ namespace AlreRo.Common.Interactive.NMEA
 					mTimer = null;
 				}
 			mListener.Stop();
+			SetTimeOutAlarm(false);
 			return wasConnected;
 		}
 
@@ -191,6 +195,7 @@ namespace AlreRo.Common.Interactive.NMEA
 			if (mDeviceHasTimedOut)
 			{
 				mDeviceHasTimedOut = false;
+				SetTimeOutAlarm(false);
 				if (DataReceiveStarted != null)
 					DataReceiveStarted(this, EventArgs.Empty);
 			}
@@ -209,6 +214,17 @@ namespace AlreRo.Common.Interactive.NMEA
 
 		protected abstract void ProcessSentence(NMEASentence sentence);
 
+		/// <summary>Hands the device's time-out alarm to the alarm manager, or clears it.</summary>
+		private void SetTimeOutAlarm(bool timedOut)
+		{
+			AlarmManager alarms = ComponentToolbox.GetComponent("AlarmManager") as AlarmManager;
+			RangeAlarmOptions options = ComponentToolbox.GetComponent("RangeAlarmOptions") as RangeAlarmOptions;
+			if (alarms != null && !timedOut)
+				alarms.Clear(AlarmKind.DeviceTimeout, this);
+			else if (alarms != null && options != null && options.DeviceTimeoutAlarmEnabled)
+				alarms.Raise(AlarmKind.DeviceTimeout, this, String.Format("{0}: no data for {1:0} s", Name, mTimeOut.TotalSeconds), DateTime.UtcNow);
+		}
+
 		/// <summary>
 		/// Whether a sentence of this type comes from this kind of device (the device finder tells
 		/// the devices on a port apart by it).
@@ -216,11 +232,13 @@ namespace AlreRo.Common.Interactive.NMEA
 		public abstract bool Handles(string type);
 
 		/// <summary>
-		/// Marks the device timed out and raises DataReceivedTimeOut.
+		/// Marks the device timed out, raises its time-out alarm (when the range alarm options
+		/// have it on) and DataReceivedTimeOut.
 		/// </summary>
 		public virtual void OnDataReceivedTimeOut()
 		{
 			mDeviceHasTimedOut = true;
+			SetTimeOutAlarm(true);
 			if (DataReceivedTimeOut != null)
 				DataReceivedTimeOut(this, EventArgs.Empty);
 		}

@@ -12,7 +12,7 @@ namespace AlreRo.Common.Interactive.Navigation
 	/// the speed and course over ground the device gave, else those made good since the position
 	/// before.
 	/// </summary>
-	public class NavigationController
+	public partial class NavigationController
 	{
 		#region Types
 		/// <summary>Tells that the manager the vessel's position comes from changed.</summary>
@@ -128,6 +128,7 @@ namespace AlreRo.Common.Interactive.Navigation
 			mCurrentStep = new Step(mPosition, now, sog ?? speed, cog ?? course);
 			if (PositionChanged != null)
 				PositionChanged(this, EventArgs.Empty);
+			CheckAlarms();
 		}
 	}
 }

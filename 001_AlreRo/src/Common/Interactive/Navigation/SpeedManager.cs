@@ -5,14 +5,15 @@ using AlreRo.Common.Fundamental.Utility;
 using AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Interactive.Options;
 using AlreRo.Common.Modeling.Orienteering;
+using AlreRo.Common.Modeling.Orienteering.Alarms;
 
 namespace AlreRo.Common.Interactive.Navigation
 {
 	/// <summary>
 	/// Watches the vessel's speed against the speed limit of the range alarm options (the direct
 	/// limit when one is set, else the threshold): once the speed has stayed over it for the alert
-	/// interval, the speed alarm is on; it goes off when the speed is back at or under the limit.
-	/// Checks once a second (registered as "SpeedManager").
+	/// interval, the speed alarm is on (handed to the alarm manager); it goes off when the speed is
+	/// back at or under the limit. Checks once a second (registered as "SpeedManager").
 	/// </summary>
 	public class SpeedManager
 	{
@@ -61,6 +62,12 @@ namespace AlreRo.Common.Interactive.Navigation
 			if (alarm == mSpeedAlarm)
 				return;
 			mSpeedAlarm = alarm;
+			AlarmManager alarms = ComponentToolbox.GetComponent("AlarmManager") as AlarmManager;
+			if (alarms != null && alarm)
+				alarms.Raise(AlarmKind.Speed, this, String.Format("Speed {0:0.0} kn over {1:0.0} kn", speed.BaseValue / Speed.MPS_PER_KNOT,
+					limit.BaseValue / Speed.MPS_PER_KNOT), now);
+			else if (alarms != null)
+				alarms.Clear(AlarmKind.Speed, this);
 			if (SpeedAlarmChanged != null)
 				SpeedAlarmChanged(this, EventArgs.Empty);
 		}

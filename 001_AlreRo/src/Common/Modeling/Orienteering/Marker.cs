@@ -64,10 +64,10 @@ namespace AlreRo.Common.Modeling.Orienteering
 			set { mTrigger = value; OnModified(); }
 		}
 
-		/// <summary>The radius of the mark's alarm (a waypoint's default until set).</summary>
+		/// <summary>The radius of the mark's alarm; null until set (the alarm options' default then).</summary>
 		public Fundamental.Utility.Units.Length ArrivalRadius
 		{
-			get { return mArrivalRadius ?? Waypoint.DefaultArrivalRadius; }
+			get { return mArrivalRadius; }
 			set { mArrivalRadius = value; OnModified(); }
 		}
 

@@ -16,7 +16,7 @@ namespace AlreRo.Common.Interactive.CPA.AIS
 	/// own ship (AIVDO). An own-ship position moves the real-time navigation controller when AIS is
 	/// the primary positioning device; HDT/ROT from the transponder give the own ship's heading and
 	/// rate of turn (when processed); ALR sentences are the transponder's alarms. Targets not heard
-	/// of for TargetTimeOut are dropped.
+	/// of for TargetTimeOut are dropped; a target moving has the navigation weigh its CPA alarm.
 	/// </summary>
 	public class AISManager : TimeOutManager, IViewableManager, IPositionFixWarning
 	{
@@ -50,6 +50,7 @@ namespace AlreRo.Common.Interactive.CPA.AIS
 			mDataHandler.OwnShipInfoReceived += new ShipInfoReceivedHandler(DataHandler_OwnShipInfoReceived);
 			mDataHandler.OwnShipPositionReceived += new AISDataHandler.OwnShipPositionHandler(DataHandler_OwnShipPositionReceived);
 			mDataHandler.SafetyMessageReceived += new AISDataHandler.SafetyMessageHandler(AddAlarmText);
+			mDataHandler.TargetUpdated += new AISDataHandler.ShipInfoHandler(DataHandler_TargetUpdated);
 		}
 
 		#region Properties
@@ -258,6 +259,13 @@ namespace AlreRo.Common.Interactive.CPA.AIS
 		{
 			if (mOptions.AISSerialPortOptions.AcceptOwnShipDescriptionMessage)
 				mOwnShipInfo = info;
+		}
+
+		/// <summary>A target moved: the navigation weighs its CPA alarm.</summary>
+		private void DataHandler_TargetUpdated(ShipInfo ship)
+		{
+			if (mNavigationController != null)
+				mNavigationController.CheckCPA(ship);
 		}
 
 		private void DataHandler_OwnShipPositionReceived(ShipInfo ownShip)

@@ -1,13 +1,14 @@
 using System;
 using System.Drawing;
+using AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Modeling.Orienteering;
 
 namespace AlreRo.Common.Interactive.CPA.AIS
 {
 	/// <summary>
 	/// Where and when the own ship meets an AIS target: both held at their speed and course, the
-	/// time of their closest approach and the point halfway between the two ships then. None while
-	/// the two draw apart (or keep their distance).
+	/// time of their closest approach (TCPA), the distance between them then (CPA) and the point
+	/// halfway between the two ships then. None while the two draw apart (or keep their distance).
 	/// </summary>
 	public class MeetingPlace
 	{
@@ -15,13 +16,15 @@ namespace AlreRo.Common.Interactive.CPA.AIS
 		private ShipInfo mShip;
 		private Coordinate mPosition;
 		private DateTime mTime;
+		private Length mDistance;
 		#endregion
 
-		private MeetingPlace(ShipInfo ship, Coordinate position, DateTime time)
+		private MeetingPlace(ShipInfo ship, Coordinate position, DateTime time, Length distance)
 		{
 			mShip = ship;
 			mPosition = position;
 			mTime = time;
+			mDistance = distance;
 		}
 
 		#region Properties
@@ -39,6 +42,12 @@ namespace AlreRo.Common.Interactive.CPA.AIS
 		public DateTime Time
 		{
 			get { return mTime; }
+		}
+
+		/// <summary>The distance between the two ships at the meeting (the CPA).</summary>
+		public Length Distance
+		{
+			get { return mDistance; }
 		}
 
 		/// <summary>The colour the target's meeting place is drawn in.</summary>
@@ -74,7 +83,8 @@ namespace AlreRo.Common.Interactive.CPA.AIS
 			double x = (ox * seconds + rx + tx * seconds) / 2;
 			double y = (oy * seconds + ry + ty * seconds) / 2;
 			Coordinate place = new Coordinate(ownShip.LatitudeD + y / metresPerDegree, ownShip.LongitudeD + x / (metresPerDegree * cosLat));
-			return new MeetingPlace(target, place, DateTime.UtcNow.AddSeconds(seconds));
+			double dx = rx + vx * seconds, dy = ry + vy * seconds;
+			return new MeetingPlace(target, place, DateTime.UtcNow.AddSeconds(seconds), new Length.NauticalMile(Math.Sqrt(dx * dx + dy * dy) / Length.METERS_PER_NAUTICAL_MILE));
 		}
 
 		private static void Velocity(double speed, Fundamental.Utility.Units.Angle course, out double east, out double north)

@@ -96,6 +96,26 @@ namespace AlreRo.Common.Interactive.CPA.AIS
 				return navigation == null ? null : MeetingPlace.Find(navigation.CurrentStep, this);
 			}
 		}
+
+		/// <summary>The closest point of approach with the own ship; null while they are not closing.</summary>
+		public Length CPA
+		{
+			get
+			{
+				MeetingPlace place = MeetingPlace;
+				return place == null ? null : place.Distance;
+			}
+		}
+
+		/// <summary>The time to the closest point of approach; null while they are not closing.</summary>
+		public Time TCPA
+		{
+			get
+			{
+				MeetingPlace place = MeetingPlace;
+				return place == null ? null : new Time.Second((place.Time - DateTime.UtcNow).TotalSeconds);
+			}
+		}
 		#endregion
 
 		/// <summary>
