@@ -1,8 +1,9 @@
 // Stand-in for the chart-update server that the chart updater (AlreRo.ChartUpdaterLibrary)
 // fetches chart lists and charts from. It listens on 127.0.0.1 and serves a small chart list
 // for each chart source (GET /chartlists/{ChartUpdater|RNC|Army|CHS}.txt, one line a chart:
-// number;title;scale;edition;south;west;north;east;file) and a small placeholder file for each
-// listed chart (GET /charts/{file}); anything else is 404.
+// number;title;scale;edition;south;west;north;east;file) and for each listed chart a small BSB
+// chart file (GET /charts/{file}): its text header only (name, number, size, scale and the
+// border's corners from the list), no picture; anything else is 404.
 // Run: mono ChartUpdateServer.exe <port>   (the program's appSettings "ChartUpdaterServerUrl"
 // then is http://127.0.0.1:<port>/)
 using System;
@@ -45,7 +46,8 @@ namespace ChartUpdateServer
 			foreach (string chart in charts)
 			{
 				string[] fields = chart.Split(';');
-				mFiles["/charts/" + fields[8]] = Encoding.ASCII.GetBytes("!placeholder chart " + fields[0] + "\r\n");
+				mFiles["/charts/" + fields[8]] = Encoding.ASCII.GetBytes(String.Format("VER/3.0\r\nBSB/NA={1},NU={0},RA=100,100,DU=254\r\n"
+					+ "KNP/SC={2},GD=NAD83,PR=MERCATOR\r\nPLY/1,{6},{5}\r\nPLY/2,{6},{7}\r\nPLY/3,{4},{7}\r\nPLY/4,{4},{5}\r\n\x1a\0", fields));
 			}
 		}
 

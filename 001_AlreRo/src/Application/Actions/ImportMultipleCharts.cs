@@ -31,12 +31,13 @@ namespace AlreRo.Application.Actions
         /// </summary>
         /// <param name="sender">The object passed to action to use in performing the action. (Default = string of file to import)</param>
         /// <param name="e">ActionEventArgs that contains information for the Action (Default = ActionEventArgs.Empty)</param>
-        /// <returns>TRUE if successful. FALSE otherwise.</returns>
+        /// <returns>TRUE if any chart was imported. FALSE otherwise.</returns>
         public override bool Execute(object sender, ActionEventArgs e)
         {
             try
             {
                 string folder = sender as string;
+                bool imported = false;
 
                 // Every file in the folder and all subfolders is collected, so a large tree means
                 // one import attempt per file.
@@ -70,7 +71,7 @@ namespace AlreRo.Application.Actions
                             // Each file runs in its own try, so one bad chart is logged and the
                             // rest still import; rename and replace choices carry over between
                             // files through the ref flags.
-                            fileImporter.ImportSingleFile(new System.IO.FileInfo(file), null, true, ref rename, ref replaceAllFiles);
+                            imported |= fileImporter.ImportSingleFile(new System.IO.FileInfo(file), null, true, ref rename, ref replaceAllFiles);
                         }
                         catch (Exception ex)
                         {
@@ -79,12 +80,12 @@ namespace AlreRo.Application.Actions
                     }
                 }
 
-                return true;
+                return imported;
             }
             catch (Exception ex)
             {
-                // Only failures outside the per-file loop, such as a missing folder, make the
-                // action return false.
+                // A failure outside the per-file loop, such as a missing folder, is logged and
+                // makes the action return false.
                 ErrorLog.Add(ex, "Actions.ImportMultipleCharts");
                 return false;
             }

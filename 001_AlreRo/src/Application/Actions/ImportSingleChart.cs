@@ -59,10 +59,9 @@ namespace AlreRo.Application.Actions
                     }
                 }
             }
-            // Import failure is only logged; the method returns true either way, so callers cannot
-            // detect it.
+            // An import failure is logged and returned.
             if (!success) ErrorLog.Add(string.Format("Import error with {0}. Error message: {1}", file, fileImporter.ImportError));
-            return true;
+            return success;
         }
     }
 }

@@ -3,6 +3,8 @@ using System.Data;
 using System.IO;
 using System.Windows.Forms;
 using AlreRo.ChartUpdaterLibrary.Classes;
+using AlreRo.Common.Fundamental.Actions;
+using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Foundation;
 
 namespace AlreRo.ChartUpdaterLibrary.Controls
@@ -152,8 +154,9 @@ namespace AlreRo.ChartUpdaterLibrary.Controls
 		}
 
 		/// <summary>
-		/// Downloads a chart of the current list into the Charts folder and adds it to the download
-		/// history; false (logged) when the chart is not listed or can't be fetched.
+		/// Downloads a chart of the current list into the Charts folder, adds it to the download
+		/// history and imports it (Action.ImportSingleChart, which logs a failed import); false
+		/// (logged) when the chart is not listed or can't be fetched.
 		/// </summary>
 		public bool DownloadChart(string number)
 		{
@@ -166,6 +169,9 @@ namespace AlreRo.ChartUpdaterLibrary.Controls
 			{
 				string file = ChartUpdaterGlobals.ChartManagement.DownloadChart(chart);
 				mDownloadHistory.Rows.Add(chart["Number"], chart["Title"], chart["Edition"], mCurrentChartSource.ToString(), DateTime.Now, file);
+				IAction import = Binder.GetAction("Action.ImportSingleChart");
+				if (import != null)
+					import.Execute(file, ActionEventArgs.Empty);
 				return true;
 			}
 			catch (Exception e)

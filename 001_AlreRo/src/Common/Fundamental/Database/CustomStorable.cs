@@ -16,5 +16,11 @@ namespace AlreRo.Common.Fundamental.Database
 		{
 			get { return mVersion; }
 		}
+
+		/// <summary>Counts a change of the object (it is stored again).</summary>
+		public void IncrementVersion()
+		{
+			mVersion++;
+		}
 	}
 }

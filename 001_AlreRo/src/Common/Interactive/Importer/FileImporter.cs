@@ -6,6 +6,9 @@ using AlreRo.Common.Fundamental.Database;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Interactive.Layouts;
 using AlreRo.Common.Interactive.Managers;
+using AlreRo.Common.Interactive.Mapping;
+using AlreRo.Common.Modeling.Mapping.Chart;
+using AlreRo.Common.Modeling.Mapping.Chart.Vector.S57.VectorChart;
 using AlreRo.Common.Modeling.Orienteering;
 using AlreRo.Components.QuickStart.Wizards.ChartImporter;
 using ICSharpCode.SharpZipLib.Zip;
@@ -15,7 +18,7 @@ namespace AlreRo.Common.Interactive.Importer
 	/// <summary>
 	/// Imports files into the program: the program's own object files (.nso, databases of objects)
 	/// and GPX files; their marks, routes, tracks and other objects go to the managers of their
-	/// kind. A list of files and folders can also be imported on a thread of its own
+	/// kind. Chart files go into the charts database (ImportChart). A list of files and folders can also be imported on a thread of its own
 	/// (SetOperation_ImportSupportedFiles, Start), reported through the events.
 	/// </summary>
 	public class FileImporter : Importer
@@ -82,9 +85,9 @@ namespace AlreRo.Common.Interactive.Importer
 		}
 
 		/// <summary>
-		/// Imports one object file (.nso, .nsd or .gpx); false with ImportError set when the file
-		/// can't be read or holds nothing to import. Chart files are the chart engine's. The caller
-		/// lists the file's outcome; progress gets the status and the share of objects done.
+		/// Imports one object file (.nso, .nsd or .gpx), or with charts a chart file (ImportChart);
+		/// false with ImportError set when the file can't be read or holds nothing to import. The
+		/// caller lists the file's outcome; progress gets the status and the share of objects done.
 		/// </summary>
 		public override bool ImportSingleFile(string file, IProgressable progress, bool charts, ref bool applyToAll, ref bool replace, bool lastFile, object caller)
 		{
@@ -96,7 +99,9 @@ namespace AlreRo.Common.Interactive.Importer
 				ImportError = "The file " + file + " does not exist.";
 				return false;
 			}
-			if (charts || !IsSupported(file))
+			if (charts)
+				return ImportChart(file, progress);
+			if (!IsSupported(file))
 			{
 				ImportError = "The file type " + Path.GetExtension(file) + " can't be imported as objects.";
 				return false;
@@ -219,6 +224,115 @@ namespace AlreRo.Common.Interactive.Importer
 							shapes.Add(item);
 			}
 			return shapes;
+		}
+
+		/// <summary>
+		/// Imports a chart file into the charts database (DatabaseManager.Charts, which MapManager
+		/// reads; the registered MapManager reads it again): an S-57 cell (.000) with the updates
+		/// beside it (.001, .002, ...), an S-57 update applied to its imported cell, or a BSB raster
+		/// chart (.kap, .cap), each entry read from the file. ChartImporter.mImportErrorCode tells
+		/// how it ended (AlreadyImported: the chart or the update is there already).
+		/// </summary>
+		private bool ImportChart(string file, IProgressable progress)
+		{
+			string ext = Path.GetExtension(file).ToLower();
+			ChartImporter.mImportErrorCode = ChartImportErrors.Failed;
+			DatabaseManager databases = ComponentToolbox.GetComponent("DatabaseManager") as DatabaseManager;
+			if (databases == null || databases.Charts == null)
+			{
+				ImportError = "The charts database is not open.";
+				return false;
+			}
+			ArrayList installed = databases.Charts.GetObjects(typeof(SingleChartInfo));
+			if (progress != null)
+				progress.UpdateStatusMessage("Importing " + Path.GetFileName(file));
+			try
+			{
+				if (ext.Length == 4 && ext != ".000" && Char.IsDigit(ext[1]) && Char.IsDigit(ext[2]) && Char.IsDigit(ext[3]))
+				{
+					S57ChartInfo update = S57ChartInfo.Read(file), cell = null;
+					foreach (SingleChartInfo chart in installed)
+						if (chart is S57ChartInfo && String.Equals(chart.ViewableName, update.ViewableName, StringComparison.OrdinalIgnoreCase))
+							cell = (S57ChartInfo)chart;
+					if (!ApplyS57Update(update, cell))
+						return false;
+				}
+				else
+				{
+					SingleChartInfo chart;
+					if (ext == ".000")
+					{
+						S57ChartInfo cell = S57ChartInfo.Read(file);
+						string update;
+						for (int n = cell.UpdateNumber + 1; File.Exists(update = Path.ChangeExtension(file, n.ToString("000"))); n++)
+							if (!ApplyS57Update(S57ChartInfo.Read(update), cell))
+								break;
+						chart = cell;
+					}
+					else if (ext == ".kap" || ext == ".cap")
+						chart = RasterChartInfo.ReadBsb(file);
+					else
+					{
+						ImportError = "The file type " + Path.GetExtension(file) + " can't be imported as a chart.";
+						return false;
+					}
+					foreach (SingleChartInfo other in installed)
+					{
+						if (String.Equals(other.Filename, chart.Filename, StringComparison.OrdinalIgnoreCase))
+						{
+							ImportError = "The chart " + chart.Filename + " is imported already.";
+							ChartImporter.mImportErrorCode = ChartImportErrors.AlreadyImported;
+							return false;
+						}
+					}
+					databases.Charts.Store(chart);
+				}
+			}
+			catch (Exception e)
+			{
+				ImportError = e.Message;
+				ErrorLog.Add(e, "FileImporter.ImportChart " + file);
+				return false;
+			}
+			if (!databases.Charts.Commit())
+			{
+				ImportError = "The charts database could not be written.";
+				return false;
+			}
+			ChartImporter.mImportErrorCode = ChartImportErrors.OK;
+			MapManager maps = ComponentToolbox.GetComponent("MapManager") as MapManager;
+			if (maps != null)
+				maps.Initialize();
+			if (progress != null)
+				progress.UpdateProgress(100);
+			return true;
+		}
+
+		/// <summary>
+		/// Applies the S-57 update to its cell: the cell's next update of the same edition; one
+		/// applied already is AlreadyImported.
+		/// </summary>
+		private bool ApplyS57Update(S57ChartInfo update, S57ChartInfo cell)
+		{
+			if (cell == null)
+			{
+				ImportError = "The chart " + update.ViewableName + " that the update is for is not imported.";
+				return false;
+			}
+			if (update.Edition == cell.Edition && update.UpdateNumber <= cell.UpdateNumber)
+			{
+				ImportError = "Update " + update.UpdateNumber + " of " + cell.ViewableName + " is applied already.";
+				ChartImporter.mImportErrorCode = ChartImportErrors.AlreadyImported;
+				return false;
+			}
+			if (update.Edition != cell.Edition || update.UpdateNumber != cell.UpdateNumber + 1)
+			{
+				ImportError = "Update " + update.UpdateNumber + " (edition " + update.Edition + ") does not follow " + cell.ViewableName
+					+ " (edition " + cell.Edition + ", update " + cell.UpdateNumber + ").";
+				return false;
+			}
+			cell.ApplyUpdate(update);
+			return true;
 		}
 
 		private void RunThread()

@@ -125,7 +125,7 @@ namespace AlreRo.Common.Interactive.Viewable
 				foreach (ViewableTreeNode managerNode in mTreeView.Nodes)
 				{
 					ViewableFolder folder = managerNode.Object as ViewableFolder;
-					if (folder != null && folder.Manager.ViewableFolders == folder && Contains(folder.Manager, obj))
+					if (folder != null && ((IFolder)folder.Manager).ViewableFolders == folder && Contains((IEnumerable)folder.Manager, obj))
 					{
 						string path = navObject.Path.Split(';')[0];
 						node = FindNode(mTreeView.Nodes, folder.GetPath(path));

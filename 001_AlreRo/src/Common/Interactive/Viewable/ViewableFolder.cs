@@ -8,7 +8,8 @@ using AlreRo.Common.Modeling.Orienteering;
 namespace AlreRo.Common.Interactive.Viewable
 {
 	/// <summary>
-	/// A NavManager folder of a manager's objects: the manager's own folder (its kind, e.g.
+	/// A NavManager folder of a manager's objects (a ProjectedShapeManager's shapes, the
+	/// MapManager's chart entries): the manager's own folder (its kind, e.g.
 	/// "Route\") or a sub-folder of it ("Route\Sailing\"). An object is in each folder its Path
 	/// names (paths separated by ';'; none is its kind's folder). The sub-folders are those the
 	/// objects' paths name and those made here; the folder lists them first, then its objects, as
@@ -17,7 +18,7 @@ namespace AlreRo.Common.Interactive.Viewable
 	public class ViewableFolder : IFolderView, IFolder, INavManagerObject
 	{
 		#region Fields
-		private ProjectedShapeManager mManager;
+		private ISearchableManager mManager;
 		private ViewableFolder mParentFolder;
 		private string mPath;
 		private string mName;
@@ -26,7 +27,7 @@ namespace AlreRo.Common.Interactive.Viewable
 		#endregion
 
 		/// <summary>The manager's own folder.</summary>
-		public ViewableFolder(ProjectedShapeManager manager)
+		public ViewableFolder(ISearchableManager manager)
 		{
 			mManager = manager;
 			mName = manager.PluralName;
@@ -42,9 +43,15 @@ namespace AlreRo.Common.Interactive.Viewable
 		}
 
 		#region Properties
-		public ProjectedShapeManager Manager
+		public ISearchableManager Manager
 		{
 			get { return mManager; }
+		}
+
+		/// <summary>The manager's objects (it enumerates them).</summary>
+		private IEnumerable Objects
+		{
+			get { return (IEnumerable)mManager; }
 		}
 
 		/// <summary>The folder's path, ended by a backslash ("Route\Sailing\").</summary>
@@ -87,9 +94,9 @@ namespace AlreRo.Common.Interactive.Viewable
 			{
 				Reset();
 				ArrayList list = new ArrayList(mSubFolders.Values);
-				for (int i = 0; i < mManager.Count; i++)
-					if (Contains(mManager[i]))
-						list.Add(mManager[i]);
+				foreach (INavManagerObject obj in Objects)
+					if (Contains(obj))
+						list.Add(obj);
 				return list;
 			}
 		}
@@ -100,7 +107,7 @@ namespace AlreRo.Common.Interactive.Viewable
 			{
 				ArrayList items = new ArrayList();
 				foreach (INavManagerObject obj in ObjectList)
-					items.Add(new ObjectBinItem(obj, mPath, mManager));
+					items.Add(new ObjectBinItem(obj, mPath, mManager as ProjectedShapeManager));
 				return items;
 			}
 		}
@@ -137,8 +144,8 @@ namespace AlreRo.Common.Interactive.Viewable
 		/// </summary>
 		public void Reset()
 		{
-			for (int i = 0; i < mManager.Count; i++)
-				foreach (string path in PathsOf(mManager[i]))
+			foreach (INavManagerObject obj in Objects)
+				foreach (string path in PathsOf(obj))
 					if (path.Length > mPath.Length && path.StartsWith(mPath, StringComparison.OrdinalIgnoreCase))
 						GetSubFolder(path.Substring(mPath.Length).Split('\\')[0], true);
 			foreach (ViewableFolder folder in new ArrayList(mSubFolders.Values))
@@ -149,12 +156,9 @@ namespace AlreRo.Common.Interactive.Viewable
 		/// <summary>Adds the objects of the folder and of its sub-folders (each once) to the list.</summary>
 		public void GetObjectsInDirectory(ref ArrayList objects)
 		{
-			for (int i = 0; i < mManager.Count; i++)
-			{
-				ProjectedShape shape = mManager[i];
-				if (!objects.Contains(shape) && InTree(shape))
-					objects.Add(shape);
-			}
+			foreach (INavManagerObject obj in Objects)
+				if (!objects.Contains(obj) && InTree(obj))
+					objects.Add(obj);
 		}
 
 		/// <summary>
@@ -226,12 +230,12 @@ namespace AlreRo.Common.Interactive.Viewable
 			return folder;
 		}
 
-		private bool Contains(ProjectedShape shape)
+		private bool Contains(INavManagerObject shape)
 		{
 			return IndexOf(PathsOf(shape), mPath) >= 0;
 		}
 
-		private bool InTree(ProjectedShape shape)
+		private bool InTree(INavManagerObject shape)
 		{
 			foreach (string path in PathsOf(shape))
 				if (path.StartsWith(mPath, StringComparison.OrdinalIgnoreCase))
@@ -241,8 +245,8 @@ namespace AlreRo.Common.Interactive.Viewable
 
 		private bool HasObjects()
 		{
-			for (int i = 0; i < mManager.Count; i++)
-				if (InTree(mManager[i]))
+			foreach (INavManagerObject obj in Objects)
+				if (InTree(obj))
 					return true;
 			return false;
 		}
@@ -297,7 +301,7 @@ namespace AlreRo.Common.Interactive.Viewable
 			{
 				ProjectedShape shape = item != null ? item.ViewableObject as ProjectedShape : null;
 				if (shape != null && !shape.IsLocked)
-					mManager.Delete(shape);
+					((ProjectedShapeManager)mManager).Delete(shape);
 				else if (item != null && item.ViewableObject is ViewableFolder)
 					Delete(item.ViewableObject, item.Path, false);
 			}
@@ -308,7 +312,7 @@ namespace AlreRo.Common.Interactive.Viewable
 			ProjectedShape shape = item != null ? item.ViewableObject as ProjectedShape : null;
 			if (shape == null || shape.IsLocked || (displayConfirmation && !ObjectBin.ConfirmDelete(shape.ViewableName)))
 				return false;
-			mManager.Delete(shape);
+			((ProjectedShapeManager)mManager).Delete(shape);
 			return true;
 		}
 
@@ -317,14 +321,13 @@ namespace AlreRo.Common.Interactive.Viewable
 		{
 			ViewableFolder folder = obj as ViewableFolder;
 			if (folder == null)
-				return Delete(new ObjectBinItem(obj, path, mManager), displayConfirmation);
+				return Delete(new ObjectBinItem(obj, path, mManager as ProjectedShapeManager), displayConfirmation);
 			if (displayConfirmation && !ObjectBin.ConfirmDelete(folder.Path))
 				return false;
 			ArrayList shapes = new ArrayList();
 			folder.GetObjectsInDirectory(ref shapes);
-			foreach (ProjectedShape shape in shapes)
-				if (!shape.IsLocked)
-					mManager.Delete(shape);
+			foreach (INavManagerObject shape in shapes)
+				Delete(new ObjectBinItem(shape, path, mManager as ProjectedShapeManager), false);
 			if (folder.mParentFolder != null)
 			{
 				folder.mMade = false;

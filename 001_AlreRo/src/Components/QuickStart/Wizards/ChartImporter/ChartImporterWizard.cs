@@ -84,12 +84,15 @@ namespace AlreRo.Components.QuickStart.Wizards.ChartImporter
 			}
 		}
 		/// <summary>
-		/// Gets the first page of the wizard.
+		/// Gets the first page of the wizard: the chart selection when chart files were handed in
+		/// ("ChartFilenamesArrayList", as ApplyS57Updates does), else the introduction.
 		/// </summary>
 		public override WizardPage FirstPage
 		{
 			get
 			{
+				if (GetData("ChartFilenamesArrayList") != null)
+					return base.GetPage("SelectCharts");
 				return base.GetPage("Intro");
 			}
 		}

@@ -9,5 +9,9 @@ namespace AlreRo.Common.Modeling.Mapping.Chart.NSM
 	[Serializable]
 	public class NSMChartInfo : SingleChartInfo
 	{
+		public NSMChartInfo(string fullFilename, string name, int originalScale, double south, double west, double north, double east)
+			: base(fullFilename, name, originalScale, "NSM", south, west, north, east)
+		{
+		}
 	}
 }
