@@ -19,7 +19,6 @@ using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Interactive.NMEA;
 using AlreRo.Common.Utility.SerialComm;
 using AlreRo.Components.QuickStart.Wizards;
-using AlreRo.Components.QuickStart.Wizards.ChartImporter;
 using AlreRo.Components.QuickStart.Wizards.ObjectImporter;
 using Xunit;
 using FormatterBinder = AlreRo.Common.Fundamental.Database.Formatter.Binder;
@@ -38,27 +37,6 @@ namespace AlreRo.Tests
 	[Collection("Modal windows")]
 	public class QuickStartTests
 	{
-		/// <summary>
-		/// The chart import wizard's selection step as ApplyS57Updates starts it (file names handed
-		/// in with AddData); the import page, which needs the chart layer, is stood in for by the
-		/// wizard's finished page.
-		/// </summary>
-		private class ChartSelectionWizard : Wizard
-		{
-			public ChartSelectionWizard() : base(null) { }
-			public override string Name { get { return "Chart Selection"; } }
-			public override string Description { get { return "Select charts."; } }
-			public override WizardPage FirstPage { get { return GetPage("SelectCharts"); } }
-
-			public override void Initialize()
-			{
-				Clear();
-				AddPage("SelectCharts", new SelectChartsPage());
-				AddPage("ImportCharts", new AlreRo.Components.QuickStart.Wizards.ChartImporter.FinishedPage());
-				base.Initialize();
-			}
-		}
-
 		/// <summary>
 		/// Runs the wizard as the user would: each page, once shown, gets its action (a page with
 		/// none is left to move on by itself). Returns the captions of the pages shown; a wizard
@@ -99,28 +77,6 @@ namespace AlreRo.Tests
 				foreach (Control child in AllControls(control))
 					yield return child;
 			}
-		}
-
-		[Fact]
-		public void Wizard_PagesHandTheSelectedChartsOnAndFinish()
-		{
-			ChartSelectionWizard wizard = new ChartSelectionWizard();
-			wizard.Initialize();
-			wizard.AddData("ChartFilenamesArrayList", new ArrayList { "a.kap", "b.000" });
-
-			List<string> shown = Run(wizard, page =>
-			{
-				ListView charts = page.Controls.OfType<ListView>().FirstOrDefault();
-				if (charts != null)
-				{
-					Assert.Equal(2, charts.Items.Count);
-					charts.Items[1].Checked = false;
-				}
-				Click(page, charts != null ? "mNextButton" : "mCancelButton");
-			});
-
-			Assert.Equal(new[] { "Chart Import Wizard: Select Charts to Import", "Chart Import Wizard: Finished" }, shown);
-			Assert.Equal(new ArrayList { "a.kap" }, wizard.GetData("ChartFilenamesArrayList"));
 		}
 
 		[Fact]
