@@ -18,8 +18,9 @@ namespace AlreRo.Common.Interactive.Importer
 	/// <summary>
 	/// Imports files into the program: the program's own object files (.nso, databases of objects)
 	/// and GPX files; their marks, routes, tracks and other objects go to the managers of their
-	/// kind. Chart files go into the charts database (ImportChart). A list of files and folders can also be imported on a thread of its own
-	/// (SetOperation_ImportSupportedFiles, Start), reported through the events.
+	/// kind. Chart files go into the charts database (ImportChart). A list of files and folders
+	/// can also be imported on a thread of its own (SetOperation_ImportSupportedFiles, Start),
+	/// reported through the events.
 	/// </summary>
 	public class FileImporter : Importer
 	{

@@ -9,8 +9,8 @@ namespace AlreRo.Common.Interactive.Viewable
 {
 	/// <summary>
 	/// A NavManager folder of a manager's objects (a ProjectedShapeManager's shapes, the
-	/// MapManager's chart entries): the manager's own folder (its kind, e.g.
-	/// "Route\") or a sub-folder of it ("Route\Sailing\"). An object is in each folder its Path
+	/// MapManager's chart entries): the manager's own folder (its kind, e.g. "Route\") or a
+	/// sub-folder of it ("Route\Sailing\"). An object is in each folder its Path
 	/// names (paths separated by ';'; none is its kind's folder). The sub-folders are those the
 	/// objects' paths name and those made here; the folder lists them first, then its objects, as
 	/// they are when asked, and deletes through the manager (to the trash bin; locked objects stay).

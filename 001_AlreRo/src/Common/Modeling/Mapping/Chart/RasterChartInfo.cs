@@ -27,16 +27,19 @@ namespace AlreRo.Common.Modeling.Mapping.Chart
 			mSize = size;
 		}
 
+		#region Properties
 		public Size Size
 		{
 			get { return mSize; }
 		}
+		#endregion
 
+		#region Methods
 		/// <summary>
 		/// The entry of a BSB chart file, from its text header (the lines before the Ctrl-Z that
 		/// ends it; a line starting with blanks goes on with the line before it, one starting
-		/// with ! is a comment). Throws
-		/// InvalidDataException when the header lacks the chart's name, size, scale or border.
+		/// with ! is a comment). Throws InvalidDataException when the header lacks the chart's
+		/// name, size, scale or border.
 		/// </summary>
 		public static RasterChartInfo ReadBsb(string file)
 		{
@@ -97,5 +100,6 @@ namespace AlreRo.Common.Modeling.Mapping.Chart
 			return new RasterChartInfo(file, name.Trim(), Int32.Parse(scale.Trim(), CultureInfo.InvariantCulture),
 				new Size(Int32.Parse(size[0].Trim(), CultureInfo.InvariantCulture), Int32.Parse(size[1].Trim(), CultureInfo.InvariantCulture)), south, west, north, east);
 		}
+		#endregion
 	}
 }

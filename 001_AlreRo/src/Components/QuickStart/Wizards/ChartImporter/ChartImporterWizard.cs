@@ -30,8 +30,8 @@ namespace AlreRo.Components.QuickStart.Wizards.ChartImporter
 			// Clearing first means a repeated Initialize does not leave duplicate pages.
 			Clear();
 
-			// These page keys are the names that lookups use. "Intro" must stay in sync with
-			// FirstPage.
+			// These page keys are the names that lookups use. "Intro" and "SelectCharts" must stay
+			// in sync with FirstPage.
 			AddPage("Intro", new IntroPage());
             AddPage("SearchOptions", new SearchOptionsPage());
 			AddPage("FindAllCharts", new FindAllChartsPage()); 

@@ -87,8 +87,10 @@ namespace AlreRo.Common.Modeling.Mapping.Chart.Vector.S57.VectorChart
 				for (int record = 0; record + 24 <= data.Length; )
 				{
 					string leader = Text(data, record, 24);
-					int fieldArea = record + Int32.Parse(leader.Substring(12, 5));
+					int length = Int32.Parse(leader.Substring(0, 5)), fieldArea = record + Int32.Parse(leader.Substring(12, 5));
 					int sizeLength = leader[20] - '0', sizePosition = leader[21] - '0', sizeTag = leader[23] - '0';
+					if (length < 24 || sizeLength < 1 || sizePosition < 1 || sizeTag < 1)
+						throw new InvalidDataException("No ISO 8211 leader.");
 					Hashtable found = descriptions == null ? new Hashtable() : null;
 					for (int entry = record + 24; data[entry] != FIELD_TERMINATOR; entry += sizeTag + sizeLength + sizePosition)
 					{
@@ -118,7 +120,7 @@ namespace AlreRo.Common.Modeling.Mapping.Chart.Vector.S57.VectorChart
 					}
 					if (found != null)
 						descriptions = found;
-					record += Int32.Parse(leader.Substring(0, 5));
+					record += length;
 				}
 			}
 			catch (Exception e)
@@ -176,9 +178,10 @@ namespace AlreRo.Common.Modeling.Mapping.Chart.Vector.S57.VectorChart
 			Hashtable values = new Hashtable();
 			foreach (string label in labels)
 				values[label] = new ArrayList();
-			int at = start;
+			int at = start, before;
 			do
 			{
+				before = at;
 				for (int i = 0; i < labels.Length && i < formats.Count && at < end; i++)
 				{
 					string format = (string)formats[i];
@@ -212,7 +215,7 @@ namespace AlreRo.Common.Modeling.Mapping.Chart.Vector.S57.VectorChart
 					}
 					((ArrayList)values[labels[i]]).Add(value);
 				}
-			} while (repeats && at < end);
+			} while (repeats && at < end && at > before);
 			return values;
 		}
 
