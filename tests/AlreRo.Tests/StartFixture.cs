@@ -76,6 +76,10 @@ namespace AlreRo.Tests
 			GyroManager gyro = new GyroManager();
 			Register("GyroManager", gyro);
 			realTime.Gyro = gyro;
+			Register("DepthFinderManager", new AlreRo.Common.Interactive.DepthFinder.DepthFinderManager());
+			Register("WindInstrumentManager", new AlreRo.Common.Interactive.WindInstrumentManager.WindInstrumentManager());
+			Register("AutopilotManager", new AlreRo.Common.Interactive.Autopilot.AutopilotManager());
+			Register("ARPAManager", new AlreRo.Common.Interactive.CPA.ARPA.ARPAManager());
 			Register("RemovableStorageManager", new AlreRo.Common.Interactive.Managers.RemovableStorage.RemovableStorageManager());
 			// A fresh state's data sources (other tests change these statics).
 			ApplicationManager.PrimaryDataSource = "Default";

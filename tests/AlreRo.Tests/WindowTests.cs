@@ -5,7 +5,10 @@ using System.Windows.Forms;
 using AlreRo.Application.Layouts;
 using AlreRo.Application.Profiles;
 using AlreRo.AlreRoWpfControls.WPFControlWrappers;
+using AlreRo.Common.Fundamental.Actions;
+using Binder = AlreRo.Common.Fundamental.Binders.Binder;
 using AlreRo.Common.Fundamental.Foundation;
+using AlreRo.Products.MapCruiser.Application.ToolbarPanel;
 using Xunit;
 
 namespace AlreRo.Tests
@@ -19,6 +22,8 @@ namespace AlreRo.Tests
 	{
 		// A field initializer runs before the start (the base constructor) reads the folder.
 		private readonly string mAside = MoveProfilesAside();
+		// The shipped layouts open, not the copies an earlier run saved.
+		private readonly string mLayoutsAside = MoveAside(ProductInfo.LayoutsPath);
 		private readonly string mProfile = "Test";
 
 		public WindowTests()
@@ -37,6 +42,15 @@ namespace AlreRo.Tests
 		{
 			base.Dispose();
 			RestoreProfiles(mAside);
+			string layouts = ProductInfo.LayoutsPath;   // (the property makes the folder again)
+			Directory.Delete(layouts, true);
+			Directory.Move(mLayoutsAside, layouts);
+		}
+
+		private static string MoveAside(string folder)
+		{
+			Directory.Move(folder, folder + ".test-aside");
+			return folder + ".test-aside";
 		}
 
 		/// <summary>The start's window, activated as the user's first click makes it.</summary>
@@ -48,10 +62,11 @@ namespace AlreRo.Tests
 		}
 
 		/// <summary>
-		/// Start: the window opens on the default layout with its menu, toolbar and status bar;
-		/// a layout cloned into the profile is switched away from (saved first) and back; a layout
-		/// file is imported into the profile. One window a test run: Mono's test host hangs when a
-		/// second LayoutManager opens one.
+		/// Start: the window opens on the default layout with its menu, toolbar and status bar (the
+		/// layout's toolbar item is the main toolbar, shown on the window's strip); a layout cloned
+		/// into the profile is switched away from (saved first) and back; a layout file is imported
+		/// into the profile; Ctrl+N opens a second window. One LayoutManager a test run: Mono's test
+		/// host hangs when a second one opens a window.
 		/// </summary>
 		[Fact]
 		public void MainWindow_OpensOnTheDefaultLayout_ClonesSwitchesAndImportsLayouts()
@@ -63,6 +78,9 @@ namespace AlreRo.Tests
 			Assert.IsType<WPFToolbarWrapper>(window.Form.Controls[window.Form.Controls.Count - 1]);
 			Assert.Equal(window.Form.ClientSize.Height, window.Form.Controls[1].Bottom);
 			Assert.NotEmpty(window.Form.Controls[0].Controls);
+			BCToolbar toolbar = BCToolbar.MainToolbar;
+			Assert.Same(toolbar, window.FindControl("Custom.Toolbar"));
+			Assert.Same(window.Form.Controls[window.Form.Controls.Count - 1], toolbar.Parent);
 
 			Assert.True(window.CloneLayout("Planning"));
 			string copy = window.Layout.Name;
@@ -72,6 +90,8 @@ namespace AlreRo.Tests
 			Assert.True(window.NextLayout());
 			Assert.Equal("Planning", Path.GetFileNameWithoutExtension(window.Layout.Name));
 			Assert.True(File.Exists(copy));
+			System.Windows.Forms.Application.DoEvents();
+			Assert.Same(window.Form.Controls[window.Form.Controls.Count - 1], toolbar.Parent);
 
 			string file = Path.Combine(mDir, "Two.nsl");
 			File.Copy(Path.Combine(ProductInfo.DefaultLayoutsPath, "Planning.nsl"), file);
@@ -91,6 +111,9 @@ namespace AlreRo.Tests
 			typeof(ProfileManager).GetMethod("LoadLayouts", hidden).Invoke(profiles, null);
 			Assert.True(mLayouts.IsLocked("Two"));
 			Assert.False(mLayouts.IsLocked("Planning"));
+
+			Assert.True(Binder.GetAction("Action.NEWWINDOW").Execute(null, ActionEventArgs.Empty));
+			Assert.Equal(2, mLayouts.WindowCount);
 		}
 	}
 }

@@ -21,6 +21,10 @@ using AlreRo.Common.Interactive.CPA.AIS;
 using AlreRo.Common.Interactive.ExportBin;
 using AlreRo.Common.Interactive.GPS;
 using AlreRo.Common.Interactive.GyroManager;
+using AlreRo.Common.Interactive.DepthFinder;
+using AlreRo.Common.Interactive.WindInstrumentManager;
+using AlreRo.Common.Interactive.Autopilot;
+using AlreRo.Common.Interactive.CPA.ARPA;
 using AlreRo.Common.Interactive.Importer;
 using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Interactive.Managers.RemovableStorage;
@@ -369,6 +373,14 @@ namespace AlreRo.Application
                 {
                     mRealTimeNavController.Gyro = mGyroManager;
                 }
+
+                // Initiliaze depth sounder, anemometer, autopilot and ARPA managers (the profile
+                // loads their settings; they read the vessel from the navigation controller manager)
+                NewStatusMessage("Initializing Instruments... ");
+                ComponentToolbox.RegisterComponent("DepthFinderManager", new DepthFinderManager());
+                ComponentToolbox.RegisterComponent("WindInstrumentManager", new WindInstrumentManager());
+                ComponentToolbox.RegisterComponent("AutopilotManager", new AutopilotManager());
+                ComponentToolbox.RegisterComponent("ARPAManager", new ARPAManager());
 				
                 // intialize thumb drive importer
                 mRemovableStorageManager = new RemovableStorageManager();

@@ -8,7 +8,8 @@ namespace AlreRo.AlreRoWpfControls.WPFControlWrappers
 	/// <summary>
 	/// The strip at the top of a main window that holds the main toolbar (registered as
 	/// "MainToolbar"). The window sets its height to show or collapse the toolbar; the window that
-	/// was activated last holds the toolbar.
+	/// was activated last holds the toolbar; when a layout's toolbar cell (0 high) of the same
+	/// window takes it, it comes back here.
 	/// </summary>
 	public class WPFToolbarWrapper : Panel
 	{
@@ -38,6 +39,18 @@ namespace AlreRo.AlreRoWpfControls.WPFControlWrappers
 			Form form = FindForm();
 			if (form != null)
 				form.Activated += delegate { TakeToolbar(); };
+		}
+
+		protected override void OnControlRemoved(ControlEventArgs e)
+		{
+			base.OnControlRemoved(e);
+			if (IsHandleCreated)
+				BeginInvoke(new MethodInvoker(delegate
+				{
+					Form form = FindForm();
+					if (!IsDisposed && form != null && e.Control.FindForm() == form)
+						TakeToolbar();
+				}));
 		}
 	}
 }

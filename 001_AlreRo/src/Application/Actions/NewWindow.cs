@@ -28,9 +28,10 @@ namespace AlreRo.Application.Actions
 			LayoutController.Closed += this.LayoutController_Closed;
 			base.Shortcut = Shortcut.CtrlN;
 		}
+		/// <summary>Opens another window on the active LayoutManager; false when none opened.</summary>
 		public override bool Execute(object sender, ActionEventArgs e)
 		{
-			return false;
+			return LayoutManager.ActiveLayoutManager.NewWindow() != null;
 		}
 		private void LayoutController_Loaded(LayoutController sender)
 		{

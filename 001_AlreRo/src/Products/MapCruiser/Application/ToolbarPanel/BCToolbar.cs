@@ -2,7 +2,9 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
+using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Components;
+using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Fundamental.Utility;
 
 namespace AlreRo.Products.MapCruiser.Application.ToolbarPanel
@@ -10,8 +12,10 @@ namespace AlreRo.Products.MapCruiser.Application.ToolbarPanel
 	/// <summary>
 	/// The main toolbar: a row of items, each showing a toolbar button bound to an action. Its
 	/// order is kept as a customize string (the action names, "-" for a separator) that the
-	/// profile saves and loads; items that don't fit the width are hidden.
+	/// profile saves and loads; items that don't fit the width are hidden. A layout's "Toolbar"
+	/// item (binder Custom.Toolbar) holds the registered "MainToolbar".
 	/// </summary>
+	[CustomBinder("Custom.Toolbar", Create = "MainToolbar", Destroy = null)]
 	public class BCToolbar : UserControl
 	{
 		#region Fields
@@ -36,6 +40,12 @@ namespace AlreRo.Products.MapCruiser.Application.ToolbarPanel
 		{
 			Height = mItemHeight + 4;
 			ReorderCustomize();
+		}
+
+		/// <summary>The main toolbar StartupManager registers.</summary>
+		public static BCToolbar MainToolbar
+		{
+			get { return ComponentToolbox.GetComponent("MainToolbar") as BCToolbar; }
 		}
 
 		#region Buttons
@@ -63,6 +73,16 @@ namespace AlreRo.Products.MapCruiser.Application.ToolbarPanel
 						new PushToolbarButton(mDisplayCategories[2], "Standard Display (customizable)", "bc_toolbar.bc_toolbar_32_standard_display.png"),
 						new PushToolbarButton(mDisplayCategories[3], "All Other Information (customizable)", "bc_toolbar.bc_toolbar_32_all_other.png"),
 						new PushToolbarButton(mDisplayCategories[4], "Display Category Preferences", "bc_toolbar.bc_toolbar_32_display_category_preferences.png"),
+						new PushToolbarButton("Action.Marker.Create", "Create Mark", "bc_toolbar.bc_toolbar_32_marker.png"),
+						new PushToolbarButton("Action.Route.Create", "Create Route", "bc_toolbar.bc_toolbar_32_route.png"),
+						new PushToolbarButton("Action.Zone.Create", "Create Zone", "bc_toolbar.bc_toolbar_32_zone.png"),
+						new PushToolbarButton("Action.CorridorCreate", "Create Corridor", "bc_toolbar.bc_toolbar_32_corridor.png"),
+						new PushToolbarButton("Action.TextAnnotation.Create", "Create Text", "bc_toolbar.bc_toolbar_32_text.png"),
+						new PushToolbarButton("Action.CircleAnnotation.Create", "Create Circle", "bc_toolbar.bc_toolbar_32_circle.png"),
+						new PushToolbarButton("Action.LineAnnotation.Create", "Create Line", "bc_toolbar.bc_toolbar_32_line.png"),
+						new PushToolbarButton("Action.Anchor.Create", "Drop Anchor", "bc_toolbar.bc_toolbar_32_anchor.png"),
+						new PushToolbarButton("Action.SelectBox.Start", "Select In Area", "bc_toolbar.bc_toolbar_32_select_box.png"),
+						new ToggleToolbarButton("Action.ShowChartUpdaterChartOutlines", "Chart Outlines", "bc_toolbar.bc_toolbar_32_chart_outlines.png"),
 						new PushToolbarButton("Action.Print", "Print", "bc_toolbar.bc_toolbar_32_print.png"),
 					};
 				}
@@ -143,7 +163,7 @@ namespace AlreRo.Products.MapCruiser.Application.ToolbarPanel
 				foreach (ToolbarButton button in AllButtons)
 				{
 					if (button.ActionName == mDisplayCategories[0] || button.ActionName == "Action.ZoomIn" || button.ActionName == "Action.GoToBoat"
-						|| button.ActionName == "Action.GPSTracking" || button.ActionName == "Action.Print")
+						|| button.ActionName == "Action.GPSTracking" || button.ActionName == "Action.Marker.Create" || button.ActionName == "Action.Print")
 						items.Add(new ToolbarItem(new Separator()));
 					if (Array.IndexOf(mDisplayCategories, button.ActionName) <= 0)
 						items.Add(NewItem(button));
