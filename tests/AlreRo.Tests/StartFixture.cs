@@ -41,6 +41,7 @@ namespace AlreRo.Tests
 
 		protected StartFixture()
 		{
+			ForgetManagerActions();
 			FormatterBinder.Product = "Argus";
 			FormatterBinder.Version = new Version(3, 3, 0, 758);
 			FormatterBinder.AddAssembly(typeof(ProgramState).Assembly);
@@ -159,6 +160,21 @@ namespace AlreRo.Tests
 			Directory.Move(aside, profiles);
 		}
 
+		/// <summary>
+		/// The Binder makes each action once, and a ManagerAction keeps the manager registered when
+		/// it was made (a toolbar button its action): a start makes them afresh, bound to its own
+		/// managers, as the program's one start does; so do the tests after it.
+		/// </summary>
+		private static void ForgetManagerActions()
+		{
+			System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+			System.Collections.Hashtable actions = (System.Collections.Hashtable)typeof(Binder).GetField("mActions", hidden).GetValue(null);
+			foreach (object name in new System.Collections.ArrayList(actions.Keys))
+				if (actions[name] is AlreRo.Application.Actions.ManagerAction)
+					actions.Remove(name);
+			typeof(BCToolbar).GetField("mAllButtons", hidden).SetValue(null, null);
+		}
+
 		protected static void Register(string name, object component)
 		{
 			ComponentToolbox.RegisterComponent(name, component);
@@ -180,6 +196,7 @@ namespace AlreRo.Tests
 			LayoutController.Activated -= Handler("LayoutController_Activated");
 			mDatabases.Close();
 			Directory.Delete(mDir, true);
+			ForgetManagerActions();
 		}
 	}
 }

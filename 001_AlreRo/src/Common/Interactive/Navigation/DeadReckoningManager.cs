@@ -68,8 +68,8 @@ namespace AlreRo.Common.Interactive.Navigation
 		}
 
 		/// <summary>
-		/// Moves the vessel from its last position along the true course (a great circle) the way
-		/// the set speed makes in the time since that position.
+		/// Moves the vessel from its last position along the true course (a great circle) as far as
+		/// the set speed goes in the time since that position.
 		/// </summary>
 		private void Advance(object state)
 		{
