@@ -8,6 +8,7 @@ using AlreRo.AlreRoWpfControls.WPFControlWrappers;
 using AlreRo.Common.Fundamental.Actions;
 using Binder = AlreRo.Common.Fundamental.Binders.Binder;
 using AlreRo.Common.Fundamental.Foundation;
+using AlreRo.Products.MapCruiser.Application;
 using AlreRo.Products.MapCruiser.Application.ToolbarPanel;
 using Xunit;
 
@@ -63,7 +64,7 @@ namespace AlreRo.Tests
 
 		/// <summary>
 		/// Start: the window opens on the default layout with its menu, toolbar and status bar (the
-		/// layout's toolbar item is the main toolbar, shown on the window's strip); a layout cloned
+		/// layout's toolbar item is the main toolbar, shown on the window's strip, and its alarm list); a layout cloned
 		/// into the profile is switched away from (saved first) and back; a layout file is imported
 		/// into the profile; Ctrl+N opens a second window. One LayoutManager a test run: Mono's test
 		/// host hangs when a second one opens a window.
@@ -81,6 +82,7 @@ namespace AlreRo.Tests
 			BCToolbar toolbar = BCToolbar.MainToolbar;
 			Assert.Same(toolbar, window.FindControl("Custom.Toolbar"));
 			Assert.Same(window.Form.Controls[window.Form.Controls.Count - 1], toolbar.Parent);
+			Assert.IsType<AlarmListDisplay>(window.FindControl("Custom.Panels.AlarmList"));
 
 			Assert.True(window.CloneLayout("Planning"));
 			string copy = window.Layout.Name;
