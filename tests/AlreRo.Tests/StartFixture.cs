@@ -41,6 +41,7 @@ namespace AlreRo.Tests
 
 		protected StartFixture()
 		{
+			ForgetManagerActions();
 			FormatterBinder.Product = "Argus";
 			FormatterBinder.Version = new Version(3, 3, 0, 758);
 			FormatterBinder.AddAssembly(typeof(ProgramState).Assembly);
@@ -76,11 +77,14 @@ namespace AlreRo.Tests
 			GyroManager gyro = new GyroManager();
 			Register("GyroManager", gyro);
 			realTime.Gyro = gyro;
+			Register("DepthFinderManager", new AlreRo.Common.Interactive.DepthFinder.DepthFinderManager());
+			Register("WindInstrumentManager", new AlreRo.Common.Interactive.WindInstrumentManager.WindInstrumentManager());
+			Register("AutopilotManager", new AlreRo.Common.Interactive.Autopilot.AutopilotManager());
+			Register("ARPAManager", new AlreRo.Common.Interactive.CPA.ARPA.ARPAManager());
 			Register("RemovableStorageManager", new AlreRo.Common.Interactive.Managers.RemovableStorage.RemovableStorageManager());
-			// A fresh state's data sources and no windows (other tests change these statics).
+			// A fresh state's data sources (other tests change these statics).
 			ApplicationManager.PrimaryDataSource = "Default";
 			ApplicationManager.SecondaryDataSource = "Default";
-			ApplicationManager.Forms = null;
 			MapManager maps = new MapManager();
 			mViews = new ViewManager(maps);
 			Register("ViewManager", mViews);
@@ -132,9 +136,6 @@ namespace AlreRo.Tests
 			Register("SimulationManager", new SimulationManager());
 			Register("RangeAlarmOptions", RangeAlarmOptions.Load(mState));
 			navigation.Initialize(realTime, playBack);
-			// The program has one toolbar, whose buttons are static: a test's toolbar gets new ones
-			// (the last test's went with its window).
-			typeof(BCToolbar).GetField("mAllButtons", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 			BCToolbar toolbar = new BCToolbar();
 			toolbar.OnLoad(mState);
 			Register("MainToolbar", toolbar);
@@ -159,6 +160,21 @@ namespace AlreRo.Tests
 			Directory.Move(aside, profiles);
 		}
 
+		/// <summary>
+		/// The Binder makes each action once, and a ManagerAction keeps the manager registered when
+		/// it was made (a toolbar button its action): a start makes them afresh, bound to its own
+		/// managers, as the program's one start does; so do the tests after it.
+		/// </summary>
+		private static void ForgetManagerActions()
+		{
+			System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+			System.Collections.Hashtable actions = (System.Collections.Hashtable)typeof(Binder).GetField("mActions", hidden).GetValue(null);
+			foreach (object name in new System.Collections.ArrayList(actions.Keys))
+				if (actions[name] is AlreRo.Application.Actions.ManagerAction)
+					actions.Remove(name);
+			typeof(BCToolbar).GetField("mAllButtons", hidden).SetValue(null, null);
+		}
+
 		protected static void Register(string name, object component)
 		{
 			ComponentToolbox.RegisterComponent(name, component);
@@ -173,6 +189,8 @@ namespace AlreRo.Tests
 		{
 			foreach (LayoutController controller in mLayouts.GetAll())
 				controller.Form.Dispose();
+			// Disposed windows own no later test's dialogs.
+			ApplicationManager.Forms = null;
 			// The program has one LayoutManager; the next test's must be the only one the
 			// controllers' static events reach.
 			LayoutController.Loaded -= Handler("LayoutController_Loaded");
@@ -180,6 +198,7 @@ namespace AlreRo.Tests
 			LayoutController.Activated -= Handler("LayoutController_Activated");
 			mDatabases.Close();
 			Directory.Delete(mDir, true);
+			ForgetManagerActions();
 		}
 	}
 }

@@ -21,6 +21,10 @@ using AlreRo.Common.Interactive.CPA.AIS;
 using AlreRo.Common.Interactive.ExportBin;
 using AlreRo.Common.Interactive.GPS;
 using AlreRo.Common.Interactive.GyroManager;
+using AlreRo.Common.Interactive.DepthFinder;
+using AlreRo.Common.Interactive.WindInstrumentManager;
+using AlreRo.Common.Interactive.Autopilot;
+using AlreRo.Common.Interactive.CPA.ARPA;
 using AlreRo.Common.Interactive.Importer;
 using AlreRo.Common.Interactive.Managers;
 using AlreRo.Common.Interactive.Managers.RemovableStorage;
@@ -369,6 +373,14 @@ namespace AlreRo.Application
                 {
                     mRealTimeNavController.Gyro = mGyroManager;
                 }
+
+                // Initiliaze depth sounder, anemometer, autopilot and ARPA managers (the profile
+                // loads their settings; they read the vessel from the navigation controller manager)
+                NewStatusMessage("Initializing Instruments... ");
+                ComponentToolbox.RegisterComponent("DepthFinderManager", new DepthFinderManager());
+                ComponentToolbox.RegisterComponent("WindInstrumentManager", new WindInstrumentManager());
+                ComponentToolbox.RegisterComponent("AutopilotManager", new AutopilotManager());
+                ComponentToolbox.RegisterComponent("ARPAManager", new ARPAManager());
 				
                 // intialize thumb drive importer
                 mRemovableStorageManager = new RemovableStorageManager();
@@ -743,6 +755,7 @@ namespace AlreRo.Application
                 mProfileLayoutManager.ReloadProfileCombo(profileManager.Name);
 
                 mWPFAlarmDialog = new AlarmDialog();
+                mAlarmManager.AlarmDialogPopUp += new EventHandler(AlarmManager_AlarmDialogPopUp);
 
                 // initialize Chart updater manager
                 if (ProductInfo.ChartUpdaterModuleAssociated)
@@ -1135,6 +1148,14 @@ namespace AlreRo.Application
             ResourceManager resourceManager = (ResourceManager)ComponentToolbox.GetComponent("ResourceManager");
             resourceManager.ColorMode = mOptions.ApplicationColorMode;
             InitializeBitmapsIcons();
+        }
+        /// <summary>
+        /// A raised alarm pops the alarm window up; alarms come from the devices' threads, so the
+        /// window is shown on its own.
+        /// </summary>
+        private void AlarmManager_AlarmDialogPopUp(object sender, EventArgs e)
+        {
+            mWPFAlarmDialog.Dispatcher.BeginInvoke((System.Action)delegate { mWPFAlarmDialog.Show(); });
         }
         private void ResourceManager_ColorModeChanged(object sender, EventArgs e)
         {

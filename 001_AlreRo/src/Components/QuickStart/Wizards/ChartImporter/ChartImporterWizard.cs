@@ -30,8 +30,8 @@ namespace AlreRo.Components.QuickStart.Wizards.ChartImporter
 			// Clearing first means a repeated Initialize does not leave duplicate pages.
 			Clear();
 
-			// These page keys are the names that lookups use. "Intro" must stay in sync with
-			// FirstPage.
+			// These page keys are the names that lookups use. "Intro" and "SelectCharts" must stay
+			// in sync with FirstPage.
 			AddPage("Intro", new IntroPage());
             AddPage("SearchOptions", new SearchOptionsPage());
 			AddPage("FindAllCharts", new FindAllChartsPage()); 
@@ -84,12 +84,15 @@ namespace AlreRo.Components.QuickStart.Wizards.ChartImporter
 			}
 		}
 		/// <summary>
-		/// Gets the first page of the wizard.
+		/// Gets the first page of the wizard: the chart selection when chart files were handed in
+		/// ("ChartFilenamesArrayList", as ApplyS57Updates does), else the introduction.
 		/// </summary>
 		public override WizardPage FirstPage
 		{
 			get
 			{
+				if (GetData("ChartFilenamesArrayList") != null)
+					return base.GetPage("SelectCharts");
 				return base.GetPage("Intro");
 			}
 		}
