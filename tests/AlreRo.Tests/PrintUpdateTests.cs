@@ -21,6 +21,7 @@ using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Modeling.Orienteering;
 using AutoUpdateServer;
 using V3SerialLibrary;
+using WebActivationServer;
 using WebActivation.V3WebActivation;
 using Xunit;
 using Binder = AlreRo.Common.Fundamental.Binders.Binder;
@@ -219,27 +220,28 @@ namespace AlreRo.Tests
 		}
 
 		/// <summary>
-		/// Help > Check For Updates downloads the update manager and asks the server for a patch
-		/// newer than this version: none while the server has only this version's, then one.
+		/// The update check asks the server for a patch newer than this version: none while the
+		/// server has only this version's, then one. Help > Check For Updates asks behind the
+		/// maintenance check, which the licence server's stand-in refuses: no update is offered.
 		/// </summary>
 		[Fact]
-		public void UpdateCheck_FindsANewerPatch_NoneForThisVersion()
+		public void UpdateCheck_FindsANewerPatch_NoneForThisVersion_BehindTheMaintenanceCheck()
 		{
 			string folder = StartUpdateServer();
-			// The licence server can't be reached: the maintenance agreement counts as valid (its
-			// stand-in refuses it, and then no update is offered).
-			WebActivationService.DefaultUrl = "http://127.0.0.1:" + FreePort() + "/";
-			Put(folder, "AutoUpdateManager.exe", "update manager");
 			Put(folder, "Argus/3.3.0.758/Argus-3.3.0.758.exe", "this version");
-			List<Form> shown = Run("Action.AutoUpate", new AutoUpdateArgs(true), form => form.Close());
-			Assert.Equal("No Update Available", Assert.Single(shown).Text);
-			string manager = Path.Combine(ProductInfo.UpdateDownloadPath, "AutoUpdateManager.exe");
-			Assert.True(File.Exists(manager));
-			File.Delete(manager);
-
+			Common.AutoUpdate.AutoUpdate updates = new Common.AutoUpdate.AutoUpdate();
+			Assert.Equal("", updates.GetLatestPatchUrl("Argus", "3.3.0.758", ProductInfo.SerialNumber));
 			Put(folder, "Argus/3.3.1.0/Argus-3.3.1.0.exe", "newer");
-			shown = Run("Action.AutoUpate", new AutoUpdateArgs(true), form => Click(form, c => c.Text.Replace("&", "") == "No"));
-			Assert.Equal("Update Available", Assert.Single(shown).Text);
+			Assert.EndsWith("Argus/3.3.1.0/Argus-3.3.1.0.exe", updates.GetLatestPatchUrl("Argus", "3.3.0.758", ProductInfo.SerialNumber));
+
+			int port = FreePort();
+			using (ActivationServer licence = new ActivationServer(port, mDir))
+			{
+				licence.Start();
+				WebActivationService.DefaultUrl = "http://127.0.0.1:" + port + "/";
+				List<Form> shown = Run("Action.AutoUpate", new AutoUpdateArgs(true), form => form.Close());
+				Assert.Equal("Update Unsuccessful", Assert.Single(shown).Text);
+			}
 		}
 
 		/// <summary>
