@@ -193,6 +193,16 @@ namespace Serial.Tests
 		}
 
 		[Fact]
+		public void CustomData_ResellerAndExpiryDecode_AndDecodingLeavesTheBytes()
+		{
+			DataConverterList list = DataConverterList.GetInstance();
+			Assert.True(list.ValidString("R:ACME,E:20301231,T:2"));
+			byte[] bytes = list.StringToBytes("E:20301231,R:ACME");
+			Assert.Equal("E:20301231,R:ACME", list.BytesToString(bytes));
+			Assert.Equal("E:20301231,R:ACME", list.BytesToString(bytes));
+		}
+
+		[Fact]
 		public void CustomData_RefusesUnknownOrNonCanonicalText()
 		{
 			DataConverterList list = DataConverterList.GetInstance();

@@ -19,8 +19,8 @@ namespace WebsiteSerialLibrary.CustomData
             mList = new IDataConverter[]
                      { new DataConverter<AdditionalProductType>(1, DataBaseType.AdditionalProduct_TypeCh, 3),
                        new DataConverter<TrialLengthType>(3, DataBaseType.TrialLength_TypeCh, 2),
-                       new DataConverter<ResellerType>(10, DataBaseType.Reseller_TypeCh, 3),
-                       new DataConverter<ExpiryType>(11, DataBaseType.Expiry_TypeCh, 3),
+                       new DataConverter<ResellerType>(10, DataBaseType.Reseller_TypeCh, 4),
+                       new DataConverter<ExpiryType>(11, DataBaseType.Expiry_TypeCh, 4),
                        new DataConverter<HardwareIDType>(8, "HID", 4)
                      };
         }

@@ -65,7 +65,7 @@ namespace WebsiteSerialLibrary.CustomData
 
                 // Extract the Left over Bits and Continue...
                 uint tempMask = (uint)((1 << (8 - IdBits - 1)) - 1);
-                bytes[startByte] = (byte)(bytes[startByte] & tempMask);
+                uint first = bytes[startByte] & tempMask;
 
                 // bytesRead is 1 based representation of total number of bytes we have read.
                 bytesRead = 0;
@@ -76,7 +76,7 @@ namespace WebsiteSerialLibrary.CustomData
                 for (int i = startByte; i < bytes.Length; i++)
                 {                    
                     // OR the date with the bit's value (reconstructing the date)
-                    date = (date << 7) | (bytes[i] & highBitMask);
+                    date = (date << 7) | (i == startByte ? first : bytes[i] & highBitMask);
 
                     // HighBit == 0x00 always for byte 0.
                     if ( ((i > startByte) && ((bytes[i] & highBit) == 0)) || !moreBytes) // Continuation bit not set, no more bytes.
