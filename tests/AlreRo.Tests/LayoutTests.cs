@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Windows.Forms;
 using AlreRo.Application.Layouts;
 using AlreRo.Application.Layouts.Cells;
@@ -95,6 +97,22 @@ namespace AlreRo.Tests
 			string file = WriteFile("Bad.nsl", Header + "<row name=\"main\"><table name=\"x\" /></row></mainForm></layout>");
 			using (Stream stream = File.OpenRead(file))
 				Assert.False((bool)Call("Verify", stream, false, false));
+		}
+
+		/// <summary>A layout naming an outside schema is checked without fetching it: the reader has no resolver.</summary>
+		[Fact]
+		public void LayoutFile_WhatItRefersToOutsideIsNotFetched()
+		{
+			TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+			server.Start();
+			bool fetched = false;
+			server.BeginAcceptSocket(delegate(IAsyncResult r) { try { server.EndAcceptSocket(r).Close(); fetched = true; } catch (ObjectDisposedException) { } }, null);
+			string outside = " xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xsi:schemaLocation=\"urn:other http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/other.xsd\">";
+			string file = WriteFile("Outside.nsl", Header.Replace("Layout.xsd\">", "Layout.xsd\"" + outside) + "<row name=\"main\" /></mainForm></layout>");
+			using (Stream stream = File.OpenRead(file))
+				Call("Verify", stream, false, false);
+			server.Stop();
+			Assert.False(fetched);
 		}
 
 		[Fact]

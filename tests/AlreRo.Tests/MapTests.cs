@@ -248,6 +248,28 @@ namespace AlreRo.Tests
 			Assert.False(mNavigation.IsConnected);
 		}
 
+		/// <summary>A left press or release on the primary view, as the window hands it on.</summary>
+		private void Mouse(string handler, int x, int y)
+		{
+			typeof(System.Windows.Forms.Control).GetMethod(handler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				.Invoke(mPrimary, new object[] { new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, x, y, 0) });
+		}
+
+		/// <summary>Action.SelectBox.Start, then a drag over a mark: the mark is selected, and the release (handed on to the objects as Operative does) leaves it so.</summary>
+		[Fact]
+		public void SelectBox_SelectsTheObjectsInTheDraggedBox()
+		{
+			Marker mark = (Marker)mMarkers.CreateAndAddProjectedShape();
+			mark.Coordinate = new Coordinate(150, 120, mPrimary.ViewState);
+			Rectangle region = new Rectangle(0, 0, 400, 300);
+			mPrimary.MouseUp += delegate(object sender, System.Windows.Forms.MouseEventArgs e) { mViews.ObjectManager.MouseUp(mPrimary, e, ref region); };
+			Assert.True(Run("Action.SelectBox.Start"));
+			Mouse("OnMouseDown", 100, 100);
+			Mouse("OnMouseUp", 200, 150);
+			Assert.Null(MouseDragManager.Active);
+			Assert.True(mark.IsSelected);
+		}
+
 		private class GoTo : GoToDialog
 		{
 			public void Go(string text)

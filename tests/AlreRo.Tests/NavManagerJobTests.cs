@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using AlreRo.Common.Components.AutoDisplay.Printer;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Fundamental.Utility.IO;
+using AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Fundamental.Viewable;
 using AlreRo.Common.Interactive.Mapping.Chart;
 using AlreRo.Common.Interactive.Objects;
@@ -19,6 +20,9 @@ using AlreRo.Common.Modeling.Mapping.Chart;
 using AlreRo.Common.Modeling.Mapping.View;
 using AlreRo.Common.Modeling.Orienteering;
 using Xunit;
+using FolderView = AlreRo.Application.Dialogs.NavManager.FolderView;
+using SearchControl = AlreRo.Application.Dialogs.NavManager.SearchControl;
+using ShipLengthColHeader = AlreRo.Application.Dialogs.NavManager.ShipLengthColHeader;
 
 namespace AlreRo.Tests
 {
@@ -92,6 +96,47 @@ namespace AlreRo.Tests
 			Assert.Same(harbours.Nodes[0], nav.ViewableTreeNode);
 			ObjectBinItem item = (ObjectBinItem)Assert.Single(((IFolderView)nav.ViewableTreeNode.Object).ItemList);
 			Assert.Same(alpha, item.ViewableObject);
+		}
+
+		/// <summary>F2 edits a sub-folder's name (not a manager's); the new name moves its objects to the new path.</summary>
+		[Fact]
+		public void Explorer_RenamingAFolderMovesItsObjectsToTheNewPath()
+		{
+			Marker alpha = Mark("Alpha", "Mark\\Harbours\\Inner\\;Mark\\Fuel\\");
+			Explorer explorer = new Explorer(new object[] { Markers }, null, new NavManagerStandIn());
+			explorer.TreeViewControl.CreateControl();
+			TreeNode root = explorer.TreeViewControl.Nodes[0], harbours = root.Nodes[1];
+			root.BeginEdit();
+			Assert.False(root.IsEditing);
+			harbours.BeginEdit();
+			Assert.True(harbours.IsEditing);
+			// The name typed, as the tree hands it on when the edit ends.
+			typeof(TreeView).GetMethod("OnAfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(explorer.TreeViewControl, new object[] { new NodeLabelEditEventArgs(harbours, "Ports") });
+			Assert.Equal("Mark\\Ports\\Inner\\;Mark\\Fuel\\", alpha.Path);
+			explorer.RefreshAll();
+			Assert.Equal(new[] { "Fuel", "Ports" }, explorer.TreeViewControl.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+		}
+
+		/// <summary>The NavManager's search lists the registered managers (the DockManager only comes with the docking module).</summary>
+		[Fact]
+		public void Search_ListsTheRegisteredManagers()
+		{
+			SearchControl search = new SearchControl(new FolderView(null));
+			ComboBox lookIn = search.Controls.OfType<ComboBox>().Single();
+			Assert.Equal("ALL", lookIn.Items[0].ToString());
+			Assert.Contains("Tracks", lookIn.Items.Cast<object>().Select(i => i.ToString().Trim()));
+		}
+
+		/// <summary>A track the TrackManager makes is a TrackInfo: the NavManager's track columns show its boat.</summary>
+		[Fact]
+		public void TrackColumns_ShowTheBoatOfATrackTheTrackManagerMade()
+		{
+			TrackManager tracks = ComponentToolbox.Lookup<TrackManager>();
+			Trajectory track = (Trajectory)tracks.CreateAndAddProjectedShape();
+			ObjectBinItem item = (ObjectBinItem)Assert.Single(tracks.ViewableFolders.ItemList);
+			Assert.Equal("N/A", new ShipLengthColHeader().GetText(item));
+			track.Shape = new GPSShape();
+			Assert.Equal(ComponentToolbox.Lookup<UnitSystem>().FormatObject(new BoatLength(10)), new ShipLengthColHeader().GetText(item));
 		}
 
 		[Fact]

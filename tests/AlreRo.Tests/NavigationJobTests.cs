@@ -62,6 +62,28 @@ namespace AlreRo.Tests
 			Assert.Equal(meters / options.CurrentSimulator.Speed.BaseValue, (track.EndTime - track.StartTime).TotalSeconds, 2);
 		}
 
+		/// <summary>A track recorded (Action.GPSTracking on, positions, off) converts to a route from its first to its last point.</summary>
+		[Fact]
+		public void TrackToRoute_ConvertsARecordedTrack()
+		{
+			NavigationController gps = Navigation.RealTimeNavigationController;
+			DateTime now = DateTime.UtcNow;
+			Assert.True(Run("Action.GPSTracking"));
+			gps.SetPosition(new Coordinate(47.6, -122.3), now);
+			gps.SetPosition(new Coordinate(47.601, -122.3), now.AddSeconds(30));
+			gps.SetPosition(new Coordinate(47.601, -122.298), now.AddSeconds(60));
+			Trajectory track = Navigation.Recorder.Track;
+			track.Name = "Harbour";
+			Assert.True(Run("Action.GPSTracking"));
+
+			AlreRo.Common.Fundamental.Actions.Action toRoute = (AlreRo.Common.Fundamental.Actions.Action)Binder.GetAction("Actions.TrackToRoute");
+			toRoute.Parameter = track;
+			Assert.True(toRoute.Execute(null, ActionEventArgs.Empty));
+			Route route = (Route)toRoute.ReturnValue;
+			Assert.Equal("Route - Harbour", route.Name);
+			Assert.Equal(new[] { 47.6, -122.3, 47.601, -122.298 }, new[] { route[0].LatitudeD, route[0].LongitudeD, route[route.Count - 1].LatitudeD, route[route.Count - 1].LongitudeD });
+		}
+
 		/// <summary>The speed alarm goes on once the speed stayed over the limit for the alert interval, off when back under.</summary>
 		[Fact]
 		public void SpeedAlarm_OnAfterTheAlertIntervalOver_OffWhenBackUnder()

@@ -58,6 +58,7 @@ namespace AlreRo.Tests
 			resources.SearchIfNotFound = true;
 			resources.AddAssembly(typeof(Operative).Assembly);
 			Register("ResourceManager", resources);
+			Register("IconManager", new IconManager("AlreRo.Products.MapCruiser.Resource.ob", "AlreRo.Products.MapCruiser.Resource.markers", "AlreRo.Products.MapCruiser.Resource.waypoints"));
 			ProgramColors colors = ProgramColors.OnLoad(mState);
 			Register("ProgramColors", colors);
 			mOptions = Option.Load(mState);
@@ -66,6 +67,7 @@ namespace AlreRo.Tests
 			AlarmManager alarms = new AlarmManager();
 			Register("AlarmManager", alarms);
 			AlreRo.Common.Interactive.Boat.Options.Load(mState);
+			TrackToRouteConverterOptions.OnLoad(mState);
 			Recorder recorder = new Recorder();
 			NavigationControllerManager navigation = new NavigationControllerManager(recorder);
 			Register("NavigationControllerManager", navigation);

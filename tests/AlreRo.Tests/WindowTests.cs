@@ -49,7 +49,7 @@ namespace AlreRo.Tests
 
 		/// <summary>
 		/// Start: the window opens on the default layout with its menu, toolbar and status bar;
-		/// a layout cloned into the profile is switched away from (saved first) and back; a layout
+		/// a layout cloned into the profile is switched away from (saved first) and back, and renamed; a layout
 		/// file is imported into the profile. One window a test run: Mono's test host hangs when a
 		/// second LayoutManager opens one.
 		/// </summary>
@@ -72,6 +72,11 @@ namespace AlreRo.Tests
 			Assert.True(window.NextLayout());
 			Assert.Equal("Planning", Path.GetFileNameWithoutExtension(window.Layout.Name));
 			Assert.True(File.Exists(copy));
+			// The tab not on screen is renamed; the window keeps its layout.
+			Assert.True(window.RenameLayout(Path.GetFileNameWithoutExtension(copy), "Renamed"));
+			Assert.Equal("Planning", Path.GetFileNameWithoutExtension(window.Layout.Name));
+			Assert.True(File.Exists(Path.Combine(ProfileFolder, "Renamed.nsl")));
+			Assert.True(mLayouts.HasLayout("Renamed"));
 
 			string file = Path.Combine(mDir, "Two.nsl");
 			File.Copy(Path.Combine(ProductInfo.DefaultLayoutsPath, "Planning.nsl"), file);

@@ -31,6 +31,8 @@ namespace AlreRo.Application
 				CriticalSection.Exit(mLockObject);
 			}
 
+			// The layout list and the window's layout (the next start's default) go with the state.
+			mLayoutManager.OnClose(mProgramState);
 			Save("Operative.ShutDown");
 
 			try

@@ -920,13 +920,10 @@ namespace AlreRo.Application.Layouts
 
             try
             {
-                // The renamed layout is assumed to be the current one. Its manager element and the
-                // layout both get the full new path before the file is moved.
-                LayoutManager.LayoutElement le = mManager.GetLayoutElement(mLayout.Name);
+                // The named layout's manager element gets the full new path before the file is
+                // moved; the windows showing it follow below.
+                LayoutManager.LayoutElement le = mManager.GetLayoutElement(oldName);
                 le.Name = newFile;
-
-                // rename current layout..
-                mLayout.Name = newFile;
 
                 // copy
                 File.Copy(oldFile, newFile);

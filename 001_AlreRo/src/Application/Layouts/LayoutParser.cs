@@ -33,6 +33,9 @@ namespace AlreRo.Application.Layouts
 			XmlTextReader xmlReader1 = new XmlTextReader(layoutStream);
 
 			XmlValidatingReader reader = new XmlValidatingReader(xmlReader1);
+			// No resolver, so the reader does not fetch external resources that the layout refers
+			// to; only the schema added below is used.
+			reader.XmlResolver = null;
 			try
 			{
 				Stream schemaStream = File.OpenRead(Schema);
@@ -74,6 +77,7 @@ namespace AlreRo.Application.Layouts
 			XmlTextReader xmlReader2 = new XmlTextReader(layoutStream);
 
 			XmlValidatingReader reader = new XmlValidatingReader(xmlReader2);
+			reader.XmlResolver = null;
 			
 			try
 			{
@@ -360,9 +364,9 @@ namespace AlreRo.Application.Layouts
 						String title = reader.GetAttribute("title");
 						String tooltip = reader.GetAttribute("tooltip");
 						String format = reader.GetAttribute("format");
-						// Boolean.Parse throws on null, so a selectable value must always be
-						// present, for example as a default supplied by the schema.
-						bool selectable = Boolean.Parse(reader.GetAttribute("selectable"));
+						// The reader has no resolver, so it gives no schema defaults: a missing
+						// attribute here and below takes the default Layout.xsd names.
+						bool selectable = Boolean.Parse(reader.GetAttribute("selectable") ?? "true");
 						string selectorTitle = reader.GetAttribute("selectorTitle");
 						TextBinderAttribute textBinder = Binder.GetTextBinder(binder);
 					
@@ -376,7 +380,7 @@ namespace AlreRo.Application.Layouts
 					else if (reader.Name == "custom")
 					{
 						String tooltip = reader.GetAttribute("tooltip");
-						bool selectable = Boolean.Parse(reader.GetAttribute("selectable"));
+						bool selectable = Boolean.Parse(reader.GetAttribute("selectable") ?? "true");
 						string selectorTitle = reader.GetAttribute("selectorTitle");
 						CustomBinderAttribute customBinder = Binder.GetCustomBinder(binder);
 						if (customBinder != null)
@@ -1075,9 +1079,7 @@ namespace AlreRo.Application.Layouts
 		private static void ParseSelector(XmlReader reader, Cell cell)
 		{
 			String valueString = reader.GetAttribute("selector");
-			// bool.Parse throws on a missing attribute, so selector must always resolve to a
-			// value, for example a schema default.
-			cell.ShowSelector = bool.Parse(valueString);
+			cell.ShowSelector = bool.Parse(valueString ?? "false");
 		} //ParseSelector()
 
 		private static void CheckSelector(XmlReader reader)
@@ -1100,7 +1102,7 @@ namespace AlreRo.Application.Layouts
 		private static void ParseSpacing(XmlReader reader, CellBase cell)
 		{
 			String valueString = reader.GetAttribute("spacing");
-			cell.Spacing = ParseDimension(valueString);
+			cell.Spacing = ParseDimension(valueString ?? "0");
 		} //ParseSpacing()
 
 		private static void CheckSpacing(XmlReader reader)
@@ -1121,10 +1123,10 @@ namespace AlreRo.Application.Layouts
 		private static void ParseDimensions(XmlReader reader, CellBase cell)
 		{
 			String valueString = reader.GetAttribute("width");
-			cell.Width = ParseDimension(valueString);
+			cell.Width = ParseDimension(valueString ?? "*");
 
 			valueString = reader.GetAttribute("height");
-			cell.Height = ParseDimension(valueString);
+			cell.Height = ParseDimension(valueString ?? "*");
 		} //ParseDimensions()
 
 		private static void CheckDimensions(XmlReader reader)
@@ -1186,7 +1188,7 @@ namespace AlreRo.Application.Layouts
 		private static void ParseSize(XmlReader reader, CellBase cell)
 		{
 			String valueString = reader.GetAttribute("size");
-			cell.Size = ParseDimension(valueString);
+			cell.Size = ParseDimension(valueString ?? "20");
 		} //ParseSize()
 		
 		private static void CheckSize(XmlReader reader)
@@ -1269,7 +1271,7 @@ namespace AlreRo.Application.Layouts
 			// padAll is applied first and the individual sides override it, so the order of these
 			// assignments matters.
 			valueString = reader.GetAttribute("padAll");
-			cell.PadAll = ParseDimension(valueString);
+			cell.PadAll = ParseDimension(valueString ?? "0");
 
 			valueString = reader.GetAttribute("padLeft");
 			if (valueString != null)
@@ -1340,9 +1342,8 @@ namespace AlreRo.Application.Layouts
 		private static void ParseVerticalAlign(XmlReader reader, CellBase cell)
 		{
 			String valueString = reader.GetAttribute("valign");
-			// A missing or unknown valign throws, so the attribute must always resolve to one of
-			// these four values.
-			switch (valueString)
+			// A missing valign is fill; an unknown one throws.
+			switch (valueString ?? "fill")
 			{
 				case "fill":
 					cell.VerticalAlign = Dimension.VerticalAlignment.Fill;
@@ -1389,8 +1390,8 @@ namespace AlreRo.Application.Layouts
 		private static void ParseHorizontalAlign(XmlReader reader, CellBase cell)
 		{
 			String valueString = reader.GetAttribute("halign");
-			// A missing or unknown halign throws in the same way.
-			switch (valueString)
+			// A missing halign is fill; an unknown one throws.
+			switch (valueString ?? "fill")
 			{
 				case "fill":
 					cell.HorizontalAlign = Dimension.HorizontalAlignment.Fill;

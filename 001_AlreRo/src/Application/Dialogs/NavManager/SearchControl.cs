@@ -58,7 +58,9 @@ namespace AlreRo.Application.Dialogs.NavManager
 
 			mSearchBin = new SearchBin(ActionHelpers.FocusedView.ViewManager);
 			mGroupFilter = new GroupFilter();
-			mSearchableManagers = new ISearchableManager[] 
+			// The DockManager is registered only with the docking module: a manager not
+			// registered is left out.
+			mSearchableManagers = Array.FindAll(new ISearchableManager[] 
 			{
 				ActionHelpers.MapManager,
 				(RouteManager)ComponentToolbox.GetComponent("RouteManager"),
@@ -73,7 +75,7 @@ namespace AlreRo.Application.Dialogs.NavManager
 				RangeCircleManager.Instance,
 				ParallelIndexLineManager.Instance,
 				(TrackManager)ComponentToolbox.GetComponent("TrackManager")
-			};
+			}, delegate(ISearchableManager manager) { return manager != null; });
 
 			groupBox1.Controls.Add(mGroupFilter);
 			mGroupFilter.AutoScroll = true;

@@ -20,6 +20,7 @@ namespace AlreRo.Common.Interactive.Managers
 			{ typeof(Zone).FullName, "ZoneManager" },
 			{ typeof(Corridor).FullName, "CorridorManager" },
 			{ typeof(Trajectory).FullName, "TrackManager" },
+			{ typeof(AlreRo.Common.Interactive.Objects.TrackInfo).FullName, "TrackManager" },
 			{ typeof(TextAnnotation).FullName, "TextAnnotationManager" },
 			{ typeof(LineAnnotation).FullName, "LineAnnotationManager" },
 			{ typeof(CircleAnnotation).FullName, "CircleAnnotationManager" },

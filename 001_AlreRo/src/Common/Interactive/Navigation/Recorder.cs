@@ -8,9 +8,9 @@ namespace AlreRo.Common.Interactive.Navigation
 {
 	/// <summary>
 	/// Records the vessel's track: while IsRecording, every valid position of the controllers it
-	/// is attached to (the real-time one) is added with its time to the track being recorded, a
-	/// new track of the registered TrackManager that starts with the first position after
-	/// recording was switched on. The recording options' IsRecording follows it.
+	/// is attached to (the real-time one) is added as its step (time, speed and course) to the
+	/// track being recorded, a new track of the registered TrackManager that starts with the first
+	/// position after recording was switched on. The recording options' IsRecording follows it.
 	/// </summary>
 	public class Recorder
 	{
@@ -76,7 +76,7 @@ namespace AlreRo.Common.Interactive.Navigation
 					return;
 				mTrack = (Trajectory)tracks.CreateAndAddProjectedShape();
 			}
-			mTrack.Add(controller.Position, controller.Time);
+			mTrack.Add(controller.CurrentStep, controller.Time);
 		}
 		#endregion
 	}

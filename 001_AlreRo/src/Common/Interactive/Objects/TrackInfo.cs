@@ -1,19 +1,19 @@
 using System;
 using System.Drawing;
-using AlreRo.Common.Fundamental.Viewable;
+using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Modeling.Orienteering;
 
 namespace AlreRo.Common.Interactive.Objects
 {
 	/// <summary>
-	/// A track as the NavManager lists it: shown when loaded in the track manager, else kept
-	/// aside (an exported or stored track) until loaded.
+	/// A track as the TrackManager makes it and the NavManager lists it: shown when loaded in the
+	/// registered track manager, else kept aside (an exported or stored track) until loaded.
 	/// </summary>
-	public class TrackInfo : INavManagerObject
+	[Serializable]
+	public class TrackInfo : Trajectory
 	{
 		#region Fields
-		private Trajectory mTrack;
-		private TrackManager mManager;
+		[NonSerialized]
 		private Bitmap mThumbnail;
 		#endregion
 
@@ -29,58 +29,36 @@ namespace AlreRo.Common.Interactive.Objects
 			get { return mThumbnail != null; }
 		}
 
-		public TrackInfo(Trajectory track, TrackManager manager)
-		{
-			mTrack = track;
-			mManager = manager;
-		}
-
 		public Trajectory Track
 		{
-			get { return mTrack; }
-		}
-
-		/// <summary>The boat the track was recorded with (null when not known).</summary>
-		public BoatShape Shape
-		{
-			get { return mTrack.Shape; }
-		}
-
-		public string ViewableName
-		{
-			get { return mTrack.ViewableName; }
-		}
-
-		public string DefaultPath
-		{
-			get { return mTrack.DefaultPath; }
-		}
-
-		public string Path
-		{
-			get { return mTrack.Path; }
+			get { return this; }
 		}
 
 		/// <summary>True while the track is loaded in the track manager (shown on the charts).</summary>
-		public bool IsVisible
+		public new bool IsVisible
 		{
 			get
 			{
-				for (int i = 0; i < mManager.Count; i++)
-					if (mManager[i] == mTrack)
+				for (int i = 0; i < Manager.Count; i++)
+					if (Manager[i] == this)
 						return true;
 				return false;
 			}
 		}
 
+		private static TrackManager Manager
+		{
+			get { return (TrackManager)ComponentToolbox.GetComponent("TrackManager"); }
+		}
+
 		public void Load()
 		{
-			mManager.Add(mTrack);
+			Manager.Add(this);
 		}
 
 		public void Unload()
 		{
-			mManager.Unload(mTrack);
+			Manager.Unload(this);
 		}
 	}
 }

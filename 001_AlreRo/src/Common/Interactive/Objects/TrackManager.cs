@@ -62,7 +62,7 @@ namespace AlreRo.Common.Interactive.Objects
 		#region Methods
 		protected override ProjectedShape CreateShape()
 		{
-			return new Trajectory();
+			return new TrackInfo();
 		}
 
 		/// <summary>Takes the track out of the manager (not to the trash bin): it is kept elsewhere.</summary>

@@ -33,6 +33,9 @@ namespace AlreRo.Common.Interactive.Viewable
 			mTreeView.AfterSelect += new TreeViewEventHandler(TreeView_AfterSelect);
 			mTreeView.NodeMouseClick += new TreeNodeMouseClickEventHandler(TreeView_NodeMouseClick);
 			mTreeView.KeyUp += new KeyEventHandler(TreeView_KeyUp);
+			mTreeView.LabelEdit = true;
+			mTreeView.BeforeLabelEdit += new NodeLabelEditEventHandler(TreeView_BeforeLabelEdit);
+			mTreeView.AfterLabelEdit += new NodeLabelEditEventHandler(TreeView_AfterLabelEdit);
 			RefreshAll();
 		}
 
@@ -208,6 +211,32 @@ namespace AlreRo.Common.Interactive.Viewable
 			ContextMenuStrip menu = ViewableAttribute.GetContextMenu(folder.ParentFolder == null ? "ManagerContextMenu" : "CustomizedFolderContextMenu");
 			if (menu != null)
 				menu.Show(mTreeView, e.Location);
+		}
+
+		/// <summary>Only a sub-folder's name can be edited (F2).</summary>
+		private void TreeView_BeforeLabelEdit(object sender, NodeLabelEditEventArgs e)
+		{
+			ViewableFolder folder = ((ViewableTreeNode)e.Node).Object as ViewableFolder;
+			e.CancelEdit = folder == null || folder.ParentFolder == null;
+		}
+
+		/// <summary>A sub-folder's new name: it is renamed (a name it can't take leaves it as it was).</summary>
+		private void TreeView_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
+		{
+			ViewableFolder folder = (ViewableFolder)((ViewableTreeNode)e.Node).Object;
+			e.CancelEdit = true;
+			if (e.Label == null)
+				return;
+			try
+			{
+				folder = folder.Rename(e.Label);
+			}
+			catch (ArgumentException)
+			{
+				return;
+			}
+			OnRefreshExplorer();
+			MoveToNode(folder);
 		}
 
 		private void TreeView_KeyUp(object sender, KeyEventArgs e)

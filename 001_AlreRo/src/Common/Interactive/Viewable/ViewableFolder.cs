@@ -163,25 +163,38 @@ namespace AlreRo.Common.Interactive.Viewable
 		/// </summary>
 		public void MoveTo(INavManagerObject obj, ViewableFolder folder)
 		{
-			Move(obj, folder, false);
+			Move(obj, folder, null, false);
 		}
 
 		/// <summary>Puts an object of this folder also into the folder given.</summary>
 		public void CopyTo(INavManagerObject obj, ViewableFolder folder)
 		{
-			Move(obj, folder, true);
+			Move(obj, folder, null, true);
+		}
+
+		/// <summary>
+		/// Renames a sub-folder: its objects (and sub-folders) move to the path of the new name;
+		/// gives the folder of that name.
+		/// </summary>
+		public ViewableFolder Rename(string name)
+		{
+			ValidateFolderName(ref name);
+			mParentFolder.Move(this, mParentFolder, name, false);
+			return mParentFolder.GetSubFolder(name, true);
 		}
 		#endregion
 
 		#region Implementation
-		private void Move(INavManagerObject obj, ViewableFolder folder, bool keep)
+		/// <summary>Moves (or copies) the object into the folder; a sub-folder under the name given (null: its own).</summary>
+		private void Move(INavManagerObject obj, ViewableFolder folder, string name, bool keep)
 		{
 			ViewableFolder sub = obj as ViewableFolder;
 			if (sub != null)
 			{
+				name = name ?? sub.mName;
 				if (folder.mPath.StartsWith(sub.mPath, StringComparison.OrdinalIgnoreCase))
 					return;
-				string target = folder.mPath + sub.mName + "\\";
+				string target = folder.mPath + name + "\\";
 				ArrayList shapes = new ArrayList();
 				sub.GetObjectsInDirectory(ref shapes);
 				foreach (ProjectedShape shape in shapes)
@@ -198,9 +211,9 @@ namespace AlreRo.Common.Interactive.Viewable
 						}
 					SetPaths(shape, paths);
 				}
-				folder.GetSubFolder(sub.mName, true).mMade = sub.mMade;
 				if (!keep)
 					sub.mParentFolder.mSubFolders.Remove(sub.mName);
+				folder.GetSubFolder(name, true).mMade = sub.mMade;
 				return;
 			}
 			ProjectedShape s = obj as ProjectedShape;

@@ -7,7 +7,7 @@ namespace AlreRo.Components.Widgets.UpDown
 	/// <summary>
 	/// A box for a position as text (47° 36' 12" N, 122° 20' 27" W). The arrows move the latitude
 	/// (caret before the comma) or the longitude by one minute of arc. Text that is no position
-	/// is put back to the last valid one when the box checks it.
+	/// leaves the last valid one as the value.
 	/// </summary>
 	public class CoordinateUpDown : UpDownBase
 	{
@@ -73,9 +73,13 @@ namespace AlreRo.Components.Widgets.UpDown
 			mUpdating = false;
 		}
 
+		/// <summary>
+		/// Takes what the user typed as typed (the text stays, its position unrounded); text that
+		/// is no position leaves the value as it was.
+		/// </summary>
 		protected override void ValidateEditText()
 		{
-			if (mUpdating)
+			if (mUpdating || !UserEdit)
 				return;
 			try
 			{
@@ -84,7 +88,6 @@ namespace AlreRo.Components.Widgets.UpDown
 			catch (FormatException)
 			{
 			}
-			UpdateEditText();
 		}
 		#endregion
 

@@ -263,11 +263,12 @@ namespace AlreRo.Common.Interactive.Mapping.View
 			base.OnMouseDown(e);
 		}
 
+		/// <summary>The release reaches the objects while the drag tool still has it, then ends the drag.</summary>
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
+			base.OnMouseUp(e);
 			if (MouseDragManager.Active != null && e.Button == MouseButtons.Left)
 				MouseDragManager.Active.MouseUp(this, e.Location);
-			base.OnMouseUp(e);
 		}
 
 		protected override void OnMouseLeave(EventArgs e)
