@@ -283,11 +283,14 @@ namespace AlreRo.Tests
 		private class SetCoord : SetCoordDialog
 		{
 			public SetCoord(ProjectedShape shape) : base(shape, 1) { }
+			public string Typed { get { return mCoordinateUpDown.Text; } }
+			/// <summary>Types the text (null: types nothing) and clicks Set Coordinate.</summary>
 			public void Set(string text)
 			{
 				mRadCoord.Checked = true;
 				mPlaceMarker.Checked = false;
-				mCoordinateUpDown.Text = text;
+				if (text != null)
+					mCoordinateUpDown.Text = text;
 				button1_Click(null, EventArgs.Empty);
 			}
 		}
@@ -304,6 +307,20 @@ namespace AlreRo.Tests
 			new SetCoord(shape).Set("03° 00' 00\" S, 004° 00' 00\" E");
 			Assert.Equal(-3.0, shape[1].LatitudeD, 9);
 			Assert.Equal(1.0, shape[0].LatitudeD, 9);
+		}
+
+		/// <summary>Set Coordinate leaves the point as it was when nothing is typed (the box shows whole seconds) or the text is no position, which stays as typed.</summary>
+		[Fact]
+		public void SetCoordinate_KeepsThePointUnrounded_AndWhatWasTyped()
+		{
+			Marker shape = new Marker { Coordinate = new Coordinate(1, 1) };
+			shape.Add(new Coordinate(2.00001, 3.00001));
+			new SetCoord(shape).Set(null);
+			Assert.Equal(2.00001, shape[1].LatitudeD, 9);
+			SetCoord bad = new SetCoord(shape);
+			bad.Set("4 N, east");
+			Assert.Equal(3.00001, shape[1].LongitudeD, 9);
+			Assert.Equal("4 N, east", bad.Typed);
 		}
 
 		[Theory]
