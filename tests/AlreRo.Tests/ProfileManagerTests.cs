@@ -1,14 +1,19 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using AlreRo.AlreRoWpfControls.DataSets;
 using AlreRo.Application.Profiles;
+using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Interactive.Options;
 using AlreRo.Common.Modeling.Orienteering.Alarms;
 using Xunit;
+using Timer = System.Windows.Forms.Timer;
 
 namespace AlreRo.Tests
 {
@@ -98,6 +103,42 @@ namespace AlreRo.Tests
 		/// unreadable profiles.xml and backup give a new file (no dialog on that path);
 		/// GlobalSettings.xml is restored from its backup.
 		/// </summary>
+		/// <summary>
+		/// Action.ImportVessels (its file dialog and message answered as the user would) on a file
+		/// whose second row's length is no number: only the row that converted is added.
+		/// </summary>
+		[Fact]
+		public void ImportVessels_AddsOnlyTheRowsThatConverted()
+		{
+			string file = Path.Combine(mDir, "vessels.csv");
+			File.WriteAllLines(file, new[] { "111,AB1,Good,12,4,2,50,1,1,1,1,1,1,ok", "222,AB2,Bad,twelve,4,2,50,1,1,1,1,1,1,no" });
+			List<string> messages = new List<string>();
+			using (Timer timer = new Timer { Interval = 100 })
+			{
+				timer.Tick += delegate
+				{
+					Form form = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+					Button open = form == null ? null : form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Open");
+					if (open != null)
+					{
+						form.Controls.OfType<ComboBox>().First(c => c.Text == "").Text = file;
+						open.PerformClick();
+					}
+					else if (form != null)
+					{
+						messages.Add(form.Text);
+						form.Close();
+					}
+				};
+				timer.Start();
+				Assert.True(AlreRo.Common.Fundamental.Binders.Binder.GetAction("Action.ImportVessels").Execute(null, ActionEventArgs.Empty));
+			}
+			Vessels vessels = new Vessels();
+			vessels.ReadXml(PathOf("Vessels.xml"));
+			Assert.Equal(new[] { "111" }, vessels.SavedVessels.Rows.Cast<DataRow>().Select(r => r["MMSI"].ToString()).ToArray());
+			Assert.Equal(new[] { "Import Failed" }, messages);
+		}
+
 		[Fact]
 		public void Profiles_AreSavedAddedLoadedAndRecovered()
 		{

@@ -170,12 +170,13 @@ namespace AlreRo.Application.Actions
 											catch (System.Exception)
 											{
 												importError = true;
+												dataHasBeenImported = false;
 												break;
 											}
 											finally
 											{
-												//Take whatever data was able to be imported and add it to the vessel
-												//SavedVessels data set.
+												//A new vessel is added to the SavedVessels data set only when its row
+												//converted.
 												if (dataHasBeenImported == true)
 												{
 													newDataSet.SavedVessels.Rows.Add(vesselRow);
