@@ -102,6 +102,27 @@ namespace AlreRo.Tests
 		}
 
 		/// <summary>
+		/// Exit (the last window closed): Operative.ShutDown keeps the layout list in the state it
+		/// saves. Operative's constructor names the WPF splash, so this Operative holds only what
+		/// that constructor takes from the start; it shuts down on a thread of its own, whose
+		/// message loop Application.Exit ends.
+		/// </summary>
+		[Fact]
+		public void ShutDown_KeepsTheLayoutListInTheState()
+		{
+			Operative operative = (Operative)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(Operative));
+			object[,] fields = { { "mLockObject", new object() }, { "mLayoutManager", mLayouts }, { "mProgramState", mState }, { "mDatabaseManager", mDatabases } };
+			for (int i = 0; i < fields.GetLength(0); i++)
+				typeof(Operative).GetField((string)fields[i, 0], BindingFlags.NonPublic | BindingFlags.Instance).SetValue(operative, fields[i, 1]);
+			Assert.Null(mState["LayoutList"]);
+			System.Threading.Thread thread = new System.Threading.Thread(() => operative.ShutDown(null, EventArgs.Empty));
+			thread.Start();
+			thread.Join();
+			ApplicationManager.ShuttingDown = false;
+			Assert.Equal(mLayouts.AvailableLayouts, ((System.Collections.ArrayList)mState["LayoutList"]).ToArray());
+		}
+
+		/// <summary>
 		/// View > Rotation Mode sets the focused view's mode (Alt+R steps it) and the view turns
 		/// to the course as positions come; F5/F6 keep and restore where the view is; Charts >
 		/// Single/Multiple Chart Mode switch the view's mode. The checks follow each action.
