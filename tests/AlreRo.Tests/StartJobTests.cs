@@ -104,8 +104,7 @@ namespace AlreRo.Tests
 		/// <summary>
 		/// Exit (the last window closed): Operative.ShutDown keeps the layout list in the state it
 		/// saves. Operative's constructor names the WPF splash, so this Operative holds only what
-		/// that constructor takes from the start; it shuts down on a thread of its own, whose
-		/// message loop Application.Exit ends.
+		/// that constructor takes from the start; it shuts down on a thread of its own.
 		/// </summary>
 		[Fact]
 		public void ShutDown_KeepsTheLayoutListInTheState()
@@ -118,6 +117,8 @@ namespace AlreRo.Tests
 			System.Threading.Thread thread = new System.Threading.Thread(() => operative.ShutDown(null, EventArgs.Empty));
 			thread.Start();
 			thread.Join();
+			// The quit Application.Exit posts is taken off the queue, so later tests' windows run.
+			System.Windows.Forms.Application.DoEvents();
 			ApplicationManager.ShuttingDown = false;
 			Assert.Equal(mLayouts.AvailableLayouts, ((System.Collections.ArrayList)mState["LayoutList"]).ToArray());
 		}
