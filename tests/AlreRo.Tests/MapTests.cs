@@ -248,6 +248,28 @@ namespace AlreRo.Tests
 			Assert.False(mNavigation.IsConnected);
 		}
 
+		/// <summary>A left press or release on the primary view, as the window hands it on.</summary>
+		private void Mouse(string handler, int x, int y)
+		{
+			typeof(System.Windows.Forms.Control).GetMethod(handler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				.Invoke(mPrimary, new object[] { new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, x, y, 0) });
+		}
+
+		/// <summary>Action.SelectBox.Start, then a drag over a mark: the mark is selected, and the release (handed on to the objects as Operative does) leaves it so.</summary>
+		[Fact]
+		public void SelectBox_SelectsTheObjectsInTheDraggedBox()
+		{
+			Marker mark = (Marker)mMarkers.CreateAndAddProjectedShape();
+			mark.Coordinate = new Coordinate(150, 120, mPrimary.ViewState);
+			Rectangle region = new Rectangle(0, 0, 400, 300);
+			mPrimary.MouseUp += delegate(object sender, System.Windows.Forms.MouseEventArgs e) { mViews.ObjectManager.MouseUp(mPrimary, e, ref region); };
+			Assert.True(Run("Action.SelectBox.Start"));
+			Mouse("OnMouseDown", 100, 100);
+			Mouse("OnMouseUp", 200, 150);
+			Assert.Null(MouseDragManager.Active);
+			Assert.True(mark.IsSelected);
+		}
+
 		private class GoTo : GoToDialog
 		{
 			public void Go(string text)
@@ -261,11 +283,14 @@ namespace AlreRo.Tests
 		private class SetCoord : SetCoordDialog
 		{
 			public SetCoord(ProjectedShape shape) : base(shape, 1) { }
+			public string Typed { get { return mCoordinateUpDown.Text; } }
+			/// <summary>Types the text (null: types nothing) and clicks Set Coordinate.</summary>
 			public void Set(string text)
 			{
 				mRadCoord.Checked = true;
 				mPlaceMarker.Checked = false;
-				mCoordinateUpDown.Text = text;
+				if (text != null)
+					mCoordinateUpDown.Text = text;
 				button1_Click(null, EventArgs.Empty);
 			}
 		}
@@ -282,6 +307,20 @@ namespace AlreRo.Tests
 			new SetCoord(shape).Set("03° 00' 00\" S, 004° 00' 00\" E");
 			Assert.Equal(-3.0, shape[1].LatitudeD, 9);
 			Assert.Equal(1.0, shape[0].LatitudeD, 9);
+		}
+
+		/// <summary>Set Coordinate leaves the point as it was when nothing is typed (the box shows whole seconds) or the text is no position, which stays as typed.</summary>
+		[Fact]
+		public void SetCoordinate_KeepsThePointUnrounded_AndWhatWasTyped()
+		{
+			Marker shape = new Marker { Coordinate = new Coordinate(1, 1) };
+			shape.Add(new Coordinate(2.00001, 3.00001));
+			new SetCoord(shape).Set(null);
+			Assert.Equal(2.00001, shape[1].LatitudeD, 9);
+			SetCoord bad = new SetCoord(shape);
+			bad.Set("4 N, east");
+			Assert.Equal(3.00001, shape[1].LongitudeD, 9);
+			Assert.Equal("4 N, east", bad.Typed);
 		}
 
 		[Theory]

@@ -65,7 +65,7 @@ namespace AlreRo.Tests
 		/// <summary>
 		/// Start: the window opens on the default layout with its menu, toolbar and status bar (the
 		/// layout's toolbar item is the main toolbar, shown on the window's strip, and its alarm list); a layout cloned
-		/// into the profile is switched away from (saved first) and back; a layout file is imported
+		/// into the profile is switched away from (saved first) and back, and renamed; a layout file is imported
 		/// into the profile; Ctrl+N opens a second window.
 		/// </summary>
 		[Fact]
@@ -93,6 +93,11 @@ namespace AlreRo.Tests
 			Assert.True(File.Exists(copy));
 			System.Windows.Forms.Application.DoEvents();
 			Assert.Same(window.Form.Controls[window.Form.Controls.Count - 1], toolbar.Parent);
+			// The tab not on screen is renamed; the window keeps its layout.
+			Assert.True(window.RenameLayout(Path.GetFileNameWithoutExtension(copy), "Renamed"));
+			Assert.Equal("Planning", Path.GetFileNameWithoutExtension(window.Layout.Name));
+			Assert.True(File.Exists(Path.Combine(ProfileFolder, "Renamed.nsl")));
+			Assert.True(mLayouts.HasLayout("Renamed"));
 
 			string file = Path.Combine(mDir, "Two.nsl");
 			File.Copy(Path.Combine(ProductInfo.DefaultLayoutsPath, "Planning.nsl"), file);
