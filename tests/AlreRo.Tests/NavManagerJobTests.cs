@@ -21,6 +21,7 @@ using AlreRo.Common.Modeling.Mapping.View;
 using AlreRo.Common.Modeling.Orienteering;
 using Xunit;
 using FolderView = AlreRo.Application.Dialogs.NavManager.FolderView;
+using NavManagerControl = AlreRo.Application.Dialogs.NavManager.NavManagerControl;
 using SearchControl = AlreRo.Application.Dialogs.NavManager.SearchControl;
 using ShipLengthColHeader = AlreRo.Application.Dialogs.NavManager.ShipLengthColHeader;
 
@@ -29,8 +30,7 @@ namespace AlreRo.Tests
 	/// <summary>
 	/// The NavManager's jobs with the managers registered as StartupManager registers them: folders
 	/// of a manager, its explorer tree, printing the selection; and the chart cache the chart
-	/// printer loads its chart through. (NavManagerControl can't load on Mono: it has a field of a
-	/// WPF type, EnterTextControl.)
+	/// printer loads its chart through.
 	/// </summary>
 	public class NavManagerJobTests : StartFixture
 	{
@@ -79,42 +79,69 @@ namespace AlreRo.Tests
 			Assert.Empty(trash.ItemList);
 		}
 
+		/// <summary>
+		/// The NavManager window (NavManager...): a node a manager with its sub-folders; selecting
+		/// one lists that folder; F2 renames a sub-folder (not a manager), moving its objects to the
+		/// new path; the search lists the objects whose name fits.
+		/// </summary>
 		[Fact]
-		public void Explorer_ShowsANodePerManagerWithItsSubFolders_AndSelectingOneListsThatFolder()
-		{
-			Marker alpha = Mark("Alpha", "Mark\\Harbours\\Inner\\");
-			Mark("Bravo", null);
-			NavManagerStandIn nav = new NavManagerStandIn();
-			Explorer explorer = new Explorer(new object[] { Markers, ComponentToolbox.GetComponent("RouteManager"), ComponentToolbox.GetComponent("TrashBin") }, null, nav);
-			explorer.TreeViewControl.CreateControl();
-			TreeNodeCollection nodes = explorer.TreeViewControl.Nodes;
-			Assert.Equal(new[] { "Marks", "Routes", "Trash Bin" }, nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
-			TreeNode harbours = Assert.Single(nodes[0].Nodes.Cast<TreeNode>());
-			Assert.Equal("Inner", Assert.Single(harbours.Nodes.Cast<TreeNode>()).Text);
-
-			Assert.True(explorer.MoveToNode(alpha));
-			Assert.Same(harbours.Nodes[0], nav.ViewableTreeNode);
-			ObjectBinItem item = (ObjectBinItem)Assert.Single(((IFolderView)nav.ViewableTreeNode.Object).ItemList);
-			Assert.Same(alpha, item.ViewableObject);
-		}
-
-		/// <summary>F2 edits a sub-folder's name (not a manager's); the new name moves its objects to the new path.</summary>
-		[Fact]
-		public void Explorer_RenamingAFolderMovesItsObjectsToTheNewPath()
+		public void NavManagerWindow_ListsAFolder_RenamesItWithF2_AndSearches()
 		{
 			Marker alpha = Mark("Alpha", "Mark\\Harbours\\Inner\\;Mark\\Fuel\\");
-			Explorer explorer = new Explorer(new object[] { Markers }, null, new NavManagerStandIn());
-			explorer.TreeViewControl.CreateControl();
-			TreeNode root = explorer.TreeViewControl.Nodes[0], harbours = root.Nodes[1];
-			root.BeginEdit();
-			Assert.False(root.IsEditing);
-			harbours.BeginEdit();
-			Assert.True(harbours.IsEditing);
-			// The name typed, as the tree hands it on when the edit ends.
-			typeof(TreeView).GetMethod("OnAfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(explorer.TreeViewControl, new object[] { new NodeLabelEditEventArgs(harbours, "Ports") });
-			Assert.Equal("Mark\\Ports\\Inner\\;Mark\\Fuel\\", alpha.Path);
-			explorer.RefreshAll();
-			Assert.Equal(new[] { "Fuel", "Ports" }, explorer.TreeViewControl.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+			Mark("Bravo", null);
+			RunOnModal("Action.NavManager.Show", form =>
+			{
+				NavManagerControl nav = Find<NavManagerControl>(form);
+				TreeView tree = nav.Explorer.TreeViewControl;
+				TreeNode marks = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Marks");
+				Assert.Contains("Trash Bin", tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+				Assert.Equal(new[] { "Fuel", "Harbours" }, marks.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+				TreeNode inner = marks.Nodes[1].Nodes[0];
+				tree.SelectedNode = inner;
+				FolderView list = Find<FolderView>(nav);
+				Assert.Same(alpha, ((ObjectBinItem)Assert.Single(list.FolderViewList.ItemList)).ViewableObject);
+
+				MethodInfo keyUp = typeof(TreeView).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance);
+				tree.SelectedNode = marks;
+				keyUp.Invoke(tree, new object[] { new KeyEventArgs(Keys.F2) });
+				Assert.False(marks.IsEditing);
+				TreeNode harbours = marks.Nodes[1];
+				tree.SelectedNode = harbours;
+				keyUp.Invoke(tree, new object[] { new KeyEventArgs(Keys.F2) });
+				Assert.True(harbours.IsEditing);
+				// The name typed, as the tree hands it on when the edit ends.
+				typeof(TreeView).GetMethod("OnAfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { new NodeLabelEditEventArgs(harbours, "Ports") });
+				Assert.Equal("Mark\\Ports\\Inner\\;Mark\\Fuel\\", alpha.Path);
+				Assert.Equal(new[] { "Fuel", "Ports" }, tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Marks").Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+
+				nav.SwitchToSearch();
+				TextBox text = Find<SearchControl>(nav).Controls.OfType<TextBox>().Single();
+				text.Text = "brav";
+				typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(text, new object[] { new KeyEventArgs(Keys.Enter) });
+				Assert.Equal(new[] { "Bravo" }, list.FolderViewList.ItemList.Cast<ObjectBinItem>().Select(i => ((INavManagerObject)i.ViewableObject).ViewableName).ToArray());
+			});
+		}
+
+		/// <summary>Properties on a selected mark opens its properties window, where it is renamed.</summary>
+		[Fact]
+		public void Properties_OpenOnTheSelectedMark_AndRenameIt()
+		{
+			// The marks are among the chart's objects, as Operative adds them.
+			mViews.ObjectManager.Add(Markers);
+			Marker alpha = Mark("Alpha", null);
+			alpha.IsSelected = true;
+			RunOnModal("Action.Properties", form =>
+			{
+				PropertyGrid grid = Find<PropertyGrid>(form);
+				Assert.Same(alpha, grid.SelectedObject);
+				GridItem root = grid.SelectedGridItem;
+				while (root.Parent != null)
+					root = root.Parent;
+				GridItem name = root.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).Single(i => i.Label == "Name");
+				Assert.Equal("Alpha", name.Value);
+				name.PropertyDescriptor.SetValue(grid.SelectedObject, "Harbour mark");
+			});
+			Assert.Equal("Harbour mark", alpha.Name);
 		}
 
 		/// <summary>The NavManager's search lists the registered managers (the DockManager only comes with the docking module).</summary>
@@ -205,14 +232,6 @@ namespace AlreRo.Tests
 			File.WriteAllText(Path.Combine(mDir, "text.png"), "no picture");
 			Assert.Null(ChartCache.Load("form 1", new ChartInfo(Path.Combine(mDir, "text.png")), out status, true));
 			Assert.Equal(ChartCache.Status.Failed, status);
-		}
-
-		/// <summary>The NavManager as the explorer reports to it: the node it shows.</summary>
-		private class NavManagerStandIn : INavManagerControl
-		{
-			public ViewableTreeNode ViewableTreeNode { get; set; }
-			public void RefreshFolderView() { }
-			public void KeyUp(Keys keys) { }
 		}
 
 		/// <summary>A chart list entry: the picture file it names.</summary>

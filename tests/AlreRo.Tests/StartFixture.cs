@@ -175,6 +175,56 @@ namespace AlreRo.Tests
 				if (actions[name] is AlreRo.Application.Actions.ManagerAction)
 					actions.Remove(name);
 			typeof(BCToolbar).GetField("mAllButtons", hidden).SetValue(null, null);
+			typeof(AlreRo.Application.Dialogs.NavManager.NavManagerControl).GetField("mInstance", hidden).SetValue(null, null);
+		}
+
+		/// <summary>
+		/// Runs the action, which opens a modal window: the job is done on that window once it is
+		/// up, then the window is closed; what the job threw is thrown here.
+		/// </summary>
+		protected static void RunOnModal(string action, Action<System.Windows.Forms.Form> job)
+		{
+			Exception thrown = null;
+			bool ran = false;
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+					if (form.Modal)
+					{
+						timer.Stop();
+						try
+						{
+							job(form);
+						}
+						catch (Exception e)
+						{
+							thrown = e;
+						}
+						ran = true;
+						form.Close();
+						return;
+					}
+			};
+			timer.Start();
+			Binder.GetAction(action).Execute(null, new AlreRo.Common.Fundamental.Actions.ActionEventArgs());
+			timer.Dispose();
+			if (thrown != null)
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(thrown).Throw();
+			Xunit.Assert.True(ran, action + " opened no window");
+		}
+
+		/// <summary>The first control of the type within the control, at any depth.</summary>
+		protected static T Find<T>(System.Windows.Forms.Control within) where T : System.Windows.Forms.Control
+		{
+			foreach (System.Windows.Forms.Control control in within.Controls)
+			{
+				T found = control as T ?? Find<T>(control);
+				if (found != null)
+					return found;
+			}
+			return null;
 		}
 
 		protected static void Register(string name, object component)

@@ -74,6 +74,27 @@ namespace AlreRo.Tests
 				CloseDialog(typeof(LorroRaDiagrams.TidalDiagram)));
 		}
 
+		/// <summary>On a MaxPro view the tide station is the chart engine's, the one nearest the view's centre.</summary>
+		[Fact]
+		public void TideDialog_OnAMaxProView_OpensOnTheEnginesNearestStation()
+		{
+			Assert.True(Binder.GetAction("Action.ActivateZenriTixMaxProDataSource").Execute(null, new ActionEventArgs()));
+			ZenriTixViewState state = (ZenriTixViewState)mViews.PrimaryView.ViewState;
+			state.CenterCoordinate = new Coordinate(48.15, -122.75);
+			ChartEngine.GeoControl engine = (ChartEngine.GeoControl)state.Control;
+			ChartEngine.GeoDatabase charts = new ChartEngine.GeoDatabase();
+			charts.AddClass(370, "T_HMON", "Tide - harmonic prediction", 0, new int[0], 0, 0);
+			charts.AddClass(75, "LIGHTS", "Light", 0, new int[0], 0, 0);
+			engine.set_Interface(LorveDex.GeoControl.InterfaceType.GCI_DATABASE, charts);
+			engine.AddObject(75, 48.11, -122.76, "OBJNAM=Point Wilson light");
+			engine.AddObject(370, 48.2, -122.7, "OBJNAM=Port Townsend");
+			engine.AddObject(370, 48.5, -122.6, "OBJNAM=Anacortes");
+
+			Binder.GetAction("Action.ShowTideDialog").Execute(null, new ActionEventArgs());
+			Assert.Equal("Tide Station: Port Townsend|Name: Port Townsend|Position: " + new Coordinate(48.2, -122.7) + "|Source: ZenriTix charts|diagram",
+				CloseDialog(typeof(LorroRaDiagrams.TidalDiagram)));
+		}
+
 		/// <summary>With no tide station loaded the action says so in a message box (closed here) and opens no dialog.</summary>
 		[Fact]
 		public void TideDialog_NoStations_SaysSo()

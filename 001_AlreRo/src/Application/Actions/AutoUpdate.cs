@@ -119,7 +119,7 @@ namespace AlreRo.Application.Actions
 
             try
             {
-                BackupAllExport();
+                NavManagerControl.Instance.BackupAllExportForUpdate();
             }
             catch (Exception ex)
             {
@@ -146,16 +146,6 @@ namespace AlreRo.Application.Actions
             }
 
             return true;
-        }
-
-        /// <summary>
-        /// Exports the navigation objects before the update; kept apart (the NavManager holds WPF
-        /// controls) so that the update check runs where WPF can't be loaded.
-        /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static void BackupAllExport()
-        {
-            NavManagerControl.Instance.BackupAllExportForUpdate();
         }
 
         public override bool Execute(object sender, ActionEventArgs e)

@@ -31,11 +31,7 @@ namespace AlreRo.Application.Actions
 		{
 			if (args != null && args.Length > 0 && args[0] is Corridor)
 			{
-				CautionaryCorridorProperties corridorProperties = new CautionaryCorridorProperties(args[0] as Corridor);
-				// Keyboard interop lets the WPF dialog receive keystrokes while hosted in the
-				// Windows Forms application.
-				ElementHost.EnableModelessKeyboardInterop(corridorProperties);
-				corridorProperties.ShowDialog();
+				ShowCorridorProperties(args[0] as Corridor);
 				return;
 			}
 			Waypoint waypoint;
@@ -44,9 +40,7 @@ namespace AlreRo.Application.Actions
 				waypoint = (args[0] as Waypoint);
 				if (waypoint != null && waypoint.ParentShape != null && waypoint.ParentShape is Corridor)
 				{
-					CautionaryCorridorProperties parentCorridorProperties = new CautionaryCorridorProperties(waypoint.ParentShape as Corridor);
-					ElementHost.EnableModelessKeyboardInterop(parentCorridorProperties);
-					parentCorridorProperties.ShowDialog();
+					ShowCorridorProperties(waypoint.ParentShape as Corridor);
 					return;
 				}
 			}
@@ -88,6 +82,19 @@ namespace AlreRo.Application.Actions
 			}
 			PropertyDisplayParams arg = new PropertyDisplayParams(view, array2, id);
 			ApplicationManager.ShowDialog("Dialogs.PropertyDisplay", arg);
+		}
+		/// <summary>
+		/// The corridor dialog (a WPF window); kept apart so that the property display opens where
+		/// WPF can't be loaded.
+		/// </summary>
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private static void ShowCorridorProperties(Corridor corridor)
+		{
+			CautionaryCorridorProperties corridorProperties = new CautionaryCorridorProperties(corridor);
+			// Keyboard interop lets the WPF dialog receive keystrokes while hosted in the
+			// Windows Forms application.
+			ElementHost.EnableModelessKeyboardInterop(corridorProperties);
+			corridorProperties.ShowDialog();
 		}
 		public override bool Execute(object sender, ActionEventArgs e)
 		{

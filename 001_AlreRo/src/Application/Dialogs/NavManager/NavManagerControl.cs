@@ -194,7 +194,9 @@ namespace AlreRo.Application.Dialogs.NavManager
 		private PushButton mAddAttachmentsBtn;
         internal NavManagerToolbar mCloseToolbar;
         private volatile ArrayList exportList = new ArrayList();
-        private EnterTextControl mExportStatus;
+        // (the WPF progress window, an EnterTextControl, kept as an object: a field of a WPF type
+        // would keep the whole control from loading where WPF can't)
+        private object mExportStatus;
         private string mBackupAllFilename = "AlreRo Argus - Nav Manager Backup (" + DateTime.Today.Day + "-" + Convert.ToString(DateTime.Today.Month) + "-" + Convert.ToString(DateTime.Today.Year) + ")";
     	#endregion
 
@@ -1762,8 +1764,8 @@ namespace AlreRo.Application.Dialogs.NavManager
             Thread l = new Thread(() =>
                 {
                     mExportStatus = new EnterTextControl("Exporting " + exportList.Count + " objects. This may take several minutes depending on the size of your database.", "Object Exporting", System.Windows.Visibility.Collapsed);
-                    mExportStatus.HideButtons();
-                    mExportStatus.Show();
+                    ((EnterTextControl)mExportStatus).HideButtons();
+                    ((EnterTextControl)mExportStatus).Show();
                     System.Windows.Threading.Dispatcher.Run();
                 });
             l.SetApartmentState(ApartmentState.STA);
@@ -1778,11 +1780,11 @@ namespace AlreRo.Application.Dialogs.NavManager
 
             // The window belongs to the other thread, so it must be closed through its own
             // dispatcher. Invoke waits until the close has run.
-            var ctrlClose = mExportStatus.Dispatcher.Invoke((Delegate)new System.Action(CloseProgress));
+            var ctrlClose = ((EnterTextControl)mExportStatus).Dispatcher.Invoke((Delegate)new System.Action(CloseProgress));
         }
         private void CloseProgress()
         {
-            mExportStatus.Close();
+            ((EnterTextControl)mExportStatus).Close();
         }
 
         /// <summary>
@@ -1866,8 +1868,8 @@ namespace AlreRo.Application.Dialogs.NavManager
         private void workerThread_CollectExportCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
             mExportStatus = new EnterTextControl("Exporting " + exportList.Count + " objects. This may take several minutes depending on the size of your database.", "Object Exporting", System.Windows.Visibility.Collapsed);
-            mExportStatus.HideButtons();
-            mExportStatus.Show();
+            ((EnterTextControl)mExportStatus).HideButtons();
+            ((EnterTextControl)mExportStatus).Show();
 
 			//worker thread once completed starts this thread
 			System.ComponentModel.BackgroundWorker bgWorker = new System.ComponentModel.BackgroundWorker();
@@ -1878,7 +1880,7 @@ namespace AlreRo.Application.Dialogs.NavManager
 		
 		private void workerThread_ExportCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
-            mExportStatus.Close();
+            ((EnterTextControl)mExportStatus).Close();
 		}
 
         /// <summary>

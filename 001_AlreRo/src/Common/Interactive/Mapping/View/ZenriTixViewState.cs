@@ -18,8 +18,9 @@ namespace AlreRo.Common.Interactive.Mapping.View
 	/// latitude in millionths of a degree) and a radius in metres (a negative one: no limit) and
 	/// hands back the objects around it; the searches here keep those of a class or name, nearest first. The engine's
 	/// dictionary (its database interface) names the object classes, attributes and values.
+	/// On the MaxPro source it is the view's IModuleViewState: its tide stations are the engine's.
 	/// </summary>
-	public class ZenriTixViewState : ViewState
+	public class ZenriTixViewState : ViewState, IModuleViewState
 	{
 		#region Fields
 		private ICMapGeoControl mControl;
@@ -149,6 +150,19 @@ namespace AlreRo.Common.Interactive.Mapping.View
 				labels[i] = ClassCode(TideStationClasses[i]);
 			ZenriTixObject[] found = Search(position, SearchRadius, labels);
 			return found == null ? null : found[0].Ptr;
+		}
+
+		/// <summary>The tide station nearest the view's centre; null when none.</summary>
+		public ITideInfo GetNearestTideStation()
+		{
+			ZenriTixObjectPtr ptr = GetNearestTideStation(CenterCoordinate);
+			return ptr == null ? null : new ZenriTixTideInfo(ptr);
+		}
+
+		/// <summary>None: the engine's chart objects carry no ids.</summary>
+		public ITideInfo GetTideInfo(Guid id)
+		{
+			return null;
 		}
 
 		/// <summary>
