@@ -81,6 +81,9 @@ namespace AlreRo.Tests
 			ComponentToolbox.RegisterComponent("TextAnnotationManager", sTexts);
 			ComponentToolbox.RegisterComponent("CircleAnnotationManager", sCircles);
 			ComponentToolbox.RegisterComponent("LineAnnotationManager", sLines);
+			// An action made before (a toolbar built while another test's managers were registered)
+			// keeps that test's manager: the manager actions are made afresh, bound to this set.
+			StartFixture.ForgetManagerActions();
 			Binder.AddBinders(new[] { typeof(ViewManager).Assembly });
 			ProgramState ps = ProgramState.Initialize(new Database(Path.Combine(sDir, "State.nsd"), Database.SerializationMode.Binary, false));
 			foreach (ProjectedShapeManager manager in new ProjectedShapeManager[] { sLines, sTexts, sCircles, sZones, sRoutes, sMarkers })

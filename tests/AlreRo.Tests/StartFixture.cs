@@ -165,9 +165,10 @@ namespace AlreRo.Tests
 		/// <summary>
 		/// The Binder makes each action once, and a ManagerAction keeps the manager registered when
 		/// it was made (a toolbar button its action): a start makes them afresh, bound to its own
-		/// managers, as the program's one start does; so do the tests after it.
+		/// managers, as the program's one start does; so do the tests after it, and ObjectTests with
+		/// its own managers.
 		/// </summary>
-		private static void ForgetManagerActions()
+		internal static void ForgetManagerActions()
 		{
 			System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
 			System.Collections.Hashtable actions = (System.Collections.Hashtable)typeof(Binder).GetField("mActions", hidden).GetValue(null);

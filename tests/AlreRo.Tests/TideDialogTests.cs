@@ -48,6 +48,8 @@ namespace AlreRo.Tests
 		{
 			Directory.Delete(mTides, true);
 			File.Delete(mCurrents);
+			// A later class's views start on the default source (the MaxPro test changes it).
+			ApplicationManager.PrimaryDataSource = "Default";
 			base.Dispose();
 		}
 
