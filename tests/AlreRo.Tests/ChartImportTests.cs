@@ -151,8 +151,8 @@ namespace AlreRo.Tests
 						shown.Add(caption);
 					if (form.Text == "Open")
 					{
-						Controls(form).OfType<ComboBox>().First(c => c.Text == "").Text = file;
-						Controls(form).OfType<Button>().First(b => b.Text == "Open").PerformClick();
+						AllControls(form).OfType<ComboBox>().First(c => c.Text == "").Text = file;
+						AllControls(form).OfType<Button>().First(b => b.Text == "Open").PerformClick();
 					}
 					else if (page == null)
 					{
@@ -172,16 +172,6 @@ namespace AlreRo.Tests
 			}
 			return shown;
 		}
-
-		private static IEnumerable<Control> Controls(Control parent)
-		{
-			foreach (Control control in parent.Controls)
-			{
-				yield return control;
-				foreach (Control child in Controls(control))
-					yield return child;
-			}
-		}
 		#endregion
 
 		[Fact]
@@ -195,8 +185,8 @@ namespace AlreRo.Tests
 				if (page is AlreRo.Components.QuickStart.Wizards.ChartImporter.SearchOptionsPage)
 				{
 					// "Search for charts in the following locations" is the default: the folder is included.
-					Controls(page).OfType<CheckBox>().First(c => c.Name == "mIncludeCheckBox").Checked = true;
-					Controls(page).OfType<TextBox>().First().Text = folder;
+					AllControls(page).OfType<CheckBox>().First(c => c.Name == "mIncludeCheckBox").Checked = true;
+					AllControls(page).OfType<TextBox>().First().Text = folder;
 				}
 				if (page is SelectChartsPage)
 					listed = page.Controls.OfType<ListView>().Single().Items.Count;

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using AlreRo.Common.Components.AutoDisplay.Printer;
+using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Fundamental.Utility.IO;
 using AlreRo.Common.Fundamental.Utility.Units;
@@ -89,16 +90,16 @@ namespace AlreRo.Tests
 		{
 			Marker alpha = Mark("Alpha", "Mark\\Harbours\\Inner\\;Mark\\Fuel\\");
 			Mark("Bravo", null);
-			RunOnModal("Action.NavManager.Show", form =>
+			Run("Action.NavManager.Show", ActionEventArgs.Empty, form =>
 			{
-				NavManagerControl nav = Find<NavManagerControl>(form);
+				NavManagerControl nav = AllControls(form).OfType<NavManagerControl>().First();
 				TreeView tree = nav.Explorer.TreeViewControl;
 				TreeNode marks = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Marks");
 				Assert.Contains("Trash Bin", tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
 				Assert.Equal(new[] { "Fuel", "Harbours" }, marks.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
 				TreeNode inner = marks.Nodes[1].Nodes[0];
 				tree.SelectedNode = inner;
-				FolderView list = Find<FolderView>(nav);
+				FolderView list = AllControls(nav).OfType<FolderView>().First();
 				Assert.Same(alpha, ((ObjectBinItem)Assert.Single(list.FolderViewList.ItemList)).ViewableObject);
 
 				MethodInfo keyUp = typeof(TreeView).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -115,10 +116,11 @@ namespace AlreRo.Tests
 				Assert.Equal(new[] { "Fuel", "Ports" }, tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Marks").Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
 
 				nav.SwitchToSearch();
-				TextBox text = Find<SearchControl>(nav).Controls.OfType<TextBox>().Single();
+				TextBox text = AllControls(nav).OfType<SearchControl>().First().Controls.OfType<TextBox>().Single();
 				text.Text = "brav";
 				typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(text, new object[] { new KeyEventArgs(Keys.Enter) });
 				Assert.Equal(new[] { "Bravo" }, list.FolderViewList.ItemList.Cast<ObjectBinItem>().Select(i => ((INavManagerObject)i.ViewableObject).ViewableName).ToArray());
+				form.Close();
 			});
 		}
 
@@ -130,9 +132,9 @@ namespace AlreRo.Tests
 			mViews.ObjectManager.Add(Markers);
 			Marker alpha = Mark("Alpha", null);
 			alpha.IsSelected = true;
-			RunOnModal("Action.Properties", form =>
+			Run("Action.Properties", ActionEventArgs.Empty, form =>
 			{
-				PropertyGrid grid = Find<PropertyGrid>(form);
+				PropertyGrid grid = AllControls(form).OfType<PropertyGrid>().First();
 				Assert.Same(alpha, grid.SelectedObject);
 				GridItem root = grid.SelectedGridItem;
 				while (root.Parent != null)
@@ -140,6 +142,7 @@ namespace AlreRo.Tests
 				GridItem name = root.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).Single(i => i.Label == "Name");
 				Assert.Equal("Alpha", name.Value);
 				name.PropertyDescriptor.SetValue(grid.SelectedObject, "Harbour mark");
+				form.Close();
 			});
 			Assert.Equal("Harbour mark", alpha.Name);
 		}

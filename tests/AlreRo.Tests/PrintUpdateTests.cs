@@ -25,7 +25,6 @@ using WebActivationServer;
 using WebActivation.V3WebActivation;
 using Xunit;
 using Binder = AlreRo.Common.Fundamental.Binders.Binder;
-using Timer = System.Windows.Forms.Timer;
 
 namespace AlreRo.Tests
 {
@@ -56,42 +55,6 @@ namespace AlreRo.Tests
 			Common.AutoUpdate.AutoUpdate.ServerUrl = mUpdateUrl;
 			WebActivationService.DefaultUrl = mActivationUrl;
 			base.Dispose();
-		}
-
-		/// <summary>
-		/// Runs the action; each window it opens is handed, once shown, to the answer (closed when
-		/// there is none); a window still open after 30 s is closed. Returns the windows shown.
-		/// </summary>
-		private static List<Form> Run(string name, ActionEventArgs e, Action<Form> answer)
-		{
-			List<Form> shown = System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList(), before = shown.ToList();
-			Stopwatch clock = Stopwatch.StartNew();
-			using (Timer timer = new Timer { Interval = 100 })
-			{
-				timer.Tick += delegate
-				{
-					foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray())
-					{
-						if (shown.Contains(form))
-						{
-							if (clock.Elapsed.TotalSeconds > 30)
-								form.Close();
-							continue;
-						}
-						shown.Add(form);
-						// (a window the answer opens is answered in its turn: the timer ticks on in its modal loop)
-						if (answer != null)
-							form.BeginInvoke(answer, form);
-						else
-							form.Close();
-					}
-				};
-				timer.Start();
-				Assert.True(Binder.GetAction(name).Execute(null, e));
-				while (clock.Elapsed.TotalSeconds < 30 && System.Windows.Forms.Application.OpenForms.Cast<Form>().Any(f => f.Visible && !before.Contains(f)))
-					System.Windows.Forms.Application.DoEvents();
-			}
-			return shown.Except(before).ToList();
 		}
 
 		/// <summary>Tools > Start Simulation and Options > Radar - Parallel Indexing open their WinForms windows.</summary>
@@ -130,17 +93,7 @@ namespace AlreRo.Tests
 
 		private static void Click(Form form, Func<Control, bool> which)
 		{
-			((Button)All(form).First(which)).PerformClick();
-		}
-
-		private static IEnumerable<Control> All(Control parent)
-		{
-			foreach (Control control in parent.Controls)
-			{
-				yield return control;
-				foreach (Control child in All(control))
-					yield return child;
-			}
+			((Button)AllControls(form).First(which)).PerformClick();
 		}
 
 		/// <summary>Action.Print with objects (the selection) prints their report on the default printer, after the print dialog.</summary>
@@ -176,7 +129,7 @@ namespace AlreRo.Tests
 				}
 				else if (form.Text == "Print To File")
 				{
-					All(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+					AllControls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
 					Click(form, c => c.Text == "Save");
 				}
 				else if (form is PrintPreviewDialog)

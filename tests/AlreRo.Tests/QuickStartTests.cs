@@ -69,16 +69,6 @@ namespace AlreRo.Tests
 			page.Controls.OfType<Button>().First(b => b.Name == button).PerformClick();
 		}
 
-		private static IEnumerable<Control> AllControls(Control parent)
-		{
-			foreach (Control control in parent.Controls)
-			{
-				yield return control;
-				foreach (Control child in AllControls(control))
-					yield return child;
-			}
-		}
-
 		[Fact]
 		public void DeviceFinderWizard_FindsTheGpsOnItsPortAndConnectsIt()
 		{
@@ -167,11 +157,11 @@ namespace AlreRo.Tests
 					if (page is AlreRo.Components.QuickStart.Wizards.ObjectImporter.SearchOptionsPage)
 					{
 						// "Search for objects in the following locations" is the default: the folder is included.
-						AllControls(page).OfType<CheckBox>().First(c => c.Name == "mIncludeCheckBox").Checked = true;
-						AllControls(page).OfType<TextBox>().First().Text = dir;
+						StartFixture.AllControls(page).OfType<CheckBox>().First(c => c.Name == "mIncludeCheckBox").Checked = true;
+						StartFixture.AllControls(page).OfType<TextBox>().First().Text = dir;
 					}
 					if (page is ObjectFormatPage)
-						AllControls(page).OfType<CheckBox>().First(c => c.Text == "GPX Object (gpx)").Checked = true;
+						StartFixture.AllControls(page).OfType<CheckBox>().First(c => c.Text == "GPX Object (gpx)").Checked = true;
 					Click(page, page is AlreRo.Components.QuickStart.Wizards.ObjectImporter.FinishedPage ? "mCancelButton" : "mNextButton");
 				});
 

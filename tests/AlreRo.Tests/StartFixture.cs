@@ -1,8 +1,14 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Runtime.ExceptionServices;
+using System.Windows.Forms;
 using AlreRo.Application;
 using AlreRo.Application.Layouts;
 using AlreRo.Application.Profiles;
+using AlreRo.Common.Fundamental.Actions;
 using AlreRo.Common.Fundamental.Binders;
 using AlreRo.Common.Fundamental.Database;
 using AlreRo.Common.Fundamental.Foundation;
@@ -21,7 +27,10 @@ using AlreRo.Common.Interactive.Options;
 using AlreRo.Common.Modeling.Orienteering.Alarms;
 using AlreRo.Products.MapCruiser.Application.ToolbarPanel;
 using AlreRo.Products.MapCruiser.Views.Mapping;
+using Xunit;
+using Binder = AlreRo.Common.Fundamental.Binders.Binder;
 using FormatterBinder = AlreRo.Common.Fundamental.Database.Formatter.Binder;
+using Timer = System.Windows.Forms.Timer;
 
 namespace AlreRo.Tests
 {
@@ -180,52 +189,65 @@ namespace AlreRo.Tests
 		}
 
 		/// <summary>
-		/// Runs the action, which opens a modal window: the job is done on that window once it is
-		/// up, then the window is closed; what the job threw is thrown here.
+		/// Runs the action; each window it opens is handed, once shown, to the answer (closed when
+		/// there is none); a window still open after 30 s is closed. Returns the windows shown; what
+		/// an answer threw is thrown here.
 		/// </summary>
-		protected static void RunOnModal(string action, Action<System.Windows.Forms.Form> job)
+		protected static List<Form> Run(string name, ActionEventArgs e, Action<Form> answer)
 		{
+			List<Form> shown = System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList(), before = shown.ToList();
 			Exception thrown = null;
-			bool ran = false;
-			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-			timer.Interval = 100;
-			timer.Tick += delegate
+			Stopwatch clock = Stopwatch.StartNew();
+			using (Timer timer = new Timer { Interval = 100 })
 			{
-				foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
-					if (form.Modal)
+				timer.Tick += delegate
+				{
+					foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray())
 					{
-						timer.Stop();
-						try
+						if (shown.Contains(form))
 						{
-							job(form);
+							if (clock.Elapsed.TotalSeconds > 30)
+								form.Close();
+							continue;
 						}
-						catch (Exception e)
-						{
-							thrown = e;
-						}
-						ran = true;
-						form.Close();
-						return;
+						shown.Add(form);
+						// (a window the answer opens is answered in its turn: the timer ticks on in its modal loop)
+						if (answer != null)
+							form.BeginInvoke((MethodInvoker)delegate
+							{
+								try
+								{
+									answer(form);
+								}
+								catch (Exception ex)
+								{
+									thrown = thrown ?? ex;
+									form.Close();
+								}
+							});
+						else
+							form.Close();
 					}
-			};
-			timer.Start();
-			Binder.GetAction(action).Execute(null, new AlreRo.Common.Fundamental.Actions.ActionEventArgs());
-			timer.Dispose();
+				};
+				timer.Start();
+				Assert.True(Binder.GetAction(name).Execute(null, e));
+				while (clock.Elapsed.TotalSeconds < 30 && System.Windows.Forms.Application.OpenForms.Cast<Form>().Any(f => f.Visible && !before.Contains(f)))
+					System.Windows.Forms.Application.DoEvents();
+			}
 			if (thrown != null)
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(thrown).Throw();
-			Xunit.Assert.True(ran, action + " opened no window");
+				ExceptionDispatchInfo.Capture(thrown).Throw();
+			return shown.Except(before).ToList();
 		}
 
-		/// <summary>The first control of the type within the control, at any depth.</summary>
-		protected static T Find<T>(System.Windows.Forms.Control within) where T : System.Windows.Forms.Control
+		/// <summary>The controls within the parent, at any depth.</summary>
+		internal static IEnumerable<Control> AllControls(Control parent)
 		{
-			foreach (System.Windows.Forms.Control control in within.Controls)
+			foreach (Control control in parent.Controls)
 			{
-				T found = control as T ?? Find<T>(control);
-				if (found != null)
-					return found;
+				yield return control;
+				foreach (Control child in AllControls(control))
+					yield return child;
 			}
-			return null;
 		}
 
 		protected static void Register(string name, object component)
