@@ -476,12 +476,18 @@ namespace AlreRo.Application.Actions
                 TriggerNotification(3, "Restarting Bluetooth", "Please wait...");
 
                 //Restart bluetooth
-                RestartBluetooth();
+                if (!RestartBluetooth())
+                {
+                    TriggerNotification(2, "Bluetooth Restart failed", "Bluetooth could not be restarted.");
+                }
+                else
+                {
+                    //Done
+                    TriggerNotification(0, "Bluetooth restarted", "Bluetooth has reinitialized. Please wait for your device(s) to be reconnected...");
+                }
 
-                //Done
-                TriggerNotification(0, "Bluetooth restarted", "Bluetooth has reinitialized. Please wait for your device(s) to be reconnected...");
-
-                //Re-connect on a worker thread
+                //Re-connect on a worker thread, as the devices were before, whether the restart
+                //succeeded or not
                 ThreadPool.QueueUserWorkItem(obj =>
                 {
                     try
