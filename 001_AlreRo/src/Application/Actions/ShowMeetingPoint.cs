@@ -102,27 +102,13 @@ namespace AlreRo.Application.Actions
     #endregion
 
     /// <summary>
-    /// Returns false with nothing changed when no trip is pending or the selected ship has no
-    /// meeting position.
+    /// Returns false with nothing changed when no trip is pending. The view returns even when
+    /// the ship was deselected or lost its meeting position meanwhile.
     /// </summary>
     public static bool ReturnFromMeetingPoint(object sender, ActionEventArgs e)
     {
       if (mReturnCoord != null)
       {
-        AISManager ais = ComponentToolbox.GetComponent("AISManager")
-          as AISManager;
-        ShipInfo shipInfo = ais.SelectedShip;
-        if (shipInfo == null)
-        {
-          return false;
-        }
-
-        MeetingPlace meetingPlace = shipInfo.MeetingPlace;
-        if (meetingPlace == null || meetingPlace.Position == null)
-        {
-          return false;
-        }
-
         IAction zoomToArea = Binder.GetAction("Action.ZoomToAreaSmooth");
         ICoordinate[] coords = new ICoordinate[1] { mReturnCoord };
 
