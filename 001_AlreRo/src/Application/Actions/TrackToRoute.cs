@@ -248,8 +248,8 @@ namespace AlreRo.Application.Actions
 
 			//go through the derivatives calculated and compare them with our thresholds
 			Step firstStep = t[0] as Step;
-			// The first track point is always kept. Reduce needs at least two track points,
-			// because the end point is read from the last change.
+			// The first track point is always kept. The end point is read from the last change,
+			// so a track with a single point yields only this point.
 			list.Add(firstStep);
 
 			double minDist = options.MinimumDistance.ToMeter();
@@ -286,7 +286,10 @@ namespace AlreRo.Application.Actions
 			}
 
 			//add the waypoint at the end.
-			list.Add(s[s.Length-1].step);
+			if (s.Length > 0)
+			{
+				list.Add(s[s.Length-1].step);
+			}
 
 			return new CoordinateList(list.ToArray(typeof(Coordinate)) as Coordinate[]);
 		}
