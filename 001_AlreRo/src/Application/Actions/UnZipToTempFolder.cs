@@ -22,12 +22,19 @@ namespace AlreRo.Application.Actions
                     DirectoryInfo _newDirectory = Directory.CreateDirectory(ProductInfo.DataPath + "\\TempZip\\");
                 }
 
-                ZipInputStream _zipInput = new ZipInputStream(File.OpenRead(_zip));
+                using (ZipInputStream _zipInput = new ZipInputStream(File.OpenRead(_zip)))
+                {
                 ZipEntry _zipEntry;
 
 
                 while ((_zipEntry = _zipInput.GetNextEntry()) != null)
                 {
+                    string _target = Path.GetFullPath(ProductInfo.DataPath + "\\TempZip\\" + _zipEntry.Name);
+                    if (!_target.StartsWith(Path.GetFullPath(ProductInfo.DataPath + "\\TempZip\\"), System.StringComparison.OrdinalIgnoreCase))
+                    {
+                        continue;
+                    }
+
                     if (_zipEntry.IsDirectory)
                     {
                         if (!Directory.Exists(ProductInfo.DataPath + "\\TempZip\\" + _zipEntry.Name))
@@ -45,9 +52,9 @@ namespace AlreRo.Application.Actions
                     FileStream _fileStream = File.Create(ProductInfo.DataPath + "\\TempZip\\" + _zipEntry.Name);
                     long _size = _zipEntry.Size;
 
-                    if (_size > 0)
+                    if (_size != 0)
                     {
-                        byte[] _buffer = new byte[_size];
+                        byte[] _buffer = new byte[_size > 0 ? _size : 4096];
                         while (true)
                         {
                             _size = _zipInput.Read(_buffer, 0, _buffer.Length);
@@ -62,6 +69,7 @@ namespace AlreRo.Application.Actions
                         }
                     }
                     _fileStream.Close();
+                }
                 }
 		    }
 		    catch (System.Exception ex)
