@@ -59,11 +59,11 @@ namespace AlreRo.Application.Actions
 				if( e.Parameters != null )
 				{
 					// Any parameters are read as a location at index 0 and a map view at index 1,
-					// so a single-element array fails at index 1.
+					// each only when present.
 					if( e.Parameters.Length > 0 )
 					{
 						location = e.Parameters[ 0 ] as Coordinate;
-						view = e.Parameters[ 1 ] as MapView;
+						if( e.Parameters.Length > 1 ) view = e.Parameters[ 1 ] as MapView;
 					}
 				}
 
