@@ -126,7 +126,7 @@ namespace AlreRo.Application.Actions
 					// Case-insensitive substring match on the object string joined to its class
 					// descriptor, e.g. "pier" matches an object whose text holds "PIER".
 					string strA = ZenriTixViewState.GetObjectDescriptor( (short) obj.Ptr.label );
-					string strB = obj.Ptr.objStr.ToLower() + strA.ToLower();
+					string strB = ( obj.Ptr.objStr ?? String.Empty ).ToLower() + strA.ToLower();
 					string strC = value.ToLower();
 
 					if( strB.IndexOf( strC ) >= 0 )
