@@ -227,7 +227,7 @@ namespace AlreRo.Application
 
         /// <summary>
         /// Looks the name up first in the formatter's registry, then in assemblies recorded on
-        /// load; never returns null.
+        /// load; returns null when neither knows the name.
         /// </summary>
         internal Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
         {
@@ -238,12 +238,11 @@ namespace AlreRo.Application
                 result = mAssemblies[args.Name] as Assembly;
             }
 
-            // Any name still unknown is answered with the Database assembly, so resolution never
-            // fails here even for an unrelated assembly.
+            // Any name still unknown is left to the runtime's normal fallback.
             if (result == null)
             {
-                // This assembly is housed within the profile assembly
-                return typeof(AlreRo.Common.Fundamental.Database.Database).Assembly;
+                // Not known here
+                return null;
             }
 
             return result;
