@@ -83,8 +83,9 @@ namespace AlreRo.Application.Dialogs
                            }
                            else
                            {
-                               // Showing the dialog raises Loaded, which in turn runs
-                               // UpdateTextInDialog, so the first alarm's text still appears.
+                               // Loaded is raised only on the first Show, not after Hide,
+                               // so the text is updated here before showing the dialog.
+                               UpdateTextInDialog();
                                mAISDialog.Show();
                            }
                        }
