@@ -392,6 +392,7 @@ namespace AlreRo.Application.Dialogs.NavManager
 		{
 			if( disposing )
 			{
+				GeneralOptions.Instance.ColorModeChanged -= new EventHandler(Option_ColorModeChanged);
 				if (components != null) 
 				{
 					components.Dispose();
@@ -500,7 +501,10 @@ namespace AlreRo.Application.Dialogs.NavManager
                 // The Delete key removes every selected object through the folder, then rebuilds
                 // the rows.
                 ObjectBinItem[] objBinList = GetSelectedObjects();
-                FolderViewList.Delete(objBinList);
+                if (FolderViewList != null)
+                {
+                    FolderViewList.Delete(objBinList);
+                }
                 RefreshListView();
             }
 
