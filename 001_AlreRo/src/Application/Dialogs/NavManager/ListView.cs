@@ -466,8 +466,8 @@ namespace AlreRo.Application.Dialogs.NavManager
                                 // Get sub start and end depending on what row we are on
                                 int rowSubStart = 0;
                                 // Whole middle rows run from column 0 to mColumns. The loop below
-                                // is inclusive, so the last index is mColumns itself.
-                                int rowSubEnd   = mColumns;
+                                // is inclusive, so the last index is mColumns - 1.
+                                int rowSubEnd   = mColumns - 1;
 
                                 // If we are on the same row and on a selection from that row
                                 if (isForwards && mLastItemSelectionIndex == itemIndex)
