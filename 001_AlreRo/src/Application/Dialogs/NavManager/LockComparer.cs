@@ -46,8 +46,10 @@ namespace AlreRo.Application.Dialogs.NavManager
 					}
 				}
 			}
-			// Non-shape pairs return -1 in both directions, so their order is not consistent.
-			return -1;
+			// Items that are not projected shapes sort before shapes and compare equal to each other.
+			bool shapeI = binI != null && binI.ViewableObject is ProjectedShape;
+			bool shapeII = binII != null && binII.ViewableObject is ProjectedShape;
+			return shapeI.CompareTo(shapeII);
 		}
 		#endregion
 		#region IComparerHelper
