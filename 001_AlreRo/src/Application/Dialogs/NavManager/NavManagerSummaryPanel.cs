@@ -47,8 +47,8 @@ namespace AlreRo.Application.Dialogs.NavManager
 				if(mRichTextObjectDisplay.Objects != null)
 				{
 					var prevObj = mRichTextObjectDisplay.Objects[0] as ISelectable;
-					// Unhook the old object only when the selection changed, so re-selecting the
-					// same object does not leave it subscribed twice after the add below.
+					// Unhook the old object only when the selection changed; a re-selected object
+					// is unhooked by the add below before it is hooked again.
 					if(!object.ReferenceEquals(prevObj, selectables[0]))	// check for change
 					{
 						if(prevObj != null)
@@ -60,7 +60,11 @@ namespace AlreRo.Application.Dialogs.NavManager
 
 				// Every call with an item adds a handler, so a re-selected object is removed and
 				// re-added rather than stacked.
-				if(selectables[0] != null) selectables[0].ModifiedEvent += new EventHandler(NavManagerSummaryPanel_ModifiedEvent);
+				if(selectables[0] != null)
+				{
+					selectables[0].ModifiedEvent -= new EventHandler(NavManagerSummaryPanel_ModifiedEvent);
+					selectables[0].ModifiedEvent += new EventHandler(NavManagerSummaryPanel_ModifiedEvent);
+				}
             }
 
         
