@@ -74,6 +74,12 @@ namespace AlreRo.Application.Dialogs.NavManager	// This is a dependent class, so
 		/// </summary>
 		static object mThreadSyncObject = new object();
 
+		/// <summary>
+		/// Set by the worker, under the mSubItemsList lock, when it found the list empty and is
+		/// about to wait; AddItem clears it and wakes the worker.
+		/// </summary>
+		bool mWorkerIdle;
+
 		public void Abort()
 		{
 			// Locks are taken in the order this, then mThreadSyncObject. Other code must take them
@@ -111,16 +117,19 @@ namespace AlreRo.Application.Dialogs.NavManager	// This is a dependent class, so
 
 		public void AddItem(NSGLVSubItem subItem) 
 		{
-			// If mThreadSyncObject is busy, the worker is still generating and will pick up the
-			// new item anyway. TryEnter avoids blocking the caller while it works.
+			// A busy worker picks up the new item itself. A worker that found the list empty is
+			// woken; it releases mThreadSyncObject as it starts waiting, so this blocks only briefly.
 			CriticalSection.Enter(this, "ThumbnailCache");
 			try
 			{
+				bool workerIdle = false;
 				CriticalSection.Enter(mSubItemsList, "ThumbnailCache");
 				try
 				{
 					// Add the given item for thumbnail generation.
 					mSubItemsList.Add(subItem);
+					workerIdle = mWorkerIdle;
+					mWorkerIdle = false;
 				}
 				finally
 				{
@@ -140,8 +149,9 @@ namespace AlreRo.Application.Dialogs.NavManager	// This is a dependent class, so
 					mThread.Name = "GenerateThumbnails";
 					mThread.Start();
 				} 
-				else if (CriticalSection.TryEnter(mThreadSyncObject, "ThumbnailCache.AddItem check for lock"))
+				else if (workerIdle)
 				{
+					CriticalSection.Enter(mThreadSyncObject, "ThumbnailCache.AddItem wake idle worker");
 					Monitor.Pulse(mThreadSyncObject);
 
 					CriticalSection.Exit(mThreadSyncObject);
@@ -199,6 +209,7 @@ namespace AlreRo.Application.Dialogs.NavManager	// This is a dependent class, so
 						{
 							// Wait for more.
 							wait = true;
+							mWorkerIdle = true;
 						}
 					}
 					finally
