@@ -52,9 +52,17 @@ namespace AlreRo.Application.Dialogs.NavManager
 						((ISingleChartInfo)binII.ViewableObject).ShowInRepository);
 				}
 			}
-			// Any other pairing returns -1 whatever the order, so mixed types have no consistent
-			// order.
-			return -1;
+			// Any other pairing is ordered by kind: items without a bin, then shapes, then charts,
+			// then other drawables.
+			return KindRank(binI).CompareTo(KindRank(binII));
+		}
+
+		private static int KindRank(ObjectBinItem bin)
+		{
+			if (bin == null) return 0;
+			if (bin.ViewableObject is ProjectedShape) return 1;
+			if (bin.ViewableObject is ISingleChartInfo) return 2;
+			return 3;
 		}
 		#endregion
 		#region IComparerHelper
