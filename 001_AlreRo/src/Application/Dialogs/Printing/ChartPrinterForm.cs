@@ -160,25 +160,26 @@ namespace AlreRo.Application.Dialogs.Printing
 
 		~ChartPrinterForm()  
 		{
-			// The finalizer calls Dispose(), which saves the form's dimensions and releases the
-			// cached chart.
-			Dispose();
+			// The finalizer releases no managed state; the form's dimensions are saved and the
+			// cached chart is released when the form is disposed.
+			Dispose(false);
 		}
 
 		protected override void Dispose(bool disposing)
 		{
-			AlreRo.AlreRoWpfControls.UtilityClasses.WPFGlobals.SaveDimensions(this);
+			if (disposing)
+				AlreRo.AlreRoWpfControls.UtilityClasses.WPFGlobals.SaveDimensions(this);
 			if(disposing && components != null)
 			{
 				components.Dispose();
 			}
 			base.Dispose(disposing);
 
-			if (mChartPreviewState != null)
+			if (disposing && mChartPreviewState != null)
 			{
 				mChartPreviewState.Dispose();
 			}
-			if (mSingleChart != null)
+			if (disposing && mSingleChart != null)
 			{
 				ChartCache.Release(this,mSingleChart.SingleChartInfo);
 			}
@@ -1133,7 +1134,15 @@ namespace AlreRo.Application.Dialogs.Printing
             float yMarginZero = (float)ConvertDisplayUnitsToPixels(e.MarginBounds.Y,e.Graphics.DpiY);
             // A tile that rounds to zero pixels is not drawn, but its footer and its page number
             // are still produced.
-            if(width !=0 && height != 0)
+            if(width !=0 && height != 0 && mCurrentMap.Checked && mSingleChart != null)
+            {
+                using (Bitmap chartBitmap = new Bitmap(width, height))
+                {
+                    mSingleChart.Draw(chartBitmap, portFolio, new Rectangle(new Point(0, 0), new Size(width, height)));
+                    e.Graphics.DrawImage(chartBitmap, destinationRect);
+                }
+            }
+            else if(width !=0 && height != 0)
             {
                 object[]                objectsToDraw = GetManagersToDraw();
                 mChartPreviewState.Draw(sourceRect,
@@ -1404,18 +1413,15 @@ namespace AlreRo.Application.Dialogs.Printing
 
 				// Draw the ViewState
 				Bitmap previewBitmap = null;
-				if (mCurrentMap.Checked)
+				if (mCurrentMap.Checked && mSingleChart != null)
 				{
-					if (mSingleChart != null)
-					{
-						viewSize = mSingleChart.RasterChartInfo.Size;
-						mAspectRatio = (double) viewSize.Width / (double) viewSize.Height;
-						size = GetBestFit(mPreviewPanel.Size, mAspectRatio);
-						previewBitmap = new Bitmap(size.Width, size.Height);
-						Rectangle srcRect = new Rectangle(new Point(0, 0), viewSize);
-						Rectangle destRect = new Rectangle(new Point(0, 0), size);
-						bool ret = mSingleChart.Draw(previewBitmap, srcRect, destRect);
-					}
+					viewSize = mSingleChart.RasterChartInfo.Size;
+					mAspectRatio = (double) viewSize.Width / (double) viewSize.Height;
+					size = GetBestFit(mPreviewPanel.Size, mAspectRatio);
+					previewBitmap = new Bitmap(size.Width, size.Height);
+					Rectangle srcRect = new Rectangle(new Point(0, 0), viewSize);
+					Rectangle destRect = new Rectangle(new Point(0, 0), size);
+					bool ret = mSingleChart.Draw(previewBitmap, srcRect, destRect);
 				}
 				else
 				{
@@ -1446,7 +1452,7 @@ namespace AlreRo.Application.Dialogs.Printing
 
 				g = Graphics.FromImage(previewBitmap);
 				Rectangle rect = new Rectangle(new Point(0,0), size);
-				if (!mCurrentMap.Checked)
+				if (!mCurrentMap.Checked || mSingleChart == null)
 					g.DrawImage(mPreviewBitmap, rect);
 
 				PrintDocument pd = DefaultPrintDocument;
@@ -1799,6 +1805,8 @@ namespace AlreRo.Application.Dialogs.Printing
 						destSize.Width = (int) ConvertDisplayUnitsToPixels(destArea.Width, quality);
 						destSize.Height = (int) ConvertDisplayUnitsToPixels(destArea.Height, quality);
 						
+						if (bitmap != null)
+							bitmap.Dispose();
 						bitmap = new Bitmap(destSize.Width, destSize.Height);
 						if (mCurrentMap.Checked && mSingleChart != null)
 						{
@@ -2099,6 +2107,7 @@ namespace AlreRo.Application.Dialogs.Printing
 			{
 				// An empty list excludes every page, which in turn disables the output buttons on
 				// the next paint.
+				mDontPrint = new ArrayList();
 				for(int i = 1; i <= mTotalPages; i ++)
 					mDontPrint.Add(i);
 
