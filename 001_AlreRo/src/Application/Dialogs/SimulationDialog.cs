@@ -189,6 +189,11 @@ namespace AlreRo.Application.Dialogs
 
 		private void Simulator_SimulationEnded()
 		{
+            if (InvokeRequired)
+            {
+                Invoke(new MethodInvoker(Simulator_SimulationEnded));
+                return;
+            }
             mTimer.Stop();
             Simulator.SimulationEnded -= new Simulator.SimulationHandler(Simulator_SimulationEnded);
 			ViewManager pViewManager = (ViewManager) ComponentToolbox.GetComponent("ViewManager");
