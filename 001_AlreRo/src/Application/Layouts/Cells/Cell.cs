@@ -740,9 +740,9 @@ namespace AlreRo.Application.Layouts.Cells {
 		}
 		void btn_Click(object sender, EventArgs e) {
 			InvokeRefreshItem(true);
-            // Marks this cell as owner of the bound control once the queued forced refresh takes
-            // it over.
-            mTargetControlParentChanged = true;
+            // The cell still holds the placeholder button; the queued forced refresh marks it as
+            // owner once it takes the bound control over.
+            mTargetControlParentChanged = false;
 		}
         
         public bool TargetControlParentChanged {
