@@ -231,8 +231,9 @@ namespace AlreRo.Application.Layouts.Cells
 			
 			try // clean up memory
 			{
-				foreach (Control cp in this.Controls)
+				for (int i = this.Controls.Count - 1; i >= 0; i--)
 				{
+					Control cp = this.Controls[i];
 					if (!cp.IsDisposed)
 						cp.Dispose();
 				}
@@ -527,17 +528,20 @@ namespace AlreRo.Application.Layouts.Cells
 			{
 				// Splitter scale follows screen DPI against 96. For example, 120 DPI gives 1.25,
 				// and tablet mode triples it to 3.75.
-				double scale = (double)this.Controls[0].CreateGraphics().DpiX / 96;
+				double dpiX;
+				using (Graphics g = this.Controls[0].CreateGraphics())
+					dpiX = (double)g.DpiX;
+				double scale = dpiX / 96;
 				Option options = ComponentToolbox.GetComponent("GeneralOptions") as Option;
 				if (options != null)
 				{
 					if (options.TabletMode == true)
 					{
-						scale = (3 * (double)this.Controls[0].CreateGraphics().DpiX) / 96;
+						scale = (3 * dpiX) / 96;
 					}
 					else
 					{
-						scale = (double)this.Controls[0].CreateGraphics().DpiX / 96;
+						scale = dpiX / 96;
 					}
 				}
 
