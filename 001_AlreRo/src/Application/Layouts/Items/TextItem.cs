@@ -120,9 +120,9 @@ namespace AlreRo.Application.Layouts.Items
 		{
 			get
 			{
-				// The binder's default format wins over the per-item format here, the opposite of
-				// the order Title uses.
-				if (Binder.DefaultFormat != null)
+				// The per-item format wins over the binder's default format, the same order
+				// Title uses.
+				if (mFormat == null && Binder.DefaultFormat != null)
 				{
 					return Binder.DefaultFormat;
 				}
