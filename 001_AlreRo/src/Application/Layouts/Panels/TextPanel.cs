@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Text;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using AlreRo.Application.Layouts.Cells;
@@ -25,6 +26,10 @@ namespace AlreRo.Application.Layouts.Panels
 		/// Static so the font bytes stay referenced as long as the shared font collection.
 		/// </summary>
 		private static byte[] mFontData = null;
+		/// <summary>
+		/// Keeps the font bytes pinned for as long as the shared font collection uses them.
+		/// </summary>
+		private static GCHandle mFontDataHandle;
 
 
 		private String		mShortTitle;
@@ -79,6 +84,7 @@ namespace AlreRo.Application.Layouts.Panels
 				fontStream.Close();
 				unsafe
 				{
+					mFontDataHandle = GCHandle.Alloc(mFontData, GCHandleType.Pinned);
 					fixed ( byte* pFontData = mFontData )
 					{
 						mPrivateFontCollection.AddMemoryFont((IntPtr)pFontData, mFontData.Length);
@@ -179,6 +185,7 @@ namespace AlreRo.Application.Layouts.Panels
 				if ( title_font != null )
 				{
 					// The scaled font is kept, so the next paint scales from this result.
+					if ( title_font != mTitleFont ) mTitleFont.Dispose();
 					mTitleFont = title_font;
 					e.Graphics.DrawString(ShortTitle, mTitleFont, color_title_brush,
 					new RectangleF(0, 0, Width, bar_height), mTitleFormat);
@@ -191,6 +198,7 @@ namespace AlreRo.Application.Layouts.Panels
 
 				if ( text_font != null )
 				{
+					if ( text_font != mTextFont ) mTextFont.Dispose();
 					mTextFont = text_font;
 
 					e.Graphics.DrawString(TextString, mTextFont, color_text_brush,
