@@ -50,9 +50,11 @@ namespace AlreRo.Application.Actions
 
                 manager.Open(false, sender.ToString());
 
-                // The importer learns the new name only after the open succeeds; an exception from
-                // Open leaves it unchanged and propagates.
-                layoutImporter.CurrentProfile = sender.ToString();
+                // Both learn the name that is open after the open; a refused password leaves the
+                // previous profile open. An exception from Open leaves the importer unchanged and
+                // propagates.
+                wpfManager.CurrentProfile = manager.Name;
+                layoutImporter.CurrentProfile = manager.Name;
             }
 
             return true;

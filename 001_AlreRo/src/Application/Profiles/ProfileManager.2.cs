@@ -359,8 +359,10 @@ namespace AlreRo.Application.Profiles
         public void Open(bool promptForName, string ProfileToOpen)
         {
             mProfileOpening = true;
+            // The previous name is kept so the outgoing profile is saved under it and a refused
+            // password can switch back to it.
+            string oldProfile = ProfileName;
             // The requested name is set before the file is read, so the dialog starts on it.
-            // Unlike the other overload, no password check is made here.
             ProfileName = ProfileToOpen;
             ReadDataSetFromFile();
             if (promptForName)
@@ -374,6 +376,7 @@ namespace AlreRo.Application.Profiles
                     if (dlg.Selection == null)
                         return;
 
+                    ProfileName = oldProfile;
                     SaveToDisk();
                     ProfileName = dlg.Selection;
                 }
@@ -386,6 +389,23 @@ namespace AlreRo.Application.Profiles
             // if no profile name specified, return
             if (ProfileName == null)
                 return;
+
+            // Put up the password screen for the new profile
+            PasswordControl pwd = new PasswordControl(ProfileName, GetProfileData(ProfileName));
+            if (!pwd.Verified)
+                pwd.ShowDialog();
+
+            // if the user didn't re-enter the password, reset everything.
+            if (!pwd.Verified)
+            {
+                if (string.IsNullOrEmpty(oldProfile))
+                    ProfileName = DEFAULT_PROFILE_NAME;
+                else
+                {
+                    ProfileName = oldProfile;
+                    return;
+                }
+            }
 
             // Step 2. Load the the application properties, i.e. memory hold
             Load();
@@ -739,7 +759,8 @@ namespace AlreRo.Application.Profiles
 
                 opt.ShowMeetingPlaceDateLabel = dataRow.ShowMeetingPlaceDateLabel;
 
-                AlreRo.AlreRoWpfControls.WPFControlWrappers.WPFToolbarWrapper.ToolBarInstance.CustomizeString = dataRow.ToolbarOrder;
+                if (AlreRo.AlreRoWpfControls.WPFControlWrappers.WPFToolbarWrapper.ToolBarInstance != null)
+                    AlreRo.AlreRoWpfControls.WPFControlWrappers.WPFToolbarWrapper.ToolBarInstance.CustomizeString = dataRow.ToolbarOrder;
                 // Reordering is skipped during shutdown. CustomizeString is still assigned above
                 // in that case.
                 if ( AlreRo.AlreRoWpfControls.WPFControlWrappers.WPFToolbarWrapper.ToolBarInstance != null &&

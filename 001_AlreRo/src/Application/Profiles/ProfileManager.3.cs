@@ -226,7 +226,8 @@ namespace AlreRo.Application.Profiles
                 row.TabletMode = options.TabletMode;
                 // Toolbar order and route sorting come from static instances, not from the options
                 // component.
-                row.ToolbarOrder = WPFToolbarWrapper.ToolBarInstance.CustomizeString;
+                if (WPFToolbarWrapper.ToolBarInstance != null)
+                    row.ToolbarOrder = WPFToolbarWrapper.ToolBarInstance.CustomizeString;
                 row.DashboardRouteSortingConvention = PilotDashboard.RouteSortingConvention;
                 row.ShowWheelOverText = options.ShowWheelOverText;
                 row.ShowTurningRadiusLabel = options.ShowTurningRadiusLabel;
