@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using AlreRo.Common;
@@ -743,14 +744,14 @@ namespace AlreRo.Application.Profiles
                 // empty or partly filled rather than holding the old set.
                 StoredPositionsCell.StoredPositions.Clear();
 
-                // Each corner is "lat,lon" parsed with the current culture; fewer than two parts
-                // leaves that corner untouched, while a non-numeric part throws and skips all
-                // later corners and the list.
+                // Each corner is "lat,lon" parsed with the invariant culture, as SaveStoredPositions
+                // writes it; fewer than two parts leaves that corner untouched, while a non-numeric
+                // part throws and skips all later corners and the list.
                 string[] coordinate = row.TopLeftCoord.Split(',');
                 if (coordinate.Length >= 2)
                 {
-                    double lat = double.Parse(coordinate[0]);
-                    double longitude = double.Parse(coordinate[1]);
+                    double lat = double.Parse(coordinate[0], CultureInfo.InvariantCulture);
+                    double longitude = double.Parse(coordinate[1], CultureInfo.InvariantCulture);
                     Coordinate coord = new Coordinate(lat, longitude);
                     
                     QuadChartViewControl.TopLeftStoredPosition = new StoredPosition(row.TopLeftName, coord);
@@ -759,8 +760,8 @@ namespace AlreRo.Application.Profiles
                 coordinate = row.TopRightCoord.Split(',');
                 if (coordinate.Length >= 2)
                 {
-                    double lat = double.Parse(coordinate[0]);
-                    double longitude = double.Parse(coordinate[1]);
+                    double lat = double.Parse(coordinate[0], CultureInfo.InvariantCulture);
+                    double longitude = double.Parse(coordinate[1], CultureInfo.InvariantCulture);
                     Coordinate coord = new Coordinate(lat, longitude);
                     
                     QuadChartViewControl.TopRightStoredPosition = new StoredPosition(row.TopRightName, coord);
@@ -770,8 +771,8 @@ namespace AlreRo.Application.Profiles
 
                 if (coordinate.Length >= 2)
                 {
-                    double lat = double.Parse(coordinate[0]);
-                    double longitude = double.Parse(coordinate[1]);
+                    double lat = double.Parse(coordinate[0], CultureInfo.InvariantCulture);
+                    double longitude = double.Parse(coordinate[1], CultureInfo.InvariantCulture);
                     Coordinate coord = new Coordinate(lat, longitude);
                     
                     QuadChartViewControl.BotLeftStoredPosition = new StoredPosition(row.BotLeftName, coord);
@@ -780,8 +781,8 @@ namespace AlreRo.Application.Profiles
                 coordinate = row.BotRightCoord.Split(',');
                 if (coordinate.Length >= 2)
                 {
-                    double lat = double.Parse(coordinate[0]);
-                    double longitude = double.Parse(coordinate[1]);
+                    double lat = double.Parse(coordinate[0], CultureInfo.InvariantCulture);
+                    double longitude = double.Parse(coordinate[1], CultureInfo.InvariantCulture);
                     Coordinate coord = new Coordinate(lat, longitude);
 
                     QuadChartViewControl.BotRightStoredPosition = new StoredPosition(row.BotRightName, coord);
@@ -800,8 +801,8 @@ namespace AlreRo.Application.Profiles
                         string[] pos = positions[i].Split(',');
                         // A short entry or a shorter parallel list throws here, and only this
                         // position is logged and dropped.
-                        double lat = double.Parse(pos[0]);
-                        double lon = double.Parse(pos[1]);
+                        double lat = double.Parse(pos[0], CultureInfo.InvariantCulture);
+                        double lon = double.Parse(pos[1], CultureInfo.InvariantCulture);
                         StoredPosition store = new StoredPosition(names[i],
                             new Coordinate(lat, lon));
                         store.Description = descriptions[i];

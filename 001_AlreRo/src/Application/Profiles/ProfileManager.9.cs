@@ -17,6 +17,7 @@ using AlreRo.AlreRoWpfControls.WPFControls;
 using System.Data;
 using AlreRo.Common.Fundamental.Utility;
 using System.Security.Cryptography;
+using System.Globalization;
 using AlreRo.Modules.DockingAddOn;
 using AlreRo.AlreRoWpfControls.WPFControls.Docking2;
 using AlreRo.AlreRoWpfControls.WPFControls.CellWPFs;
@@ -75,14 +76,13 @@ namespace AlreRo.Application.Profiles
 
                     names.Append("|");
 
-                    // The coordinates are formatted with ToString() and the current culture. Where
-                    // the culture uses a comma as the decimal separator, the number would clash
-                    // with the "," used between latitude and longitude.
-                    positions.Append(stored.Position.LatitudeD.ToString());
+                    // The coordinates are formatted with the invariant culture, so the decimal
+                    // separator never clashes with the "," used between latitude and longitude.
+                    positions.Append(stored.Position.LatitudeD.ToString(CultureInfo.InvariantCulture));
 
                     positions.Append(",");
 
-                    positions.Append(stored.Position.LongitudeD.ToString());
+                    positions.Append(stored.Position.LongitudeD.ToString(CultureInfo.InvariantCulture));
 
                     positions.Append("|");
 
@@ -109,8 +109,8 @@ namespace AlreRo.Application.Profiles
                 {
                     row.TopLeftName = QuadChartViewControl.TopLeftStoredPosition.Name;
 
-                    row.TopLeftCoord = QuadChartViewControl.TopLeftStoredPosition.Position.LatitudeD.ToString() + "," +
-                                QuadChartViewControl.TopLeftStoredPosition.Position.LongitudeD.ToString();
+                    row.TopLeftCoord = QuadChartViewControl.TopLeftStoredPosition.Position.LatitudeD.ToString(CultureInfo.InvariantCulture) + "," +
+                                QuadChartViewControl.TopLeftStoredPosition.Position.LongitudeD.ToString(CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -122,8 +122,8 @@ namespace AlreRo.Application.Profiles
                 {
                     row.TopRightName = QuadChartViewControl.TopRightStoredPosition.Name;
 
-                    row.TopRightCoord = QuadChartViewControl.TopRightStoredPosition.Position.LatitudeD.ToString() + "," +
-                                QuadChartViewControl.TopRightStoredPosition.Position.LongitudeD.ToString();
+                    row.TopRightCoord = QuadChartViewControl.TopRightStoredPosition.Position.LatitudeD.ToString(CultureInfo.InvariantCulture) + "," +
+                                QuadChartViewControl.TopRightStoredPosition.Position.LongitudeD.ToString(CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -135,8 +135,8 @@ namespace AlreRo.Application.Profiles
                 {
                     row.BotLeftName = QuadChartViewControl.BotLeftStoredPosition.Name;
 
-                    row.BotLeftCoord = QuadChartViewControl.BotLeftStoredPosition.Position.LatitudeD.ToString() + "," +
-                                QuadChartViewControl.BotLeftStoredPosition.Position.LongitudeD.ToString();
+                    row.BotLeftCoord = QuadChartViewControl.BotLeftStoredPosition.Position.LatitudeD.ToString(CultureInfo.InvariantCulture) + "," +
+                                QuadChartViewControl.BotLeftStoredPosition.Position.LongitudeD.ToString(CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -148,8 +148,8 @@ namespace AlreRo.Application.Profiles
                 {
                     row.BotRightName = QuadChartViewControl.BotRightStoredPosition.Name;
 
-                    row.BotRightCoord = QuadChartViewControl.BotRightStoredPosition.Position.LatitudeD.ToString() + "," +
-                                QuadChartViewControl.BotRightStoredPosition.Position.LongitudeD.ToString();
+                    row.BotRightCoord = QuadChartViewControl.BotRightStoredPosition.Position.LatitudeD.ToString(CultureInfo.InvariantCulture) + "," +
+                                QuadChartViewControl.BotRightStoredPosition.Position.LongitudeD.ToString(CultureInfo.InvariantCulture);
                 }
                 else
                 {
