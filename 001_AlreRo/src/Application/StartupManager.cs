@@ -778,6 +778,9 @@ namespace AlreRo.Application
             catch (Exception e)
             {
                 ErrorLog.Add(e, "Error in StartupManager.Initialize()");
+                // Without the layout window Run has nothing to show.
+                if (mLayoutController == null)
+                    return ErrorCodes.DatabaseInitializationError;
             }
 
             // The cloud check runs on a background worker, so it never holds up the return. Its
