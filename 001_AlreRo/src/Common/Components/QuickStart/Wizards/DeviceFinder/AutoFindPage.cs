@@ -242,15 +242,19 @@ namespace AlreRo.Common.Components.QuickStart.Wizards.DeviceFinder
             nmeaDeviceFinder.SerialOptions.FriendlyName = port.strFriendlyName;
 
             nmeaDeviceFinder.Start();
-
-            // The finder runs during this sleep; a device that answers after the timeout is not
-            // reported.
-            System.Threading.Thread.Sleep(timeout);
-
-            // Stop is followed by StopForce so the port is released before the next combination
-            // opens it.
-            nmeaDeviceFinder.Stop();
-            nmeaDeviceFinder.StopForce();
+            try
+            {
+                // The finder runs during this sleep; a device that answers after the timeout is not
+                // reported.
+                System.Threading.Thread.Sleep(timeout);
+            }
+            finally
+            {
+                // Stop is followed by StopForce so the port is released before the next combination
+                // opens it.
+                nmeaDeviceFinder.Stop();
+                nmeaDeviceFinder.StopForce();
+            }
 
             Scroll();
 
@@ -277,11 +281,15 @@ namespace AlreRo.Common.Components.QuickStart.Wizards.DeviceFinder
             gatherer.SerialOptions.IsUSBPort = port.bUsbDevice == 1;
 
             gatherer.Start();
-
-            System.Threading.Thread.Sleep(timeout);
-
-            gatherer.Stop();
-            gatherer.StopForce();
+            try
+            {
+                System.Threading.Thread.Sleep(timeout);
+            }
+            finally
+            {
+                gatherer.Stop();
+                gatherer.StopForce();
+            }
 
             Scroll();
 
