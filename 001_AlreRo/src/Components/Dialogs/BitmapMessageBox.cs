@@ -152,7 +152,7 @@ namespace AlreRo.Components.Dialogs
 		private void BackPanelPaint(object sender, PaintEventArgs e)
 		{
 			// Draw Heading and word wrapped text on top.
-			Rectangle textArea = Rectangle.Inflate(e.ClipRectangle, -mBorderWidth, -mBorderWidth);
+			Rectangle textArea = Rectangle.Inflate(mBackPanel.ClientRectangle, -mBorderWidth, -mBorderWidth);
 
 			using (Brush brush = new SolidBrush(ForeColor))
 			{
@@ -183,8 +183,8 @@ namespace AlreRo.Components.Dialogs
 					if (centered)
 					{
 						// Centres each line within the inset text area. The offset starts from
-						// mBorderWidth rather than textArea.X, so it matches the text area only
-						// when the clip rectangle starts at zero.
+						// mBorderWidth rather than textArea.X, which matches the text area because
+						// the client rectangle starts at zero.
 						pt.X = mBorderWidth + (textArea.Width - stringSizes[index].Width)/2.0f;
 					}
 
