@@ -212,6 +212,7 @@ namespace AlreRo.Components.QuickStart
 			this.Controls.Add(this.mIntroduction);
 			this.Controls.Add(this.mCloseButton);
 			this.Controls.Add(this.mMoreButton);
+			this.Controls.Add(this.mShowOnStartupCheckbox);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
