@@ -82,7 +82,13 @@ namespace AlreRo.Components.QuickStart
             Task task = LookUpTask(taskName);
             if (task != null)
             {
-                bool result = ExecuteTask(task);
+                // Run through the stack so a cancel pops this task and a chosen prerequisite runs first.
+                int depth = mTaskStack.Count;
+                AddTaskToStack(task);
+                bool result = false;
+                while (mTaskStack.Count > depth && !(result = ExecuteNextTask()))
+                {
+                }
 
                 // Swap in the handler that does not resume, so finishing a directly started task
                 // does not reopen the quick-start menu.
@@ -275,6 +281,7 @@ namespace AlreRo.Components.QuickStart
             else
             {
                 System.Windows.Forms.MessageBox.Show("Cannot procede forward, task is not valid at this time.");
+                RemoveTaskFromStack();
             }
 
             return false;
