@@ -24,19 +24,29 @@ namespace AlreRo.Components.QuickStart.Tutorials
     private Thread mBalloonThread;
     private Control mAnchorControl;
     protected bool mManualAnchorPoint;
+    private string mCaption;
+    private string mMessage;
+    private Form mEventOwner;
 
     public TutorialBalloonStep(string caption, string message, LayoutManager mgr)
       : base(mgr)
     {
-      mBalloon = new TutorialBalloon();
-      mBalloon.Text = caption;
-      mBalloon.Content = message;
-      mBalloon.Icon = System.Drawing.SystemIcons.Information;
-      mBalloon.Cancelled += new CancelEvent(mBalloon_Cancelled);
+      mCaption = caption;
+      mMessage = message;
+      CreateBalloon();
 
       // Called from the constructor, so the abstract override runs before the subclass constructor
       // body has set its own fields.
       AnchorControl = GetAnchorControl();
+    }
+
+    private void CreateBalloon()
+    {
+      mBalloon = new TutorialBalloon();
+      mBalloon.Text = mCaption;
+      mBalloon.Content = mMessage;
+      mBalloon.Icon = System.Drawing.SystemIcons.Information;
+      mBalloon.Cancelled += new CancelEvent(mBalloon_Cancelled);
     }
 
     protected abstract Control GetAnchorControl();
@@ -82,16 +92,20 @@ namespace AlreRo.Components.QuickStart.Tutorials
     protected virtual void DestroyEvents() { }
 
     /// <summary>
-    /// Runs on the tutorial thread. Owner is read afresh each time, so the form that gets the
-    /// handlers can differ from the one that loses them in DestroyBalloon.
+    /// Runs on the tutorial thread. The form that gets the handlers is kept so that
+    /// DestroyBalloon removes them from the same form.
     /// </summary>
     protected void ShowBalloon()
     {
-      if(ParentTutorial.Owner != null)
+      mEventOwner = ParentTutorial.Owner;
+      if(mEventOwner != null)
       {
-        ParentTutorial.Owner.Move += new EventHandler(mainForm_Move);
-        ParentTutorial.Owner.Closing += new System.ComponentModel.CancelEventHandler(mainForm_Closing);
+        mEventOwner.Move += new EventHandler(mainForm_Move);
+        mEventOwner.Closing += new System.ComponentModel.CancelEventHandler(mainForm_Closing);
       }
+      if (mBalloon == null)
+        CreateBalloon();
+      mDone = false;
       mBalloon.FocusedControl = ParentTutorial.Owner;
       mBalloonThread = new Thread(new ThreadStart(DisplayBalloon));
       mBalloonThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
@@ -111,10 +125,11 @@ namespace AlreRo.Components.QuickStart.Tutorials
     private void DestroyBalloon()
     {
       DestroyEvents();
-      if (ParentTutorial.Owner != null)
+      if (mEventOwner != null)
       {
-        ParentTutorial.Owner.Move -= new EventHandler(mainForm_Move);
-        ParentTutorial.Owner.Closing -= new System.ComponentModel.CancelEventHandler(mainForm_Closing);
+        mEventOwner.Move -= new EventHandler(mainForm_Move);
+        mEventOwner.Closing -= new System.ComponentModel.CancelEventHandler(mainForm_Closing);
+        mEventOwner = null;
       }
 
       mDone = true;
