@@ -202,7 +202,7 @@ namespace AlreRo.Components.QuickStart.Wizards.ObjectImporter
 			// names.
 			ArrayList objectFilenamesArrayList = 
 				(ArrayList) this.ParentWizard.GetData("ObjectFilenamesArrayList");
-			this.mObjectListView.Items.Clear();
+			this.mObjectListView.Clear();
 			// The column starts 5 pixels narrower than the list and widens to the longest name
 			// plus 1. A list 480 wide gives 475, and a name measuring 512.4 gives 513.
 			int allColumnsWidth = this.mObjectListView.Width - 5;
