@@ -55,6 +55,7 @@ namespace AlreRo.Products.MapCruiser.Application
 			Resize += new EventHandler(SatelliteInfo_Resize);
 			ForeColorChanged += new EventHandler(UpdateColors);
 			BackColorChanged += new EventHandler(UpdateColors);
+			UpdateColors(this, EventArgs.Empty);
 
 			InitializeResources();
 			((Option)ComponentToolbox.GetComponent("GeneralOptions")).
