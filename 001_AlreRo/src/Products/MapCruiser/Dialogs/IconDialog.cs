@@ -236,7 +236,10 @@ namespace AlreRo.Products.MapCruiser.Dialogs
    // Check for Tablet Mode
    int iconSizeMultiplier = 1;
    if (TabletMode)
+   {
     iconSizeMultiplier = 2;
+    this.MaximumSize = Size.Empty;
+   }
    // Set size of dialog - allowing for 28 px at the bottom for the buttons
 
    int dialogWidth = mNumColumns * mIconSize * iconSizeMultiplier;
