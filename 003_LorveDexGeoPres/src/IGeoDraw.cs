@@ -88,9 +88,10 @@ namespace LorveDex.GeoPres
         void Clear();
 
         /// <summary>
-        /// Returns HRESULT directly without PreserveSig, so the interop layer still turns a failure
-        /// into an exception and the returned value only carries success codes.
+        /// PreserveSig hands back the raw HRESULT as the result instead of throwing, so a failing
+        /// Display does not raise an exception and the caller must check the value.
         /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
         HRESULT Display(int dwFlags,
             [In, MarshalAs(UnmanagedType.Interface)]
 	        IGeoObject pIGeoObject,
