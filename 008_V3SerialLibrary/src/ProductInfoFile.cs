@@ -311,12 +311,12 @@ namespace V3SerialLibrary
 						mVerifyMaintenance = Encryption.Decrypt(desiredRow[MAINTENENCE_KEY].ToString());
 					}
 
-					if (desiredRow[CHARTS_IMPORTED_KEY] != null)
+					if (desiredRow[CHARTS_IMPORTED_KEY] != DBNull.Value)
 					{
 						mChartsImported = (bool)desiredRow[CHARTS_IMPORTED_KEY];
 					}
 
-					if (desiredRow[CHARTS_INSTALLED_KEY] != null)
+					if (desiredRow[CHARTS_INSTALLED_KEY] != DBNull.Value)
 					{
 						mChartsInstalled = (bool)desiredRow[CHARTS_INSTALLED_KEY];
 					}
@@ -536,8 +536,9 @@ namespace V3SerialLibrary
 		}
 
 		/// <summary>
-		/// The data set loads lazily. If the file exists but cannot be read, or is missing, a new
-		/// empty set with one default ZenriTix row is used instead, so this getter never returns null.
+		/// The data set loads lazily. If this product's entry in an existing file cannot be read,
+		/// the file's rows are used as they stand, so a save keeps the other products' rows; only
+		/// a missing or unloadable file gives a new empty set with one default ZenriTix row.
 		/// </summary>
 		private ProductInfoData ProductDataSet
 		{
@@ -556,7 +557,16 @@ namespace V3SerialLibrary
 						ReadInfoFile(InfoFilePath);
 						if (mProductDataSet == null)
 						{
-							CreateNewProductDataSet();
+							try
+							{
+								ProductInfoData infoset = new ProductInfoData();
+								infoset.ReadXml(InfoFilePath);
+								mProductDataSet = infoset;
+							}
+							catch (Exception)
+							{
+								CreateNewProductDataSet();
+							}
 						}
 					}
 					else
