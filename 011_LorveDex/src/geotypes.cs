@@ -409,6 +409,7 @@ namespace LorveDex
             {
                 MapMetrics mm = (MapMetrics)ManagedObj;
                 mm.m_data.RemoveMemoryPressure();
+                mm.m_aPoints = null;
                 ThreadSafePinner.Pin(mm, false);
                 unsafe
                 {
