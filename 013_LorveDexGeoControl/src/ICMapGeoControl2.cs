@@ -49,12 +49,12 @@ namespace LorveDex.GeoControl
 			[In]uint dwCookie);
 
 		/// <summary>
-		/// When the database argument is omitted, the default value 0 is marshalled as a null
+		/// When the database argument is omitted, the default value null is marshalled as a null
 		/// IUnknown.
 		/// </summary>
 		void HighlightGeoObjects(
 			[In]object varGeoObjectsList, 
-			[In,Optional,DefaultParameterValue(0),MarshalAs(UnmanagedType.IUnknown)]object punkGeoDatabase);
+			[In,Optional,DefaultParameterValue(null),MarshalAs(UnmanagedType.IUnknown)]object punkGeoDatabase);
 
 		void SetGeoDatabaseDisplayPriority(
 			[In]object varGeoDatabaseID,
@@ -67,7 +67,7 @@ namespace LorveDex.GeoControl
 
 		void GoToGeoObject(
 			[In]object vGeoObject, 
-			[In,Optional,DefaultParameterValue(0),MarshalAs(UnmanagedType.IUnknown)]object punkGeoDatabase);
+			[In,Optional,DefaultParameterValue(null),MarshalAs(UnmanagedType.IUnknown)]object punkGeoDatabase);
 
 		void GetViewParameters(
 			out double scale,
