@@ -448,7 +448,7 @@ namespace AlreRo.Application.Dialogs.NavManager
             {
                 IObject o1 = item1.ViewableObject as IObject;
                 // Both items must carry an IObject to be compared by date; any other pair,
-                // including null tags, falls through and reports -1.
+                // including null tags, falls through to the order below.
                 IObject o2 = item2.ViewableObject as IObject;
 
                 if(!object.ReferenceEquals(o1, null) && !object.ReferenceEquals(o2, null))
@@ -459,9 +459,10 @@ namespace AlreRo.Application.Dialogs.NavManager
                 }
             }
 
-            // Returning -1 for either order of a mixed pair makes the comparison inconsistent, so
-            // rows without a date can land anywhere relative to dated rows.
-            return -1;
+            // Rows without a date sort before dated rows and compare equal to each other.
+            bool datedI = item1 != null && item1.ViewableObject is IObject;
+            bool datedII = item2 != null && item2.ViewableObject is IObject;
+            return datedI.CompareTo(datedII);
         }
 
         #endregion
@@ -581,9 +582,11 @@ namespace AlreRo.Application.Dialogs.NavManager
                 }
             }
 
-            // Rows that are not ProjectedShape, or whose tag is not an ObjectBinItem, get -1
-            // whichever side they are on, so their position after sorting is not stable.
-            return -1;
+            // Rows that are not ProjectedShape, or whose tag is not an ObjectBinItem, sort before
+            // shapes and compare equal to each other.
+            bool shapeI = item1 != null && item1.ViewableObject is ProjectedShape;
+            bool shapeII = item2 != null && item2.ViewableObject is ProjectedShape;
+            return shapeI.CompareTo(shapeII);
         }
 
         #endregion
