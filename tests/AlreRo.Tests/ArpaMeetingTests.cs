@@ -124,9 +124,24 @@ namespace AlreRo.Tests
 			Assert.True(new RectangleF(0, 0, 400, 300).Contains(primary.ViewState.ToScreenPoint(tanker.Position)));
 			Assert.True(new RectangleF(0, 0, 400, 300).Contains(primary.ViewState.ToScreenPoint(new Coordinate(50.0, 0.0))));
 
+			// Alt+M held (Guidance) goes to the meeting place; released after the target was deselected,
+			// the view comes back and the next press goes again.
+			Register("GeneralOptions", new Option { MPKeyOperation = MeetingKeyOperation.Guidance });
+			Binder.AddBinders(new[] { typeof(ViewManager).Assembly });
+			ais.SelectedShip = tanker;
+			primary.ViewState.CenterCoordinate = new Coordinate(49.0, 1.0);
+			Assert.True(Binder.GetAction("Action.ZoomToMeetingPoint").Execute(null, null));
+			Assert.NotEqual(1.0, primary.ViewState.CenterCoordinate.LongitudeD, 3);
+			ais.SelectedShip = null;
+			Assert.True(AlreRo.Application.Actions.ShowMeetingPoint.ReturnFromMeetingPoint(null, null));
+			Assert.Equal(1.0, primary.ViewState.CenterCoordinate.LongitudeD, 3);
+			ais.SelectedShip = tanker;
+			Assert.True(Binder.GetAction("Action.ZoomToMeetingPoint").Execute(null, null));
+			Assert.NotEqual(1.0, primary.ViewState.CenterCoordinate.LongitudeD, 3);
+			Assert.True(AlreRo.Application.Actions.ShowMeetingPoint.ReturnFromMeetingPoint(null, null));
+
 			// Alt+M through the binder: a selected target drawing away has no meeting place to go to.
 			Register("GeneralOptions", new Option());
-			Binder.AddBinders(new[] { typeof(ViewManager).Assembly });
 			tanker.COG = new AlreRo.Common.Fundamental.Utility.Units.Angle.Degree(90.0);
 			ais.SelectedShip = tanker;
 			Coordinate centre = primary.ViewState.CenterCoordinate;

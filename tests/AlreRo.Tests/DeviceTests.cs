@@ -138,6 +138,13 @@ namespace AlreRo.Tests
 				"GPGSV,2,1,05,01,40,083,46,02,17,308,41,12,07,344,39,14,22,228,45",
 				"GPGSV,2,2,05,15,05,120,30");
 			Assert.True(WaitFor(() => mGps.GetSatellitesInView().Count == 5));
+			// The satellites panel draws them before any of its colours was changed.
+			using (System.Windows.Forms.Control panel = AlreRo.Products.MapCruiser.Application.SatelliteInfoDisplay.Create)
+			using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(200, 200))
+			{
+				panel.Size = bitmap.Size;
+				panel.DrawToBitmap(bitmap, new System.Drawing.Rectangle(System.Drawing.Point.Empty, bitmap.Size));
+			}
 			NavigationController boat = mNavigation.RealTimeNavigationController;
 			Assert.True(boat.ValidPosition);
 			Assert.Equal(48.1173, boat.Position.LatitudeD, 4);

@@ -116,6 +116,8 @@ namespace AlreRo.Tests
 				Assert.Equal(new[] { "Fuel", "Ports" }, tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Marks").Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
 
 				nav.SwitchToSearch();
+				// Delete in the list before the search has listed anything.
+				typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new KeyEventArgs(Keys.Delete) });
 				TextBox text = AllControls(nav).OfType<SearchControl>().First().Controls.OfType<TextBox>().Single();
 				text.Text = "brav";
 				typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(text, new object[] { new KeyEventArgs(Keys.Enter) });

@@ -82,6 +82,15 @@ namespace AlreRo.Tests
 			Route route = (Route)toRoute.ReturnValue;
 			Assert.Equal("Route - Harbour", route.Name);
 			Assert.Equal(new[] { 47.6, -122.3, 47.601, -122.298 }, new[] { route[0].LatitudeD, route[0].LongitudeD, route[route.Count - 1].LatitudeD, route[route.Count - 1].LongitudeD });
+
+			// A track of one point converts to a route of that point.
+			Assert.True(Run("Action.GPSTracking"));
+			gps.SetPosition(new Coordinate(47.7, -122.4), now.AddSeconds(90));
+			Trajectory single = Navigation.Recorder.Track;
+			Assert.True(Run("Action.GPSTracking"));
+			toRoute.Parameter = single;
+			Assert.True(toRoute.Execute(null, ActionEventArgs.Empty));
+			Assert.Equal(1, ((Route)toRoute.ReturnValue).Count);
 		}
 
 		/// <summary>The speed alarm goes on once the speed stayed over the limit for the alert interval, off when back under.</summary>

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using V3SerialLibrary;
 using Xunit;
 
@@ -101,6 +103,21 @@ namespace Serial.Tests
 			Assert.True(read.IsDemo);
 			Assert.True(read.FirstRun);
 			Assert.Throws<Exception>(() => new ProductInfoFile(""));
+
+			// An older entry without the charts flags reads; one that doesn't read (no first-run flag)
+			// leaves the other products' entries in the file when it is saved.
+			new ProductInfoFile("BoatCruiser3").EnsureDemoAtLeast();
+			XDocument file = XDocument.Load(ProductInfoFile.InfoFilePath);
+			XElement entry = file.Root.Elements("Products").Single(p => (string)p.Element("ProductName") == "NavCruiser3Pro");
+			entry.Element("ChartsInstalled").Remove();
+			file.Save(ProductInfoFile.InfoFilePath);
+			Assert.True(new ProductInfoFile("NavCruiser3Pro").ReadInfoFile());
+			entry.Element("FirstRun").Remove();
+			file.Save(ProductInfoFile.InfoFilePath);
+			ProductInfoFile unread = new ProductInfoFile("NavCruiser3Pro");
+			Assert.False(unread.ReadInfoFile());
+			unread.ChartsImported = true;
+			Assert.Contains("BoatCruiser3", ProductInfoFile.InstalledProductsV3.Cast<string>());
 		}
 
 		[Fact]
