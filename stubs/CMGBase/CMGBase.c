@@ -6,7 +6,7 @@
  *                 great-circle (orthodrome) points
  *   MapMetrics  - freeing the buffers of its data (malloc'ed, as Marshal.AllocHGlobal on Mono).
  * Coordinates are radians: La (longitude) in [-pi, pi], Fi (latitude) in [-pi/2, pi/2].
- * Built by 011_LorveDex/LorveDex.GeoTypes.csproj into libCMGBase.so. */
+ * Built by LorveDex.GeoTypes/LorveDex.GeoTypes.csproj into libCMGBase.so. */
 #include <stdlib.h>
 #include <string.h>
 #include <math.h>
