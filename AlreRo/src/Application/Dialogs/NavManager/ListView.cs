@@ -483,9 +483,9 @@ namespace AlreRo.Application.Dialogs.NavManager
                                 }
                                 
                                 // Select range for row
-                                for (int radius = rowSubStart; radius <= rowSubEnd; radius++)
+                                for (int column = rowSubStart; column <= rowSubEnd; column++)
                                 {
-                                    NSGLVSubItem rowSubItem = Items[row].SubItems[radius] as NSGLVSubItem;
+                                    NSGLVSubItem rowSubItem = Items[row].SubItems[column] as NSGLVSubItem;
                                     if (rowSubItem != null)
                                     {
                                         rowSubItem.Selected = true;
