@@ -238,13 +238,7 @@ namespace AlreRo.Application
                 result = mAssemblies[args.Name] as Assembly;
             }
 
-            // Any name still unknown is left to the runtime's normal fallback.
-            if (result == null)
-            {
-                // Not known here
-                return null;
-            }
-
+            // Any name still unknown (null) is left to the runtime's normal fallback.
             return result;
         }
 
