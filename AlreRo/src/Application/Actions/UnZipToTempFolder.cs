@@ -24,52 +24,52 @@ namespace AlreRo.Application.Actions
 
                 using (ZipInputStream _zipInput = new ZipInputStream(File.OpenRead(_zip)))
                 {
-                ZipEntry _zipEntry;
+                    ZipEntry _zipEntry;
 
 
-                while ((_zipEntry = _zipInput.GetNextEntry()) != null)
-                {
-                    string _target = Path.GetFullPath(ProductInfo.DataPath + "\\TempZip\\" + _zipEntry.Name);
-                    if (!_target.StartsWith(Path.GetFullPath(ProductInfo.DataPath + "\\TempZip\\"), System.StringComparison.OrdinalIgnoreCase))
+                    while ((_zipEntry = _zipInput.GetNextEntry()) != null)
                     {
-                        continue;
-                    }
-
-                    if (_zipEntry.IsDirectory)
-                    {
-                        if (!Directory.Exists(ProductInfo.DataPath + "\\TempZip\\" + _zipEntry.Name))
+                        string _target = Path.GetFullPath(ProductInfo.DataPath + "\\TempZip\\" + _zipEntry.Name);
+                        if (!_target.StartsWith(Path.GetFullPath(ProductInfo.DataPath + "\\TempZip\\"), System.StringComparison.OrdinalIgnoreCase))
                         {
-                            DirectoryInfo _newDirectory = Directory.CreateDirectory(ProductInfo.DataPath + "\\TempZip\\" + _zipEntry.Name);
+                            continue;
                         }
-                        continue;
-                    }
 
-                    if (!Directory.Exists(ProductInfo.DataPath + "\\TempZip\\" + Path.GetDirectoryName(_zipEntry.Name)))
-                    {
-                        DirectoryInfo _newDirectory = Directory.CreateDirectory(ProductInfo.DataPath + "\\TempZip\\" + Path.GetDirectoryName(_zipEntry.Name));
-                    }
-
-                    FileStream _fileStream = File.Create(ProductInfo.DataPath + "\\TempZip\\" + _zipEntry.Name);
-                    long _size = _zipEntry.Size;
-
-                    if (_size != 0)
-                    {
-                        byte[] _buffer = new byte[_size > 0 ? _size : 4096];
-                        while (true)
+                        if (_zipEntry.IsDirectory)
                         {
-                            _size = _zipInput.Read(_buffer, 0, _buffer.Length);
-                            if (_size > 0)
+                            if (!Directory.Exists(ProductInfo.DataPath + "\\TempZip\\" + _zipEntry.Name))
                             {
-                                _fileStream.Write(_buffer, 0, (int)_size);
+                                DirectoryInfo _newDirectory = Directory.CreateDirectory(ProductInfo.DataPath + "\\TempZip\\" + _zipEntry.Name);
                             }
-                            else
+                            continue;
+                        }
+
+                        if (!Directory.Exists(ProductInfo.DataPath + "\\TempZip\\" + Path.GetDirectoryName(_zipEntry.Name)))
+                        {
+                            DirectoryInfo _newDirectory = Directory.CreateDirectory(ProductInfo.DataPath + "\\TempZip\\" + Path.GetDirectoryName(_zipEntry.Name));
+                        }
+
+                        FileStream _fileStream = File.Create(ProductInfo.DataPath + "\\TempZip\\" + _zipEntry.Name);
+                        long _size = _zipEntry.Size;
+
+                        if (_size != 0)
+                        {
+                            byte[] _buffer = new byte[_size > 0 ? _size : 4096];
+                            while (true)
                             {
-                                break;
+                                _size = _zipInput.Read(_buffer, 0, _buffer.Length);
+                                if (_size > 0)
+                                {
+                                    _fileStream.Write(_buffer, 0, (int)_size);
+                                }
+                                else
+                                {
+                                    break;
+                                }
                             }
                         }
+                        _fileStream.Close();
                     }
-                    _fileStream.Close();
-                }
                 }
 		    }
 		    catch (System.Exception ex)
