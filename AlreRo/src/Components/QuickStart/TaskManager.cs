@@ -85,8 +85,7 @@ namespace AlreRo.Components.QuickStart
                 // Run through the stack so a cancel pops this task and a chosen prerequisite runs first.
                 int depth = mTaskStack.Count;
                 AddTaskToStack(task);
-                bool result = false;
-                while (mTaskStack.Count > depth && !(result = ExecuteNextTask()))
+                while (mTaskStack.Count > depth && !ExecuteNextTask())
                 {
                 }
 
