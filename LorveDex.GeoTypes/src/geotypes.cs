@@ -1,6 +1,5 @@
 using System.Runtime.InteropServices;
 using System.Drawing;
-using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using System.Diagnostics;
 using System.Globalization;

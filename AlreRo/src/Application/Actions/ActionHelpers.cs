@@ -7,7 +7,6 @@ using AlreRo.Common.Interactive.Mapping;
 using System.Windows.Forms;
 
 using AlreRo.Common.Fundamental.Binders;
-using AlreRo.Common.Interactive.Mapping.View;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Interactive.Managers;

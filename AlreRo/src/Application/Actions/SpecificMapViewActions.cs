@@ -19,7 +19,6 @@ using AlreRo.Common.Interactive.GPS;
 using AlreRo.Common.Interactive.CPA.AIS;
 using AlreRo.Common.Interactive.Options;
 using AlreRo.Common.Interactive.Navigation;
-using AlreRo.Common.Interactive.Boat;
 using Action = AlreRo.Common.Fundamental.Actions.Action;
 
 namespace AlreRo.Application.Actions
