@@ -162,9 +162,7 @@ namespace AlreRo.Common.Interactive.Autopilot
 			double btw = Bearing(position.BearingTo(destination).ToDegree());
 			double range = position.TrueDistanceTo(destination).ToMeter() / 1852.0;
 			// Cross-track distance: positive right of the track, where the autopilot steers left.
-			double d13 = new Coordinate(origin).TrueDistanceTo(position).ToMeter() / Coordinate.EarthRadius;
-			double b13 = new Coordinate(origin).BearingTo(position).ToRadian();
-			double xte = Math.Asin(Math.Sin(d13) * Math.Sin(b13 - bod * Math.PI / 180.0)) * Coordinate.EarthRadius / 1852.0;
+			double xte = new Coordinate(origin).CrossTrackDistance(destination, position).ToMeter() / 1852.0;
 			string steerTo = xte > 0 ? "L" : "R";
 			string xteText = Math.Abs(xte).ToString(dp, Invariant);
 			bool arrived = destination.IsArrived(position);

@@ -100,11 +100,7 @@ namespace AlreRo.Common.Interactive.Navigation
 				int leg = navigation.ActiveLeg;
 				if (options.XTEAlarmEnabled && leg > 0 && leg < route.Count)
 				{
-					// Cross-track distance from the great circle of the leg.
-					Coordinate origin = route[leg - 1];
-					double d13 = origin.TrueDistanceTo(mPosition).ToMeter() / Coordinate.EarthRadius;
-					double b = origin.BearingTo(mPosition).ToRadian() - origin.BearingTo(route[leg]).ToRadian();
-					double xte = Math.Abs(Math.Asin(Math.Sin(d13) * Math.Sin(b)) * Coordinate.EarthRadius);
+					double xte = Math.Abs(route[leg - 1].CrossTrackDistance(route[leg], mPosition).ToMeter());
 					if (xte > options.XTEAlarmDistance.BaseValue)
 						raised.Add(new Alarm(AlarmKind.XTE, route, String.Format("{0}: cross track error {1:0.00} nm", route.Name,
 							xte / Length.METERS_PER_NAUTICAL_MILE), now));

@@ -140,6 +140,17 @@ namespace AlreRo.Common.Modeling.Orienteering
 				+ Math.Cos(phi1) * Math.Cos(phi2) * Math.Sin(dLambda / 2) * Math.Sin(dLambda / 2);
 			return new Length.Meter(2 * EarthRadius * Math.Asin(Math.Min(1.0, Math.Sqrt(a))));
 		}
+
+		/// <summary>
+		/// The distance of the position from the great circle of the track from here to the
+		/// destination: positive right of the track, negative left of it.
+		/// </summary>
+		public Length CrossTrackDistance(ICoordinate destination, ICoordinate position)
+		{
+			double d13 = TrueDistanceTo(position).ToMeter() / EarthRadius;
+			double b = BearingTo(position).ToRadian() - BearingTo(destination).ToRadian();
+			return new Length.Meter(Math.Asin(Math.Sin(d13) * Math.Sin(b)) * EarthRadius);
+		}
 		#endregion
 
 		#region Text
