@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using AlreRo.Common.Fundamental.Foundation;
 using AlreRo.Common.Fundamental.Utility;
+using AlreRo.Common.Fundamental.Utility.Units;
 using AlreRo.Common.Interactive.CPA.AIS;
 using AlreRo.Common.Interactive.Navigation;
 
@@ -57,12 +58,14 @@ namespace AlreRo.Common.Interactive.CPA
 						range = navigation.Position.TrueDistanceTo(ship.Position).BaseValue / 1852;
 						bearing = navigation.Position.BearingTo(ship.Position).ToDegree();
 					}
+					Length cpa = ship.CPA;
+					Time tcpa = ship.TCPA;
 					ListViewItem item = new ListViewItem(new string[] { ship.Name, ship.MMSI.ToString(),
 						double.IsNaN(range) ? "" : range.ToString("0.00"), double.IsNaN(bearing) ? "" : bearing.ToString("000") + "°",
 						ship.SOG == null ? "" : (ship.SOG.BaseValue * 3600 / 1852).ToString("0.0"),
 						ship.COG == null ? "" : ship.COG.ToDegree().ToString("000") + "°",
-						ship.CPA == null ? "" : (ship.CPA.BaseValue / 1852).ToString("0.00"),
-						ship.TCPA == null ? "" : (ship.TCPA.BaseValue / 60).ToString("0.0") });
+						cpa == null ? "" : (cpa.BaseValue / 1852).ToString("0.00"),
+						tcpa == null ? "" : (tcpa.BaseValue / 60).ToString("0.0") });
 					item.Tag = double.IsNaN(range) ? double.MaxValue : range;
 					int i = 0;
 					while (i < Items.Count && (double)Items[i].Tag <= (double)item.Tag)
