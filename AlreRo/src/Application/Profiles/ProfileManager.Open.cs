@@ -263,6 +263,38 @@ namespace AlreRo.Application.Profiles
 
         #region Open
         /// <summary>
+        /// Puts up the password screen for the profile ProfileName names (both Open overloads).
+        /// True when the password was refused and the name went back to the previous profile, so
+        /// nothing is to be reloaded.
+        /// </summary>
+        private bool PasswordRefused(string oldProfile)
+        {
+            // Put up the password screen for the new profile
+            PasswordControl pwd = new PasswordControl(ProfileName, GetProfileData(ProfileName));
+            // The control may already count as verified on construction, and then no dialog is
+            // shown. The profile's stored data is passed in, which is null when no row matches the
+            // name.
+            if (!pwd.Verified)
+                pwd.ShowDialog();
+
+            // if the user didn't re-enter the password, reset everything.
+            if (!pwd.Verified)
+            {
+                // With no previous profile (no prompt, or nothing to go back to), a refused
+                // password falls through and loads the default profile. Otherwise the old name is
+                // restored and nothing is reloaded.
+                if (string.IsNullOrEmpty(oldProfile))
+                    ProfileName = DEFAULT_PROFILE_NAME;
+                else
+                {
+                    ProfileName = oldProfile;
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
         /// Opens ProfileManager's currently defined profile
         /// </summary>
         /// <param name="promptForName">Whether or not to prompt the user for a profile name</param>
@@ -309,28 +341,8 @@ namespace AlreRo.Application.Profiles
             if (mDataSet == null)
                 ReadDataSetFromFile();
 
-            // Put up the password screen for the new profile
-            PasswordControl pwd = new PasswordControl(ProfileName, GetProfileData(ProfileName));
-            // The control may already count as verified on construction, and then no dialog is
-            // shown. The profile's stored data is passed in, which is null when no row matches the
-            // name.
-            if (!pwd.Verified)
-                pwd.ShowDialog();
-
-            // if the user didn't re-enter the password, reset everything.
-            if (!pwd.Verified)
-            {
-                // With no previous profile (no prompt, or nothing to go back to), a refused
-                // password falls through and loads the default profile. Otherwise the old name is
-                // restored and nothing is reloaded.
-                if (oldProfile.Equals(""))
-                    ProfileName = DEFAULT_PROFILE_NAME;
-                else
-                {
-                    ProfileName = oldProfile;
-                    return;
-                }
-            }
+            if (PasswordRefused(oldProfile))
+                return;
 
             // Step 5. Load the the application properties, i.e. memory hold
             Load();
@@ -390,22 +402,8 @@ namespace AlreRo.Application.Profiles
             if (ProfileName == null)
                 return;
 
-            // Put up the password screen for the new profile
-            PasswordControl pwd = new PasswordControl(ProfileName, GetProfileData(ProfileName));
-            if (!pwd.Verified)
-                pwd.ShowDialog();
-
-            // if the user didn't re-enter the password, reset everything.
-            if (!pwd.Verified)
-            {
-                if (string.IsNullOrEmpty(oldProfile))
-                    ProfileName = DEFAULT_PROFILE_NAME;
-                else
-                {
-                    ProfileName = oldProfile;
-                    return;
-                }
-            }
+            if (PasswordRefused(oldProfile))
+                return;
 
             // Step 2. Load the the application properties, i.e. memory hold
             Load();
