@@ -19,6 +19,7 @@ using AlreRo.Common.Interactive.NMEA;
 using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Modeling.Orienteering;
 using Xunit;
+using static AlreRo.Tests.PtyDevice;
 
 namespace AlreRo.Tests
 {
@@ -154,10 +155,9 @@ namespace AlreRo.Tests
 		public void Ppn_FeedsTheDevicesSetUpForIt()
 		{
 			string link = Path.Combine(Path.GetTempPath(), "ppn" + Guid.NewGuid().ToString("N").Substring(0, 8));
-			Process socat = Process.Start(new ProcessStartInfo("socat", String.Format("pty,raw,echo=0,link={0}0 pty,raw,echo=0,link={0}1", link)) { UseShellExecute = false });
+			Process socat = PtyDevice.Start(link);
 			try
 			{
-				Assert.True(WaitFor(() => File.Exists(link + "0") && File.Exists(link + "1")));
 				GPSManager gps = new GPSManager();
 				gps.Options.COMPort = "/dev/ttyGPS";
 				gps.NavigationController = mNavigation.RealTimeNavigationController;
@@ -174,12 +174,7 @@ namespace AlreRo.Tests
 
 				// The GPS and the gyro take the PPN's sentences of their types.
 				ppn.SetupGyroForPPN();
-				using (FileStream fs = new FileStream(link + "0", FileMode.Open, FileAccess.Write, FileShare.ReadWrite))
-				{
-					byte[] bytes = Encoding.ASCII.GetBytes(NMEASentence.Build("HEHDT,123.4,T") + "\r\n" +
-						NMEASentence.Build("GPRMC,123519,A,4807.038,N,01131.000,E,022.4,084.4,230394,003.1,W") + "\r\n");
-					fs.Write(bytes, 0, bytes.Length);
-				}
+				Send(link, "HEHDT,123.4,T", "GPRMC,123519,A,4807.038,N,01131.000,E,022.4,084.4,230394,003.1,W");
 				Assert.True(WaitFor(() => gps.ReceivedSentences.Contains("RMC")));
 				Assert.True(WaitFor(() => gyro.Heading != null));
 				Assert.Equal(123.4, gyro.Heading.ToDegree(), 6);
@@ -191,18 +186,6 @@ namespace AlreRo.Tests
 				File.Delete(link + "0");
 				File.Delete(link + "1");
 			}
-		}
-
-		private static bool WaitFor(Func<bool> condition)
-		{
-			DateTime end = DateTime.UtcNow.AddSeconds(5);
-			while (!condition())
-			{
-				if (DateTime.UtcNow > end)
-					return false;
-				Thread.Sleep(50);
-			}
-			return true;
 		}
 	}
 }

@@ -26,6 +26,7 @@ using AlreRo.Common.Interactive.Navigation;
 using AlreRo.Common.Interactive.NMEA;
 using AlreRo.Common.Modeling.Orienteering;
 using Xunit;
+using static AlreRo.Tests.PtyDevice;
 
 namespace AlreRo.Tests
 {
@@ -75,8 +76,7 @@ namespace AlreRo.Tests
 		#region Helpers
 		private void StartDevice()
 		{
-			mSocat = Process.Start(new ProcessStartInfo("socat", String.Format("pty,raw,echo=0,link={0}0 pty,raw,echo=0,link={0}1", mLink)) { UseShellExecute = false });
-			Assert.True(WaitFor(() => File.Exists(mLink + "0") && File.Exists(mLink + "1")), "socat made no pty pair");
+			mSocat = PtyDevice.Start(mLink);
 		}
 
 		private void StopDevice()
@@ -93,12 +93,7 @@ namespace AlreRo.Tests
 		/// <summary>Writes sentences into the device end, as the device would.</summary>
 		private void Device(params string[] bodies)
 		{
-			using (FileStream fs = new FileStream(mLink + "0", FileMode.Open, FileAccess.Write, FileShare.ReadWrite))
-				foreach (string body in bodies)
-				{
-					byte[] bytes = Encoding.ASCII.GetBytes(NMEASentence.Build(body) + "\r\n");
-					fs.Write(bytes, 0, bytes.Length);
-				}
+			Send(mLink, bodies);
 		}
 
 		/// <summary>Reads one line the program wrote to the device (empty after 5 s).</summary>
@@ -107,18 +102,6 @@ namespace AlreRo.Tests
 			FileStream fs = new FileStream(mLink + "0", FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1);
 			Task<string> read = Task.Run(() => new StreamReader(fs, Encoding.ASCII).ReadLine());
 			return read.Wait(5000) ? read.Result.Trim() : String.Empty;
-		}
-
-		private static bool WaitFor(Func<bool> condition, int seconds = 5)
-		{
-			DateTime end = DateTime.UtcNow.AddSeconds(seconds);
-			while (!condition())
-			{
-				if (DateTime.UtcNow > end)
-					return false;
-				Thread.Sleep(50);
-			}
-			return true;
 		}
 		#endregion
 

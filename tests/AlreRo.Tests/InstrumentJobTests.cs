@@ -11,11 +11,11 @@ using AlreRo.Common.Interactive.Autopilot;
 using AlreRo.Common.Interactive.Boat;
 using AlreRo.Common.Interactive.DepthFinder;
 using AlreRo.Common.Interactive.Navigation;
-using AlreRo.Common.Interactive.NMEA;
 using AlreRo.Common.Interactive.Objects;
 using AlreRo.Common.Interactive.WindInstrumentManager;
 using AlreRo.Common.Modeling.Orienteering;
 using Xunit;
+using static AlreRo.Tests.PtyDevice;
 using Binder = AlreRo.Common.Fundamental.Binders.Binder;
 
 namespace AlreRo.Tests
@@ -44,26 +44,8 @@ namespace AlreRo.Tests
 		private string Device()
 		{
 			string link = Path.Combine(Path.GetTempPath(), "instr" + Guid.NewGuid().ToString("N").Substring(0, 8));
-			mDevices.Add(Process.Start(new ProcessStartInfo("socat", String.Format("pty,raw,echo=0,link={0}0 pty,raw,echo=0,link={0}1", link)) { UseShellExecute = false }));
-			Assert.True(WaitFor(() => File.Exists(link + "0") && File.Exists(link + "1")));
+			mDevices.Add(PtyDevice.Start(link));
 			return link;
-		}
-
-		private static void Send(string link, string body)
-		{
-			using (FileStream fs = new FileStream(link + "0", FileMode.Open, FileAccess.Write, FileShare.ReadWrite))
-			{
-				byte[] bytes = Encoding.ASCII.GetBytes(NMEASentence.Build(body) + "\r\n");
-				fs.Write(bytes, 0, bytes.Length);
-			}
-		}
-
-		private static bool WaitFor(Func<bool> condition)
-		{
-			for (Stopwatch clock = Stopwatch.StartNew(); !condition(); Thread.Sleep(50))
-				if (clock.Elapsed.TotalSeconds > 5)
-					return false;
-			return true;
 		}
 
 		[Fact]
