@@ -280,6 +280,19 @@ namespace AlreRo.Tests
 			}
 		}
 
+		private class GotoByEnter : AlreRo.Application.Dialogs.Inputs.GotoCoordinate
+		{
+			/// <summary>Ticks Place Marker and presses Enter on the focused Goto button.</summary>
+			public void Go(Coordinate c)
+			{
+				SetCoord(c);
+				mPlaceMarker.Checked = true;
+				Show();
+				mGotoButton.Focus();
+				typeof(System.Windows.Forms.Control).GetMethod("ProcessDialogKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(mGotoButton, new object[] { System.Windows.Forms.Keys.Enter });
+			}
+		}
+
 		private class SetCoord : SetCoordDialog
 		{
 			public SetCoord(ProjectedShape shape) : base(shape, 1) { }
@@ -301,6 +314,10 @@ namespace AlreRo.Tests
 			new GoTo().Go("50° 30' 00\" N, 001° 15' 00\" W");
 			Assert.Equal(50.5, mPrimary.ViewState.CenterCoordinate.LatitudeD, 9);
 			Assert.Equal(-1.25, mMarkers[0].Coordinate.LongitudeD, 9);
+			// Go To Location's dialog: Enter on its focused Goto button goes once.
+			new GotoByEnter().Go(new Coordinate(10, 20));
+			Assert.Equal(2, mMarkers.Count);
+			Assert.Equal(10, mPrimary.ViewState.CenterCoordinate.LatitudeD, 9);
 
 			Marker shape = new Marker { Coordinate = new Coordinate(1, 1) };
 			shape.Add(new Coordinate(2, 2));

@@ -187,10 +187,11 @@ namespace AlreRo.Application.Dialogs.Inputs
 		//Overrides to accomodate Enter as shortcut key for OK
 		protected override bool ProcessDialogKey (Keys keyData)
 		{
-			// Base handling runs first and its result is returned unchanged; Enter additionally
-			// runs the Goto logic here and Escape closes the form.
+			// Base handling runs first and its result is returned unchanged; Enter runs the Goto
+			// logic here unless base handling already clicked a focused button, and Escape closes
+			// the form.
 			bool b = base.ProcessDialogKey(keyData);
-			if ((keyData == Keys.Enter || keyData == Keys.Return))
+			if (!b && (keyData == Keys.Enter || keyData == Keys.Return))
 			{
 				this.button1_Click(this, EventArgs.Empty);
 			}
