@@ -83,13 +83,15 @@ namespace AlreRo.Tests
 		/// <summary>
 		/// The NavManager window (NavManager...): a node a manager with its sub-folders; selecting
 		/// one lists that folder; F2 renames a sub-folder (not a manager), moving its objects to the
-		/// new path; the search lists the objects whose name fits.
+		/// new path; the search lists the objects whose name or description fits; Add To Export Bin
+		/// with nothing selected adds nothing.
 		/// </summary>
 		[Fact]
 		public void NavManagerWindow_ListsAFolder_RenamesItWithF2_AndSearches()
 		{
 			Marker alpha = Mark("Alpha", "Mark\\Harbours\\Inner\\;Mark\\Fuel\\");
 			Mark("Bravo", null);
+			Mark("Charlie", null).Description = "Bravo's mooring";
 			Run("Action.NavManager.Show", ActionEventArgs.Empty, form =>
 			{
 				NavManagerControl nav = AllControls(form).OfType<NavManagerControl>().First();
@@ -121,7 +123,12 @@ namespace AlreRo.Tests
 				TextBox text = AllControls(nav).OfType<SearchControl>().First().Controls.OfType<TextBox>().Single();
 				text.Text = "brav";
 				typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(text, new object[] { new KeyEventArgs(Keys.Enter) });
-				Assert.Equal(new[] { "Bravo" }, list.FolderViewList.ItemList.Cast<ObjectBinItem>().Select(i => ((INavManagerObject)i.ViewableObject).ViewableName).ToArray());
+				Assert.Equal(new[] { "Bravo", "Charlie" }, list.FolderViewList.ItemList.Cast<ObjectBinItem>().Select(i => ((INavManagerObject)i.ViewableObject).ViewableName).ToArray());
+
+				list.Focus();
+				Control toExportBin = (Control)typeof(NavManagerControl).GetField("mExportToCartBtn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(nav);
+				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(toExportBin, new object[] { EventArgs.Empty });
+				Assert.Empty(((ObjectBin)ComponentToolbox.GetComponent("ExportBin")).ItemList);
 				form.Close();
 			});
 		}

@@ -2024,7 +2024,10 @@ namespace AlreRo.Application.Dialogs.NavManager
 			if (mFolderView.Focused)
 			{
 				ObjectBinItem[] selectedItems = mFolderView.GetSelectedObjects();
-				objectsToExport.AddRange(selectedItems);
+				if (selectedItems != null)
+				{
+					objectsToExport.AddRange(selectedItems);
+				}
 			}
 			else if (ViewableTreeNode.Explorer.TreeViewControl.Focused)
 			{

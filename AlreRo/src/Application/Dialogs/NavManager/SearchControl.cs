@@ -181,6 +181,7 @@ namespace AlreRo.Application.Dialogs.NavManager
 						bool match = false;
 						for (int j = 1; j < mSearchableManagers.Length; j++)
 						{
+							match = false;
 							foreach (Filter otherFilter in mSearchableManagers[j].Filters)
 							{
 								if (otherFilter.Name == managerFilter.Name)
@@ -224,10 +225,12 @@ namespace AlreRo.Application.Dialogs.NavManager
 			this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
 			// Results from the previous search are dropped before the new one fills the bin.
 			mSearchBin.Clear();
-			AndFilter searchFilter = mGroupFilter.Filter;
 
 			foreach (ISearchableManager manager in mSearchableManagers)
 			{
+				// Each manager gets its own AND of the advanced filters, so only its own text
+				// filter is added to it.
+				AndFilter searchFilter = mGroupFilter.Filter;
 				if (mSearchForTextBox.Text != null)
 				{
 					// With empty search text, only the advanced filters restrict the results.
