@@ -42,6 +42,8 @@ namespace AlreRo.Tests
 		public override void Dispose()
 		{
 			base.Dispose();
+			// The alarm list no cell shows at the end is not disposed with the window: a later test's gets made anew.
+			AlarmListDisplay.Create.Dispose();
 			RestoreProfiles(mAside);
 			string layouts = ProductInfo.LayoutsPath;   // (the property makes the folder again)
 			Directory.Delete(layouts, true);
@@ -65,7 +67,7 @@ namespace AlreRo.Tests
 		/// <summary>
 		/// Start: the window opens on the default layout with its menu, toolbar and status bar (the
 		/// layout's toolbar item is the main toolbar, shown on the window's strip, and its alarm list); a layout cloned
-		/// into the profile is switched away from (saved first) and back, and renamed; a layout file is imported
+		/// into the profile is switched away from (saved first) and back (to its saved copy), and renamed; a layout file is imported
 		/// into the profile; Ctrl+N opens a second window.
 		/// </summary>
 		[Fact]
@@ -88,8 +90,12 @@ namespace AlreRo.Tests
 			Assert.Equal(Path.GetFullPath(ProfileFolder), Path.GetFullPath(Path.GetDirectoryName(copy)));
 			Assert.Equal(new[] { 0, 1 }, Array.ConvertAll(mLayouts.AvailableLayouts, e => e.Index));   // tab order
 			Assert.False(window.RenameLayout("Planning", "Other"));   // a shipped layout keeps its name
+			// Planning as the user saved it, without its alarm list: back on it, alarms may pop up.
+			string planning = Path.Combine(ProductInfo.LayoutsPath, "Planning.nsl");
+			File.WriteAllLines(planning, Array.FindAll(File.ReadAllLines(planning), l => !l.Contains("item=\"AlarmList\"")));
 			Assert.True(window.NextLayout());
 			Assert.Equal("Planning", Path.GetFileNameWithoutExtension(window.Layout.Name));
+			Assert.True(ComponentToolbox.Lookup<AlreRo.Common.Modeling.Orienteering.Alarms.AlarmManager>().AllowAlarmDialogPopUpToggle);
 			Assert.True(File.Exists(copy));
 			System.Windows.Forms.Application.DoEvents();
 			Assert.Same(window.Form.Controls[window.Form.Controls.Count - 1], toolbar.Parent);

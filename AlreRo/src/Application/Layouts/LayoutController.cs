@@ -903,7 +903,7 @@ namespace AlreRo.Application.Layouts
             {
                 pm = (ProfileManager)(ComponentToolbox.GetComponent("ProfileManager") as ProfileManager);
                 profilesFolder = ProductInfo.LayoutsPath;
-                if (pm != null)
+                if (pm != null && !String.IsNullOrEmpty(pm.Name))
                 {
                     profilesFolder = Path.Combine(ProductInfo.ProfilesPath, pm.Name);
                 }
@@ -940,7 +940,7 @@ namespace AlreRo.Application.Layouts
                 for (int i = 0; i < all.Length; i++)
                 {
                     LayoutController lc = all[i];
-                    if (String.Compare(lc.mLayout.Name, oldFile, true) == 0)
+                    if (lc.mLayout != null && String.Compare(lc.mLayout.Name, oldFile, true) == 0)
                     {
                         lc.mLayout.Name = newFile;
                     }
@@ -1116,6 +1116,7 @@ namespace AlreRo.Application.Layouts
             }
 
             Stream stream;
+            string loadedFile;
 
             LayoutManager.LayoutElement le = mManager.GetLayoutElement(name);
             if (le == null)
@@ -1140,10 +1141,12 @@ namespace AlreRo.Application.Layouts
                 if (File.Exists(saveFile))
                 {
                     stream = File.OpenRead(saveFile);
+                    loadedFile = saveFile;
                 }
                 else
                 {
                     stream = File.OpenRead(name);
+                    loadedFile = name;
                 }
             }
             catch (FileNotFoundException fe)
@@ -1171,7 +1174,7 @@ namespace AlreRo.Application.Layouts
             stream.Close();
 
             // search the layout file for the alarm panel
-            StreamReader sr = new StreamReader(name);
+            StreamReader sr = new StreamReader(loadedFile);
             try
             {
                 String data = sr.ReadToEnd();
