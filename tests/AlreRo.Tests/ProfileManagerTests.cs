@@ -171,7 +171,8 @@ namespace AlreRo.Tests
 
 		/// <summary>
 		/// Fault: a rename pass brings profiles.xml in line with the profile folders; a profile whose
-		/// folder is gone stays removed.
+		/// folder is gone stays removed, a folder with no rows gets rows under its name; a deleted
+		/// profile that has no row in some table is removed from the others.
 		/// </summary>
 		[Fact]
 		public void RenamePass_DoesNotBringDeletedProfilesBack()
@@ -186,7 +187,9 @@ namespace AlreRo.Tests
 					table.Rows.Add(row);
 				}
 			profiles.WriteXml(PathOf("profiles.xml"));
+			mManager.UpdateDataSet(profiles);
 			Directory.CreateDirectory(PathOf("A"));         // B's folder is gone
+			Directory.CreateDirectory(PathOf("C"));         // a folder with no rows yet
 			DataTable changes = new DataTable();
 			changes.Columns.Add("SettingTable");
 			changes.Columns.Add("SettingName");
@@ -197,6 +200,18 @@ namespace AlreRo.Tests
 			Assert.NotNull(data.Profiles.FindByName("A"));
 			Assert.Null(data.Profiles.FindByName("B"));
 			Assert.Null(data.UnitOptions.FindByProfile("B"));
+			Assert.NotNull(data.Profiles.FindByName("C"));
+			Assert.NotNull(data.UnitOptions.FindByProfile("C"));
+
+			ProfileData.ProfilesRow onlyListed = data.Profiles.NewProfilesRow();
+			onlyListed.Name = "D";
+			data.Profiles.AddProfilesRow(onlyListed);
+			data.WriteXml(PathOf("profiles.xml"));
+			changes.Rows.Clear();
+			changes.Rows.Add("Deleted", "D");
+			mManager.SaveProfileNameChanges(changes);
+			Assert.Null(ReadProfiles().Profiles.FindByName("D"));
+			Assert.NotNull(ReadProfiles().Profiles.FindByName("C"));
 		}
 
 		/// <summary>

@@ -468,8 +468,10 @@ namespace AlreRo.Application.Profiles
                             select = "Profile = '" + columnName.Replace("'", "''") + "'";
                         }
                         DataRow[] drs = dtProfile.Select(select);
-                        // This uses the first match and expects the imported profile to have a row
-                        // in every table. If a table has none, drs[0] throws.
+                        // This uses the first match; a table with no row for the imported profile
+                        // is passed over.
+                        if (drs.Length == 0)
+                            continue;
                         int index = dtProfile.Rows.IndexOf(drs[0]);
                         DataRow newRow = changes.Tables[dtProfile.TableName].NewRow();
                         newRow.ItemArray = dtProfile.Rows[index].ItemArray;
@@ -545,14 +547,15 @@ namespace AlreRo.Application.Profiles
                 if (profileInDataSet.Length < 1)
                 {
                     // A folder with no profile row receives copies of every row in mDataSet, as
-                    // the summary says. Rows whose key is already present are skipped by the empty
-                    // catch.
+                    // the summary says, named after the folder. Rows whose key is already present
+                    // are skipped by the empty catch.
                     foreach (DataTable dtProfile in this.mDataSet.Tables)
                     {
                         foreach (DataRow row in dtProfile.Rows)
                         {
                             DataRow newRow = setToChange.Tables[dtProfile.TableName].NewRow();
                             newRow.ItemArray = row.ItemArray;
+                            newRow[dtProfile.TableName == "Profiles" ? "Name" : "Profile"] = profile;
                             try
                             {
                                 setToChange.Tables[dtProfile.TableName].Rows.Add(newRow);
@@ -593,8 +596,7 @@ namespace AlreRo.Application.Profiles
             {
             }
 
-            // This assumes the profile has a row in every table. If a table has no match, drs[0]
-            // throws, and the exception leaves the method before any write.
+            // A table with no row for the profile is passed over.
             foreach (DataTable dtProfile in setToChange.Tables)
             {
                 string select = "";
@@ -607,6 +609,8 @@ namespace AlreRo.Application.Profiles
                     select = "Profile = '" + profileName.Replace("'", "''") + "'";
                 }
                 DataRow[] drs = dtProfile.Select(select);
+                if (drs.Length == 0)
+                    continue;
                 int index = dtProfile.Rows.IndexOf(drs[0]);
                 dtProfile.Rows.RemoveAt(index);
             }
