@@ -116,17 +116,40 @@ namespace AlreRo.Tests
 			Assert.Equal(new DateTime(2026, 6, 1, 10, 5, 0), track.EndTime.ToUniversalTime());
 		}
 
+		/// <summary>
+		/// Import Previous Version runs Action.ImportDatabase on the chosen database; a database that
+		/// can't be read is reported to the user and the action answers false.
+		/// </summary>
 		[Fact]
 		public void PreviousDatabase_ItsObjectsAreImported()
 		{
 			MakeObjects();
 			mDatabase.Commit();
 			NewManagers("second");
-			bool applyToAll = false, replace = false;
-			FileImporter importer = new FileImporter(null);
-			Assert.True(importer.ImportSingleFile(new FileInfo(Path.Combine(mDir, "first.nsd")), null, false, ref applyToAll, ref replace));
+			Binder.AddBinders(new[] { typeof(ExportBin).Assembly });
+			IAction import = Binder.GetAction("Action.ImportDatabase");
+			Assert.True(import.Execute(new[] { new FileInfo(Path.Combine(mDir, "first.nsd")) }, ActionEventArgs.Empty));
 			Assert.Equal(new[] { 1, 1, 1 }, new[] { mMarkers.Count, mRoutes.Count, mTracks.Count });
 			Assert.Equal("Fuel dock", mMarkers[0].Name);
+
+			string broken = Path.Combine(mDir, "broken.nsd");
+			File.WriteAllText(broken, "not a database");
+			string shown = null;
+			using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+			{
+				timer.Tick += delegate
+				{
+					foreach (System.Windows.Forms.Form form in new ArrayList(System.Windows.Forms.Application.OpenForms))
+						if (form.Modal && form.Visible)
+						{
+							shown = form.Text;
+							form.Close();
+						}
+				};
+				timer.Start();
+				Assert.False(import.Execute(new[] { new FileInfo(broken) }, ActionEventArgs.Empty));
+			}
+			Assert.Equal("Import Database", shown);
 		}
 
 		[Fact]

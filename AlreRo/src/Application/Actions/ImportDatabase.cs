@@ -29,7 +29,7 @@ namespace AlreRo.Application.Actions
         /// </summary>
         /// <param name="sender">The object passed to action to use in performing the action. (Default = string of database to import)</param>
         /// <param name="e">ActionEventArgs that contains information for the Action (Default = ActionEventArgs.Empty)</param>
-        /// <returns>TRUE</returns>
+        /// <returns>TRUE when every file handed to the importer was imported</returns>
         public override bool Execute(object sender, ActionEventArgs e)
         {
             FileImporter fileImporter = new FileImporter(LayoutManager.ActiveLayoutManager);
@@ -71,19 +71,22 @@ namespace AlreRo.Application.Actions
                         }
                         catch(AlreRo.Common.Fundamental.Foundation.AlreRoException nex)
                         {
-                            // Errors from one file are logged and the loop moves on; the action
-                            // still returns true.
+                            // Errors from one file are logged, shown below, and the loop moves
+                            // on.
                             ErrorLog.Add(nex, "ImportObjectsPage.ImportObjects");
-                            string message = nex.Message;
+                            importMessage = nex.Message;
                         }
                         catch(Exception ex)
                         {
                             ErrorLog.Add(ex, "ImportObjectsPage.ImportObjects");
+                            importMessage = ex.Message;
                         }
+                        if (importMessage != string.Empty)
+                            System.Windows.Forms.MessageBox.Show(Path.GetFileName(file) + ": " + importMessage, "Import Database");
                     }
                 }
             }
-            return true;
+            return successfulImports == numberCharts;
         }
     }
 }
