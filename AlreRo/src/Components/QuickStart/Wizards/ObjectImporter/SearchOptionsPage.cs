@@ -430,7 +430,7 @@ namespace AlreRo.Components.QuickStart.Wizards.ObjectImporter
                             return false;
 						}
 					}
-					catch(ArgumentException)
+					catch(Exception ex) when (ex is ArgumentException || ex is NotSupportedException || ex is System.IO.PathTooLongException)
 					{
 						DialogResult dlgRes = MessageBox.Show("Invalid path to include for other locations.  Please enter a valid path.", "Invalid location");
                         return false;
