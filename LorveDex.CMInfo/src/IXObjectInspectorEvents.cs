@@ -15,6 +15,7 @@ namespace LorveDex.CMInfo
 [ComVisible(false)]
 	public interface _IXObjectInspectorEvents 
 	{	
+		[DispId(1)]
 		void SelectObject(
 			[In] string selObjectGUID, 
 			[In] ref object owner,

@@ -125,10 +125,7 @@ namespace LorveDex.GeoControl {
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface _ICMapObjectInspectorEvents
     {
-        /// <summary>
-        /// Declared with no DispId, so the runtime assigns one; the native source must dispatch
-        /// SelectObject under that same id or the call never reaches this method.
-        /// </summary>
+        [DispId(1)]
         void SelectObject(string selObjectGUID);
     }
     
@@ -151,9 +148,10 @@ namespace LorveDex.GeoControl {
     {
         
         /// <summary>
-        /// Also has no DispId. Parameters stay positional over IDispatch, so their order must match
-        /// what the native search raises: dataset index, dataset count, found-object count.
+        /// Parameters stay positional over IDispatch, so their order must match what the native
+        /// search raises: dataset index, dataset count, found-object count.
         /// </summary>
+        [DispId(1)]
         void Action(int indxDataset, int countDataset, int countFoundObject);
     }
 }

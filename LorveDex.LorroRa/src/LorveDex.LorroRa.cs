@@ -153,12 +153,12 @@ namespace LorveDex.LorroRa
     }
 
     /// <summary>
-    /// IUnknown-only interface, so calls go strictly by vtable slot and the DispId values play no
-    /// part in binding.
+    /// Dual COM interface over the native tide calculator; its member order is bound to the native
+    /// vtable like the diagrams'.
     /// </summary>
     [Guid("F17BCC5F-9674-449F-B229-8A53F2F785D5")]
     [TypeLibType(4288)]
-    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [InterfaceType(ComInterfaceType.InterfaceIsDual)]
     [ComImport]
     public interface ICMCLTidalHLW
     {

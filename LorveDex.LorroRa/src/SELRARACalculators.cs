@@ -9,7 +9,7 @@ namespace LorveDex.LorroRa
     /// its HRESULT as an int, so failure codes come back as values and are not thrown.
     /// </summary>
     [ComImport, Guid("263D8F4B-39D6-4250-9467-0C02B958EE7E"),
-    InterfaceType (ComInterfaceType.InterfaceIsIUnknown),
+    InterfaceType (ComInterfaceType.InterfaceIsDual),
     TypeLibType (TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDual)]
     public interface ICMCLAstroCalculator
     {
@@ -182,7 +182,7 @@ namespace LorveDex.LorroRa
     /// place and time.
     /// </summary>
     [ComImport, Guid("86D69B4A-B50A-48b7-A731-26D2A42242EB"),
-    InterfaceType (ComInterfaceType.InterfaceIsIUnknown),
+    InterfaceType (ComInterfaceType.InterfaceIsDual),
     TypeLibType (TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDual)]
     public interface ICMCLStreamCalculator
     {
