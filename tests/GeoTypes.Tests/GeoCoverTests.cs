@@ -65,6 +65,8 @@ namespace GeoTypes.Tests
         {
             GeoCover gcv = new GeoCover(new[] { R(0, 0, 0.2, 0.1), R(0, 0.1, 0.2, 0.2), R(0.1, 0, 0.2, 0.2) });
             Assert.Equal(1, gcv.cGeoRects);
+            // an equal cover (another list) hashes alike, so it is found as a key
+            Assert.Contains(new GeoCover(R(0, 0, 0.2, 0.2)), new HashSet<GeoCover> { gcv });
             GeoRect grc;
             Assert.Equal(GeoCover.GCV_CONTENT.GCV_SIMPLE, gcv.ToGeoRect(out grc));
             Assert.Equal(GeoCover.GCV_CONTENT.GCV_EMPTY, new GeoCover().ToGeoRect(out grc));

@@ -380,12 +380,14 @@ namespace LorveDex.GeoTypes
         /// <summary>
         /// Overriden GetHashCode
         /// </summary>
-        /// <returns>Hash code based simply at the IntPtr</returns>
+        /// <returns>Hash code based on the bounding GeoRect</returns>
         public override int GetHashCode()
         {
-            // The hash comes from the pointer, so two covers that compare equal through native
-            // code can have different hash codes.
-            return pFrst.GetHashCode();
+            // The hash comes from the bounding rectangle, so two covers that compare equal through
+            // native code (equal areas) have equal hash codes.
+            GeoRect grc;
+            ToGeoRect(out grc);
+            return grc.GetHashCode();
         }
         #endregion //equality
 
