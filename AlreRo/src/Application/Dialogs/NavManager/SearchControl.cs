@@ -178,10 +178,9 @@ namespace AlreRo.Application.Dialogs.NavManager
 					for (int i = filters.Count - 1; i >= 0; i--)
 					{
 						Filter managerFilter = filters[i] as Filter;
-						bool match = false;
 						for (int j = 1; j < mSearchableManagers.Length; j++)
 						{
-							match = false;
+							bool match = false;
 							foreach (Filter otherFilter in mSearchableManagers[j].Filters)
 							{
 								if (otherFilter.Name == managerFilter.Name)
