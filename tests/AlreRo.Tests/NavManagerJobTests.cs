@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Printing;
@@ -84,7 +86,7 @@ namespace AlreRo.Tests
 		/// The NavManager window (NavManager...): a node a manager with its sub-folders; selecting
 		/// one lists that folder; F2 renames a sub-folder (not a manager), moving its objects to the
 		/// new path; the search lists the objects whose name or description fits; Add To Export Bin
-		/// with nothing selected adds nothing.
+		/// with nothing selected adds nothing; a backup collects the objects without the docking module.
 		/// </summary>
 		[Fact]
 		public void NavManagerWindow_ListsAFolder_RenamesItWithF2_AndSearches()
@@ -129,6 +131,11 @@ namespace AlreRo.Tests
 				Control toExportBin = (Control)typeof(NavManagerControl).GetField("mExportToCartBtn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(nav);
 				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(toExportBin, new object[] { EventArgs.Empty });
 				Assert.Empty(((ObjectBin)ComponentToolbox.GetComponent("ExportBin")).ItemList);
+
+				// The backup's collecting step, with no docking module (so no DockManager).
+				object user = Enum.Parse(typeof(NavManagerControl).Assembly.GetType("AlreRo.Application.Dialogs.NavManager.BackupType"), "User");
+				typeof(NavManagerControl).GetMethod("workerThread_CollectObjects", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(nav, new object[] { null, new DoWorkEventArgs(user) });
+				Assert.Contains(alpha, ((ArrayList)typeof(NavManagerControl).GetField("exportList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(nav)).Cast<object>());
 				form.Close();
 			});
 		}

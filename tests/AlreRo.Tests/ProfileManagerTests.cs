@@ -215,6 +215,33 @@ namespace AlreRo.Tests
 		}
 
 		/// <summary>
+		/// Fault: an accepted change is written into its own profile's row of the setting's table,
+		/// which may list the profiles in another order than Profiles, also for a new profile (SaveAccepted's reload after
+		/// the write reaches WPF types, which Mono lacks).
+		/// </summary>
+		[Fact]
+		public void AcceptedChange_GoesIntoItsProfilesRow()
+		{
+			ProfileData profiles = new ProfileData();
+			foreach (string name in new[] { "A", "B" })
+				profiles.Profiles.Rows.Add(name);
+			foreach (string name in new[] { "B", "A" })
+				profiles.UnitOptions.Rows.Add(name);
+			profiles.AlarmOptions.Rows.Add("B");
+			mManager.UpdateDataSet(profiles);
+			DataTable changes = new DataTable();
+			foreach (string column in new[] { "SettingTable", "SettingName", "Profile", "SaveValue" })
+				changes.Columns.Add(column);
+			changes.Rows.Add("Unit Options", "Distance Units Enum", "A", "2");
+			changes.Rows.Add("Alarm Options", "Anchor Behaviour", "C", "Play Once");   // a new profile
+			Record.Exception(() => mManager.SaveAccepted(changes));
+			Assert.Equal(2, profiles.UnitOptions.FindByProfile("A").DistanceUnitsEnum);
+			Assert.True(profiles.UnitOptions.FindByProfile("B").IsNull("DistanceUnitsEnum"));
+			Assert.Equal("Play Once", profiles.AlarmOptions.FindByProfile("C").AnchorBehaviour);
+			Assert.NotNull(profiles.AlarmOptions.FindByProfile("B"));
+		}
+
+		/// <summary>
 		/// Job 7: the trial day count stored with the Default profile verifies at the next start
 		/// only with the same count and last-used date.
 		/// </summary>

@@ -250,9 +250,12 @@ namespace AlreRo.Application.Profiles
 
                             if (settingTable != null)
                             {
-                                // Bounds the positional lookup so a setting table with fewer rows
-                                // than Profiles is skipped instead of throwing.
-                                if (newProfileDataSet.Tables[settingTable] != null &&
+                                // The tables may list profiles in different orders, so the index
+                                // is that of the profile's row in the setting table; a table with
+                                // no row for the profile is skipped.
+                                if (newProfileDataSet.Tables[settingTable] != null)
+                                    profileIndex = newProfileDataSet.Tables[settingTable].Rows.IndexOf(newProfileDataSet.Tables[settingTable].Select("Profile = '" + profile.Replace("'", "''") + "'").FirstOrDefault());
+                                if (newProfileDataSet.Tables[settingTable] != null && profileIndex >= 0 &&
                                     newProfileDataSet.Tables[settingTable].Rows.Count > profileIndex)
                                 {
                                     // A settingName that is not a column of the table throws, and
@@ -459,7 +462,10 @@ namespace AlreRo.Application.Profiles
 
                         if (settingTable != null)
                         {
-                            if (newProfileDataSet.Tables[settingTable] != null &&
+                            // The profile's row in the setting table, as in the launch method.
+                            if (newProfileDataSet.Tables[settingTable] != null)
+                                profileIndex = newProfileDataSet.Tables[settingTable].Rows.IndexOf(newProfileDataSet.Tables[settingTable].Select("Profile = '" + profile.Replace("'", "''") + "'").FirstOrDefault());
+                            if (newProfileDataSet.Tables[settingTable] != null && profileIndex >= 0 &&
                                 newProfileDataSet.Tables[settingTable].Rows.Count > profileIndex)
                             {
                                 newProfileDataSet.Tables[settingTable].Rows[profileIndex][settingName] = saveValue;

@@ -288,8 +288,7 @@ namespace AlreRo.Application.Profiles
                 // IndexOf returns -1 when Find gives null, which marks a profile with no rows yet.
                 int iRow = mDataSet.Profiles.Rows.IndexOf(pro_rowProfile);
 
-                // For a new profile, one row is added to every table so that the profile sits at
-                // the same row index in each of them. Later writes rely on that shared index.
+                // For a new profile, one row is added to every table.
                 if (iRow < 0)
                 {
                     foreach (DataTable dtProfile in this.mDataSet.Tables)
@@ -307,8 +306,10 @@ namespace AlreRo.Application.Profiles
                         // done this way because adding a row with the same key as existing rows, even if in a different table, throws an exception... :<
                     }
 
-                    DataRow profileRow = mDataSet.Profiles.Rows.Find(profile);
-                    int index = mDataSet.Profiles.Rows.IndexOf(profileRow);
+                    // The tables may list profiles in different orders, so the index is the
+                    // profile's row in the target table.
+                    DataRow profileRow = mDataSet.Tables[tableName].Select("Profile = '" + profile.Replace("'", "''") + "'")[0];
+                    int index = mDataSet.Tables[tableName].Rows.IndexOf(profileRow);
 
                     // This row is built in the target table, so tableName must name a table of the
                     // data set.
@@ -332,20 +333,20 @@ namespace AlreRo.Application.Profiles
                     {
                         if (!tableName.Equals("") && !columnName.Equals(""))
                         {
-                            // An empty target table gets a row for this profile so the index check
-                            // below can pass.
-                            if (mDataSet.Tables[tableName].Rows.Count == 0)
+                            // A target table with no row for this profile gets one, and the row
+                            // index is that of the profile's row in this table, as the tables may
+                            // list profiles in different orders.
+                            string select = "Profile = '" + profile.Replace("'", "''") + "'";
+                            if (mDataSet.Tables[tableName].Select(select).Length == 0)
                             {
                                 DataRow row = mDataSet.Tables[tableName].NewRow();
                                 row["Profile"] = profile;
                                 mDataSet.Tables[tableName].Rows.Add(row);
                             }
+                            iRow = mDataSet.Tables[tableName].Rows.IndexOf(mDataSet.Tables[tableName].Select(select)[0]);
 
                             if (mDataSet.Tables[tableName].Columns.Contains(columnName))
                             {
-                                // The row index comes from the Profiles table and is used as-is in
-                                // this table. This assumes the tables list profiles in the same
-                                // order.
                                 if (mDataSet.Tables[tableName].Rows.Count > iRow)
                                 {
                                     // An empty value is skipped, so an accepted change can never

@@ -1754,10 +1754,12 @@ namespace AlreRo.Application.Dialogs.NavManager
                 exportList.Add(pil);
             }
             DockManager dockMgr = ComponentToolbox.GetComponent("DockManager") as DockManager;
-            foreach (Dock dock in dockMgr)
-            {
-                exportList.Add(dock);
-            }
+            // The DockManager is registered only with the docking module.
+            if (dockMgr != null)
+                foreach (Dock dock in dockMgr)
+                {
+                    exportList.Add(dock);
+                }
 
             // The progress window is a WPF window, so it gets its own STA thread with a running
             // dispatcher. That keeps it responsive while this thread blocks in DirectoryCopy.
@@ -2003,13 +2005,15 @@ namespace AlreRo.Application.Dialogs.NavManager
                 }
             }
             DockManager dockMgr = ComponentToolbox.GetComponent("DockManager") as DockManager;
-            foreach (Dock dock in dockMgr)
-            {
-                if ((bt == BackupType.All) || (bt == BackupType.User && !dock.IsCloudAdmin) || (bt == BackupType.Admin && dock.IsCloudAdmin))
+            // The DockManager is registered only with the docking module.
+            if (dockMgr != null)
+                foreach (Dock dock in dockMgr)
                 {
-                    exportList.Add(dock);
+                    if ((bt == BackupType.All) || (bt == BackupType.User && !dock.IsCloudAdmin) || (bt == BackupType.Admin && dock.IsCloudAdmin))
+                    {
+                        exportList.Add(dock);
+                    }
                 }
-            }
         }
 
 		private void mBackupUserButton_Click(object sender,System.EventArgs e)
