@@ -216,8 +216,8 @@ namespace AlreRo.Tests
 
 		/// <summary>
 		/// Fault: an accepted change is written into its own profile's row of the setting's table,
-		/// which may list the profiles in another order than Profiles, also for a new profile (SaveAccepted's reload after
-		/// the write reaches WPF types, which Mono lacks).
+		/// which may list the profiles in another order than Profiles, also for a new profile
+		/// (SaveAccepted's reload after the write reaches WPF types, which Mono lacks).
 		/// </summary>
 		[Fact]
 		public void AcceptedChange_GoesIntoItsProfilesRow()

@@ -245,16 +245,13 @@ namespace AlreRo.Application.Profiles
                         if (profileRows.Length > 0)
                         {
                             // Get profile row instead of General Options so
-                            // that profiles without General tag are supported
-                            int profileIndex = newProfileDataSet.Profiles.Rows.IndexOf(profileRows[0]);
+                            // that profiles without General tag are supported. The index is that
+                            // of its row in the setting table, as the tables may list profiles in
+                            // different orders; a table with no row for the profile is skipped.
+                            int profileIndex = newProfileDataSet.Tables[settingTable] == null ? -1 : newProfileDataSet.Tables[settingTable].Rows.IndexOf(newProfileDataSet.Tables[settingTable].Select("Profile = '" + profile.Replace("'", "''") + "'").FirstOrDefault());
 
                             if (settingTable != null)
                             {
-                                // The tables may list profiles in different orders, so the index
-                                // is that of the profile's row in the setting table; a table with
-                                // no row for the profile is skipped.
-                                if (newProfileDataSet.Tables[settingTable] != null)
-                                    profileIndex = newProfileDataSet.Tables[settingTable].Rows.IndexOf(newProfileDataSet.Tables[settingTable].Select("Profile = '" + profile.Replace("'", "''") + "'").FirstOrDefault());
                                 if (newProfileDataSet.Tables[settingTable] != null && profileIndex >= 0 &&
                                     newProfileDataSet.Tables[settingTable].Rows.Count > profileIndex)
                                 {
@@ -457,14 +454,12 @@ namespace AlreRo.Application.Profiles
                     if (profileRows.Length > 0)
                     {
                         // Get profile row instead of General Options so
-                        // that profiles without General tag are supported
-                        int profileIndex = newProfileDataSet.Profiles.Rows.IndexOf(profileRows[0]);
+                        // that profiles without General tag are supported; the index is that of
+                        // its row in the setting table, as in the launch method.
+                        int profileIndex = newProfileDataSet.Tables[settingTable] == null ? -1 : newProfileDataSet.Tables[settingTable].Rows.IndexOf(newProfileDataSet.Tables[settingTable].Select("Profile = '" + profile.Replace("'", "''") + "'").FirstOrDefault());
 
                         if (settingTable != null)
                         {
-                            // The profile's row in the setting table, as in the launch method.
-                            if (newProfileDataSet.Tables[settingTable] != null)
-                                profileIndex = newProfileDataSet.Tables[settingTable].Rows.IndexOf(newProfileDataSet.Tables[settingTable].Select("Profile = '" + profile.Replace("'", "''") + "'").FirstOrDefault());
                             if (newProfileDataSet.Tables[settingTable] != null && profileIndex >= 0 &&
                                 newProfileDataSet.Tables[settingTable].Rows.Count > profileIndex)
                             {

@@ -283,6 +283,9 @@ namespace AlreRo.Application.Profiles
 
                 // An empty profile name means the change is for the profile currently open.
                 if (profile.Equals("")) profile = this.ProfileName;
+                // The profile's rows are found by name in each table, as the tables may list
+                // profiles in different orders.
+                string select = "Profile = '" + profile.Replace("'", "''") + "'";
 
                 ProfileData.ProfilesRow pro_rowProfile = mDataSet.Profiles.Rows.Find(profile) as ProfileData.ProfilesRow;
                 // IndexOf returns -1 when Find gives null, which marks a profile with no rows yet.
@@ -306,9 +309,7 @@ namespace AlreRo.Application.Profiles
                         // done this way because adding a row with the same key as existing rows, even if in a different table, throws an exception... :<
                     }
 
-                    // The tables may list profiles in different orders, so the index is the
-                    // profile's row in the target table.
-                    DataRow profileRow = mDataSet.Tables[tableName].Select("Profile = '" + profile.Replace("'", "''") + "'")[0];
+                    DataRow profileRow = mDataSet.Tables[tableName].Select(select)[0];
                     int index = mDataSet.Tables[tableName].Rows.IndexOf(profileRow);
 
                     // This row is built in the target table, so tableName must name a table of the
@@ -321,8 +322,6 @@ namespace AlreRo.Application.Profiles
                     // changed value.
                     mDataSet.Tables[tableName].Rows.RemoveAt(index);
                     mDataSet.Tables[tableName].Rows.InsertAt(r, index);
-
-                    iRow = index;
                 }
 
                 // Import, rename and delete entries change the list of profiles, not values. They
@@ -334,9 +333,7 @@ namespace AlreRo.Application.Profiles
                         if (!tableName.Equals("") && !columnName.Equals(""))
                         {
                             // A target table with no row for this profile gets one, and the row
-                            // index is that of the profile's row in this table, as the tables may
-                            // list profiles in different orders.
-                            string select = "Profile = '" + profile.Replace("'", "''") + "'";
+                            // index is that of the profile's row in this table.
                             if (mDataSet.Tables[tableName].Select(select).Length == 0)
                             {
                                 DataRow row = mDataSet.Tables[tableName].NewRow();
